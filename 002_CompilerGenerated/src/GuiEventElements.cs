@@ -1,0 +1,49 @@
+using System;
+
+using UnityEngine;
+
+using VelvoNia;
+using VelvoNia.Wrappers;
+using VelvoNia.Objects;
+
+/// <summary>
+/// Widgets for one event reward entry. Any of them may be unassigned, and each is checked before
+/// use.
+/// </summary>
+[Serializable]
+public class GuiEventElements
+{
+	public UILabel		condition_label;
+	public UILabel		reward_label;
+	public UITexture	reward_icon;
+	public UISprite		background_sprite;
+	public UISprite		star_sprite;
+	public GameObject	claim_reward_button;
+
+	public virtual void UpdateGui(Reward _reward_item, int _ach_progress)
+	{
+		if (reward_label)
+			reward_label.text = _reward_item.reward.ToString();
+
+		// Icons are set only while a GuiEvents instance exists.
+		if (reward_icon && GuiEvents.s_instance != null)
+			reward_icon.mainTexture = GuiEvents.s_instance.GetRewardIcon((int)_reward_item.reward_type);
+
+		if (claim_reward_button && GuiEvents.s_instance != null)
+		{
+			UITexture uit = claim_reward_button.GetComponentInChildren<UITexture>();
+			if (uit)
+				uit.mainTexture = GuiEvents.s_instance.GetRewardIcon((int)_reward_item.reward_type);
+
+			// Claimable once progress reaches a positive condition, e.g. condition 5 with progress
+			// 5. A condition of 0 is never claimable, and the star uses the same rule.
+			claim_reward_button.SetActive(_ach_progress >= _reward_item.condition && _reward_item.condition > 0);
+		}
+
+		if (condition_label)
+			condition_label.text = _reward_item.condition.ToString();
+
+		if (star_sprite)
+			star_sprite.color = (_ach_progress >= _reward_item.condition && _reward_item.condition > 0) ? Color.white : Color.black;
+	}
+}

@@ -1,0 +1,88 @@
+using UnityEngine;
+using System;
+using UnityScript.Lang;
+
+/// <summary>
+/// Boat controller driven by the moving touch each frame, with the damped chase camera from the
+/// base class.
+/// </summary>
+[Serializable]
+public class PlayerControllerCameraFromBack : PlayerControllerBoatBase {
+	public int maxSpeed = 100;
+
+	public virtual void OnEnable() {
+		m_transform = transform;
+		s_instance = this;
+		if(screenPointTexture) NGUITools.SetActive(screenPointTexture.gameObject, showLastTouchPoint);
+	}
+	public override void UpdateInternal() {
+		if(Time.timeScale == 0 || player_controller.s_paused) return;
+		if(!m_initialized) {
+			var temp_pos = player_controller.s_instance.transform.position;
+			temp_pos.y = position_y;
+			player_controller.s_instance.transform.position = temp_pos;
+			player_controller.s_instance.GetActivePlaneModel().gameObject.SetActive( false );
+			player_controller.s_instance.SetInvulnerable( false );
+			player_controller.s_instance.GetActivePlaneModel().DeactivateAllWeapons();
+			m_initialized = true;
+		}
+		Vector2 temp_ = PlatformUtils.GetMovingTouchPos();
+		// Once this is set the base camera's screen marker follows the touch direction instead of
+		// the default.
+		already_touched = true;
+
+		Ray temp_ray19 = camera_movement.s_camera.ScreenPointToRay(temp_);
+
+		Plane temp_plane = new Plane();
+
+		temp_plane.distance = position_y;
+		temp_plane.normal = -Vector3.up;
+
+		float result;
+		result = 0;
+		if(temp_plane.Raycast(temp_ray19, out result)) {
+			Vector3 point = temp_ray19.GetPoint(result);
+
+			var angle = Vector3.Angle(m_transform.forward, point - m_transform.position);
+			Debug.Log(angle + " " + point + " " + m_transform.position);
+			// A target more than 30 degrees off the heading is moved by a vector turned 30 degrees
+			// from forward, at the target's distance, which limits how sharply the boat turns.
+			if(angle > 30) {
+				var temp_cross = Vector3.Cross(m_transform.forward, point - m_transform.position);
+				if(temp_cross.y < 0)
+					angle = -30;
+				else
+					angle = 30;
+				point = point + Quaternion.Euler(0, angle, 0) * (m_transform.forward * (point - m_transform.position).magnitude);
+			}
+			// The smoothed position is computed before the heading update but applied after it, so
+			// this frame's turn uses the pre-move position.
+			m_smooth_touch_pos = Vector3.SmoothDamp(
+													new Vector3(m_transform.position.x, position_y, m_transform.position.z), 
+													new Vector3(point.x, position_y, point.z), 
+													ref m_screen_speed_smooth, 
+													0.5f, 0.1f*Screen.height*maxSpeed, Time.unscaledDeltaTime);
+
+
+			Vector3 diff = point - m_transform.position;
+
+			if(diff.sqrMagnitude > 0.001f) {
+				diff.y = 0;
+				diff.Normalize();
+
+				m_transform.forward = Vector3.Slerp(	m_transform.forward, diff, 
+														m_rot_speed * Time.unscaledDeltaTime);
+			}
+			m_transform.position = m_smooth_touch_pos;
+		}
+
+		if(aim_to_top && canon_trans) {
+			var temp1 = canon_trans.eulerAngles;
+			temp1.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
+			canon_trans.eulerAngles = temp1;
+		}
+
+		// The camera follows after the boat has moved, so it tracks this frame's position.
+		UpdateCameraSmoothFollow();
+	}
+}

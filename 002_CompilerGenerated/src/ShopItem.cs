@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class ShopItem : MonoBehaviour  {
+	//------------------------------
+	public virtual void  Start (){}
+
+	//------------------------------
+	public virtual void  Update (){
+	}
+	//------------------------------
+	public virtual void  Main (){}
+}

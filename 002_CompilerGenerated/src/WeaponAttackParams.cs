@@ -1,0 +1,50 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Serializable so Unity stores these fields with the owning object and shows them in the
+/// inspector; field values set there replace the constructor defaults.
+/// </summary>
+[Serializable]
+public class WeaponAttackParams
+{
+    public float firerate;
+    
+    public ShootDirectionType shoot_direction_type;
+    
+    public float shoot_rotation;
+    
+    public float shoot_rotation_spread;
+    
+    public float shoots_delay;
+    
+    public float shoot_time;
+    
+    public float attacks_lerp;
+    
+    /// <summary>
+    /// Defaults give one shot per second with the weapon choosing direction; other fields stay
+    /// zero.
+    /// </summary>
+    public WeaponAttackParams()
+    {
+        firerate = 1f;
+        shoot_direction_type = ShootDirectionType.WEAPON_DEFINED;
+    }
+    
+    /// <summary>
+    /// Overwrites every field; nothing is checked or clamped.
+    /// </summary>
+    public virtual  void SetParams(float _firerate, ShootDirectionType _shoot_direction_type, float _shoot_rotation, float _shoot_rotation_spread, float _shoots_delay, float _shoot_time, float _attacks_lerp)
+    {
+        firerate = _firerate;
+        shoot_direction_type = _shoot_direction_type;
+        shoot_rotation = _shoot_rotation;
+        shoot_rotation_spread = _shoot_rotation_spread;
+        attacks_lerp = _attacks_lerp;
+        shoots_delay = _shoots_delay;
+        shoot_time = _shoot_time;
+    }
+}
