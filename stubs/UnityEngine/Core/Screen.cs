@@ -1,0 +1,64 @@
+// Stand-in for UnityEngine.Screen and SleepTimeout (engine not rebuilt): the size from the settings and plain values.
+namespace UnityEngine
+{
+	public sealed class Screen
+	{
+		static int s_width = StandInSettings.ScreenWidth;
+		static int s_height = StandInSettings.ScreenHeight;
+		static ScreenOrientation? s_orientation;
+
+		Screen()
+		{
+		}
+
+		internal static void Reset()
+		{
+			s_width = StandInSettings.ScreenWidth;
+			s_height = StandInSettings.ScreenHeight;
+			s_orientation = null;
+			fullScreen = true;
+			showCursor = true;
+			sleepTimeout = SleepTimeout.SystemSetting;
+		}
+
+		public static int width { get { return s_width; } }
+		public static int height { get { return s_height; } }
+		public static float dpi { get { return StandInSettings.Dpi; } }
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			s_width = width;
+			s_height = height;
+			fullScreen = fullscreen;
+		}
+
+		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
+		{
+			SetResolution(width, height, fullscreen);
+		}
+
+		// Unless set, the screen's shape decides it.
+		public static ScreenOrientation orientation
+		{
+			get
+			{
+				if (s_orientation.HasValue)
+				{
+					return s_orientation.Value;
+				}
+				return s_width >= s_height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
+			}
+			set { s_orientation = value; }
+		}
+
+		public static bool fullScreen { get; set; } = true;
+		public static bool showCursor { get; set; } = true;
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+	}
+
+	public sealed class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+}
