@@ -7,12 +7,13 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	// What is copied follows the engine's serialisation: for the game's classes the public and
-	// [SerializeField] fields that are not [NonSerialized] and are of a serialisable type (numbers,
-	// strings, enums, engine structs, object references, arrays and List<T> of these, [Serializable]
-	// classes, copied deep); other fields keep what the copy's constructor gave them. For the
-	// stand-ins' own classes every field is copied (it stands for the engine's native state).
-	// References to objects inside the copied tree point at their copies; others stay.
+	// What is copied follows the engine's serialisation: for script classes (the game's, and the
+	// plug-in stand-ins') the public and [SerializeField] fields that are not [NonSerialized] and are
+	// of a serialisable type (numbers, strings, enums, structs, object references, arrays and List<T>
+	// of these, [Serializable] classes, copied deep); other fields keep what the copy's constructor
+	// gave them. For the engine stand-in's own UnityEngine classes every field is copied (it stands
+	// for the engine's native state). References to objects inside the copied tree point at their
+	// copies; others stay.
 	internal static class Cloner
 	{
 		const BindingFlags k_fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -151,7 +152,7 @@ namespace UnityEngine
 		{
 			for (Type t = src.GetType(); !IsEngineBase(t); t = t.BaseType)
 			{
-				bool engine_type = t.Assembly == s_engine;
+				bool engine_type = IsEngineState(t);
 				foreach (FieldInfo f in t.GetFields(k_fields))
 				{
 					if (f.IsLiteral)
@@ -188,9 +189,15 @@ namespace UnityEngine
 			return IsSerializableType(f.FieldType, true);
 		}
 
+		// A UnityEngine class of this stand-in (its fields are the engine's native state).
+		static bool IsEngineState(Type t)
+		{
+			return t.Assembly == s_engine && t.Namespace == "UnityEngine";
+		}
+
 		static bool IsSerializableType(Type t, bool allow_collection)
 		{
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == s_engine)
+			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || IsEngineState(t))
 			{
 				return true;
 			}
@@ -269,7 +276,7 @@ namespace UnityEngine
 				}
 				return dict;
 			}
-			if (t.Assembly == typeof(object).Assembly || !(t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == s_engine))
+			if (t.Assembly == typeof(object).Assembly || !(t.IsDefined(typeof(SerializableAttribute), false) || IsEngineState(t)))
 			{
 				return v;
 			}

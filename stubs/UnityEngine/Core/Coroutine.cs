@@ -132,7 +132,8 @@ namespace UnityEngine
 			}
 			if (w is WaitForSeconds)
 			{
-				return Time.time >= m_wait_until;
+				// A float step of rounding does not cost a whole frame.
+				return Time.time >= m_wait_until - 1e-5f;
 			}
 			if (w is Coroutine)
 			{
