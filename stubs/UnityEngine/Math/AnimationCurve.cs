@@ -8,11 +8,6 @@ namespace UnityEngine
 	{
 		Keyframe[] m_keys;
 
-		public AnimationCurve(params Keyframe[] keys)
-		{
-			this.keys = keys;
-		}
-
 		public AnimationCurve()
 		{
 			m_keys = new Keyframe[0];
@@ -28,10 +23,6 @@ namespace UnityEngine
 				Array.Sort(m_keys, (a, b) => a.time.CompareTo(b.time));
 			}
 		}
-
-		public int length { get { return m_keys.Length; } }
-
-		public Keyframe this[int index] { get { return m_keys[index]; } }
 
 		// Cubic Hermite between the two keys around time, using their tangents;
 		// before the first key and after the last the end values hold.
@@ -77,13 +68,17 @@ namespace UnityEngine
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			float tangent = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+			AnimationCurve curve = new AnimationCurve();
+			curve.keys = new Keyframe[] { new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f) };
+			return curve;
 		}
 
 		// Flat tangents at both ends: slow start and slow end.
 		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
+			AnimationCurve curve = new AnimationCurve();
+			curve.keys = new Keyframe[] { new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f) };
+			return curve;
 		}
 	}
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	// Axis-aligned box.
+	// Axis-aligned box. IntersectRay/SqrDistance/Encapsulate are here for the Physics and Renderer stand-ins.
 	public struct Bounds
 	{
 		Vector3 m_center;
@@ -21,7 +21,7 @@ namespace UnityEngine
 		public Vector3 min { get { return m_center - m_extents; } set { SetMinMax(value, max); } }
 		public Vector3 max { get { return m_center + m_extents; } set { SetMinMax(min, value); } }
 
-		public void SetMinMax(Vector3 min, Vector3 max)
+		void SetMinMax(Vector3 min, Vector3 max)
 		{
 			m_extents = (max - min) * 0.5f;
 			m_center = min + m_extents;
@@ -36,30 +36,8 @@ namespace UnityEngine
 				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
 		}
 
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			Vector3 olo = bounds.min;
-			Vector3 ohi = bounds.max;
-			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
 		// Point of the box nearest to point (point itself when inside).
-		public Vector3 ClosestPoint(Vector3 point)
+		Vector3 ClosestPoint(Vector3 point)
 		{
 			Vector3 lo = min;
 			Vector3 hi = max;
@@ -71,12 +49,6 @@ namespace UnityEngine
 			return (ClosestPoint(point) - point).sqrMagnitude;
 		}
 
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
 		// Slab test; distance is along the ray (0 when the origin is inside).
 		public bool IntersectRay(Ray ray, out float distance)
 		{
@@ -86,19 +58,21 @@ namespace UnityEngine
 			float tMax = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
-				float o = ray.origin[i];
-				float d = ray.direction[i];
+				float o = Axis(ray.origin, i);
+				float d = Axis(ray.direction, i);
+				float l = Axis(lo, i);
+				float h = Axis(hi, i);
 				if (Math.Abs(d) < 1e-12f)
 				{
-					if (o < lo[i] || o > hi[i])
+					if (o < l || o > h)
 					{
 						distance = 0f;
 						return false;
 					}
 					continue;
 				}
-				float t1 = (lo[i] - o) / d;
-				float t2 = (hi[i] - o) / d;
+				float t1 = (l - o) / d;
+				float t2 = (h - o) / d;
 				if (t1 > t2)
 				{
 					float t = t1;
@@ -117,9 +91,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public override string ToString()
+		static float Axis(Vector3 v, int i)
 		{
-			return "Center: " + m_center.ToString() + ", Extents: " + m_extents.ToString();
+			return i == 0 ? v.x : (i == 1 ? v.y : v.z);
 		}
 	}
 }

@@ -1,24 +1,23 @@
 // Stand-in for UnityEngine.Matrix4x4 (engine maths, not rebuilt).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
 	// mRC = row R, column C; index i = R + C * 4 (column-major, as the engine).
-	public struct Matrix4x4 : IEquatable<Matrix4x4>
+	public struct Matrix4x4
 	{
 		public float m00, m10, m20, m30;
 		public float m01, m11, m21, m31;
 		public float m02, m12, m22, m32;
 		public float m03, m13, m23, m33;
 
-		public float this[int row, int column]
+		float this[int row, int column]
 		{
 			get { return this[row + column * 4]; }
 			set { this[row + column * 4] = value; }
 		}
 
-		public float this[int index]
+		float this[int index]
 		{
 			get
 			{
@@ -68,8 +67,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-
 		public static Matrix4x4 identity
 		{
 			get
@@ -102,32 +99,6 @@ namespace UnityEngine
 			this = TRS(pos, q, s);
 		}
 
-		public Vector4 GetColumn(int i)
-		{
-			return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]);
-		}
-
-		public Vector4 GetRow(int i)
-		{
-			return new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]);
-		}
-
-		public void SetColumn(int i, Vector4 v)
-		{
-			this[0, i] = v.x;
-			this[1, i] = v.y;
-			this[2, i] = v.z;
-			this[3, i] = v.w;
-		}
-
-		public void SetRow(int i, Vector4 v)
-		{
-			this[i, 0] = v.x;
-			this[i, 1] = v.y;
-			this[i, 2] = v.z;
-			this[i, 3] = v.w;
-		}
-
 		// Full projective transform of a point (divides by w).
 		public Vector3 MultiplyPoint(Vector3 v)
 		{
@@ -153,22 +124,6 @@ namespace UnityEngine
 				m00 * v.x + m01 * v.y + m02 * v.z,
 				m10 * v.x + m11 * v.y + m12 * v.z,
 				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 t = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						t[r, c] = this[c, r];
-					}
-				}
-				return t;
-			}
 		}
 
 		// General inverse by cofactors; a singular matrix gives zero, as the engine does.
@@ -201,7 +156,7 @@ namespace UnityEngine
 				float det = m[0] * inv[0] + m[1] * inv[4] + m[2] * inv[8] + m[3] * inv[12];
 				if (Math.Abs(det) < 1e-20f)
 				{
-					return zero;
+					return new Matrix4x4();
 				}
 				det = 1f / det;
 				Matrix4x4 result = new Matrix4x4();
@@ -224,44 +179,6 @@ namespace UnityEngine
 				}
 			}
 			return res;
-		}
-
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-		}
-
-		public static bool operator ==(Matrix4x4 a, Matrix4x4 b) { return a.Equals(b); }
-		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !a.Equals(b); }
-
-		public bool Equals(Matrix4x4 other)
-		{
-			for (int i = 0; i < 16; i++)
-			{
-				if (!this[i].Equals(other[i]))
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
-		public override bool Equals(object other) { return other is Matrix4x4 && Equals((Matrix4x4)other); }
-		public override int GetHashCode() { return HashCode.Combine(GetColumn(0), GetColumn(1), GetColumn(2), GetColumn(3)); }
-
-		public override string ToString()
-		{
-			CultureInfo c = CultureInfo.InvariantCulture;
-			string s = "";
-			for (int r = 0; r < 4; r++)
-			{
-				s += this[r, 0].ToString("F5", c) + "\t" + this[r, 1].ToString("F5", c) + "\t" + this[r, 2].ToString("F5", c) + "\t" + this[r, 3].ToString("F5", c) + "\n";
-			}
-			return s;
 		}
 	}
 }

@@ -9,18 +9,6 @@ namespace UnityEngine
 		Vector3 m_normal;
 		float m_distance;
 
-		public Plane(Vector3 inNormal, Vector3 inPoint)
-		{
-			m_normal = inNormal.normalized;
-			m_distance = -Vector3.Dot(m_normal, inPoint);
-		}
-
-		public Plane(Vector3 inNormal, float d)
-		{
-			m_normal = inNormal.normalized;
-			m_distance = d;
-		}
-
 		public Vector3 normal { get { return m_normal; } set { m_normal = value; } }
 		public float distance { get { return m_distance; } set { m_distance = value; } }
 
@@ -28,11 +16,6 @@ namespace UnityEngine
 		{
 			m_normal = inNormal.normalized;
 			m_distance = -Vector3.Dot(m_normal, inPoint);
-		}
-
-		public float GetDistanceToPoint(Vector3 inPt)
-		{
-			return Vector3.Dot(m_normal, inPt) + m_distance;
 		}
 
 		// enter: distance along the ray to the plane; false when parallel or the plane is behind the ray

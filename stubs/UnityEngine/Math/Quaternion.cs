@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Quaternion : IEquatable<Quaternion>
+	public struct Quaternion
 	{
 		public float x;
 		public float y;
@@ -33,12 +33,7 @@ namespace UnityEngine
 			this = LookRotation(view, Vector3.up);
 		}
 
-		public void SetLookRotation(Vector3 view, Vector3 up)
-		{
-			this = LookRotation(view, up);
-		}
-
-		public static float Dot(Quaternion a, Quaternion b)
+		static float Dot(Quaternion a, Quaternion b)
 		{
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
@@ -100,7 +95,7 @@ namespace UnityEngine
 			return FromBasis(r, u, f);
 		}
 
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			Vector3 a = fromDirection.normalized;
 			Vector3 b = toDirection.normalized;
@@ -119,20 +114,10 @@ namespace UnityEngine
 		}
 
 		// Angle in degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b)
+		static float Angle(Quaternion a, Quaternion b)
 		{
 			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
 			return dot > 0.999999f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
@@ -274,13 +259,6 @@ namespace UnityEngine
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
-		public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 
 		public override string ToString()
 		{

@@ -19,11 +19,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void InitState(int seed)
-		{
-			Random.seed = seed;
-		}
-
 		// 0..1, both ends included.
 		public static float value
 		{
@@ -36,7 +31,7 @@ namespace UnityEngine
 			return min + (max - min) * value;
 		}
 
-		// min included, max excluded; min when they are equal.
+		// min included, max excluded; min when they are equal; swapped when max < min.
 		public static int Range(int min, int max)
 		{
 			if (min == max)
@@ -52,11 +47,7 @@ namespace UnityEngine
 			return (int)(min + (long)(s_rng.NextDouble() * ((long)max - min)));
 		}
 
-		public static float RandomRange(float min, float max)
-		{
-			return Range(min, max);
-		}
-
+		// Old name of Range.
 		public static int RandomRange(int min, int max)
 		{
 			return Range(min, max);
@@ -68,7 +59,7 @@ namespace UnityEngine
 			get
 			{
 				float z = Range(-1f, 1f);
-				float angle = Range(0f, 2f * Mathf.PI);
+				double angle = s_rng.NextDouble() * 2.0 * Math.PI;
 				float r = (float)Math.Sqrt(Math.Max(0f, 1f - z * z));
 				return new Vector3(r * (float)Math.Cos(angle), r * (float)Math.Sin(angle), z);
 			}

@@ -21,10 +21,5 @@ namespace UnityEngine
 		{
 			return m_origin + m_direction * distance;
 		}
-
-		public override string ToString()
-		{
-			return "Origin: " + m_origin.ToString() + ", Dir: " + m_direction.ToString();
-		}
 	}
 }

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Rect (engine maths, not rebuilt).
-using System;
 using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Rect : IEquatable<Rect>
+	public struct Rect
 	{
 		float m_x;
 		float m_y;
@@ -58,30 +57,6 @@ namespace UnityEngine
 			get { return m_y + m_height; }
 			set { m_height = value - m_y; }
 		}
-
-		public Vector2 center { get { return new Vector2(m_x + m_width * 0.5f, m_y + m_height * 0.5f); } }
-
-		// Max edges excluded.
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
-		public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
-
-		public bool Equals(Rect other)
-		{
-			return m_x.Equals(other.m_x) && m_y.Equals(other.m_y) && m_width.Equals(other.m_width) && m_height.Equals(other.m_height);
-		}
-
-		public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }
-		public override int GetHashCode() { return HashCode.Combine(m_x, m_y, m_width, m_height); }
 
 		public override string ToString()
 		{

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public struct Vector3 : IEquatable<Vector3>
 	{
-		public const float kEpsilon = 1e-5f;
+		const float kEpsilon = 1e-5f;
 
 		public float x;
 		public float y;
@@ -19,56 +19,16 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			z = 0f;
-		}
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { return Normalize(this); } }
-
-		public void Set(float newX, float newY, float newZ)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-		}
 
 		public void Normalize()
 		{
@@ -82,7 +42,7 @@ namespace UnityEngine
 			z *= scale.z;
 		}
 
-		public static Vector3 Normalize(Vector3 value)
+		static Vector3 Normalize(Vector3 value)
 		{
 			float mag = value.magnitude;
 			return mag > kEpsilon ? value / mag : zero;
@@ -114,7 +74,7 @@ namespace UnityEngine
 		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
 		{
 			float sqr = Dot(onNormal, onNormal);
-			if (sqr < Mathf.Epsilon)
+			if (sqr < 1e-15f)
 			{
 				return zero;
 			}
@@ -199,18 +159,15 @@ namespace UnityEngine
 			smoothTime = Math.Max(0.0001f, smoothTime);
 			float omega = 2f / smoothTime;
 			float k = omega * deltaTime;
-			float exp = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-			Vector3 change = current - target;
-			Vector3 originalTarget = target;
-			change = ClampMagnitude(change, maxSpeed * smoothTime);
-			target = current - change;
-			Vector3 temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * exp;
-			Vector3 output = target + (change + temp) * exp;
-			// Do not overshoot the target.
-			if (Dot(originalTarget - current, output - originalTarget) > 0f)
+			float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
+			Vector3 offset = ClampMagnitude(current - target, maxSpeed * smoothTime);
+			Vector3 goal = current - offset;
+			Vector3 push = (currentVelocity + omega * offset) * deltaTime;
+			currentVelocity = (currentVelocity - omega * push) * decay;
+			Vector3 output = goal + (offset + push) * decay;
+			if (Dot(target - current, output - target) > 0f)
 			{
-				output = originalTarget;
+				output = target;
 				currentVelocity = zero;
 			}
 			return output;
@@ -233,13 +190,8 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return ToString("F1");
-		}
-
-		public string ToString(string format)
-		{
 			CultureInfo c = CultureInfo.InvariantCulture;
-			return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+			return "(" + x.ToString("F1", c) + ", " + y.ToString("F1", c) + ", " + z.ToString("F1", c) + ")";
 		}
 	}
 }
