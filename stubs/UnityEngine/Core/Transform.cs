@@ -73,19 +73,40 @@ namespace UnityEngine
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
+			set { rotation = FromTo(Vector3.right, value); }
 		}
 
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
+			set { rotation = FromTo(Vector3.up, value); }
 		}
 
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
 			set { rotation = Quaternion.LookRotation(value); }
+		}
+
+		// The shortest turn that takes one direction onto another.
+		static Quaternion FromTo(Vector3 from, Vector3 to)
+		{
+			Vector3 a = from.normalized;
+			Vector3 b = to.normalized;
+			float d = Vector3.Dot(a, b);
+			if (d < -0.999999f)
+			{
+				Vector3 axis = Vector3.Cross(Vector3.right, a);
+				if (axis.sqrMagnitude < 1e-6f)
+				{
+					axis = Vector3.Cross(Vector3.up, a);
+				}
+				return Quaternion.AngleAxis(180f, axis.normalized);
+			}
+			Vector3 c = Vector3.Cross(a, b);
+			float w = 1f + d;
+			float n = (float)Math.Sqrt(c.x * c.x + c.y * c.y + c.z * c.z + w * w);
+			return new Quaternion(c.x / n, c.y / n, c.z / n, w / n);
 		}
 
 		public Matrix4x4 localToWorldMatrix
