@@ -42,11 +42,6 @@ namespace UnityEngine
 			return SceneRegistry.IndexOf(levelName) >= 0;
 		}
 
-		public static bool CanStreamedLevelBeLoaded(int levelIndex)
-		{
-			return SceneRegistry.NameOf(levelIndex) != null;
-		}
-
 		public static void LoadLevel(int index)
 		{
 			Ask(index, SceneRegistry.NameOf(index), false);
@@ -75,16 +70,6 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
 			return Ask(SceneRegistry.IndexOf(levelName), levelName, false);
-		}
-
-		public static AsyncOperation LoadLevelAdditiveAsync(int index)
-		{
-			return Ask(index, SceneRegistry.NameOf(index), true);
-		}
-
-		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
-		{
-			return Ask(SceneRegistry.IndexOf(levelName), levelName, true);
 		}
 
 		// A later request in the same frame replaces an earlier one.
@@ -160,15 +145,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool isMobilePlatform
-		{
-			get
-			{
-				RuntimePlatform p = StandInSettings.Platform;
-				return p == RuntimePlatform.Android || p == RuntimePlatform.IPhonePlayer || p == RuntimePlatform.WP8Player;
-			}
-		}
-
 		public static bool isPlaying { get { return true; } }
 
 		// Fixed: the host's package name is never the one a licence check wants.
@@ -177,7 +153,6 @@ namespace UnityEngine
 		public static string version { get { return StandInSettings.Version; } }
 		public static string persistentDataPath { get { return StandInSettings.DataDir; } }
 		public static string dataPath { get { return StandInSettings.DataDir; } }
-		public static string temporaryCachePath { get { return StandInSettings.DataDir; } }
 		public static SystemLanguage systemLanguage { get { return StandInSettings.Language; } }
 		public static NetworkReachability internetReachability { get { return StandInSettings.Reachability; } }
 

@@ -223,6 +223,15 @@ namespace UnityEngine
 
 		// ---- objects ----
 
+		// Stand-in-only: a GameObject that is not in the scene, like a prefab asset: it gets no
+		// messages, Find and FindObjectsOfType do not see it, a level load keeps it, and its
+		// components are not awoken; Instantiate makes scene copies of it. Build every object of
+		// the prefab's tree with this call (then parent them and add components as usual).
+		public static GameObject NewPrefab(string name)
+		{
+			return new GameObject(name, false);
+		}
+
 		internal static void RegisterGameObject(GameObject go)
 		{
 			go.m_registered = true;

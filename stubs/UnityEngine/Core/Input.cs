@@ -232,8 +232,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_current.touches.Length; } }
 
-		public static Touch[] touches { get { return (Touch[])s_current.touches.Clone(); } }
-
 		public static Touch GetTouch(int index)
 		{
 			if (index < 0 || index >= s_current.touches.Length)

@@ -32,11 +32,6 @@ namespace UnityEngine
 			fullScreen = fullscreen;
 		}
 
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
-		{
-			SetResolution(width, height, fullscreen);
-		}
-
 		// Unless set, the screen's shape decides it.
 		public static ScreenOrientation orientation
 		{

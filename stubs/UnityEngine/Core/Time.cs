@@ -82,8 +82,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return s_in_fixed ? s_fixed_delta : s_delta; } }
 		public static float time { get { return s_in_fixed ? s_fixed_time : s_time; } }
 		public static float unscaledDeltaTime { get { return s_unscaled_delta; } }
-		public static float unscaledTime { get { return s_unscaled_time; } }
-		public static float fixedTime { get { return s_fixed_time; } }
 		public static int frameCount { get { return s_frame_count; } }
 		public static float timeSinceLevelLoad { get { return s_time - s_level_load_time; } }
 
