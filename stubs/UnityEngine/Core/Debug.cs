@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write("Exception: ", exception == null ? null : exception.GetType().FullName + ": " + exception.Message + Environment.NewLine + exception.StackTrace);
+			Write("Exception: ", exception);
 		}
 
 		public static void LogException(Exception exception, Object context)

@@ -68,6 +68,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Screen.Reset();
+			Resources.Reset();
 			Application.Reset();
 			PlayerPrefs.Reload();
 			Log.Clear();

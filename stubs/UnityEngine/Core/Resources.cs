@@ -16,6 +16,11 @@ namespace UnityEngine
 		{
 		}
 
+		internal static void Reset()
+		{
+			s_loaded.Clear();
+		}
+
 		public static Object Load(string path)
 		{
 			return Load(path, typeof(Object));

@@ -3,8 +3,9 @@ namespace UnityEngine
 {
 	public sealed class Screen
 	{
-		static int s_width = StandInSettings.ScreenWidth;
-		static int s_height = StandInSettings.ScreenHeight;
+		// Set by SetResolution; otherwise the size is the setting's.
+		static int s_width;
+		static int s_height;
 		static ScreenOrientation? s_orientation;
 
 		Screen()
@@ -13,16 +14,16 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			s_width = StandInSettings.ScreenWidth;
-			s_height = StandInSettings.ScreenHeight;
+			s_width = 0;
+			s_height = 0;
 			s_orientation = null;
 			fullScreen = true;
 			showCursor = true;
 			sleepTimeout = SleepTimeout.SystemSetting;
 		}
 
-		public static int width { get { return s_width; } }
-		public static int height { get { return s_height; } }
+		public static int width { get { return s_width > 0 ? s_width : StandInSettings.ScreenWidth; } }
+		public static int height { get { return s_height > 0 ? s_height : StandInSettings.ScreenHeight; } }
 		public static float dpi { get { return StandInSettings.Dpi; } }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
@@ -41,7 +42,7 @@ namespace UnityEngine
 				{
 					return s_orientation.Value;
 				}
-				return s_width >= s_height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
+				return width >= height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
 			}
 			set { s_orientation = value; }
 		}
