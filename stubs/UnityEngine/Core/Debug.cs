@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug (engine not rebuilt): log lines to the console and into Engine.Log.
+// Stand-in for UnityEngine.Debug and UnityException (engine not rebuilt): log lines to the console and into Engine.Log.
 using System;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (engine not rebuilt): assets from the STANDIN_RESOURCES folder; a missing one is null.
+// Stand-in for UnityEngine.Resources and TextAsset (engine not rebuilt): assets from the STANDIN_RESOURCES folder; a missing one is null.
 using System;
 using System.Collections.Generic;
 using System.IO;
