@@ -5,11 +5,14 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
+		public const float PI = (float)Math.PI;
+		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 		public const float Rad2Deg = (float)(180.0 / Math.PI);
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
@@ -95,7 +98,7 @@ namespace UnityEngine
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, MathTime.deltaTime);
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, MathTime.deltaTime);
 		}
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
@@ -127,7 +130,7 @@ namespace UnityEngine
 
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
 		{
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, MathTime.deltaTime);
+			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, MathTime.deltaTime);
 		}
 
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)

@@ -95,7 +95,8 @@ namespace UnityEngine
 			return FromBasis(r, u, f);
 		}
 
-		static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		// Shortest turn taking fromDirection onto toDirection.
+		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			Vector3 a = fromDirection.normalized;
 			Vector3 b = toDirection.normalized;
