@@ -98,12 +98,12 @@ namespace UnityEngine
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, MathTime.deltaTime);
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
 		}
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
 		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, MathTime.deltaTime);
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 		}
 
 		// Critically damped spring towards target (the approximation of Game Programming Gems 4, 1.10),
@@ -130,12 +130,12 @@ namespace UnityEngine
 
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
 		{
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, MathTime.deltaTime);
+			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
 		}
 
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
 		{
-			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, MathTime.deltaTime);
+			return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 		}
 
 		// SmoothDamp towards the nearest equivalent of target (degrees).

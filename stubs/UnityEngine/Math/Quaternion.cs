@@ -82,6 +82,7 @@ namespace UnityEngine
 			Vector3 f = forward.normalized;
 			if (f.sqrMagnitude < 1e-12f)
 			{
+				Debug.Log("Look rotation viewing vector is zero");
 				return identity;
 			}
 			Vector3 r = Vector3.Cross(upwards, f);

@@ -170,12 +170,12 @@ namespace UnityEngine
 
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
 		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, MathTime.deltaTime);
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
 		}
 
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
 		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, MathTime.deltaTime);
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 		}
 
 		// Critically damped spring towards target, as Mathf.SmoothDamp but on the whole vector.
