@@ -82,6 +82,7 @@ namespace UnityEngine
 			Vector3 f = forward.normalized;
 			if (f.sqrMagnitude < 1e-12f)
 			{
+				Debug.Log("Look rotation viewing vector is zero");
 				return identity;
 			}
 			Vector3 r = Vector3.Cross(upwards, f);
@@ -95,7 +96,8 @@ namespace UnityEngine
 			return FromBasis(r, u, f);
 		}
 
-		static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		// Shortest turn taking fromDirection onto toDirection.
+		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			Vector3 a = fromDirection.normalized;
 			Vector3 b = toDirection.normalized;
