@@ -22,6 +22,59 @@ namespace UnityEngine
 			clip.frequency = frequency;
 			return clip;
 		}
+
+		// For Resources.Load: the length is read from a WAV or Ogg Vorbis file's headers (other
+		// files give a clip of no length). No sound is decoded.
+		internal static AudioClip StandInLoad(string file)
+		{
+			byte[] d = System.IO.File.ReadAllBytes(file);
+			int channels = 0, frequency = 0;
+			long samples = 0;
+			if (d.Length >= 12 && Ascii(d, 0, "RIFF") && Ascii(d, 8, "WAVE"))
+			{
+				int bits = 16;
+				for (int i = 12; i + 8 <= d.Length; )
+				{
+					int size = System.BitConverter.ToInt32(d, i + 4);
+					if (Ascii(d, i, "fmt ") && i + 24 <= d.Length)
+					{
+						channels = System.BitConverter.ToInt16(d, i + 10);
+						frequency = System.BitConverter.ToInt32(d, i + 12);
+						bits = System.BitConverter.ToInt16(d, i + 22);
+					}
+					else if (Ascii(d, i, "data") && channels > 0 && bits > 0)
+						samples = size / (channels * (bits / 8));
+					i += 8 + size + (size & 1);
+				}
+			}
+			else if (d.Length >= 40 && Ascii(d, 0, "OggS") && Ascii(d, 29, "vorbis"))
+			{
+				channels = d[39];
+				frequency = System.BitConverter.ToInt32(d, 40);
+				// The last page's granule position is the stream's sample count.
+				for (int i = d.Length - 14; i >= 0; i--)
+				{
+					if (Ascii(d, i, "OggS"))
+					{
+						samples = System.BitConverter.ToInt64(d, i + 6);
+						break;
+					}
+				}
+			}
+			return Create(System.IO.Path.GetFileNameWithoutExtension(file), (int)samples, channels, frequency, false, false);
+		}
+
+		static bool Ascii(byte[] d, int at, string text)
+		{
+			if (at < 0 || at + text.Length > d.Length)
+				return false;
+			for (int i = 0; i < text.Length; i++)
+			{
+				if (d[at + i] != text[i])
+					return false;
+			}
+			return true;
+		}
 	}
 
 	public sealed class AudioListener : Behaviour

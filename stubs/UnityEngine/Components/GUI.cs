@@ -84,6 +84,13 @@ namespace UnityEngine
 		public static Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 		public static bool enabled { get; set; } = true;
 
+		internal static void ResetState()
+		{
+			s_skin = null;
+			color = new Color(1f, 1f, 1f, 1f);
+			enabled = true;
+		}
+
 		public static GUISkin skin
 		{
 			get

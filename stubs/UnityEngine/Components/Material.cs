@@ -173,6 +173,13 @@ namespace UnityEngine
 			return shader;
 		}
 
+		internal static void ResetState()
+		{
+			s_shaders.Clear();
+			s_keywords.Clear();
+			s_globals.Clear();
+		}
+
 		public static void EnableKeyword(string keyword)
 		{
 			s_keywords.Add(keyword);

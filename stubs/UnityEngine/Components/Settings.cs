@@ -7,6 +7,11 @@ namespace UnityEngine
 	{
 		static int s_level = (int)QualityLevel.Simple;
 
+		internal static void ResetState()
+		{
+			s_level = (int)QualityLevel.Simple;
+		}
+
 		// The engine's default quality levels.
 		public static string[] names
 		{

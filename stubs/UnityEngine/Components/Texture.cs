@@ -132,6 +132,12 @@ namespace UnityEngine
 			this.format = format;
 		}
 
+		internal static void ResetState()
+		{
+			s_pool.Clear();
+			active = null;
+		}
+
 		public RenderBuffer colorBuffer { get { return new RenderBuffer { m_texture = this }; } }
 		public RenderBuffer depthBuffer { get { return new RenderBuffer { m_texture = this, m_depth = true }; } }
 
