@@ -32,6 +32,11 @@ namespace UnityEngine
 			return new Bounds(Vector3.zero, Vector3.one);
 		}
 
+		void FixedUpdate()
+		{
+			Physics.StepTriggers();
+		}
+
 		// Like the engine, a ray that starts inside the shape does not hit it.
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{

@@ -6,7 +6,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			AudioListener.volume = 1f;
-			Physics.gravity = new Vector3(0f, -9.81f, 0f);
+			Physics.ResetState();
 			Gizmos.color = new Color(1f, 1f, 1f, 1f);
 			Gizmos.matrix = Matrix4x4.identity;
 			GUI.ResetState();

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics and RaycastHit (engine not rebuilt; queries run against the enabled colliders of active objects).
+// Stand-in for UnityEngine.Physics and RaycastHit (engine not rebuilt; queries and trigger messages work on the bounds of the enabled colliders of active objects; nothing collides).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -85,6 +85,75 @@ namespace UnityEngine
 					found.Add(c);
 			}
 			return found.ToArray();
+		}
+
+		static readonly List<KeyValuePair<Collider, Collider>> s_touching = new List<KeyValuePair<Collider, Collider>>();
+		static float s_last_trigger_step = -1f;
+
+		internal static void ResetState()
+		{
+			s_touching.Clear();
+			s_last_trigger_step = -1f;
+			gravity = new Vector3(0f, -9.81f, 0f);
+		}
+
+		// Trigger messages, once a fixed step (the first collider's FixedUpdate runs it): two
+		// colliders whose bounds overlap, one a trigger and one with a rigidbody, hear
+		// OnTriggerEnter(other) on their objects (and their rigidbody's), then OnTriggerStay each
+		// step, and OnTriggerExit when they part.
+		internal static void StepTriggers()
+		{
+			if (Time.time == s_last_trigger_step)
+				return;
+			s_last_trigger_step = Time.time;
+			List<Collider> all = new List<Collider>(Colliders(AllLayers));
+			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
+			for (int i = 0; i < all.Count; i++)
+			{
+				for (int k = i + 1; k < all.Count; k++)
+				{
+					Collider a = all[i], b = all[k];
+					if (!a.isTrigger && !b.isTrigger)
+						continue;
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if (!ra && !rb || ra && ra == rb)
+						continue;
+					if (Overlap(a.bounds, b.bounds))
+						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+				}
+			}
+			foreach (KeyValuePair<Collider, Collider> pair in now)
+			{
+				string message = s_touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter";
+				SendTrigger(pair.Key, pair.Value, message);
+				SendTrigger(pair.Value, pair.Key, message);
+			}
+			foreach (KeyValuePair<Collider, Collider> pair in s_touching)
+			{
+				if (!now.Contains(pair))
+				{
+					SendTrigger(pair.Key, pair.Value, "OnTriggerExit");
+					SendTrigger(pair.Value, pair.Key, "OnTriggerExit");
+				}
+			}
+			s_touching.Clear();
+			s_touching.AddRange(now);
+		}
+
+		static void SendTrigger(Collider to, Collider other, string message)
+		{
+			if (!to || !other || !to.enabled || !to.gameObject.activeInHierarchy)
+				return;
+			to.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			Rigidbody body = to.attachedRigidbody;
+			if (body && body.gameObject != to.gameObject)
+				body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+		}
+
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+			return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
 		}
 
 		static List<RaycastHit> Cast(Ray ray, float distance, int layerMask)
