@@ -113,6 +113,11 @@ namespace UnityEngine
 		// Starts the clip from its beginning, or from where Pause left it.
 		public void Play()
 		{
+			if (!enabled || !gameObject.activeInHierarchy)
+			{
+				Debug.LogWarning("Can not play a disabled audio source");
+				return;
+			}
 			if (!clip)
 				return;
 			if (!m_paused)

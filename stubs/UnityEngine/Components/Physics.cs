@@ -107,19 +107,24 @@ namespace UnityEngine
 				return;
 			s_last_trigger_step = Time.time;
 			List<Collider> all = new List<Collider>(Colliders(AllLayers));
+			Bounds[] bounds = new Bounds[all.Count];
+			Rigidbody[] bodies = new Rigidbody[all.Count];
+			for (int i = 0; i < all.Count; i++)
+			{
+				bounds[i] = all[i].bounds;
+				bodies[i] = all[i].attachedRigidbody;
+			}
 			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int k = i + 1; k < all.Count; k++)
 				{
-					Collider a = all[i], b = all[k];
-					if (!a.isTrigger && !b.isTrigger)
+					if (!all[i].isTrigger && !all[k].isTrigger)
 						continue;
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if (!ra && !rb || ra && ra == rb)
+					if (!bodies[i] && !bodies[k] || bodies[i] && bodies[i] == bodies[k])
 						continue;
-					if (Overlap(a.bounds, b.bounds))
-						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+					if (Overlap(bounds[i], bounds[k]))
+						now.Add(new KeyValuePair<Collider, Collider>(all[i], all[k]));
 				}
 			}
 			foreach (KeyValuePair<Collider, Collider> pair in now)
