@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine enums of rendering, animation, sound, physics and GUI (engine not rebuilt).
+// Stand-in for the UnityEngine enums TextureFormat, RenderTextureFormat, FilterMode, TextureWrapMode, WrapMode, AnimationBlendMode, AudioRolloffMode, RigidbodyInterpolation, ForceMode, CameraClearFlags, ScaleMode, TextAnchor, QualityLevel (engine not rebuilt).
 namespace UnityEngine
 {
 	public enum TextureFormat
