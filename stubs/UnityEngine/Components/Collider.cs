@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider and its kinds (Box, Sphere, Capsule, Mesh, Wheel) and Collision (engine not rebuilt; shapes answer ray and bounds queries, nothing collides).
+// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider, WheelCollider and Collision (engine not rebuilt; shapes answer ray and bounds queries, nothing collides).
 namespace UnityEngine
 {
 	public class Collider : Component

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics and RaycastHit (engine not rebuilt; queries and trigger messages work on the bounds of the enabled colliders of active objects; nothing collides).
+// Stand-in for UnityEngine.Physics and RaycastHit (engine not rebuilt; queries and trigger messages use the enabled colliders of active objects: rays meet the shapes, overlaps and triggers use their bounds; nothing collides).
 using System.Collections.Generic;
 
 namespace UnityEngine
