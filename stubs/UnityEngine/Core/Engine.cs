@@ -69,6 +69,7 @@ namespace UnityEngine
 			Input.Reset();
 			Screen.Reset();
 			Resources.Reset();
+			ComponentsState.Reset();
 			Application.Reset();
 			PlayerPrefs.Reload();
 			Log.Clear();
