@@ -150,7 +150,7 @@ public class AchievementEx : Achievement
             achievement_ex.short_name = _event_dbo.Name;
             achievement_ex.text_1 = _event_dbo.Description;
             achievement_ex.achievement_type = eAchievementType.AT_EVENT;
-            achievement_ex.game_mode = _event_dbo.survival ? eGameMode.GM_SURVIVAL : eGameMode.GM_ARCADE;
+            achievement_ex.game_mode = _event_dbo.survival ? eGameMode.GM_SURVIVE : eGameMode.GM_ARCADE;
             achievement_ex.participating = _event_dbo.Participate;
             // These assignments rely on both reward packages being created by their field
             // initialisers.

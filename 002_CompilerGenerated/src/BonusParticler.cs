@@ -158,7 +158,7 @@ public class BonusParticler : MonoBehaviour
   {
    // The magnet works only outside the bonus stage, while the player is alive with a positive
    // magnet radius, and once the bonus alpha is above 0.5 (at least 0.25 s after spawn).
-   if (globals.s_gameplay_type != eGameplayType.BONUS_STAGE && player_controller.s_instance.IsAlive() && PlayerSpecialWeapon.s_bonus_magnet_radius_sq > 0 && !(m_bonus_data[i].alpha <= 0.5f))
+   if (globals.s_gameplay_type != (int)eGameplayType.BONUS_STAGE && player_controller.s_instance.IsAlive() && PlayerSpecialWeapon.s_bonus_magnet_radius_sq > 0 && !(m_bonus_data[i].alpha <= 0.5f))
    {
     if (m_bonus_data[i].player == 0 && (player_controller.s_player_pos - m_bonus_data[i].position).sqrMagnitude < PlayerSpecialWeapon.s_bonus_magnet_radius_sq)
     {
@@ -175,7 +175,7 @@ public class BonusParticler : MonoBehaviour
      m_bonus_data[i].position = m_bonus_data[i].position + vector.normalized * 0.5f * m_bonus_data[i].magnet_speed.x * Time.deltaTime * Time.deltaTime;
     }
    }
-   if (globals.s_gameplay_type != eGameplayType.BONUS_STAGE)
+   if (globals.s_gameplay_type != (int)eGameplayType.BONUS_STAGE)
    {
     // Pick-up happens within 10 units (100 squared). In the bonus stage, distance is not checked,
     // so one bonus is collected per call.

@@ -59,7 +59,7 @@ public class GameplaySurvival : MonoBehaviour
 		// The multiplier is reset even when this mode is not active, so a value from an earlier
 		// survival run does not carry into other modes.
 		DamageManager.s_survival_health_mp = 1.0f;
-		if (globals.s_game_mode != globals.GameMode.Survival)
+		if (globals.s_game_mode != (int)eGameMode.GM_SURVIVE)
 		{
 			s_instance = null;
 			gameObject.SetActive(false);

@@ -20,9 +20,9 @@ public class GuiShopDailyRewards : GuiShopGeneric
 		{
 			for( int i = 0; i < m_items.Length; ++ i )
 			{
-				// Day index is the item's offset from PIT_daily_reward1, so the enum values must
+				// Day index is the item's offset from BIT_DAILY_REWARD_1, so the enum values must
 				// stay consecutive; e.g. reward3 gives day 2.
-				int current_day = ( (int)m_items[i].billing_item_type - (int)ePlayerInventoryItemType.PIT_daily_reward1 );
+				int current_day = ( (int)m_items[i].billing_item_type - (int)BillingItemType.BIT_DAILY_REWARD_1 );
 				if( current_day == PlayerInventory.s_daily_reward_day )
 					m_selected_item = m_items[i];
 

@@ -19,7 +19,7 @@ public class ObjectActivationFilter : MonoBehaviour
         ObjectActivationFilterType.Version_Lite, ObjectActivationFilterType.Version_Full, ObjectActivationFilterType.Version_Freemium_IAP,
         ObjectActivationFilterType.Platform_iOS,
         ObjectActivationFilterType.Platform_Android, ObjectActivationFilterType.Platform_Mac, ObjectActivationFilterType.Platform_PC, ObjectActivationFilterType.Platform_Standalone,
-        ObjectActivationFilterType.Market_Soco, ObjectActivationFilterType.Market_Google,
+        ObjectActivationFilterType.Market_Rennetix, ObjectActivationFilterType.Market_Google,
     };
 
     /// <summary>

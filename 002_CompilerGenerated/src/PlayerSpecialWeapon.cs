@@ -304,10 +304,10 @@ public class PlayerSpecialWeapon : MonoBehaviour
 					SetUpgradeEventHack(-1);
 					return null;
 				}
-				int _first_flag = (int)EventFlag.EF_MAIN_CANNON_0;
-				int _last_flag = (int)EventFlag.EF_MAIN_CANNON_5;
+				int _first_flag = (int)EventFlag.EF_UPGRADE_1;
+				int _last_flag = (int)EventFlag.EF_UPGRADE_6;
 				
-				// Relies on EF_MAIN_CANNON_0..5 being consecutive in EventFlag. The lowest set
+				// Relies on EF_UPGRADE_1..6 being consecutive in EventFlag. The lowest set
 				// flag wins, and tiers beyond upgrade_info are ignored.
 				for (int _flag = _first_flag; _flag <= _last_flag; _flag++)
 				{
@@ -326,8 +326,8 @@ public class PlayerSpecialWeapon : MonoBehaviour
 					SetUpgradeEventHack(-1);
 					return null;
 				}
-				int _first_flag  = (int)EventFlag.EF_SIDE_PLANES_0;
-				int _last_flag = (int)EventFlag.EF_SIDE_PLANES_4;
+				int _first_flag  = (int)EventFlag.EF_SIDE_PLANES_1;
+				int _last_flag = (int)EventFlag.EF_SIDE_PLANES_5;
 				
 				for (int _flag = _first_flag; _flag <= _last_flag; _flag++)
 				{

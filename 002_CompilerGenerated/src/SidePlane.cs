@@ -36,12 +36,12 @@ public class SidePlane : MonoBehaviour
 		m_explosion = ExplosionBase.CreatePrefabInstance(m_explosion);
 		if ((bool)weapon_1)
 		{
-			weapon_1.SetSideWeapon(_side_weapon: true);
+			weapon_1.SetSideWeapon(_is_side_weapon: true);
 			weapon_1.InitWeapon();
 		}
 		if ((bool)weapon_2)
 		{
-			weapon_2.SetSideWeapon(_side_weapon: true);
+			weapon_2.SetSideWeapon(_is_side_weapon: true);
 			weapon_2.InitWeapon();
 		}
 	}

@@ -55,8 +55,8 @@ public class Trigger : MonoBehaviour
     {
         int ret;
         // Survival and arcade each need their flag; any other game mode always passes.
-        if (globals.s_game_mode == GAME_MODE.GM_SURVIVAL && !survival) ret = 0;
-        else if (globals.s_game_mode == GAME_MODE.GM_ARCADE && !arcade) ret = 0;
+        if (globals.s_game_mode == (int)eGameMode.GM_SURVIVE && !survival) ret = 0;
+        else if (globals.s_game_mode == (int)eGameMode.GM_ARCADE && !arcade) ret = 0;
         else ret = 1;
         return ret != 0;
     }

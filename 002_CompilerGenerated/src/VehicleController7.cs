@@ -39,7 +39,7 @@ private float m_vehicle_speed;
     }
     public virtual void UpdateGameType() {
         // Any other plane index switches the whole vehicle object off.
-        if (player_controller.s_plane_model_ix == s_vehicle_plane_ix) { globals.s_gameplay_type = globals.GameType.LAND; } else { this.gameObject.SetActiveRecursively(false); }
+        if (player_controller.s_plane_model_ix == s_vehicle_plane_ix) { globals.s_gameplay_type = (int)eGameplayType.LAND; } else { this.gameObject.SetActiveRecursively(false); }
     }
     public virtual void LateUpdate() {
         if (Time.timeScale != 0) {

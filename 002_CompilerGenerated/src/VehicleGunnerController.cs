@@ -77,12 +77,12 @@ public class VehicleGunnerController : MonoBehaviour {
     /// </summary>
     public virtual void TailGunnerActivate(bool _activate) {
         if (_activate) {
-            globals.s_gameplay_type = globals.GameType.TAIL_GUNNER;
+            globals.s_gameplay_type = (int)eGameplayType.TAIL_GUNNER;
             player_controller.s_instance.ActivatePlaneModel(false);
             canon_trans.SendMessage("OnEnableShooting");
             canon2_trans.SendMessage("OnDisableShooting");
         } else {
-            globals.s_gameplay_type = globals.GameType.FLIGHT;
+            globals.s_gameplay_type = (int)eGameplayType.FLIGHT;
             player_controller.s_instance.ActivatePlaneModel(true);
             canon_trans.SendMessage("OnDisableShooting");
             canon2_trans.SendMessage("OnDisableShooting");
@@ -93,7 +93,7 @@ public class VehicleGunnerController : MonoBehaviour {
         // Toggle mode starts inactive and is switched on and off with the right mouse button.
         if (toggle) return;
         if (player_controller.s_plane_model_ix == s_tail_gunner_plane_ix) {
-            globals.s_gameplay_type = globals.GameType.TAIL_GUNNER;
+            globals.s_gameplay_type = (int)eGameplayType.TAIL_GUNNER;
             s_plane_visible = plane_visible;
         } else { gameObject.SetActive(false); }
     }

@@ -208,7 +208,7 @@ public class bullet : MonoBehaviour {
 			{
 				Vector3 brg_vec;
 				
-				if(globals.s_gameplay_type == globals.eGameplayType.GT_Tag)
+				if(globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER)
 				{
 					bool local_player = player_controller.GetPlayer(sender_trans).IsLocalPlayer();
 					

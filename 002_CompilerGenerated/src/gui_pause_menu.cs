@@ -123,7 +123,7 @@ public class gui_pause_menu : MonoBehaviour
 		
 		float alpha = 0;
 		
-		if (player_controller.s_controlls_type == (int)ControlType.ControlType_ICADE)
+		if (player_controller.s_controlls_type == (int)eControllsType.CTRL_ICADE)
 		    iCadeBinding.updateState();
 		
 		if (m_level_loaded_screen)

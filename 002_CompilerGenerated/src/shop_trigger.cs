@@ -87,7 +87,7 @@ public class shop_trigger : MonoBehaviour
 					GameplaySurvival.s_instance.SetSpawningEnabled(true);
 				
 				// tutorial
-				if (globals.s_gameplay_type == (int) GameplayType.T_TUTORIAL)
+				if (globals.s_gameplay_type == (int) eGameplayType.TUTORIAL)
 					OnPlayerTriggerEnter();	
 			}
 		}	
