@@ -1,0 +1,46 @@
+using System;
+
+/// <summary>
+/// Pages of the main menu. GMP_NONE (0) is the default of a page field. The GMP_SPECIAL_* values
+/// are commands to GuiMainMenu.ActivateMenuPage, not pages. Only names are stored (GuiDebugPage
+/// parses them), so the order follows the menu: main, maps, results, shops, events, other screens.
+/// </summary>
+[Serializable]
+public enum eGuiMenuPageType
+{
+	GMP_NONE,
+	GMP_MAIN_MENU,
+	GMP_ARCADE_MAP,
+	GMP_ARCADE_OBJECTIVES,
+	GMP_ARCADE_VICTORY,
+	GMP_GAME_OVER,
+	GMP_LEVEL_LOCKED,
+	GMP_SURVIVAL_MAP,
+	GMP_SURVIVAL_OBJECTIVES,
+	GMP_SURVIVAL_VICTORY,
+	GMP_PLANE_SELECTION,
+	GMP_SHOP_WEAPONS,
+	GMP_SHOP_COINS,
+	GMP_SHOP_GEMS,
+	GMP_SHOP_ENERGY,
+	GMP_SHOP_NOT_ENOUGH_COINS,
+	GMP_SHOP_NOT_ENOUGH_GEMS,
+	GMP_SHOP_DAILY_REWARD,
+	GMP_SHOP_EVENT_POINTS,
+	GMP_SHOP_EVENT_PLAYER_CONTACT,
+	GMP_SHOP_EVENT_CONTACT_APPROVED,
+	GMP_EVENTS,
+	GMP_EVENT_DETAILS,
+	GMP_EVENT_REWARD,
+	GMP_EVENT_VICTORY,
+	GMP_FRIENDS,
+	GMP_SETTINGS,
+	GMP_LANGUAGE_SELECTION,
+	GMP_RANK_LEVEL_UP,
+	GMP_EXIT_GAME,
+	GMP_SPECIAL_BACK,
+	GMP_SPECIAL_NEXT,
+	GMP_SPECIAL_BUY_ITEM,
+	GMP_SPECIAL_LOAD_MISSION,
+	GMP_SPECIAL_REDEEM_CODE
+}
