@@ -495,7 +495,7 @@ public class GuiEvents : MonoBehaviour
 		}
 		else
 		{
-			GuiMissionItem _mission_item = GuiMainMenu.s_instance.GetMissionItem(MissionId.MI_ILL02);
+			GuiMissionItem _mission_item = GuiMainMenu.s_instance.GetMissionItem((int)MissionId.SURVIVAL_JAPAN_1);
 			if(_mission_item)
 				_mission_item.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		}
