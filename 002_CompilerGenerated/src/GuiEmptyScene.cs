@@ -65,8 +65,12 @@ public class GuiEmptyScene : MonoBehaviour
 			Application.LoadLevel(m_level_ix);
 		else
 			Application.LoadLevel(m_level_name);
-		// Keeps covering the screen until the level has replaced the empty scene.
+		// Keeps covering the screen until the level has replaced the empty scene; a level without
+		// globals ends the load here.
+		for (int i = 0; i < 10 && Application.isLoadingLevel; i++)
+			yield return null;
 		yield return null;
+		globals.LevelLoaded();
 		Destroy(gameObject);
 	}
 

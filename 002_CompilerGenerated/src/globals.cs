@@ -200,16 +200,15 @@ public class globals : MonoBehaviour
 	#region level loading
 
 	/// <summary>
-	/// Called by whatever wakes first in a newly loaded level. Only the first call after a load
-	/// measures the load.
+	/// Called by whatever wakes first in a newly loaded level (the loaders call it too, for a scene
+	/// without globals); only the first call after a load does anything.
 	/// </summary>
 	public static void LevelLoaded()
 	{
-		if (s_inside_loading_level)
-		{
-			s_inside_loading_level = false;
-			s_level_loading_time = Time.realtimeSinceStartup - s_level_loading_time;
-		}
+		if (!s_inside_loading_level)
+			return;
+		s_inside_loading_level = false;
+		s_level_loading_time = Time.realtimeSinceStartup - s_level_loading_time;
 		s_level_init_time = Time.realtimeSinceStartup;
 		s_inside_mission_victory = false;
 		s_game_time_scale = 1.0f;

@@ -54,7 +54,8 @@ public class gui_loading_main_menu : MonoBehaviour
 		Missions.LoadMainMenu(false);
 		while (Application.isLoadingLevel || Application.loadedLevelName != Missions.s_main_menu_scene_name)
 			yield return null;
-		// The menu woke with its globals; the players are placed at it.
+		// The menu woke with its globals, which ended the load; the players are placed at it.
+		globals.LevelLoaded();
 		yield return null;
 
 		if (GlobalPlayerData.s_instance == null)

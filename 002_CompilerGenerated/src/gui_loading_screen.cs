@@ -38,6 +38,7 @@ public class gui_loading_screen : MonoBehaviour
 		s_music_go = null;
 		if (music)
 		{
+			music.transform.parent = null;
 			DontDestroyOnLoad(music);
 			s_music_go = music;
 			AudioSource music_audio = music.audio;
