@@ -136,10 +136,12 @@ public class globals : MonoBehaviour
 	private static bool s_inside_mission_victory;
 	private List<ActiveEnemyInfo> m_enemies = new List<ActiveEnemyInfo>();
 	private int m_enemies_frame = -1;
+	private bool m_measure_init = false;
 
 	public virtual void Awake()
 	{
 		s_instance = this;
+		m_measure_init = s_inside_loading_level;
 		LevelLoaded();
 
 		s_plane_fall_down_freq = plane_fall_down_freq;
@@ -173,7 +175,8 @@ public class globals : MonoBehaviour
 			if (player_controller.s_instance_player_2 && player_controller.s_instance_player_2.gameObject.activeInHierarchy)
 				player_controller.s_instance_player_2.StartInitPlayer();
 		}
-		s_level_init_time = Time.realtimeSinceStartup - s_level_init_time;
+		if (m_measure_init)
+			s_level_init_time = Time.realtimeSinceStartup - s_level_init_time;
 
 		if (Missions.IsMainMenuLoaded())
 		{
