@@ -1,0 +1,115 @@
+// Stand-in for NGUI's UIKeyNavigation (UI plug-in; not rebuilt): moves the key/pad selection between UI objects, as the game drives it.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIKeyNavigation : MonoBehaviour
+{
+	static readonly List<UIKeyNavigation> s_list = new List<UIKeyNavigation>();
+
+	// Selected when it is enabled and nothing else is.
+	public bool startsSelected;
+	// Explicit neighbours; where none is set the nearest navigable object in that direction is taken.
+	public GameObject onUp;
+	public GameObject onDown;
+	public GameObject onLeft;
+	public GameObject onRight;
+
+	protected virtual void OnEnable()
+	{
+		s_list.Add(this);
+		if (startsSelected && (UICamera.selectedObjectLanvora == null || !UICamera.selectedObjectLanvora.activeInHierarchy))
+		{
+			UICamera.selectedObjectLanvora = gameObject;
+		}
+	}
+
+	protected virtual void OnDisable()
+	{
+		s_list.Remove(this);
+	}
+
+	// The game's own message: select this object.
+	public void OnSelectLanvora()
+	{
+		UICamera.selectedObjectLanvora = gameObject;
+	}
+
+	// The game's own addition: an arrow key (or pad direction) moves the selection from the
+	// selected object; with nothing selected the first navigable object that starts selected (or
+	// else the first one) is.
+	public static void NavigationKeyDown(KeyCode key)
+	{
+		GameObject selected = UICamera.selectedObjectLanvora;
+		UIKeyNavigation from = selected != null && selected.activeInHierarchy ? selected.GetComponent<UIKeyNavigation>() : null;
+		if (from == null)
+		{
+			UIKeyNavigation first = null;
+			foreach (UIKeyNavigation nav in s_list)
+			{
+				if (nav.IsNavigable() && (first == null || (nav.startsSelected && !first.startsSelected)))
+				{
+					first = nav;
+				}
+			}
+			if (first != null)
+			{
+				UICamera.selectedObjectLanvora = first.gameObject;
+			}
+			return;
+		}
+		GameObject target = from.GetTarget(key);
+		if (target != null)
+		{
+			UICamera.selectedObjectLanvora = target;
+		}
+	}
+
+	bool IsNavigable()
+	{
+		return enabled && gameObject.activeInHierarchy;
+	}
+
+	GameObject GetTarget(KeyCode key)
+	{
+		Vector3 dir;
+		GameObject link;
+		switch (key)
+		{
+			case KeyCode.UpArrow: dir = Vector3.up; link = onUp; break;
+			case KeyCode.DownArrow: dir = Vector3.down; link = onDown; break;
+			case KeyCode.LeftArrow: dir = Vector3.left; link = onLeft; break;
+			case KeyCode.RightArrow: dir = Vector3.right; link = onRight; break;
+			default: return null;
+		}
+		if (link != null && link.activeInHierarchy)
+		{
+			return link;
+		}
+		// The nearest other navigable object lying in that direction (within 45 degrees of it), by
+		// world position.
+		Vector3 from = transform.position;
+		UIKeyNavigation best = null;
+		float best_dist = float.MaxValue;
+		foreach (UIKeyNavigation nav in s_list)
+		{
+			if (nav == this || !nav.IsNavigable())
+			{
+				continue;
+			}
+			Vector3 delta = nav.transform.position - from;
+			delta.z = 0f;
+			float along = Vector3.Dot(delta, dir);
+			if (along <= 0f || along < delta.magnitude * 0.7071f)
+			{
+				continue;
+			}
+			float dist = delta.sqrMagnitude;
+			if (dist < best_dist)
+			{
+				best_dist = dist;
+				best = nav;
+			}
+		}
+		return best != null ? best.gameObject : null;
+	}
+}

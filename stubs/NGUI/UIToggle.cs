@@ -1,0 +1,109 @@
+// Stand-in for NGUI's UIToggle (UI plug-in; not rebuilt): a checkbox / radio button keeping its value.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour
+{
+	public static UIToggle current;
+	static readonly List<UIToggle> s_list = new List<UIToggle>();
+
+	// Toggles sharing a non-zero group act as radio buttons: one on at a time.
+	public int group;
+	public bool startsActive;
+	public bool optionCanBeNone;
+	// Shown (alpha 1) while the toggle is on, hidden (alpha 0) while off.
+	public UIWidget activeSprite;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	bool m_is_active;
+	bool m_started;
+
+	// Before the toggle has started the value only sets its starting state.
+	public bool value
+	{
+		get
+		{
+			return m_started ? m_is_active : startsActive;
+		}
+		set
+		{
+			if (!m_started)
+			{
+				startsActive = value;
+			}
+			else if (group == 0 || value || optionCanBeNone || !m_is_active)
+			{
+				Set(value, true);
+			}
+		}
+	}
+
+	// The game's own addition: switch this toggle on (sent as a message too).
+	public void OnToggleSetTrue()
+	{
+		value = true;
+	}
+
+	protected virtual void OnEnable()
+	{
+		s_list.Add(this);
+	}
+
+	protected virtual void OnDisable()
+	{
+		s_list.Remove(this);
+	}
+
+	protected virtual void Start()
+	{
+		if (!m_started)
+		{
+			m_started = true;
+			m_is_active = !startsActive;
+			Set(startsActive, false);
+		}
+	}
+
+	protected virtual void OnClick()
+	{
+		if (enabled)
+		{
+			value = !value;
+		}
+	}
+
+	void Set(bool state, bool notify)
+	{
+		if (m_is_active == state)
+		{
+			return;
+		}
+		if (state && group != 0)
+		{
+			foreach (UIToggle other in s_list.ToArray())
+			{
+				if (other != this && other.group == group && other.m_is_active)
+				{
+					other.Set(false, true);
+				}
+			}
+		}
+		m_is_active = state;
+		if (activeSprite != null)
+		{
+			activeSprite.alpha = state ? 1f : 0f;
+		}
+		if (notify && current == null)
+		{
+			current = this;
+			try
+			{
+				EventDelegate.Execute(onChange);
+			}
+			finally
+			{
+				current = null;
+			}
+		}
+	}
+}
