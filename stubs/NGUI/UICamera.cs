@@ -96,7 +96,7 @@ public class UICamera : MonoBehaviour
 				continue;
 			}
 			RaycastHit hit;
-			if (Physics.Raycast(cam.ScreenPointToRay(inPos), out hit, Mathf.Infinity, cam.cullingMask & ui.eventReceiverMask.value))
+			if (Physics.Raycast(cam.ScreenPointToRay(inPos), out hit, float.PositiveInfinity, cam.cullingMask & ui.eventReceiverMask.value))
 			{
 				lastHit = hit;
 				s_current_camera = cam;

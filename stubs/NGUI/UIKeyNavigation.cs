@@ -75,10 +75,10 @@ public class UIKeyNavigation : MonoBehaviour
 		GameObject link;
 		switch (key)
 		{
-			case KeyCode.UpArrow: dir = Vector3.up; link = onUp; break;
-			case KeyCode.DownArrow: dir = Vector3.down; link = onDown; break;
-			case KeyCode.LeftArrow: dir = Vector3.left; link = onLeft; break;
-			case KeyCode.RightArrow: dir = Vector3.right; link = onRight; break;
+			case KeyCode.UpArrow: dir = new Vector3(0f, 1f, 0f); link = onUp; break;
+			case KeyCode.DownArrow: dir = new Vector3(0f, -1f, 0f); link = onDown; break;
+			case KeyCode.LeftArrow: dir = new Vector3(-1f, 0f, 0f); link = onLeft; break;
+			case KeyCode.RightArrow: dir = new Vector3(1f, 0f, 0f); link = onRight; break;
 			default: return null;
 		}
 		if (link != null && link.activeInHierarchy)

@@ -16,18 +16,18 @@ public class UIToggle : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool m_is_active;
-	bool m_started;
+	bool m_toggle_started;
 
 	// Before the toggle has started the value only sets its starting state.
 	public bool value
 	{
 		get
 		{
-			return m_started ? m_is_active : startsActive;
+			return m_toggle_started ? m_is_active : startsActive;
 		}
 		set
 		{
-			if (!m_started)
+			if (!m_toggle_started)
 			{
 				startsActive = value;
 			}
@@ -56,9 +56,9 @@ public class UIToggle : MonoBehaviour
 
 	protected virtual void Start()
 	{
-		if (!m_started)
+		if (!m_toggle_started)
 		{
-			m_started = true;
+			m_toggle_started = true;
 			m_is_active = !startsActive;
 			Set(startsActive, false);
 		}

@@ -30,7 +30,9 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool m_started;
+	const float k_pi = (float)System.Math.PI;
+
+	bool m_tween_started;
 	float m_start_time;
 	float m_factor;
 	// +1: playing forward, -1: playing in reverse.
@@ -53,9 +55,9 @@ public abstract class UITweener : MonoBehaviour
 	{
 		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
 		float time = ignoreTimeScale ? RealTime.time : Time.time;
-		if (!m_started)
+		if (!m_tween_started)
 		{
-			m_started = true;
+			m_tween_started = true;
 			m_start_time = time + delay;
 		}
 		if (time < m_start_time)
@@ -112,13 +114,13 @@ public abstract class UITweener : MonoBehaviour
 		switch (method)
 		{
 			case Method.EaseIn:
-				t = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - t));
+				t = 1f - Mathf.Sin(0.5f * k_pi * (1f - t));
 				break;
 			case Method.EaseOut:
-				t = Mathf.Sin(0.5f * Mathf.PI * t);
+				t = Mathf.Sin(0.5f * k_pi * t);
 				break;
 			case Method.EaseInOut:
-				t = t - Mathf.Sin(t * 2f * Mathf.PI) / (2f * Mathf.PI);
+				t = t - Mathf.Sin(t * 2f * k_pi) / (2f * k_pi);
 				break;
 		}
 		OnUpdate(t, isFinished);
@@ -146,7 +148,7 @@ public abstract class UITweener : MonoBehaviour
 	// Back to the start of the current direction (the delay counts again).
 	public void ResetToBeginning()
 	{
-		m_started = false;
+		m_tween_started = false;
 		m_factor = m_direction < 0f ? 1f : 0f;
 		Sample(m_factor, false);
 	}
