@@ -6,7 +6,6 @@ public class UIKeyNavigation : MonoBehaviour
 {
 	static readonly List<UIKeyNavigation> s_list = new List<UIKeyNavigation>();
 
-	// Selected when it is enabled and nothing else is.
 	public bool startsSelected;
 	// Explicit neighbours; where none is set the nearest navigable object in that direction is taken.
 	public GameObject onUp;
@@ -14,9 +13,21 @@ public class UIKeyNavigation : MonoBehaviour
 	public GameObject onLeft;
 	public GameObject onRight;
 
+	bool m_nav_started;
+
 	protected virtual void OnEnable()
 	{
 		s_list.Add(this);
+		if (m_nav_started)
+		{
+			Start();
+		}
+	}
+
+	// Selected at its start (and when enabled again) if it starts selected and nothing else is.
+	protected virtual void Start()
+	{
+		m_nav_started = true;
 		if (startsSelected && (UICamera.selectedObjectLanvora == null || !UICamera.selectedObjectLanvora.activeInHierarchy))
 		{
 			UICamera.selectedObjectLanvora = gameObject;
