@@ -2,10 +2,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	// Copied with its widget (Instantiate); a code callback is not.
 	public MonoBehaviour target;
 	public string methodName;
 	Callback m_callback;
