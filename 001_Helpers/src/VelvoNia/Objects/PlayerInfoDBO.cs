@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace VelvoNia.Objects
+{
+	/// <summary>
+	/// What the game shows of another player: the name and, once loaded, the photo.
+	/// </summary>
+	public class PlayerInfoDBO
+	{
+		public string ID { get; set; }
+		public string Name { get; set; }
+		public Texture Photo { get; set; }
+	}
+}
