@@ -1,0 +1,80 @@
+using UnityEngine;
+using VelvoNia.Helpers;
+using VelvoNia.Objects;
+using VelvoNia.Wrappers;
+
+namespace VelvoNia
+{
+	/// <summary>
+	/// The framework's shared state: the game's version, the two-player switch, the signed-in
+	/// player's record and the platform's social UI (both null while signed out).
+	/// </summary>
+	public static class GlobalEx
+	{
+		public const string FrameworkObjectName = "_VelvoNia";
+
+		public static string gameVersion = "1.9.11";
+
+		public static bool s_coop = false;
+
+		/// <summary>
+		/// The signed-in player, or null while signed out.
+		/// </summary>
+		public static PlayerDBO player = null;
+
+		/// <summary>
+		/// The platform's achievements and leaderboards UI, or null while signed out.
+		/// </summary>
+		public static SocialWrapper socialWrapper = null;
+
+		/// <summary>
+		/// The account that cloud values and scores go to: the signed-in player's, or while signed
+		/// out this device's own one.
+		/// </summary>
+		public static string AccountId
+		{
+			get
+			{
+				string signed_in = GameServer.SignedInPlayerId;
+				return string.IsNullOrEmpty( signed_in ) ? "device:" + PlatformUtils.GetDeviceID() : signed_in;
+			}
+		}
+
+		public static bool HasFacebook()
+		{
+			return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+		}
+
+		public static bool HasGameCenter()
+		{
+			return Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer;
+		}
+
+		/// <summary>
+		/// The object that the game's first scene holds for the framework (kept across levels):
+		/// the connection checker, the social and events managers. Made once; later calls return it.
+		/// </summary>
+		public static GameObject CreateFrameworkObject()
+		{
+			GameObject framework = GameObject.Find( FrameworkObjectName );
+			if( framework == null )
+			{
+				framework = new GameObject( FrameworkObjectName );
+				Object.DontDestroyOnLoad( framework );
+			}
+			if( framework.GetComponent<ConnectionChecker>() == null )
+			{
+				framework.AddComponent<ConnectionChecker>();
+			}
+			if( framework.GetComponent<SocialEx>() == null )
+			{
+				framework.AddComponent<SocialEx>();
+			}
+			if( framework.GetComponent<EventManager>() == null )
+			{
+				framework.AddComponent<EventManager>();
+			}
+			return framework;
+		}
+	}
+}

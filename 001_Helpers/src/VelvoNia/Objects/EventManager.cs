@@ -1,0 +1,301 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using VelvoNia.Helpers;
+
+namespace VelvoNia.Objects
+{
+	/// <summary>
+	/// The events that the server offers, with this player's state of each (seen, played). The
+	/// list is downloaded when the manager starts, when the account changes, and after a lost
+	/// connection comes back once the last download is an hour old; EventsReloaded tells whether it
+	/// changed. Whether an event is running by its dates is left to the screens that show it.
+	/// Lives on the framework object (GlobalEx.CreateFrameworkObject).
+	/// </summary>
+	public class EventManager : MonoBehaviour
+	{
+		private static EventManager s_instance = null;
+
+		public static EventManager Instance
+		{
+			get { return s_instance; }
+		}
+
+		/// <summary>
+		/// Raised after each download; true when the list or an event in it changed.
+		/// </summary>
+		public static event Action<bool> EventsReloaded;
+
+		/// <summary>
+		/// The events the server marks as running.
+		/// </summary>
+		public static List<EventDBO> EventsToShow = new List<EventDBO>();
+
+		/// <summary>
+		/// Events the server no longer runs that this player took part in: their final ranks are
+		/// still to be looked at.
+		/// </summary>
+		public static List<EventDBO> old_list = new List<EventDBO>();
+
+		public static DateTime m_last_download_date = DateTime.MinValue;
+
+		/// <summary>
+		/// Tester switch: download only the events the server marks as running.
+		/// </summary>
+		public static bool s_tester_load_only_active_events = false;
+
+		private static readonly TimeSpan s_reload_after = TimeSpan.FromHours( 1 );
+
+		public bool EventsPrepared = false;
+
+		private List<EventDBO> m_events = new List<EventDBO>();
+
+		public static void SetTesterLoadOnlyActiveEvents( bool _only_active )
+		{
+			s_tester_load_only_active_events = _only_active;
+		}
+
+		/// <summary>
+		/// Asks the server for every event, with this player's state of each.
+		/// </summary>
+		public static void GetAllEvents( Action<List<EventDBO>> _callback )
+		{
+			List<EventDBO> events = LoadFromServer();
+			if( _callback != null )
+			{
+				_callback( events );
+			}
+		}
+
+		/// <summary>
+		/// An event's name in the device's language. A name may be plain text, or a JSON object of
+		/// texts by language (the language's name such as "English", or its two-letter code); the
+		/// English one, then the first one, stands in for a missing language.
+		/// </summary>
+		public static string GetLocalizedEventName( string _name )
+		{
+			return Localize( _name );
+		}
+
+		public static string GetLocalizedEventDescription( string _description )
+		{
+			return Localize( _description );
+		}
+
+		public virtual void Awake()
+		{
+			s_instance = this;
+		}
+
+		public virtual void Start()
+		{
+			ConnectionChecker.InternetReconnected += OnInternetReconnect;
+			DownloadEvents();
+		}
+
+		public virtual void OnDestroy()
+		{
+			ConnectionChecker.InternetReconnected -= OnInternetReconnect;
+			if( s_instance == this )
+			{
+				s_instance = null;
+			}
+		}
+
+		public void OnInternetReconnect()
+		{
+			if( DateTime.UtcNow - m_last_download_date >= s_reload_after )
+			{
+				DownloadEvents();
+			}
+		}
+
+		public void DownloadEvents()
+		{
+			List<EventDBO> events = LoadFromServer();
+			bool changed = !SameEvents( m_events, events );
+			m_events = events;
+
+			List<EventDBO> to_show = new List<EventDBO>();
+			List<EventDBO> old = new List<EventDBO>();
+			foreach( EventDBO item in events )
+			{
+				if( item.Active )
+				{
+					to_show.Add( item );
+				}
+				else if( item.Participate )
+				{
+					old.Add( item );
+				}
+			}
+			EventsToShow = to_show;
+			old_list = old;
+			m_last_download_date = DateTime.UtcNow;
+			EventsPrepared = true;
+			Logger.LogInfo( "EventManager: " + events.Count + " events, " + to_show.Count + " running, " + old.Count + " ended" + ( changed ? ", changed" : string.Empty ) );
+
+			if( EventsReloaded != null )
+			{
+				EventsReloaded( changed );
+			}
+		}
+
+		public EventDBO GetEvent( string _event_id )
+		{
+			foreach( EventDBO item in m_events )
+			{
+				if( item.ID == _event_id )
+				{
+					return item;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Asks the event's leaderboard which place the score takes there; the answer comes on a
+		/// later frame.
+		/// </summary>
+		public void GetScorePosition( int _score, string _event_id, Action<int> _callback )
+		{
+			StartCoroutine( GetScorePositionCR( _score, _event_id, _callback ) );
+		}
+
+		private IEnumerator GetScorePositionCR( int _score, string _event_id, Action<int> _callback )
+		{
+			yield return null;
+			int position = GameServer.GetScorePosition( _event_id, _score );
+			if( _callback != null )
+			{
+				_callback( position );
+			}
+		}
+
+		public void SetEventAsPlayed( string _event_id )
+		{
+			GameServer.SetEventPlayed( GlobalEx.AccountId, _event_id );
+			EventDBO item = GetEvent( _event_id );
+			if( item != null )
+			{
+				item.played = true;
+				item.Participate = true;
+				item.IsNew = false;
+			}
+		}
+
+		public void SetEventAsOld( string _event_id )
+		{
+			GameServer.SetEventSeen( GlobalEx.AccountId, _event_id );
+			EventDBO item = GetEvent( _event_id );
+			if( item != null )
+			{
+				item.IsNew = false;
+			}
+		}
+
+		private static List<EventDBO> LoadFromServer()
+		{
+			string account = GlobalEx.AccountId;
+			List<EventDBO> events = new List<EventDBO>();
+			foreach( GameServer.EventRecord record in GameServer.GetEvents( s_tester_load_only_active_events ) )
+			{
+				GameServer.EventState state = GameServer.GetEventState( account, record.ID );
+				EventDBO item = new EventDBO();
+				item.ID = record.ID;
+				item.Name = record.Name;
+				item.Description = record.Description;
+				item.MinVersion = record.MinVersion;
+				item.Airplane = record.Airplane;
+				item.Weapon = record.Weapon;
+				item.Enemy = record.Enemy;
+				item.Flags = record.Flags;
+				item.Goals = record.Goals;
+				item.Missions = record.Missions;
+				item.Prizes = record.Prizes;
+				item.Settings = record.Settings;
+				item.Active = record.Active;
+				item.survival = record.Survival;
+				item.ValidFrom = record.ValidFrom;
+				item.ValidTo = record.ValidTo;
+				item.IsNew = !state.Seen;
+				item.played = state.Played;
+				item.Participate = state.Played;
+				events.Add( item );
+			}
+			return events;
+		}
+
+		private static bool SameEvents( List<EventDBO> _a, List<EventDBO> _b )
+		{
+			if( _a.Count != _b.Count )
+			{
+				return false;
+			}
+			for( int i = 0; i < _a.Count; i++ )
+			{
+				EventDBO x = _a[i];
+				EventDBO y = _b[i];
+				if( x.ID != y.ID || x.Name != y.Name || x.Description != y.Description || x.MinVersion != y.MinVersion ||
+					x.Airplane != y.Airplane || x.Weapon != y.Weapon || x.Enemy != y.Enemy || x.Flags != y.Flags ||
+					x.Goals != y.Goals || x.Missions != y.Missions || x.Prizes != y.Prizes || x.Settings != y.Settings ||
+					x.Active != y.Active || x.survival != y.survival || x.ValidFrom != y.ValidFrom || x.ValidTo != y.ValidTo )
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static string Localize( string _text )
+		{
+			Dictionary<string, object> texts = LanvoraJSON.dictionaryFromJson( _text );
+			if( texts == null || texts.Count == 0 )
+			{
+				return _text;
+			}
+			string language = Application.systemLanguage.ToString();
+			string[] wanted = { language, LanguageCode( language ), "English", "en" };
+			foreach( string key in wanted )
+			{
+				object value;
+				if( key != null && texts.TryGetValue( key, out value ) && value != null )
+				{
+					return value.ToString();
+				}
+			}
+			foreach( object value in texts.Values )
+			{
+				if( value != null )
+				{
+					return value.ToString();
+				}
+			}
+			return _text;
+		}
+
+		private static string LanguageCode( string _language )
+		{
+			switch( _language )
+			{
+				case "English": return "en";
+				case "German": return "de";
+				case "French": return "fr";
+				case "Spanish": return "es";
+				case "Italian": return "it";
+				case "Portuguese": return "pt";
+				case "Russian": return "ru";
+				case "Chinese": return "zh";
+				case "Japanese": return "ja";
+				case "Korean": return "ko";
+				case "Polish": return "pl";
+				case "Czech": return "cs";
+				case "Slovak": return "sk";
+				case "Turkish": return "tr";
+				case "Dutch": return "nl";
+				default: return null;
+			}
+		}
+	}
+}
