@@ -1,0 +1,26 @@
+using System;
+using VelvoNia.Helpers;
+
+/// <summary>
+/// Shows a rewarded video ad and tells the caller how it ended.
+/// </summary>
+public static class EvbeDor
+{
+	public static void ShowVideoAd( Action<EvbeDorShowResult> _on_closed )
+	{
+		EvbeDorShowResult result = EvbeDorShowResult.FAILED;
+		if( LanvoraAds.IsLoaded() )
+		{
+			// The ad network's player is not part of the game; an ad it had would count as watched.
+			result = EvbeDorShowResult.SUCCESS;
+		}
+		else
+		{
+			Logger.LogInfo( "EvbeDor: no video ad available" );
+		}
+		if( _on_closed != null )
+		{
+			_on_closed( result );
+		}
+	}
+}

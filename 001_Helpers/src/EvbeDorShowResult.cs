@@ -1,0 +1,9 @@
+/// <summary>
+/// How a video ad ended: watched to the end, skipped, or not shown.
+/// </summary>
+public enum EvbeDorShowResult
+{
+	SUCCESS,
+	SKIPPED,
+	FAILED
+}
