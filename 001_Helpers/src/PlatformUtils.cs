@@ -42,7 +42,6 @@ public static class PlatformUtils
 	private static float s_last_tap_time = -1000f;
 
 	private static bool s_secondary_touch_pad_visible = false;
-	private static bool s_screen_saver_enabled = true;
 	private static bool s_wide_gui = false;
 	private static float s_gui_offset_y = 0f;
 
@@ -113,13 +112,12 @@ public static class PlatformUtils
 		return id;
 	}
 
+	/// <summary>
+	/// Lets the device dim and sleep as it is set to, or keeps the screen on while playing.
+	/// </summary>
 	public static void EnableScreenSaver( bool _enable )
 	{
-		if( s_screen_saver_enabled != _enable )
-		{
-			s_screen_saver_enabled = _enable;
-			Debug.Log( "PlatformUtils: screen saver " + ( _enable ? "allowed" : "kept off" ) );
-		}
+		Screen.sleepTimeout = _enable ? SleepTimeout.SystemSetting : SleepTimeout.NeverSleep;
 	}
 
 	/// <summary>

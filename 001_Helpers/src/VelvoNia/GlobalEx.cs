@@ -13,7 +13,13 @@ namespace VelvoNia
 	{
 		public const string FrameworkObjectName = "_VelvoNia";
 
-		public static string gameVersion = "1.9.11";
+		/// <summary>
+		/// The game's version, as the app reports it.
+		/// </summary>
+		public static string gameVersion
+		{
+			get { return Application.version; }
+		}
 
 		public static bool s_coop = false;
 

@@ -15,7 +15,7 @@ namespace VelvoNia.Helpers
 
 		public static void LogException( Exception _exception )
 		{
-			Debug.LogError( _exception == null ? "null exception" : _exception.ToString() );
+			Debug.LogException( _exception );
 		}
 	}
 }
