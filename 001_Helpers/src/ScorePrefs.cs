@@ -67,7 +67,8 @@ public static class ScorePrefs
 	}
 
 	/// <summary>
-	/// Posts the scores changed since the last post to the current account's leaderboards.
+	/// Posts the scores changed since the last post to the current account's leaderboards (they
+	/// wait while the server cannot be reached).
 	/// </summary>
 	public static IEnumerator SaveItemsToDB()
 	{
@@ -78,7 +79,7 @@ public static class ScorePrefs
 
 	public static void PostChangedScores()
 	{
-		if( !s_table.HasChanges )
+		if( !s_table.HasChanges || !GlobalEx.IsServerReachable() )
 		{
 			return;
 		}

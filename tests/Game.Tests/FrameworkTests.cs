@@ -479,6 +479,46 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WithoutNetworkUploadsWaitAndNothingComesDown()
+		{
+			NetworkReachability old_reachability = StandInSettings.Reachability;
+			StandInSettings.Reachability = NetworkReachability.NotReachable;
+			try
+			{
+				GameServer.StoreEvent( new GameServer.EventRecord { ID = "ev1", Active = true } );
+				GameDataWrapper.SaveItem( "T", GameDataWrapper.CreateGameDataItem( "k", 5 ) );
+				GameDataWrapper.LoadItemsFromDevice();
+
+				CloudPrefsWrapper.SetInt( "player_coins", 10 );
+				CloudPrefsWrapper.SaveItemsOnDevice();
+				Assert.Empty( GameServer.GetCloudPrefs( GlobalEx.AccountId ) );
+
+				bool answered = false;
+				EventManager.GetAllEvents( list => answered = true );
+				Assert.False( answered );
+
+				RunCoroutine( GameDataWrapper.CheckVersionAndUpdateCR( true ) );
+				Assert.Null( GameDataWrapper.GetItem( "k" ) );
+
+				StartFramework();
+				Assert.False( EventManager.Instance.EventsPrepared );
+				Assert.False( SocialEx.Instance.PlayerDataPrepared );
+
+				StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+				Engine.Step();
+				Assert.True( SocialEx.Instance.PlayerDataPrepared );
+				Assert.Equal( "10", GameServer.GetCloudPrefs( GlobalEx.AccountId )["player_coins"] );
+				EventManager.Instance.OnInternetReconnect();
+				Assert.True( EventManager.Instance.EventsPrepared );
+				Assert.Single( EventManager.EventsToShow );
+			}
+			finally
+			{
+				StandInSettings.Reachability = old_reachability;
+			}
+		}
+
+		[Fact]
 		public void ServerTablesLiveInItsFile()
 		{
 			GameServer.PostScore( "a", "board", 10 );

@@ -46,6 +46,15 @@ namespace VelvoNia
 			}
 		}
 
+		/// <summary>
+		/// Whether the device has a network to reach the game's server. Without one, what goes to the
+		/// server waits and nothing new comes down.
+		/// </summary>
+		public static bool IsServerReachable()
+		{
+			return Application.internetReachability != NetworkReachability.NotReachable;
+		}
+
 		public static bool HasFacebook()
 		{
 			return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;

@@ -63,9 +63,11 @@ namespace VelvoNia
 
 		public virtual void Update()
 		{
+			bool reachable = GlobalEx.IsServerReachable();
 			string signed_in = GameServer.SignedInPlayerId;
 			string account = GlobalEx.AccountId;
-			if( account != m_account )
+			// The account's data comes down once the server can be reached.
+			if( account != m_account && reachable )
 			{
 				OnAccountChanged( account, !string.IsNullOrEmpty( signed_in ) );
 			}
@@ -79,14 +81,17 @@ namespace VelvoNia
 					PlayerPrefs.Save();
 					player.Saved = true;
 				}
-				if( !player.Uploaded )
+				if( !player.Uploaded && reachable )
 				{
 					GameServer.SavePlayer( player.ID, player.Name, player.XP );
 					player.Uploaded = true;
 				}
 			}
 
-			SendChallengeResults();
+			if( reachable )
+			{
+				SendChallengeResults();
+			}
 		}
 
 		/// <summary>

@@ -9,8 +9,8 @@ namespace VelvoNia.Objects
 	/// <summary>
 	/// The events that the server offers, with this player's state of each (seen, played). The
 	/// list is downloaded when the manager starts, when the account changes, and after a lost
-	/// connection comes back once the last download is an hour old; EventsReloaded tells whether it
-	/// changed. Whether an event is running by its dates is left to the screens that show it.
+	/// connection comes back once the last download is an hour old (or none succeeded);
+	/// EventsReloaded tells whether it changed. Whether an event is running by its dates is left to the screens that show it.
 	/// Lives on the framework object (GlobalEx.CreateFrameworkObject).
 	/// </summary>
 	public class EventManager : MonoBehaviour
@@ -51,6 +51,18 @@ namespace VelvoNia.Objects
 
 		private List<EventDBO> m_events = new List<EventDBO>();
 
+		/// <summary>
+		/// Seen and played marks not yet sent (the network was away).
+		/// </summary>
+		private class PendingState
+		{
+			public string account;
+			public string event_id;
+			public bool played;
+		}
+
+		private List<PendingState> m_pending_states = new List<PendingState>();
+
 		public static void SetTesterLoadOnlyActiveEvents( bool _only_active )
 		{
 			s_tester_load_only_active_events = _only_active;
@@ -61,6 +73,12 @@ namespace VelvoNia.Objects
 		/// </summary>
 		public static void GetAllEvents( Action<List<EventDBO>> _callback )
 		{
+			if( !GlobalEx.IsServerReachable() )
+			{
+				// The request fails: nothing comes back.
+				Logger.LogInfo( "EventManager: no network, no events" );
+				return;
+			}
 			List<EventDBO> events = LoadFromServer();
 			if( _callback != null )
 			{
@@ -103,9 +121,17 @@ namespace VelvoNia.Objects
 			}
 		}
 
+		public virtual void Update()
+		{
+			if( m_pending_states.Count > 0 )
+			{
+				SendPendingStates();
+			}
+		}
+
 		public void OnInternetReconnect()
 		{
-			if( DateTime.UtcNow - m_last_download_date >= s_reload_after )
+			if( !EventsPrepared || DateTime.UtcNow - m_last_download_date >= s_reload_after )
 			{
 				DownloadEvents();
 			}
@@ -113,6 +139,11 @@ namespace VelvoNia.Objects
 
 		public void DownloadEvents()
 		{
+			if( !GlobalEx.IsServerReachable() )
+			{
+				Logger.LogInfo( "EventManager: no network, the events wait" );
+				return;
+			}
 			List<EventDBO> events = LoadFromServer();
 			bool changed = !SameEvents( m_events, events );
 			m_events = events;
@@ -156,7 +187,7 @@ namespace VelvoNia.Objects
 
 		/// <summary>
 		/// Asks the event's leaderboard which place the score takes there; the answer comes on a
-		/// later frame.
+		/// later frame (after the network is back, when there is none).
 		/// </summary>
 		public void GetScorePosition( int _score, string _event_id, Action<int> _callback )
 		{
@@ -165,7 +196,12 @@ namespace VelvoNia.Objects
 
 		private IEnumerator GetScorePositionCR( int _score, string _event_id, Action<int> _callback )
 		{
-			yield return null;
+			// The request is answered on a later frame, once the server can be reached.
+			do
+			{
+				yield return null;
+			}
+			while( !GlobalEx.IsServerReachable() );
 			int position = GameServer.GetScorePosition( _event_id, _score );
 			if( _callback != null )
 			{
@@ -175,7 +211,8 @@ namespace VelvoNia.Objects
 
 		public void SetEventAsPlayed( string _event_id )
 		{
-			GameServer.SetEventPlayed( GlobalEx.AccountId, _event_id );
+			m_pending_states.Add( new PendingState { account = GlobalEx.AccountId, event_id = _event_id, played = true } );
+			SendPendingStates();
 			EventDBO item = GetEvent( _event_id );
 			if( item != null )
 			{
@@ -187,12 +224,33 @@ namespace VelvoNia.Objects
 
 		public void SetEventAsOld( string _event_id )
 		{
-			GameServer.SetEventSeen( GlobalEx.AccountId, _event_id );
+			m_pending_states.Add( new PendingState { account = GlobalEx.AccountId, event_id = _event_id, played = false } );
+			SendPendingStates();
 			EventDBO item = GetEvent( _event_id );
 			if( item != null )
 			{
 				item.IsNew = false;
 			}
+		}
+
+		private void SendPendingStates()
+		{
+			if( !GlobalEx.IsServerReachable() )
+			{
+				return;
+			}
+			foreach( PendingState state in m_pending_states )
+			{
+				if( state.played )
+				{
+					GameServer.SetEventPlayed( state.account, state.event_id );
+				}
+				else
+				{
+					GameServer.SetEventSeen( state.account, state.event_id );
+				}
+			}
+			m_pending_states.Clear();
 		}
 
 		private static List<EventDBO> LoadFromServer()

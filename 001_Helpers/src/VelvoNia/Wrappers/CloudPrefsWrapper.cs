@@ -84,11 +84,12 @@ namespace VelvoNia.Wrappers
 		}
 
 		/// <summary>
-		/// Sends the values changed or deleted since the last upload to the current account.
+		/// Sends the values changed or deleted since the last upload to the current account (they
+		/// wait while the server cannot be reached).
 		/// </summary>
 		public static void SaveItemsToServer()
 		{
-			if( !s_table.HasChanges )
+			if( !s_table.HasChanges || !GlobalEx.IsServerReachable() )
 			{
 				return;
 			}

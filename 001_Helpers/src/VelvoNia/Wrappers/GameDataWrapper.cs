@@ -150,6 +150,12 @@ namespace VelvoNia.Wrappers
 			yield return null;
 
 			bool updated = false;
+			if( !GlobalEx.IsServerReachable() )
+			{
+				Logger.LogInfo( "GameDataWrapper: no network, the cached game data stays" );
+				DataLoading = false;
+				yield break;
+			}
 			try
 			{
 				int server_version = GameServer.GetGameDataVersion();
