@@ -17,7 +17,6 @@ public static partial class GameServer
 	}
 
 	private static string s_signed_in_id;
-	private static string s_signed_in_name;
 
 	/// <summary>
 	/// The account signed in through the social network, or null when signed out.
@@ -52,7 +51,6 @@ public static partial class GameServer
 				Save();
 			}
 			s_signed_in_id = _player_id;
-			s_signed_in_name = record.Name;
 		}
 	}
 
@@ -64,7 +62,6 @@ public static partial class GameServer
 		lock( s_lock )
 		{
 			s_signed_in_id = null;
-			s_signed_in_name = null;
 		}
 	}
 

@@ -53,7 +53,6 @@ public static partial class GameServer
 			s_tables = new Tables();
 			s_loaded_path = DataFile;
 			s_signed_in_id = null;
-			s_signed_in_name = null;
 			Save();
 		}
 	}

@@ -10,8 +10,8 @@ namespace VelvoNia.Objects
 	/// The events that the server offers, with this player's state of each (seen, played). The
 	/// list is downloaded when the manager starts, when the account changes, and after a lost
 	/// connection comes back once the last download is an hour old (or none succeeded);
-	/// EventsReloaded tells whether it changed. Whether an event is running by its dates is left to the screens that show it.
-	/// Lives on the framework object (GlobalEx.CreateFrameworkObject).
+	/// EventsReloaded tells whether it changed. Whether an event is running by its dates is left
+	/// to the screens that show it. Lives on the framework object (GlobalEx.CreateFrameworkObject).
 	/// </summary>
 	public class EventManager : MonoBehaviour
 	{
