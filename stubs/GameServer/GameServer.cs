@@ -8,7 +8,10 @@ using System.Text.Json;
 /// One plain in-process server. Its tables live in memory and in the file game-server.json in the
 /// stand-in's data folder (StandInSettings); every change is written at once, and the file is read
 /// again when the data folder changes. Who is signed in is kept in memory only, so every start
-/// begins signed out. Calls marked "stand-in only" are for the start and tests.
+/// begins signed out. It answers only from what was stored; the ad network has no ads.
+///
+/// Stand-in only (for the start and tests): Clear, SignIn, SignOut, SetPlayerLeague, StoreEvent,
+/// RemoveEvent, SendChallenge (a friend's challenge), and PostScore with another player's account.
 /// </summary>
 public static partial class GameServer
 {
