@@ -38,9 +38,13 @@ public class PlayerControllerBoatBase : MonoBehaviour {
 	[NonSerialized]
 	public bool rewrite_player_plane = false;
 
+	public virtual void OnEnable() {}
+	public virtual void Start() {}
 	public virtual void OnDisable() {
 		if(screenPointTexture) NGUITools.SetActive(screenPointTexture.gameObject, false);
 	}
+	public virtual void OnDamage(float _damage) {}
+	public virtual void ComboBoxChanged() {}
 	public virtual void UpdateInternal() {}
 	public virtual void ActivateBomb() {
 		if(weapons_torpedo) weapons_torpedo.OnCannonFire();
@@ -94,4 +98,5 @@ public class PlayerControllerBoatBase : MonoBehaviour {
 
 		camera_movement.s_camera_transform.LookAt(m_transform);
 	}
+	public virtual void Main() {}
 }

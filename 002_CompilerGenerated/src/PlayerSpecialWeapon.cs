@@ -213,6 +213,15 @@ public class PlayerSpecialWeapon : MonoBehaviour
         if (_activate) ActivateWeapon(); else DeactivateWeapon(); 
     }
 	
+	// A timed weapon (attack_time) switches itself off when its time is up.
+	public virtual IEnumerator ActivateWeaponTimed() { yield return new WaitForSeconds(m_attack_time); DeactivateWeapon(); }
+	
+	public virtual  void DeactivateWeaponParticles() {}
+	
+	public virtual  void DeactivateWeaponGameObjects() {}
+	
+	public virtual IEnumerator ActivateLightning() { yield break; }
+	
 	public virtual  void SidePlanesDestroyed(){}
 	
 	public virtual  void SidePlanesActivated(){}
@@ -222,6 +231,8 @@ public class PlayerSpecialWeapon : MonoBehaviour
 	public virtual  bool HasAttack2() { return false; }
 	
 	public virtual  void ActivateAttack2() {}
+	
+	public virtual IEnumerator Attack2() { yield break; }
 
 	public virtual  bool IsAttack2Activable() { return false; }
 	

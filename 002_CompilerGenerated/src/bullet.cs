@@ -799,4 +799,9 @@ public class bullet : MonoBehaviour {
 	{
 		m_speed = _speed;
 	}
+
+	// A plain bullet cannot be shot down; BulletEx can.
+	public virtual void OnDamage(float _damage)
+	{
+	}
 }

@@ -1,0 +1,99 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The tail gunner special weapon: for attack_time seconds the player leaves the plane for the
+/// rear-gunner cockpit (TailGunnerController), behind a screen fade, and comes back the same way.
+/// It spends one SW_TAIL_GUNNER ammo a use, like the other ammo weapons.
+/// </summary>
+[Serializable]
+public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
+{
+	public PlayerSpecialWeaponTailGunner()
+	{
+		weapon_type = eSpecialWeaponType.SW_TAIL_GUNNER;
+		ammo = eSpecialWeaponType.SW_TAIL_GUNNER;
+		attack_time = 15.0f;
+	}
+
+	public override void ActivateWeapon()
+	{
+		if (side_weapon)
+			return;
+		base.ActivateWeapon();
+		StopAllCoroutines();
+		StartCoroutine(TailGunnerTimedCR());
+	}
+
+	private IEnumerator TailGunnerTimedCR()
+	{
+		ActivateTailGunnerScreenFade();
+		// Without an attack time the cockpit stays until DeactivateTailGunner.
+		if (m_attack_time <= 0)
+			yield break;
+		yield return new WaitForSeconds(m_attack_time);
+		yield return StartCoroutine(DeactivateTailGunnerScreenFade());
+	}
+
+	/// <summary>
+	/// Into the cockpit behind a screen fade.
+	/// </summary>
+	public virtual void ActivateTailGunnerScreenFade()
+	{
+		TailGunnerController tail_gunner = TailGunnerController.s_instance;
+		if (!tail_gunner || PlayerSpecialWeapon.s_main_menu_preview)
+			return;
+		StartCoroutine(tail_gunner.TailGunnerActivateScreenFadeCR(true));
+	}
+
+	/// <summary>
+	/// Back to the plane behind a screen fade; the weapon is off once the fade has ended.
+	/// </summary>
+	public virtual IEnumerator DeactivateTailGunnerScreenFade()
+	{
+		TailGunnerController tail_gunner = TailGunnerController.s_instance;
+		if (tail_gunner && tail_gunner.gameObject.activeSelf)
+			yield return StartCoroutine(tail_gunner.TailGunnerActivateScreenFadeCR(false));
+		base.DeactivateWeapon();
+		if (player_controller.s_instance)
+			player_controller.s_instance.UpdateSpecialWeaponTextures();
+	}
+
+	/// <summary>
+	/// Straight into the cockpit, without fade, ammo or timer.
+	/// </summary>
+	public virtual void ActivateTailGunner()
+	{
+		s_special_weapons_flags |= m_weapon_flag;
+		if (m_player_invulnerable)
+			s_player_invulnerable_flags |= m_weapon_flag;
+		if (TailGunnerController.s_instance)
+			TailGunnerController.s_instance.TailGunnerActivate(true);
+	}
+
+	/// <summary>
+	/// Straight back to the plane.
+	/// </summary>
+	public virtual void DeactivateTailGunner()
+	{
+		StopAllCoroutines();
+		base.DeactivateWeapon();
+		if (TailGunnerController.s_instance)
+			TailGunnerController.s_instance.TailGunnerActivate(false);
+	}
+
+	/// <summary>
+	/// Switched off while the cockpit is up (the plane's weapons are all dropped): back to the plane.
+	/// </summary>
+	public override void DeactivateWeapon()
+	{
+		bool was_active = IsWeaponActive();
+		base.DeactivateWeapon();
+		if (was_active && globals.s_gameplay_type == 1 && TailGunnerController.s_instance && TailGunnerController.s_instance.gameObject.activeSelf)
+		{
+			StopAllCoroutines();
+			TailGunnerController.s_instance.TailGunnerActivate(false);
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Runs the triggers of a stretch that the camera flies through in an animation, while the camera's
+/// own trigger check is off (EventCameraAnimation.triggers_enabled unset): each linked trigger runs
+/// once the animated object has passed its z. The triggers are the list given, or the Trigger
+/// components below this object (inactive ones included).
+/// </summary>
+[Serializable]
+public class TriggerAnimationLinker : MonoBehaviour
+{
+	public Trigger[] triggers;
+	/// <summary>
+	/// With the z check off, a trigger runs once the animated object comes within this distance.
+	/// </summary>
+	public float trigger_radius = 30.0f;
+
+	public virtual IEnumerator CheckTriggersByAnimationCR(Transform _animated_trans, bool _check_z)
+	{
+		List<Trigger> pending = new List<Trigger>();
+		if (triggers != null && triggers.Length != 0)
+			pending.AddRange(triggers);
+		else
+			pending.AddRange(GetComponentsInChildren<Trigger>(true));
+		if (!_animated_trans)
+			yield break;
+
+		// Started right after the camera animation, so it lasts as long as that plays.
+		while (pending.Count != 0 && camera_movement.s_instance && camera_movement.s_instance.IsPlayingAnimation())
+		{
+			if (!_animated_trans)
+				yield break;
+			Vector3 pos = _animated_trans.position;
+			for (int i = pending.Count - 1; i >= 0; i--)
+			{
+				Trigger trigger = pending[i];
+				if (!trigger)
+				{
+					pending.RemoveAt(i);
+					continue;
+				}
+				Vector3 trigger_pos = trigger.transform.position;
+				bool passed = _check_z ? pos.z >= trigger_pos.z : (pos - trigger_pos).sqrMagnitude <= trigger_radius * trigger_radius;
+				if (passed)
+				{
+					pending.RemoveAt(i);
+					if (trigger.gameObject.activeInHierarchy)
+						trigger.OnTriggerEnterMy();
+				}
+			}
+			yield return null;
+		}
+	}
+}
