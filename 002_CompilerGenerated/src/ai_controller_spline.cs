@@ -288,11 +288,12 @@ public class ai_controller_spline : MonoBehaviour
 		if (s_active_enemy_list.Contains(m_active_enemy_info))
 			return;
 		m_active_enemy_info.m_enemy_go = gameObject;
+		// An enemy on the ground has no type of its own: only the all-enemies search finds it.
 		bool is_plane = m_destroyable ? m_destroyable.is_plane : true;
 		if (IsFriend())
 			m_active_enemy_info.m_enemy_type = is_plane ? eActiveEnemyType.AET_PLAYER_AIR : eActiveEnemyType.AET_PLAYER_GROUND;
 		else
-			m_active_enemy_info.m_enemy_type = is_plane ? eActiveEnemyType.AET_ENEMY_AIR : eActiveEnemyType.AET_ENEMY_GROUND;
+			m_active_enemy_info.m_enemy_type = is_plane ? eActiveEnemyType.AET_ENEMY_AIR : eActiveEnemyType.AET_ENEMY_ALL;
 		s_active_enemy_list.Add(m_active_enemy_info);
 	}
 
