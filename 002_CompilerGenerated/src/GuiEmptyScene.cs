@@ -109,6 +109,7 @@ public class GuiEmptyScene : MonoBehaviour
 		CoronaParticler.ClearStaticData();
 		DecalSet.ClearStaticData();
 		EnemyManager.ClearStaticData();
+		ai_controller_spline.ClearStaticData();
 		BonusManager.ClearStaticData();
 		GameplaySurvival.ClearStaticData();
 		destroyable.ClearStaticData();

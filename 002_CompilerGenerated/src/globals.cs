@@ -637,8 +637,8 @@ public class globals : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The players and the active enemies of the enemy pools, gathered once a frame. A pooled
-	/// enemy that is a plane counts as air, every other one as a ground enemy (ENEMY_ALL).
+	/// The players and the units on the active enemy list (ai_controller_spline: enemies and the
+	/// player's friends), gathered once a frame.
 	/// </summary>
 	private List<ActiveEnemyInfo> GetActiveEnemies()
 	{
@@ -648,14 +648,10 @@ public class globals : MonoBehaviour
 		m_enemies.Clear();
 		AddActiveEnemy(player_controller.s_instance ? player_controller.s_instance.gameObject : null, eActiveEnemyType.AET_PLAYER_AIR);
 		AddActiveEnemy(player_controller.s_instance_player_2 ? player_controller.s_instance_player_2.gameObject : null, eActiveEnemyType.AET_PLAYER_AIR);
-		UnityEngine.Object[] pool = FindObjectsOfType(typeof(EnemyInfo));
-		for (int i = 0; i < pool.Length; i++)
-		{
-			EnemyInfo enemy_info = pool[i] as EnemyInfo;
-			if (enemy_info == null || !enemy_info.gameObject.activeInHierarchy || enemy_info.child_obj == null)
-				continue;
-			AddActiveEnemy(enemy_info.child_obj, enemy_info.IsAirplane() ? eActiveEnemyType.AET_ENEMY_AIR : eActiveEnemyType.AET_ENEMY_ALL);
-		}
+		List<ActiveEnemyInfo> list = ai_controller_spline.s_active_enemy_list;
+		for (int i = 0; i < list.Count; i++)
+			if (list[i] != null && list[i].m_enemy_go != null && list[i].m_enemy_go.activeInHierarchy)
+				m_enemies.Add(list[i]);
 		return m_enemies;
 	}
 
