@@ -56,6 +56,10 @@ public class GuiEmptyScene : MonoBehaviour
 		for (int i = 0; i < 10 && (Application.isLoadingLevel || Application.loadedLevelName != s_empty_scene_name); i++)
 			yield return null;
 
+		// Loading music that no plane selection faded out does not follow into the next scene.
+		if (gui_loading_screen.s_music_go)
+			Destroy(gui_loading_screen.s_music_go);
+		gui_loading_screen.s_music_go = null;
 		ClearLevelStaticData();
 		Resources.UnloadUnusedAssets();
 		GC.Collect();
