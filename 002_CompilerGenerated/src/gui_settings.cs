@@ -80,19 +80,18 @@ public class gui_settings : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the stored settings and hands them to the player and the audio.
+	/// Reads the stored settings again and hands them to the player and the audio.
 	/// </summary>
 	public virtual void AwakeInit()
 	{
 		s_loaded = false;
-		LoadSettings();
-		if (PlayerPrefs.HasKey("controlls_type"))
-			player_controller.SetControllsType(PlayerPrefs.GetInt("controlls_type"));
-		player_controller.SetControllsZeroPos(s_controlls_zero_pos);
-		player_controller.SetControllsSensitivity(s_controlls_sensitivity);
 		ApplySoundVolume();
 	}
 
+	/// <summary>
+	/// Reads the stored settings once (on first use, so they hold even while no instance has woken)
+	/// and hands the controls to the player.
+	/// </summary>
 	private static void LoadSettings()
 	{
 		if (s_loaded)
@@ -110,6 +109,10 @@ public class gui_settings : MonoBehaviour
 		s_relative_sensitivity = PlayerPrefs.GetFloat("relative_sensitivity", 1.0f);
 		s_controlls_sensitivity = PlayerPrefs.GetFloat("controlls_sensitivity", 0.35f);
 		s_controlls_zero_pos = PlayerPrefs.GetFloat("controlls_zero_pos", -0.5f);
+		if (PlayerPrefs.HasKey("controlls_type"))
+			player_controller.SetControllsType(PlayerPrefs.GetInt("controlls_type"));
+		player_controller.SetControllsZeroPos(s_controlls_zero_pos);
+		player_controller.SetControllsSensitivity(s_controlls_sensitivity);
 	}
 
 	private static void SaveSettings()
