@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider and its kinds (Box, Sphere, Capsule, Mesh, Wheel) and Collision (engine not rebuilt; shapes answer ray and bounds queries, nothing collides).
+// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider, WheelCollider and Collision (engine not rebuilt; shapes answer ray and bounds queries, nothing collides).
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -30,6 +30,11 @@ namespace UnityEngine
 		internal virtual Bounds LocalBounds()
 		{
 			return new Bounds(Vector3.zero, Vector3.one);
+		}
+
+		void FixedUpdate()
+		{
+			Physics.StepTriggers();
 		}
 
 		// Like the engine, a ray that starts inside the shape does not hit it.
