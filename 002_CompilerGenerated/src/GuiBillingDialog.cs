@@ -85,15 +85,15 @@ public class GuiBillingDialog : MonoBehaviour
 		m_state = State.InProgress;
 		m_answered = false;
 		m_success = false;
-		Action<bool> on_finished = BillingSystem.on_buy_finished_cb;
-		BillingSystem.on_buy_finished_cb = (_success) =>
-		{
-			OnBillingFinished(_success);
-			if (on_finished != null)
-				on_finished(_success);
-		};
-
 		SetVisible(true);
+		// A dialog under a hidden screen (the HUD's, while the menu is up) cannot show or close
+		// itself: it stays out of the way.
+		if (!GetRoot().activeInHierarchy)
+		{
+			m_state = State.Hidden;
+			SetVisible(false);
+			return;
+		}
 		if (progress_root)
 			progress_root.SetActive(true);
 		if (result_root)
@@ -103,6 +103,15 @@ public class GuiBillingDialog : MonoBehaviour
 		if (item_label)
 			item_label.text = BillingSystem.s_billing_item ? Localization.Get(BillingSystem.s_billing_item.item_type.ToString()) : " ";
 		GUIMy.ShowCursor();
+
+		// BillingSystem calls its finish callback with the answer just before HideDialog.
+		Action<bool> on_finished = BillingSystem.on_buy_finished_cb;
+		BillingSystem.on_buy_finished_cb = (_success) =>
+		{
+			OnBillingFinished(_success);
+			if (on_finished != null)
+				on_finished(_success);
+		};
 	}
 
 	private void OnBillingFinished(bool _success)
@@ -178,9 +187,13 @@ public class GuiBillingDialog : MonoBehaviour
 			BillingSystem.s_instance.OnBillingResult("6378");
 	}
 
+	private GameObject GetRoot()
+	{
+		return dialog_root ? dialog_root : gameObject;
+	}
+
 	private void SetVisible(bool _visible)
 	{
-		GameObject root = dialog_root ? dialog_root : gameObject;
-		root.SetActive(_visible);
+		GetRoot().SetActive(_visible);
 	}
 }

@@ -136,13 +136,16 @@ public class GuiPlayerInfo : MonoBehaviour
 				SetText((PlayerInventory.GetRank() + 1).ToString());
 				break;
 			case GuiPlayerInfoType.GPI_AIR_ENEMY:
-				SetText(Stats.GetLevelStats().GetValue(eEnemyType.ENEMY).ToString());
+				if (Stats.GetLevelStats() != null)
+					SetText(Stats.GetLevelStats().GetValue(eEnemyType.ENEMY).ToString());
 				break;
 			case GuiPlayerInfoType.GPI_GROUND_ENEMY:
-				SetText(Stats.GetLevelStats().GetValue(eEnemyType.GROUND_ENEMY).ToString());
+				if (Stats.GetLevelStats() != null)
+					SetText(Stats.GetLevelStats().GetValue(eEnemyType.GROUND_ENEMY).ToString());
 				break;
 			case GuiPlayerInfoType.GPI_HOUSE:
-				SetText(Stats.GetLevelStats().GetValue(eEnemyType.BUILDING).ToString());
+				if (Stats.GetLevelStats() != null)
+					SetText(Stats.GetLevelStats().GetValue(eEnemyType.BUILDING).ToString());
 				break;
 			case GuiPlayerInfoType.GPI_VERSION:
 				SetText(GlobalEx.gameVersion);

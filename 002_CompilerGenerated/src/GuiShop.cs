@@ -25,7 +25,8 @@ public class GuiShop : MonoBehaviour
 	private bool m_opened_in_flight = false;
 
 	/// <summary>
-	/// The HUD's shop stands in when no shop has woken yet.
+	/// The HUD's shop stands in when no shop has woken yet; a shop that wakes (the menu's page)
+	/// takes over.
 	/// </summary>
 	public static GuiShop GetInstance()
 	{
@@ -39,10 +40,8 @@ public class GuiShop : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (!s_instance)
-			s_instance = this;
-		if (s_instance == this)
-			AwakeInit();
+		s_instance = this;
+		AwakeInit();
 	}
 
 	public virtual void OnDestroy()

@@ -91,7 +91,7 @@ public class GuiVictory : MonoBehaviour
 			coins_label.text = PlayerInventory.s_game_collected_coins.ToString();
 		if (gems_label)
 			gems_label.text = PlayerInventory.s_game_collected_gems.ToString();
-		if (kill_percentage_label)
+		if (kill_percentage_label && Stats.GetLevelStats() != null)
 			kill_percentage_label.text = Stats.GetLevelStats().GetKillPercentage() + " %";
 		if (distance_label)
 			distance_label.text = globals.GetTraveledDistance() + " M";
