@@ -19,6 +19,8 @@ public class GuiRewardsPackage : MonoBehaviour
 	private Achievement m_achievement = null;
 	private List<GuiReward> m_gui_rewards = null;
 	private int m_progress = 0;
+	// Rewards claimed here; a reward without a saved state (no LoadState) cannot keep its claim.
+	private HashSet<Reward> m_claimed_here = new HashSet<Reward>();
 
 	public virtual void Awake()
 	{
@@ -84,7 +86,7 @@ public class GuiRewardsPackage : MonoBehaviour
 			gui_reward.gameObject.SetActive(true);
 			gui_reward.SetReward(rewards[i], (m_player_photos != null && i < m_player_photos.Length) ? m_player_photos[i] : null, reached);
 			if (gui_reward.claim_reward_button)
-				gui_reward.claim_reward_button.SetActive(reached && CanClaimOneByOne() && !rewards[i].IsClaimed());
+				gui_reward.claim_reward_button.SetActive(reached && CanClaimOneByOne() && !IsClaimed(rewards[i]));
 		}
 
 		UITable table = m_gui_rewards.Count > 0 && m_gui_rewards[0] && m_gui_rewards[0].transform.parent ? m_gui_rewards[0].transform.parent.GetComponent<UITable>() : null;
@@ -117,10 +119,16 @@ public class GuiRewardsPackage : MonoBehaviour
 		if (ix < 0 || m_rewards_package == null || m_rewards_package.rewards_list == null || ix >= m_rewards_package.rewards_list.Length)
 			return;
 		Reward reward = m_rewards_package.rewards_list[ix];
-		if (reward == null || !CanClaimOneByOne() || reward.IsClaimed() || !IsReached(reward, m_progress))
+		if (reward == null || !CanClaimOneByOne() || IsClaimed(reward) || !IsReached(reward, m_progress))
 			return;
+		m_claimed_here.Add(reward);
 		reward.ClaimReward();
 		UpdateGui(m_progress);
+	}
+
+	private bool IsClaimed(Reward _reward)
+	{
+		return _reward.IsClaimed() || m_claimed_here.Contains(_reward);
 	}
 
 	private bool IsReached(Reward _reward, int _progress)
