@@ -31,6 +31,8 @@ public class GuiPlaneSelection : gui_plane_selection
 	private GuiPlaneItem[] m_plane_items = null;
 	private int m_center_ix = 0;
 	private int m_last_owned_ix = -1;
+	// Set while this screen holds the menu's next button disabled.
+	private bool m_next_button_disabled = false;
 
 	public virtual void InitPlaneSelection()
 	{
@@ -52,6 +54,12 @@ public class GuiPlaneSelection : gui_plane_selection
 	public virtual void OnDisable()
 	{
 		KeepOwnedPlane();
+		if (m_next_button_disabled)
+		{
+			m_next_button_disabled = false;
+			if (GuiMainMenu.s_instance)
+				GuiMainMenu.s_instance.EnableNextButton(true);
+		}
 	}
 
 	/// <summary>
@@ -116,7 +124,10 @@ public class GuiPlaneSelection : gui_plane_selection
 
 		// On the menu page, going on needs an owned plane.
 		if (GuiMainMenu.s_instance && GuiMenuPage.s_active_page_type == eGuiMenuPageType.GMP_PLANE_SELECTION)
+		{
 			GuiMainMenu.s_instance.EnableNextButton(purchased);
+			m_next_button_disabled = !purchased;
+		}
 	}
 
 	public virtual void OnNextPlane()
