@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug (engine not rebuilt): log lines to the console and into Engine.Log.
+// Stand-in for UnityEngine.Debug and UnityException (engine not rebuilt): log lines to the console and into Engine.Log.
 using System;
 
 namespace UnityEngine
@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
-			Write("Exception: ", exception == null ? null : exception.GetType().FullName + ": " + exception.Message + Environment.NewLine + exception.StackTrace);
+			Write("Exception: ", exception);
 		}
 
 		public static void LogException(Exception exception, Object context)
