@@ -459,7 +459,8 @@ namespace Game.Tests
 		[Fact]
 		public void AdsReportNoAdAvailable()
 		{
-			AdsUtils.InitAds();
+			// As AdsUtils.InitAds does.
+			LanvoraAds.Initialize();
 			Assert.True( LanvoraAds.IsInitialized() );
 			Assert.False( LanvoraAds.IsLoaded() );
 			EvbeDorShowResult? result = null;
