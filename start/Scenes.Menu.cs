@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Start
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The main menu (Missions.s_main_menu_scene_name): the kept objects of the boot scene that
+		/// the menu needs (missions, framework, achievements; the first of each wins), a globals
+		/// object, the menu music (found by its name "Music_Menu"), the main events list (GuiEvents,
+		/// main_instance) and under the UI camera the GuiMainMenu with one GuiMenuPage a page type
+		/// and the screens the pages show.
+		/// </summary>
+		public static void BuildMainMenu()
+		{
+			EnsureFramework();
+			SceneObjects scene = new SceneObjects();
+			AddMissions(scene);
+			SceneObjects.Add<Achievements>(scene.Root("Achievements"));
+			SceneObjects.Add<globals>(scene.Root("globals"));
+			SceneObjects.Add<AudioSource>(scene.Root("Music_Menu")).playOnAwake = false;
+
+			// The events list: its first GuiEventDetails child is the template of the event items.
+			GameObject events = scene.Root("Events");
+			SceneObjects.Add<GuiEvents>(events).main_instance = true;
+			SceneObjects.Child<GuiEventDetails>("event_item", events);
+
+			GameObject ui_root = scene.Root("UI Root");
+			GameObject camera = SceneObjects.Child("Camera", ui_root);
+			SceneObjects.Add<Camera>(camera);
+			SceneObjects.Add<UICamera>(camera);
+
+			GameObject menu = SceneObjects.Child("GuiMainMenu", camera);
+			GuiMainMenu main_menu = SceneObjects.Add<GuiMainMenu>(menu);
+			main_menu.m_next_button_root = MenuButton("next_button", menu, eGuiMenuPageType.GMP_SPECIAL_NEXT);
+			main_menu.m_back_button_root = MenuButton("back_button", menu, eGuiMenuPageType.GMP_SPECIAL_BACK);
+			main_menu.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("billing_dialog", menu, false);
+			main_menu.gui_achievements_for_mission = SceneObjects.Child<GuiAchievementsForMission>("achievements_for_mission", menu);
+
+			Dictionary<eGuiMenuPageType, GuiMenuPage> pages = new Dictionary<eGuiMenuPageType, GuiMenuPage>();
+			foreach (eGuiMenuPageType type in Enum.GetValues(typeof(eGuiMenuPageType)))
+			{
+				if (type == eGuiMenuPageType.GMP_NONE || type.ToString().StartsWith("GMP_SPECIAL_", StringComparison.Ordinal))
+					continue;
+				pages[type] = MenuPage(menu, type);
+			}
+
+			// The main page, the one page shown when the menu wakes: its play button goes on to the
+			// arcade map.
+			MenuButton("play_button", pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject, eGuiMenuPageType.GMP_SPECIAL_NEXT);
+			pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject.SetActive(true);
+			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
+
+			// The campaign map: one mission item a part of the campaign; its play button goes on to
+			// the plane selection, which loads the mission.
+			GameObject map = pages[eGuiMenuPageType.GMP_ARCADE_MAP].gameObject;
+			pages[eGuiMenuPageType.GMP_ARCADE_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
+			foreach (FixScoreInfo part in Missions.s_fix_score_info_list)
+				MissionItem(map, part.mission_id, part.mission_part);
+			main_menu.m_next_button_on_map = MenuButton("play_button", map, eGuiMenuPageType.GMP_SPECIAL_NEXT);
+
+			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
+			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
+			MissionItem(survival_map, MissionId.SURVIVAL_JAPAN_1, 1);
+
+			pages[eGuiMenuPageType.GMP_EVENT_DETAILS].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
+			pages[eGuiMenuPageType.GMP_PLANE_SELECTION].next_page_type = eGuiMenuPageType.GMP_SPECIAL_LOAD_MISSION;
+			SceneObjects.Add<GuiPlaneSelection>(pages[eGuiMenuPageType.GMP_PLANE_SELECTION].gameObject);
+
+			// The result pages.
+			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_ARCADE_VICTORY].gameObject);
+			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_GAME_OVER].gameObject);
+			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_SURVIVAL_VICTORY].gameObject);
+			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_EVENT_VICTORY].gameObject);
+
+			SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
+			SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
+			SceneObjects.Add<GuiSelectLanguage>(pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject);
+			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
+
+			// The billing shops: one item a billing item of the page's kind.
+			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_COINS], SceneObjects.Add<GuiShopGeneric>, "BIT_COINS_");
+			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_GEMS], SceneObjects.Add<GuiShopGeneric>, "BIT_GEMS_");
+			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_EVENT_POINTS], SceneObjects.Add<GuiShopGeneric>, "BIT_EVENT_POINTS_");
+			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_DAILY_REWARD], SceneObjects.Add<GuiShopDailyRewards>, "BIT_DAILY_REWARD_");
+
+			// Pop-ups stay over the page they open on and leave the page stack when they close.
+			eGuiMenuPageType[] pop_ups = { eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_COINS, eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_GEMS, eGuiMenuPageType.GMP_LEVEL_LOCKED, eGuiMenuPageType.GMP_EXIT_GAME, eGuiMenuPageType.GMP_RANK_LEVEL_UP, eGuiMenuPageType.GMP_SHOP_ENERGY };
+			foreach (eGuiMenuPageType type in pop_ups)
+			{
+				pages[type].pop_up = true;
+				pages[type].remove_from_stack = true;
+			}
+			pages[eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_COINS].next_page_type = eGuiMenuPageType.GMP_SHOP_COINS;
+			pages[eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_GEMS].next_page_type = eGuiMenuPageType.GMP_SHOP_GEMS;
+			pages[eGuiMenuPageType.GMP_EXIT_GAME].next_page_type = eGuiMenuPageType.GMP_MAIN_MENU;
+			pages[eGuiMenuPageType.GMP_SHOP_ENERGY].next_page_type = eGuiMenuPageType.GMP_MAIN_MENU;
+
+			// The message page wakes with the menu (GuiMessagePage.s_instance); the menu hides its
+			// page when it shows the main page.
+			SceneObjects.Add<GuiMessagePage>(pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject);
+			pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject.SetActive(true);
+
+			scene.Activate();
+		}
+
+		private static GuiMenuPage MenuPage(GameObject _menu, eGuiMenuPageType _type)
+		{
+			GuiMenuPage page = SceneObjects.Child<GuiMenuPage>(_type.ToString(), _menu, false);
+			page.page_type = _type;
+			return page;
+		}
+
+		/// <summary>
+		/// An NGUI button (collider, UIButton, label) that opens a page.
+		/// </summary>
+		private static GameObject MenuButton(string _name, GameObject _parent, eGuiMenuPageType _page)
+		{
+			GameObject go = SceneObjects.Child(_name, _parent);
+			SceneObjects.Add<BoxCollider>(go);
+			SceneObjects.Add<UIButton>(go);
+			SceneObjects.Add<GuiMenuButton>(go).activate_page_type = _page;
+			return go;
+		}
+
+		private static GuiMissionItem MissionItem(GameObject _parent, MissionId _mission_id, int _mission_part)
+		{
+			GameObject go = SceneObjects.Child(_mission_id + "_" + _mission_part, _parent);
+			SceneObjects.Add<BoxCollider>(go);
+			GuiMissionItem item = SceneObjects.Add<GuiMissionItem>(go);
+			item.mission_id = _mission_id;
+			item.mission_part = _mission_part;
+			item.difficulty = eDifficulty.EASY;
+			return item;
+		}
+
+		private static void ShopPage<T>(GuiMenuPage _page, Func<GameObject, T> _add_shop, string _item_prefix) where T : GuiShopGeneric
+		{
+			_add_shop(_page.gameObject);
+			foreach (BillingItemType type in Enum.GetValues(typeof(BillingItemType)))
+			{
+				if (!type.ToString().StartsWith(_item_prefix, StringComparison.Ordinal))
+					continue;
+				GameObject go = SceneObjects.Child(type.ToString(), _page.gameObject);
+				SceneObjects.Add<BoxCollider>(go);
+				SceneObjects.Add<GuiShopItem>(go).billing_item_type = type;
+			}
+		}
+	}
+}
