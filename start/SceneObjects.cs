@@ -18,13 +18,15 @@ namespace Start
 		private readonly List<GameObject> m_roots = new List<GameObject>();
 
 		/// <summary>
-		/// A root object of the scene; it wakes with the others in Activate.
+		/// A root object of the scene; it wakes with the others in Activate, or stays off when it
+		/// is off in the scene (until the scene's code switches it on).
 		/// </summary>
-		public GameObject Root(string _name)
+		public GameObject Root(string _name, bool _active = true)
 		{
 			GameObject go = new GameObject(_name);
 			go.SetActive(false);
-			m_roots.Add(go);
+			if (_active)
+				m_roots.Add(go);
 			return go;
 		}
 

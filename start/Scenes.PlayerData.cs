@@ -1,0 +1,217 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Start
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The player data scene (GlobalPlayerData.LoadGlobalPlayerData, additive): the
+		/// GlobalPlayerData object (kept across levels) with the weapons object (BulletSet and its
+		/// bullet pools and emitters, ExplosionSetList, WeaponSetList) and the tail gunner under it;
+		/// the player (player_controller and the player's inventory, its plane models and their
+		/// main cannons, the joystick, and the pause menu with gui_settings beside it); the HUD;
+		/// the weapon shop. The weapons, the
+		/// player, the tail gunner, the HUD and the shop are off in the scene: GlobalPlayerData
+		/// switches on the first three as it wakes, the player switches on the HUD in a level.
+		/// </summary>
+		public static void BuildPlayerData()
+		{
+			SceneObjects scene = new SceneObjects();
+
+			GameObject data_go = scene.Root("GlobalPlayerData");
+			GlobalPlayerData data = SceneObjects.Add<GlobalPlayerData>(data_go);
+
+			data.weapons_instance = Weapons(data_go);
+			data.tail_gunner_instance = TailGunner(data_go);
+			data.player_instance = Player(scene);
+			GameObject shop = scene.Root("Shop", false);
+			GuiShop gui_shop = SceneObjects.Add<GuiShop>(shop);
+			data.shop_instance = shop;
+			data.hud_instance = Hud(scene, gui_shop, data.player_instance.GetComponent<player_controller>().gui_pause_menu.GetComponent<gui_pause_menu>());
+
+			scene.Activate();
+		}
+
+		/// <summary>
+		/// The weapons object ("1_weapons", GlobalPlayerData.GetSafeWeaponsInstance): a BulletSet
+		/// whose bullet pools (BulletsManager with a bullet prefab) and bullet emitters are its
+		/// children, one a field of the set.
+		/// </summary>
+		private static GameObject Weapons(GameObject _parent)
+		{
+			GameObject weapons_go = SceneObjects.Child("1_weapons", _parent, false);
+			BulletSet set = SceneObjects.Add<BulletSet>(weapons_go);
+			SceneObjects.Add<ExplosionSetList>(weapons_go);
+			SceneObjects.Add<WeaponSetList>(weapons_go);
+			foreach (FieldInfo f in typeof(BulletSet).GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.FieldType == typeof(BulletsManager))
+				{
+					BulletsManager pool = SceneObjects.Child<BulletsManager>(f.Name, weapons_go);
+					GameObject prefab = Engine.NewPrefab(f.Name + "_bullet");
+					SceneObjects.Add<bullet>(prefab);
+					pool.bullet_prefab = prefab;
+					f.SetValue(set, pool);
+				}
+				else if (f.FieldType == typeof(ParticleEmitter))
+				{
+					GameObject emitter = SceneObjects.Child(f.Name, weapons_go);
+					f.SetValue(set, SceneObjects.Add<ParticleEmitter>(emitter));
+					SceneObjects.Add<ParticleRenderer>(emitter);
+				}
+			}
+			return weapons_go;
+		}
+
+		/// <summary>
+		/// The tail gunner: its camera, cannons, cabin and cross-hair models and screen fade.
+		/// </summary>
+		private static GameObject TailGunner(GameObject _parent)
+		{
+			GameObject go = SceneObjects.Child("tail_gunner", _parent, false);
+			go.layer = PlayerLayer;
+			TailGunnerController tail_gunner = SceneObjects.Add<TailGunnerController>(go);
+			GameObject camera = SceneObjects.Child("camera", go);
+			SceneObjects.Add<Camera>(camera);
+			tail_gunner.camera_trans = camera.transform;
+			tail_gunner.canon_trans = SceneObjects.Child("canon", go).transform;
+			tail_gunner.canon_trans_player_2 = SceneObjects.Child("canon_player_2", go).transform;
+			tail_gunner.cabine_model_root = SceneObjects.Child("cabine", go, false).transform;
+			tail_gunner.cannons_1_models_root = SceneObjects.Child("cannons_1", go).transform;
+			tail_gunner.cannons_2_models_root = SceneObjects.Child("cannons_2", go).transform;
+			tail_gunner.cross_hair_model_root = SceneObjects.Child("cross_hair", go).transform;
+			tail_gunner.cross_hair_model_root_player_1 = SceneObjects.Child("cross_hair_player_1", tail_gunner.cross_hair_model_root.gameObject).transform;
+			tail_gunner.cross_hair_model_root_player_2 = SceneObjects.Child("cross_hair_player_2", tail_gunner.cross_hair_model_root.gameObject).transform;
+			tail_gunner.screen_fade = SceneObjects.Child<EventScreenFade>("screen_fade", go);
+			tail_gunner.frame_left = SceneObjects.Child("frame_left", go);
+			tail_gunner.frame_right = SceneObjects.Child("frame_right", go);
+			return go;
+		}
+
+		/// <summary>
+		/// The player, on the player's layer, with the player's inventory: one plane model a plane
+		/// type, the cursor, the joystick, and the pause menu object (gui_pause_menu with
+		/// gui_settings beside it).
+		/// </summary>
+		private static GameObject Player(SceneObjects _scene)
+		{
+			GameObject go = _scene.Root("player", false);
+			go.layer = PlayerLayer;
+			player_controller player = SceneObjects.Add<player_controller>(go);
+			SceneObjects.Add<Rigidbody>(go);
+			SceneObjects.Add<SphereCollider>(go);
+			// The inventory takes its weapons from the whole tree of its root: the player's.
+			SceneObjects.Add<PlayerInventory>(go);
+
+			GameObject cursor = SceneObjects.Child("gui_cursor", go);
+			player.gui_cursor = SceneObjects.Add<GUITexture>(cursor);
+
+			GameObject pause = SceneObjects.Child("gui_pause_menu", go);
+			SceneObjects.Add<gui_settings>(pause);
+			SceneObjects.Add<gui_pause_menu>(pause);
+			player.gui_pause_menu = pause;
+
+			GameObject joystick = SceneObjects.Child("joystick", go);
+			GUITexture knob = SceneObjects.Add<GUITexture>(joystick);
+			player.joystick_scr = SceneObjects.Add<Joystick_2>(joystick);
+			player.joystick_scr.gui_texture = knob;
+			player.joystick_scr.gui_texture_outline = SceneObjects.Child<GUITexture>("outline", joystick);
+
+			PlayerPlaneType[] types = (PlayerPlaneType[])Enum.GetValues(typeof(PlayerPlaneType));
+			player.plane_models_list = new PlayerPlaneModel[types.Length - 1];
+			for (int i = 1; i < types.Length; i++)
+				player.plane_models_list[i - 1] = PlaneModel(go, types[i]);
+			return go;
+		}
+
+		/// <summary>
+		/// A plane model: its renderer and shadow, its main cannon and its bomb (one upgrade tier
+		/// each).
+		/// </summary>
+		private static PlayerPlaneModel PlaneModel(GameObject _player, PlayerPlaneType _type)
+		{
+			GameObject go = SceneObjects.Child(_type.ToString(), _player);
+			PlayerPlaneModel model = SceneObjects.Add<PlayerPlaneModel>(go);
+			model.plane_type = _type;
+			GameObject mesh = SceneObjects.Child("model", go);
+			SceneObjects.Add<MeshFilter>(mesh);
+			model.plane_renderer = SceneObjects.Add<MeshRenderer>(mesh);
+			model.shadow = SceneObjects.Child("shadow", go).transform;
+
+			// The main cannon: its tiers are its children.
+			GameObject cannon_go = SceneObjects.Child("main_cannon", go);
+			PlayerSpecialWeaponCannon cannon = SceneObjects.Add<PlayerSpecialWeaponCannon>(cannon_go);
+			cannon.weapon_type = eSpecialWeaponType.SW_MAIN_CANNON;
+			cannon.slot_type = eWeaponSlotType.WST_MAIN;
+			cannon.upgrade = 0;
+			WeaponTier(cannon_go, eBulletType.BULLET_9MM);
+			model.weapons_main = new PlayerSpecialWeapon[] { cannon };
+
+			// The bomb, slot 0 of the active weapons: its tiers are its upgrade infos.
+			GameObject bomb_go = SceneObjects.Child("bomb", go);
+			PlayerSpecialWeaponBomb bomb = SceneObjects.Add<PlayerSpecialWeaponBomb>(bomb_go);
+			bomb.weapon_type = eSpecialWeaponType.SW_BOMB;
+			bomb.slot_type = eWeaponSlotType.WST_ACTIVE;
+			bomb.upgrade = 0;
+			weapons bomb_weapons = WeaponTier(bomb_go, eBulletType.BULLET_ROCKET_BALLISTIC);
+			bomb.upgrade_info = new PlayerWeaponUpgradeInfo[] { bomb_weapons.GetComponent<PlayerWeaponUpgradeInfo>() };
+			model.weapons_active = new PlayerSpecialWeapon[] { bomb };
+			return model;
+		}
+
+		/// <summary>
+		/// An upgrade tier of a player weapon: a weapons component with one cannon, whose bullets
+		/// the BulletSet gives by their type.
+		/// </summary>
+		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type)
+		{
+			GameObject tier = SceneObjects.Child("tier_0", _weapon);
+			SceneObjects.Add<PlayerWeaponUpgradeInfo>(tier);
+			weapons gun = SceneObjects.Add<weapons>(tier);
+			gun.bullet_type = _bullet_type;
+			gun.cannon_list = new Transform[] { SceneObjects.Child("cannon", tier).transform };
+			return gun;
+		}
+
+		/// <summary>
+		/// The HUD (GuiHud, kept across levels): its UI camera, revive, pause, events, plane
+		/// selection (whose play button starts the flight through the player's pause menu),
+		/// billing dialog and loading screens, the weapon shop it hands to the player, and the
+		/// template of the enemy health bars.
+		/// </summary>
+		private static GameObject Hud(SceneObjects _scene, GuiShop _shop, gui_pause_menu _pause_menu)
+		{
+			GameObject go = _scene.Root("HUD", false);
+			GuiHud hud = SceneObjects.Add<GuiHud>(go);
+			GameObject camera = SceneObjects.Child("Camera", go);
+			SceneObjects.Add<Camera>(camera);
+			SceneObjects.Add<UICamera>(camera);
+
+			hud.gui_shop = _shop;
+			hud.gui_revive = SceneObjects.Child<GuiRevive>("gui_revive", camera, false);
+			hud.gui_pause_menu = SceneObjects.Child<GuiPauseMenu>("gui_pause_menu", camera, false);
+			hud.gui_pause_menu.use_ngui = true;
+			hud.gui_events = SceneObjects.Child<GuiEvents>("gui_events", camera, false);
+			hud.gui_events.main_instance = false;
+			hud.gui_plane_selection = SceneObjects.Child<GuiPlaneSelection>("gui_plane_selection", camera, false);
+			// The plane selection's play button: the selection keeps an owned plane, the pause menu
+			// starts the flight.
+			GameObject play = SceneObjects.Child("play_button", hud.gui_plane_selection.gameObject);
+			SceneObjects.Add<BoxCollider>(play);
+			UIButton play_button = SceneObjects.Add<UIButton>(play);
+			play_button.onClick.Add(new EventDelegate(hud.gui_plane_selection, "OnNextButtonClick"));
+			play_button.onClick.Add(new EventDelegate(_pause_menu, "OnGameStartedFromShop"));
+			hud.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("gui_billing_dialog", camera, false);
+			hud.loading_root = SceneObjects.Child("loading", camera, false);
+			hud.tap_to_start_label = SceneObjects.Child("tap_to_start", camera, false);
+
+			GameObject health = SceneObjects.Child("enemy_health", camera, false);
+			SceneObjects.Add<UISlider>(health);
+			SceneObjects.Child<UILabel>("label", health);
+			hud.enemy_health_root = health;
+			return go;
+		}
+	}
+}
