@@ -29,10 +29,11 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The level that each mission scene holds: a globals object; the flying camera
-		/// (camera_movement, with its main camera and the level's start at the origin heading +z);
-		/// the level's triggers, which the camera runs as it passes them: at the level's end (the
-		/// pause menu's level length ahead) the mission victory; the level's bonus manager at the
+		/// The level that each mission scene holds: a globals object, where the player starts; the
+		/// flying camera (camera_movement, with its main camera above and behind the start, heading
+		/// +z);
+		/// the level's triggers, which the camera runs as it passes them: an attack wave of enemy
+		/// planes, and at the level's end (the pause menu's level length ahead) the mission victory; the level's bonus manager at the
 		/// level's end, with the emitter of the bonuses (BonusParticler).
 		/// </summary>
 		public static void BuildLevel()
@@ -41,10 +42,18 @@ namespace Start
 			SceneObjects.Add<globals>(scene.Root("globals"));
 			GameObject camera_root = scene.Root("camera_movement");
 			camera_movement movement = SceneObjects.Add<camera_movement>(camera_root);
+			// The camera looks down on the player's plane (y = 0, where the player starts at the
+			// globals object) from above and behind it.
 			GameObject camera = SceneObjects.Child("Main Camera", camera_root);
 			camera.tag = "MainCamera";
+			camera.transform.position = new Vector3(0, 80, -50);
+			camera.transform.rotation = Quaternion.Euler(60, 0, 0);
 			movement.camera_obj = SceneObjects.Add<Camera>(camera);
 			SceneObjects.Add<AudioListener>(camera);
+			// The enemy plane of the attack waves: a unit in the level that makes the pool of its
+			// copies as it wakes (EnemyInfo) and is put away by the enemy manager (before the
+			// triggers, whose attacks take it as their attacker).
+			SplineControllerEx enemy_plane = EnemyPlane(scene, "enemy_plane");
 			GameObject triggers = scene.Root("triggers");
 			movement.triggers_root = triggers.transform;
 
@@ -63,12 +72,59 @@ namespace Start
 			for (int i = 0; i < bonus_particler.particle_color.Length; i++)
 				bonus_particler.particle_color[i] = Color.white;
 
+			// An attack wave: a few enemy planes along a path across the way ahead.
+			GameObject wave = SceneObjects.Child("attack_01", triggers);
+			wave.transform.position = new Vector3(0, 0, 100);
+			SceneObjects.Add<Trigger>(wave);
+			attack_spline attack = SceneObjects.Add<attack_spline>(wave);
+			attack.attacker_count = 3;
+			attack.attacker = enemy_plane;
+			GameObject path = SceneObjects.Child("path", wave);
+			attack.spline = SceneObjects.Add<Spline>(path);
+			Vector3[] points = { new Vector3(-80, 0, 260), new Vector3(0, 0, 200), new Vector3(80, 0, 140) };
+			for (int i = 0; i < points.Length; i++)
+				SceneObjects.Child(i.ToString("d2"), path).transform.position = points[i];
+
 			GameObject victory = SceneObjects.Child("mission_victory", triggers);
 			victory.transform.position = new Vector3(0, 0, length);
 			SceneObjects.Add<Trigger>(victory);
 			SceneObjects.Add<EventMissionVictory>(victory);
 
 			scene.Activate();
+		}
+
+		/// <summary>
+		/// An enemy plane: the EnemyInfo root with its plane, which a spline controller flies and
+		/// an ai_controller_spline steers; the plane can be shot down (destroyable, collider) and
+		/// fires an enemy cannon.
+		/// </summary>
+		private static SplineControllerEx EnemyPlane(SceneObjects _scene, string _name)
+		{
+			GameObject root = _scene.Root(_name);
+			EnemyInfo info = SceneObjects.Add<EnemyInfo>(root);
+			info.enemy_cnt = 5;
+			info.enemy_type = eEnemyType.ENEMY;
+
+			GameObject plane = SceneObjects.Child("plane", root);
+			info.child_obj = plane;
+			SplineControllerEx controller = SceneObjects.Add<SplineControllerEx>(plane);
+			ai_controller_spline ai = SceneObjects.Add<ai_controller_spline>(plane);
+			ai.enemy_type = eEnemyType.ENEMY;
+			destroyable plane_destroyable = SceneObjects.Add<destroyable>(plane);
+			plane_destroyable.is_plane = true;
+			plane_destroyable.enemy_type = eEnemyType.ENEMY;
+			SceneObjects.Add<SphereCollider>(plane);
+
+			GameObject model = SceneObjects.Child("model", plane);
+			SceneObjects.Add<MeshFilter>(model);
+			plane_destroyable.mesh_renderer = SceneObjects.Add<MeshRenderer>(model);
+			ai.plane_model = model.transform;
+
+			GameObject gun_go = SceneObjects.Child("cannon", plane);
+			weapons gun = SceneObjects.Add<weapons>(gun_go);
+			gun.bullet_type = eBulletType.BULLET_RED;
+			gun.cannon_list = new Transform[] { gun_go.transform };
+			return controller;
 		}
 
 		/// <summary>
