@@ -8,10 +8,9 @@ namespace Start
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// The first scene: the objects that the game keeps for its whole run (each keeps itself with
-		/// DontDestroyOnLoad and the first of its kind wins), the framework object (connection
-		/// checker, social and events managers), a globals object, and the boot loader that brings
-		/// up the main menu and then the player data.
+		/// The first scene: the billing system, whose Awake reaches the package check in
+		/// BillingCarrierBase (on this host it logs "Error #159" and quits), then the rest of the
+		/// boot scene (BuildBootBehindTheCheck).
 		/// </summary>
 		public static void BuildBoot()
 		{
@@ -27,7 +26,21 @@ namespace Start
 					continue;
 				SceneObjects.Child<BillingItem>(type.ToString(), billing).item_type = type;
 			}
+			scene.Activate();
 
+			BuildBootBehindTheCheck();
+		}
+
+		/// <summary>
+		/// The boot scene without its billing system: where a test of what comes behind the
+		/// package check begins. The objects that the game keeps for its whole run (each keeps
+		/// itself with DontDestroyOnLoad and the first of its kind wins), a globals object, the
+		/// framework object (connection checker, social and events managers) and the boot loader,
+		/// which brings up the main menu and then the player data.
+		/// </summary>
+		public static void BuildBootBehindTheCheck()
+		{
+			SceneObjects scene = new SceneObjects();
 			AddMissions(scene);
 			SceneObjects.Add<TextsLibrary>(scene.Root("TextsLibrary"));
 			SceneObjects.Add<PersistentObject>(scene.Root("PersistentObject"));
@@ -35,7 +48,6 @@ namespace Start
 			SceneObjects.Add<ScreenOrientationHandler>(scene.Root("ScreenOrientationHandler"));
 			SceneObjects.Add<InputMy>(scene.Root("InputMy"));
 			SceneObjects.Add<globals>(scene.Root("globals"));
-
 			SceneObjects.Add<gui_loading_main_menu>(scene.Root("gui_loading_main_menu"));
 			scene.Activate();
 			EnsureFramework();
