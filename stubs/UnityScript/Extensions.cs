@@ -3,7 +3,7 @@ namespace UnityScript.Lang
 {
 	public static class Extensions
 	{
-		public static int get_length(System.Array a)
+		public static int get_length(this System.Array a)
 		{
 			return a.Length;
 		}

@@ -36,6 +36,13 @@ namespace UnityEngine
 			set { m_game_object.tag = value; }
 		}
 
+		// The engine's old shortcut for gameObject.active.
+		public bool active
+		{
+			get { return m_game_object.active; }
+			set { m_game_object.active = value; }
+		}
+
 		public bool CompareTag(string tag) { return m_game_object.CompareTag(tag); }
 
 		public Component GetComponent(Type type) { return m_game_object.GetComponent(type); }
