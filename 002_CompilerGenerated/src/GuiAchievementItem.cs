@@ -68,15 +68,23 @@ public class GuiAchievementItem : MonoBehaviour
 			done_root.SetActive(m_achievement.done);
 
 		RewardsPackage rewards = m_achievement.GetRewardsPackage();
-		if (rewards != null)
+		bool has_tiers = rewards != null && rewards.rewards_list != null && rewards.rewards_list.Length > 0;
+		AchievementEx achievement_ex = m_achievement as AchievementEx;
+		if (achievement_ex && ( has_tiers || achievement_ex.achievement_type != eAchievementType.AT_MISSION ))
 		{
-			// An achievement with reward tiers: its saved progress against them.
-			int progress = m_achievement.GetAchievementProgress();
+			// Global achievements and those with reward tiers: the saved progress, against the
+			// tiers when there are any, else against the goal.
+			int progress = achievement_ex.GetAchievementProgress();
 			if (progress_label)
 				progress_label.text = progress.ToString();
 			if (progress_slider)
-				progress_slider.value = m_achievement.GetProgressBarValue(progress);
-			if (gui_rewards_package)
+			{
+				if (has_tiers)
+					progress_slider.value = achievement_ex.GetProgressBarValue(progress);
+				else
+					progress_slider.value = achievement_ex.done ? 1 : ( achievement_ex.GetConditionCount() > 0 ? Mathf.Clamp01((float)progress / achievement_ex.GetConditionCount()) : 0 );
+			}
+			if (gui_rewards_package && rewards != null)
 				gui_rewards_package.UpdateGui(progress);
 		}
 		else
