@@ -264,6 +264,45 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMissionAchievementCountsTheLevelAndIsAMissionGoal()
+		{
+			GameObject root = Go( "Achievements", null );
+			root.SetActive( false );
+			Achievement ground = Go( "ach_xGround3", Go( "Missions", root.transform ).transform ).AddComponent<Achievement>();
+			ground.mission_id = MissionId.BERLIN_2;
+			ground.mission_part = 1;
+			ground.mission_difficulty = eDifficulty.EASY;
+			ground.game_mode = eGameMode.GM_ARCADE;
+			ground.enemy_type = eEnemyType.GROUND_ENEMY;
+			ground.condition_count = 3;
+			root.AddComponent<Achievements>();
+			root.SetActive( true );
+			Assert.Equal( eAchievementType.AT_MISSION, ground.achievement_type );
+			Assert.Same( ground, Achievements.GetAchievementsForMission( MissionId.BERLIN_2, 1, eDifficulty.EASY, eGameMode.GM_ARCADE )[0] );
+			Assert.Empty( Achievements.GetAchievementsForMission( MissionId.BERLIN_2, 2, eDifficulty.EASY, eGameMode.GM_ARCADE ) );
+
+			// Playing another mission part counts for the totals only.
+			Missions.s_mission_id = MissionId.BERLIN_2;
+			Missions.s_mission_part = 2;
+			Stats.GetLevelStats().ClearStats();
+			for( int i = 0; i < 3; i++ )
+				Stats.StatsEnemyKilled( eEnemyType.GROUND_ENEMY );
+			Assert.False( ground.done );
+
+			Missions.s_mission_part = 1;
+			Stats.GetLevelStats().ClearStats();
+			Stats.StatsEnemyKilled( eEnemyType.GROUND_ENEMY );
+			Stats.StatsEnemyKilled( eEnemyType.GROUND_ENEMY );
+			Assert.False( ground.done );
+			Assert.Equal( 2f / 3f, ground.GetMissionProgressBarValue(), 3 );
+			Stats.StatsEnemyKilled( eEnemyType.GROUND_ENEMY );
+			Assert.True( ground.done );
+			Assert.Equal( 1, CloudPrefsWrapper.GetInt( "achGround3", 0 ) );
+			Assert.Equal( 1, Stats.GetGlobalStats().GetValue( eEnemyType.MISSION_GOAL ) );
+			Assert.Equal( 6, Stats.GetGlobalStats().GetValue( eEnemyType.GROUND_ENEMY ) );
+		}
+
+		[Fact]
 		public void LevelStatsGoWithTheCheckpoint()
 		{
 			Stats level = Stats.GetLevelStats();
