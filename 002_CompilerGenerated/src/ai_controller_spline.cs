@@ -243,6 +243,10 @@ public class ai_controller_spline : MonoBehaviour
 			}
 		}
 
+		// destroyable marks the n-th plane of FFT_AUTO; an FFT_ALWAYS plane that it made physical
+		// falls every time.
+		if (fall_frequency_type == eFallFrequencyType.FFT_ALWAYS && m_destroyable && m_destroyable.is_plane && m_destroyable.physical_self)
+			m_delayed_destroy = true;
 		if (m_delayed_destroy)
 		{
 			m_fall_timer = fall_time;
