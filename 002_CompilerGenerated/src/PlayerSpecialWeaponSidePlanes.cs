@@ -28,6 +28,14 @@ public class PlayerSpecialWeaponSidePlanes : PlayerSpecialWeapon
 		exclusive = false;
 	}
 
+	public override void Awake()
+	{
+		// The levels are optional: without them the side planes only come and go.
+		if (upgrade_info == null)
+			upgrade_info = new PlayerWeaponUpgradeInfo[0];
+		base.Awake();
+	}
+
 	public override void InitWeapon()
 	{
 		base.InitWeapon();

@@ -144,14 +144,25 @@ public class camera_movement : MonoBehaviour
 		s_spline_cam = false;
 		s_spline_end_to_default = false;
 
-		// The track starts where the camera is, heading where it looks.
-		Vector3 cam_euler = m_cam_transform.rotation.eulerAngles;
-		m_track_pos = m_cam_transform.position;
-		m_track_yaw = cam_euler.y;
+		if (m_cam_transform != m_transform && m_cam_transform.parent == m_transform)
+		{
+			// A camera on a rig: the rig is the track point and the camera keeps its place on it.
+			m_track_pos = m_transform.position;
+			m_track_yaw = m_transform.eulerAngles.y;
+			m_local_pos = m_cam_transform.localPosition;
+			m_local_euler = m_cam_transform.localEulerAngles;
+		}
+		else
+		{
+			// The track starts where the camera is, heading where it looks.
+			Vector3 cam_euler = m_cam_transform.rotation.eulerAngles;
+			m_track_pos = m_cam_transform.position;
+			m_track_yaw = cam_euler.y;
+			m_local_pos = Vector3.zero;
+			m_local_euler = new Vector3(cam_euler.x, 0, cam_euler.z);
+		}
 		m_start_track_pos = m_track_pos;
 		m_start_track_yaw = m_track_yaw;
-		m_local_pos = Vector3.zero;
-		m_local_euler = new Vector3(cam_euler.x, 0, cam_euler.z);
 		m_default_local_pos = m_local_pos;
 		m_default_local_euler = m_local_euler;
 		if (m_camera)
@@ -221,6 +232,10 @@ public class camera_movement : MonoBehaviour
 		UpdateTrack(dt);
 		UpdateLocalLerp(dt);
 
+		// Triggers passed by this move run first; what they start shows from the next frame.
+		if (GetTriggersEnabled())
+			CheckTriggers(false);
+
 		Quaternion track_rot = Quaternion.Euler(0, m_track_yaw, 0);
 		Vector3 base_pos = m_track_pos + track_rot * m_local_pos;
 		Quaternion base_rot = Quaternion.Euler(m_local_euler.x, m_track_yaw + m_local_euler.y, m_local_euler.z);
@@ -259,9 +274,6 @@ public class camera_movement : MonoBehaviour
 
 		if (shadow_camera_trans)
 			shadow_camera_trans.position = new Vector3(base_pos.x, shadow_camera_trans.position.y, base_pos.z + lights_camera_dist_z);
-
-		if (GetTriggersEnabled())
-			CheckTriggers(false);
 	}
 
 	private void UpdateTrack(float _dt)
@@ -615,7 +627,8 @@ public class camera_movement : MonoBehaviour
 
 	private float GetTriggerLineZ()
 	{
-		return s_camera_pos_without_player_offset.z + (PlatformUtils.IsLandscape() ? s_landscape_z_offset : 0);
+		Vector3 base_pos = m_track_pos + Quaternion.Euler(0, m_track_yaw, 0) * m_local_pos;
+		return base_pos.z + (PlatformUtils.IsLandscape() ? s_landscape_z_offset : 0);
 	}
 
 	private void CheckTriggers(bool _skip)
