@@ -27,6 +27,20 @@ public class EventScreenFade : EventBase
 	{
 		if (!enabled)
 			yield break;
+		// The fade runs on this object, so a caller that stops (TailGunnerController switches itself
+		// off as the fade ends) does not leave the screen dark.
+		if (gameObject.activeInHierarchy)
+			yield return StartCoroutine(FadeCR());
+		else
+		{
+			IEnumerator fade = FadeCR();
+			while (fade.MoveNext())
+				yield return fade.Current;
+		}
+	}
+
+	private IEnumerator FadeCR()
+	{
 		float timer = 0;
 		while (timer < fade_out_len)
 		{

@@ -17,13 +17,35 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 		attack_time = 15.0f;
 	}
 
+	private MonoBehaviour m_runner;
+	private IEnumerator m_timer_routine;
+
+	/// <summary>
+	/// The coroutines run on the player: the plane model (and this weapon with it) is switched off
+	/// while the cockpit is up, and the controller switches itself off at the end of a fade.
+	/// </summary>
+	private MonoBehaviour GetRunner()
+	{
+		player_controller player = player_controller.GetPlayer(transform);
+		return player ? (MonoBehaviour)player : this;
+	}
+
+	private void StopTimer()
+	{
+		if (m_runner && m_timer_routine != null)
+			m_runner.StopCoroutine(m_timer_routine);
+		m_timer_routine = null;
+	}
+
 	public override void ActivateWeapon()
 	{
 		if (side_weapon)
 			return;
 		base.ActivateWeapon();
-		StopAllCoroutines();
-		StartCoroutine(TailGunnerTimedCR());
+		StopTimer();
+		m_runner = GetRunner();
+		m_timer_routine = TailGunnerTimedCR();
+		m_runner.StartCoroutine(m_timer_routine);
 	}
 
 	private IEnumerator TailGunnerTimedCR()
@@ -33,7 +55,8 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 		if (m_attack_time <= 0)
 			yield break;
 		yield return new WaitForSeconds(m_attack_time);
-		yield return StartCoroutine(DeactivateTailGunnerScreenFade());
+		m_timer_routine = null;
+		yield return m_runner.StartCoroutine(DeactivateTailGunnerScreenFade());
 	}
 
 	/// <summary>
@@ -44,7 +67,7 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 		TailGunnerController tail_gunner = TailGunnerController.s_instance;
 		if (!tail_gunner || PlayerSpecialWeapon.s_main_menu_preview)
 			return;
-		StartCoroutine(tail_gunner.TailGunnerActivateScreenFadeCR(true));
+		GetRunner().StartCoroutine(tail_gunner.TailGunnerActivateScreenFadeCR(true));
 	}
 
 	/// <summary>
@@ -52,9 +75,10 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 	/// </summary>
 	public virtual IEnumerator DeactivateTailGunnerScreenFade()
 	{
+		StopTimer();
 		TailGunnerController tail_gunner = TailGunnerController.s_instance;
 		if (tail_gunner && tail_gunner.gameObject.activeSelf)
-			yield return StartCoroutine(tail_gunner.TailGunnerActivateScreenFadeCR(false));
+			yield return GetRunner().StartCoroutine(tail_gunner.TailGunnerActivateScreenFadeCR(false));
 		base.DeactivateWeapon();
 		if (player_controller.s_instance)
 			player_controller.s_instance.UpdateSpecialWeaponTextures();
@@ -77,7 +101,7 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 	/// </summary>
 	public virtual void DeactivateTailGunner()
 	{
-		StopAllCoroutines();
+		StopTimer();
 		base.DeactivateWeapon();
 		if (TailGunnerController.s_instance)
 			TailGunnerController.s_instance.TailGunnerActivate(false);
@@ -90,10 +114,9 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 	{
 		bool was_active = IsWeaponActive();
 		base.DeactivateWeapon();
+		if (was_active)
+			StopTimer();
 		if (was_active && globals.s_gameplay_type == 1 && TailGunnerController.s_instance && TailGunnerController.s_instance.gameObject.activeSelf)
-		{
-			StopAllCoroutines();
 			TailGunnerController.s_instance.TailGunnerActivate(false);
-		}
 	}
 }
