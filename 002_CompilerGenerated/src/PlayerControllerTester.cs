@@ -167,7 +167,8 @@ public class PlayerControllerTester : MonoBehaviour
 			if (m_bomb_timer <= 0)
 			{
 				m_bomb_timer = bomb_interval;
-				if (!plane.IsBombReloading())
+				// Slot 0 of weapons_active is the bomb.
+				if (plane.weapons_active != null && plane.weapons_active.Length != 0 && plane.weapons_active[0] && !plane.IsBombReloading())
 				{
 					plane.ActivateBomb();
 					Stats.StatsBombDropped();
