@@ -29,12 +29,13 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The level that each mission scene holds: a globals object, where the player starts; the
-		/// flying camera (camera_movement, with its main camera above and behind the start, heading
-		/// +z);
-		/// the level's triggers, which the camera runs as it passes them: an attack wave of enemy
-		/// planes, and at the level's end (the pause menu's level length ahead) the mission victory; the level's bonus manager at the
-		/// level's end, with the emitter of the bonuses (BonusParticler).
+		/// The level that each mission scene holds (no level of the game is in the repository): a
+		/// globals object, where the player starts; the flying camera (camera_movement, with its
+		/// main camera above and behind the start, heading +z); an enemy plane, whose copies the
+		/// attacks send; the level's triggers, which the camera runs as it passes them: an attack
+		/// wave, and at the level's end (the pause menu's level length ahead) the mission victory;
+		/// the bonus manager at the level's end with the emitter of the bonuses; the survival
+		/// director with one group of one attack.
 		/// </summary>
 		public static void BuildLevel()
 		{
@@ -76,14 +77,16 @@ namespace Start
 			GameObject wave = SceneObjects.Child("attack_01", triggers);
 			wave.transform.position = new Vector3(0, 0, 100);
 			SceneObjects.Add<Trigger>(wave);
-			attack_spline attack = SceneObjects.Add<attack_spline>(wave);
-			attack.attacker_count = 3;
-			attack.attacker = enemy_plane;
-			GameObject path = SceneObjects.Child("path", wave);
-			attack.spline = SceneObjects.Add<Spline>(path);
-			Vector3[] points = { new Vector3(-80, 0, 260), new Vector3(0, 0, 200), new Vector3(80, 0, 140) };
-			for (int i = 0; i < points.Length; i++)
-				SceneObjects.Child(i.ToString("d2"), path).transform.position = points[i];
+			AttackWave(wave, enemy_plane);
+
+			// Survival (the survival mission plays a mission's level): its director sends the
+			// attacks of its groups one after another; in the campaign it switches itself off.
+			GameObject survival = scene.Root("gameplay_survival");
+			SceneObjects.Add<GameplaySurvival>(survival);
+			GameObject group = SceneObjects.Child("01_group", survival);
+			SceneObjects.Add<SurvivalAttackGroup>(group);
+			GameObject survival_attack = SceneObjects.Child("01_attack", group);
+			AttackWave(survival_attack, enemy_plane);
 
 			GameObject victory = SceneObjects.Child("mission_victory", triggers);
 			victory.transform.position = new Vector3(0, 0, length);
@@ -91,6 +94,23 @@ namespace Start
 			SceneObjects.Add<EventMissionVictory>(victory);
 
 			scene.Activate();
+		}
+
+		/// <summary>
+		/// An attack of three enemy planes along a path across the way ahead of the object (the path
+		/// moves with it).
+		/// </summary>
+		private static attack_spline AttackWave(GameObject _go, SplineControllerEx _enemy_plane)
+		{
+			attack_spline attack = SceneObjects.Add<attack_spline>(_go);
+			attack.attacker_count = 3;
+			attack.attacker = _enemy_plane;
+			GameObject path = SceneObjects.Child("path", _go);
+			attack.spline = SceneObjects.Add<Spline>(path);
+			Vector3[] points = { new Vector3(-80, 0, 160), new Vector3(0, 0, 100), new Vector3(80, 0, 40) };
+			for (int i = 0; i < points.Length; i++)
+				SceneObjects.Child(i.ToString("d2"), path).transform.localPosition = points[i];
+			return attack;
 		}
 
 		/// <summary>

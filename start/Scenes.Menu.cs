@@ -48,9 +48,17 @@ namespace Start
 			}
 
 			// The main page, the one page shown when the menu wakes: its play button goes on to the
-			// arcade map.
-			MenuButton("play_button", pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject, eGuiMenuPageType.GMP_SPECIAL_NEXT);
-			pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject.SetActive(true);
+			// campaign map, the others open the survival map, the events, the shops and the
+			// settings.
+			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
+			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
+			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
+			main_menu.gui_event_button = MenuButton("events_button", main_page, eGuiMenuPageType.GMP_EVENTS).GetComponent<UIButton>();
+			main_menu.shop_button_root = MenuButton("shop_button", main_page, eGuiMenuPageType.GMP_SHOP_WEAPONS);
+			main_menu.gui_coins_shop_button = MenuButton("coins_button", main_page, eGuiMenuPageType.GMP_SHOP_COINS).GetComponent<UIButton>();
+			main_menu.gui_gems_shop_button = MenuButton("gems_button", main_page, eGuiMenuPageType.GMP_SHOP_GEMS).GetComponent<UIButton>();
+			MenuButton("settings_button", main_page, eGuiMenuPageType.GMP_SETTINGS);
+			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
 
 			// The campaign map: one mission item a part of the campaign; its play button goes on to

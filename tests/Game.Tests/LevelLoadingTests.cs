@@ -249,6 +249,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SurvivalSendsTheAttacksOfItsGroup()
+		{
+			Boot();
+			Click("GMP_MAIN_MENU/survival_button");
+			Engine.Run(2);
+			Assert.Equal(eGuiMenuPageType.GMP_SURVIVAL_MAP, GuiMenuPage.s_active_page_type);
+			Click("GMP_SURVIVAL_MAP/SURVIVAL_JAPAN_1_1");
+			Engine.Run(2);
+			Click("GuiMainMenu/next_button");
+			Engine.Run(2);
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+			Assert.True(globals.IsSurvival());
+			Assert.Equal(Missions.GetMissionInfo(MissionId.SURVIVAL_JAPAN_1).scene_filename, Application.loadedLevelName);
+			Click("gui_plane_selection/play_button");
+			Engine.Run(150);
+
+			Assert.True(GameplaySurvival.s_instance != null);
+			Assert.True(EnemyManager.GetInstance().GetActiveEnemyCnt() > 0);
+			AssertNoException();
+		}
+
+		[Fact]
 		public void WorldPauseStopsTimeAndResumesAtTheMissionSpeed()
 		{
 			globals.s_game_time_scale = 1;
