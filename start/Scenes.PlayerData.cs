@@ -176,8 +176,9 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The HUD (GuiHud, kept across levels): its UI camera, revive, pause, events, plane
-		/// selection (whose play button starts the flight through the player's pause menu),
+		/// The HUD (GuiHud, kept across levels): its UI camera, revive, pause button and menu
+		/// (resume, exit), events, plane selection (whose play button starts the flight through the
+		/// player's pause menu),
 		/// billing dialog and loading screens, the weapon shop it hands to the player, and the
 		/// template of the enemy health bars.
 		/// </summary>
@@ -191,17 +192,18 @@ namespace Start
 
 			hud.gui_shop = _shop;
 			hud.gui_revive = SceneObjects.Child<GuiRevive>("gui_revive", camera, false);
+			// The pause button and the pause menu with its resume and exit buttons.
 			hud.gui_pause_menu = SceneObjects.Child<GuiPauseMenu>("gui_pause_menu", camera, false);
 			hud.gui_pause_menu.use_ngui = true;
+			Button("pause_button", camera, hud.gui_pause_menu, "OnPauseClick");
+			Button("resume_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnResumeClick");
+			Button("exit_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnExitToMainMenu");
 			hud.gui_events = SceneObjects.Child<GuiEvents>("gui_events", camera, false);
 			hud.gui_events.main_instance = false;
 			hud.gui_plane_selection = SceneObjects.Child<GuiPlaneSelection>("gui_plane_selection", camera, false);
 			// The plane selection's play button: the selection keeps an owned plane, the pause menu
 			// starts the flight.
-			GameObject play = SceneObjects.Child("play_button", hud.gui_plane_selection.gameObject);
-			SceneObjects.Add<BoxCollider>(play);
-			UIButton play_button = SceneObjects.Add<UIButton>(play);
-			play_button.onClick.Add(new EventDelegate(hud.gui_plane_selection, "OnNextButtonClick"));
+			UIButton play_button = Button("play_button", hud.gui_plane_selection.gameObject, hud.gui_plane_selection, "OnNextButtonClick");
 			play_button.onClick.Add(new EventDelegate(_pause_menu, "OnGameStartedFromShop"));
 			hud.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("gui_billing_dialog", camera, false);
 			hud.loading_root = SceneObjects.Child("loading", camera, false);
@@ -212,6 +214,18 @@ namespace Start
 			SceneObjects.Child<UILabel>("label", health);
 			hud.enemy_health_root = health;
 			return go;
+		}
+
+		/// <summary>
+		/// An NGUI button whose click calls a method of a component (as the editor wires onClick).
+		/// </summary>
+		private static UIButton Button(string _name, GameObject _parent, MonoBehaviour _target, string _method)
+		{
+			GameObject go = SceneObjects.Child(_name, _parent);
+			SceneObjects.Add<BoxCollider>(go);
+			UIButton button = SceneObjects.Add<UIButton>(go);
+			button.onClick.Add(new EventDelegate(_target, _method));
+			return button;
 		}
 	}
 }

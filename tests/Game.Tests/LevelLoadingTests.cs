@@ -231,6 +231,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePauseMenuStopsTheWorldAndExitsToTheMainMenu()
+		{
+			Boot();
+			PlayStoryMission();
+			StartFlight();
+
+			Click("HUD/Camera/pause_button");
+			Engine.Run(3);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(player_controller.s_paused);
+			Click("gui_pause_menu/resume_button");
+			Engine.Run(2);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(player_controller.s_paused);
+
+			Click("HUD/Camera/pause_button");
+			Engine.Run(3);
+			Click("gui_pause_menu/exit_button");
+			Engine.Run(10);
+			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
+			Assert.Equal(1f, Time.timeScale);
+			AssertNoException();
+		}
+
+		[Fact]
 		public void TheLevelsAttackWaveComesWhenTheCameraPassesItsTrigger()
 		{
 			Boot();
