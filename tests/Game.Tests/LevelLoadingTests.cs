@@ -231,6 +231,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APlayerShotDownOnTheLastLifeEndsOnTheGameOverPage()
+		{
+			Boot();
+			// Past the first part, which is the tutorial (invulnerable).
+			Missions.UnlockAllMissionsDebug();
+			PlayStoryMission();
+			StartFlight();
+			Assert.False(globals.s_tutorial);
+
+			player_controller.s_instance.OnDamage(100000);
+			Engine.Run(200);
+
+			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+			Assert.Equal(eGuiMenuPageType.GMP_GAME_OVER, GuiMenuPage.s_active_page_type);
+			AssertNoException();
+		}
+
+		[Fact]
 		public void ThePauseMenuStopsTheWorldAndExitsToTheMainMenu()
 		{
 			Boot();
