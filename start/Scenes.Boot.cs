@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using VelvoNia;
-using VelvoNia.Helpers;
 
 namespace Start
 {
