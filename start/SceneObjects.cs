@@ -117,7 +117,7 @@ namespace Start
 
 		private static bool IsSerializedField(FieldInfo _f)
 		{
-			if (_f.IsInitOnly || _f.IsLiteral || _f.IsNotSerialized)
+			if (_f.IsInitOnly || _f.IsLiteral || _f.IsDefined(typeof(NonSerializedAttribute), false))
 				return false;
 			if (!_f.IsPublic && _f.GetCustomAttribute<SerializeField>() == null)
 				return false;
@@ -130,7 +130,7 @@ namespace Start
 				&& !typeof(UnityEngine.Object).IsAssignableFrom(_t)
 				&& !typeof(Delegate).IsAssignableFrom(_t)
 				&& !_t.IsGenericType
-				&& _t.IsSerializable
+				&& _t.IsDefined(typeof(SerializableAttribute), false)
 				&& _t.GetConstructor(Type.EmptyTypes) != null;
 		}
 
