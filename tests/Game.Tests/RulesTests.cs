@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Rules of the given code that the jobs rest on: unlock order, event chains, rewards read from data.
+	/// </summary>
+	public class RulesTests : EngineTest
+	{
+		[Fact]
+		public void MissionPartsUnlockInTheOrderOfTheirObjectNames()
+		{
+			GameObject root = new GameObject("1_missions");
+			root.SetActive(false);
+			string[] names = { "part_b", "Part_C", "part_a" };
+			MissionId[] ids = { MissionId.BERLIN_2, MissionId.BERLIN_4, MissionId.BERLIN_1 };
+			for (int i = 0; i < names.Length; i++)
+			{
+				GameObject part = new GameObject(names[i]);
+				part.transform.parent = root.transform;
+				part.AddComponent<MissionPartData>().mission_part = new MissionPart(ids[i], 1, 0);
+			}
+			root.AddComponent<Missions>();
+			root.SetActive(true);
+			Assert.Equal(new[] { MissionId.BERLIN_1, MissionId.BERLIN_2, MissionId.BERLIN_4 }, System.Array.ConvertAll(Missions.s_mission_part_list, p => p.mission_part.mission_id));
+		}
+
+		[Fact]
+		public void AnEventListRunsEachListedEventsOwnHandler()
+		{
+			GameObject target = new GameObject("target");
+			target.SetActive(false);
+			EventActivate activate = new GameObject("activate").AddComponent<EventActivate>();
+			activate.activate_objects = new[] { target };
+			EventRunList list = new GameObject("list").AddComponent<EventRunList>();
+			list.run_events_list = new[] { new EventRunList.EventRunInfo { send_to_object = activate.gameObject } };
+			list.OnRunEvent();
+			Assert.True(target.activeSelf);
+		}
+
+		[Fact]
+		public void RewardsAreReadFromGameDataJson()
+		{
+			var rewards = Reward.DeserializeRewards("[{\"Reward_Type\":\"RT_GEMS\",\"Reward\":25,\"Condition\":3}]");
+			Assert.Single(rewards);
+			Assert.Equal(RewardType.RT_GEMS, rewards[0].reward_type);
+			Assert.Equal(25, rewards[0].reward);
+			Assert.Equal(3, rewards[0].condition);
+		}
+	}
+}
