@@ -37,6 +37,7 @@ namespace Start
 			main_menu.m_next_button_root = MenuButton("next_button", menu, eGuiMenuPageType.GMP_SPECIAL_NEXT);
 			main_menu.m_back_button_root = MenuButton("back_button", menu, eGuiMenuPageType.GMP_SPECIAL_BACK);
 			main_menu.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("billing_dialog", menu, false);
+			main_menu.gui_billing_dialog.result_label = SceneObjects.Child<UILabel>("result", main_menu.gui_billing_dialog.gameObject);
 			main_menu.gui_achievements_for_mission = SceneObjects.Child<GuiAchievementsForMission>("achievements_for_mission", menu);
 
 			Dictionary<eGuiMenuPageType, GuiMenuPage> pages = new Dictionary<eGuiMenuPageType, GuiMenuPage>();
@@ -48,8 +49,8 @@ namespace Start
 			}
 
 			// The main page, the one page shown when the menu wakes: its play button goes on to the
-			// campaign map, the others open the survival map, the events, the shops and the
-			// settings.
+			// campaign map, the others open the survival map, the events, the shops, the settings,
+			// the energy refill and the redeem code.
 			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
 			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
 			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
@@ -58,6 +59,8 @@ namespace Start
 			main_menu.gui_coins_shop_button = MenuButton("coins_button", main_page, eGuiMenuPageType.GMP_SHOP_COINS).GetComponent<UIButton>();
 			main_menu.gui_gems_shop_button = MenuButton("gems_button", main_page, eGuiMenuPageType.GMP_SHOP_GEMS).GetComponent<UIButton>();
 			MenuButton("settings_button", main_page, eGuiMenuPageType.GMP_SETTINGS);
+			MenuButton("energy_button", main_page, eGuiMenuPageType.GMP_SHOP_ENERGY);
+			MenuButton("redeem_code_button", main_page, eGuiMenuPageType.GMP_SPECIAL_REDEEM_CODE);
 			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
 
@@ -75,7 +78,11 @@ namespace Start
 
 			pages[eGuiMenuPageType.GMP_EVENT_DETAILS].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
 			pages[eGuiMenuPageType.GMP_PLANE_SELECTION].next_page_type = eGuiMenuPageType.GMP_SPECIAL_LOAD_MISSION;
-			SceneObjects.Add<GuiPlaneSelection>(pages[eGuiMenuPageType.GMP_PLANE_SELECTION].gameObject);
+			// The plane selection: the next plane and buy buttons.
+			GameObject plane_page = pages[eGuiMenuPageType.GMP_PLANE_SELECTION].gameObject;
+			GuiPlaneSelection plane_selection = SceneObjects.Add<GuiPlaneSelection>(plane_page);
+			Button("next_plane_button", plane_page, plane_selection, "OnNextPlane");
+			plane_selection.buy_button_root = MenuButton("buy_button", plane_page, eGuiMenuPageType.GMP_SPECIAL_BUY_ITEM);
 
 			// The result pages.
 			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_ARCADE_VICTORY].gameObject);
@@ -86,13 +93,20 @@ namespace Start
 			SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
 			SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
 			SceneObjects.Add<GuiSelectLanguage>(pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject);
+			// The weapon shop: the main cannon's slot; the menu's next button buys its upgrade.
 			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
+			pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].next_page_type = eGuiMenuPageType.GMP_SPECIAL_BUY_ITEM;
+			GuiShopWeaponSlot slot = SceneObjects.Child<GuiShopWeaponSlot>("main_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
+			slot.weapon_slot_type = eWeaponSlotType.WST_MAIN;
+			SceneObjects.Add<BoxCollider>(slot.gameObject);
 
 			// The billing shops: one item a billing item of the page's kind.
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_COINS], SceneObjects.Add<GuiShopGeneric>, "BIT_COINS_");
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_GEMS], SceneObjects.Add<GuiShopGeneric>, "BIT_GEMS_");
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_EVENT_POINTS], SceneObjects.Add<GuiShopGeneric>, "BIT_EVENT_POINTS_");
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_DAILY_REWARD], SceneObjects.Add<GuiShopDailyRewards>, "BIT_DAILY_REWARD_");
+			// The daily reward's next button claims the day's reward.
+			pages[eGuiMenuPageType.GMP_SHOP_DAILY_REWARD].next_page_type = eGuiMenuPageType.GMP_MAIN_MENU;
 
 			// Pop-ups stay over the page they open on and leave the page stack when they close.
 			eGuiMenuPageType[] pop_ups = { eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_COINS, eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_GEMS, eGuiMenuPageType.GMP_LEVEL_LOCKED, eGuiMenuPageType.GMP_EXIT_GAME, eGuiMenuPageType.GMP_RANK_LEVEL_UP, eGuiMenuPageType.GMP_SHOP_ENERGY };

@@ -127,14 +127,15 @@ namespace Start
 		}
 
 		/// <summary>
-		/// A plane model: its renderer and shadow, its main cannon and its bomb (one upgrade tier
-		/// each).
+		/// A plane model: its renderer and shadow, its main cannon (two upgrade tiers) and its bomb
+		/// (one tier). It is sold as the billing item of its name (BIT_PLANE_...).
 		/// </summary>
 		private static PlayerPlaneModel PlaneModel(GameObject _player, PlayerPlaneType _type)
 		{
 			GameObject go = SceneObjects.Child(_type.ToString(), _player);
 			PlayerPlaneModel model = SceneObjects.Add<PlayerPlaneModel>(go);
 			model.plane_type = _type;
+			model.billing_item_type = (BillingItemType)Enum.Parse(typeof(BillingItemType), "BIT_PLANE_" + _type.ToString().Substring("PPT_".Length));
 			GameObject mesh = SceneObjects.Child("model", go);
 			SceneObjects.Add<MeshFilter>(mesh);
 			model.plane_renderer = SceneObjects.Add<MeshRenderer>(mesh);
@@ -147,6 +148,7 @@ namespace Start
 			cannon.slot_type = eWeaponSlotType.WST_MAIN;
 			cannon.upgrade = 0;
 			WeaponTier(cannon_go, eBulletType.BULLET_9MM);
+			WeaponTier(cannon_go, eBulletType.BULLET_9MM, 1);
 			model.weapons_main = new PlayerSpecialWeapon[] { cannon };
 
 			// The bomb, slot 0 of the active weapons: its tiers are its upgrade infos.
@@ -165,9 +167,9 @@ namespace Start
 		/// An upgrade tier of a player weapon: a weapons component with one cannon, whose bullets
 		/// the BulletSet gives by their type.
 		/// </summary>
-		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type)
+		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type, int _tier = 0)
 		{
-			GameObject tier = SceneObjects.Child("tier_0", _weapon);
+			GameObject tier = SceneObjects.Child("tier_" + _tier, _weapon);
 			SceneObjects.Add<PlayerWeaponUpgradeInfo>(tier);
 			weapons gun = SceneObjects.Add<weapons>(tier);
 			gun.bullet_type = _bullet_type;

@@ -384,6 +384,9 @@ public class GuiMainMenu : MonoBehaviour {
 
 		if(GuiMainMenu.s_first_time)
 			GuiMainMenu.s_first_time = false;
+		// A daily reward that is due opens when the main page comes back, after a rank-up that is
+		// shown first (see ActivateMenuPageInternal).
+		m_show_daily_rewards_later = PlayerInventory.CheckDailyReward();
 		// Rank-up is shown only over the main menu, not over a result screen. s_last_rank is set
 		// on the first menu load and then only moved by ShowRankUpPageCR.
 		if(GuiMenuPage.s_active_page_type==eGuiMenuPageType.GMP_MAIN_MENU && GuiMainMenu.s_last_rank < PlayerInventory.GetRank())

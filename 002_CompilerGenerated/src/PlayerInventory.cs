@@ -156,6 +156,9 @@ public class PlayerInventory : MonoBehaviour
 
     public virtual void Start()
     {
+        // The missions read the game data before the player data is loaded (see
+        // Missions.UpdateFromGameData): the inventory takes it, and its saved state, here.
+        UpdateFromGameData();
         CloudPrefsWrapper.CloudDataReloaded += PlayerInventory.CloudPrefsReloaded;
     }
 

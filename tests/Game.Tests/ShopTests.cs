@@ -1,0 +1,142 @@
+using System;
+using System.Reflection;
+using Unibill;
+using UnityEngine;
+using VelvoNia.Objects;
+using VelvoNia.Wrappers;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The shop, purchases and progress, in the start's scenes with the boot scene's billing system
+	/// (BillingSystem and its items, Start.Scenes.BuildBoot): planes bought with coins or gems, the
+	/// weapon shop, energy, a real-money purchase through Unibill, the daily reward, rank and XP, the
+	/// redeem code entry. Prices and rewards come from game data stored on the game server the way
+	/// the developers upload it; a player's earlier progress from the values the game stores.
+	/// </summary>
+	public class ShopTests : EngineTest
+	{
+		public ShopTests()
+		{
+			SceneRegistry.Clear();
+			globals.s_inside_loading_level = false;
+			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
+			globals.s_game_mode = 0;
+			globals.s_difficulty = 0;
+			globals.s_tutorial = false;
+			gui_main_menu.s_initialized = false;
+			GuiMainMenu.s_first_time = true;
+			GuiMainMenu.s_last_rank = 0;
+			Missions.s_main_menu_loaded = false;
+			player_controller.s_plane_model_ix = 0;
+			Time.timeScale = 1;
+			FreshBilling();
+			Start.Scenes.RegisterAll();
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			SceneRegistry.Clear();
+			FreshBilling();
+		}
+
+		/// <summary>
+		/// As in a new run of the program: no billing carrier yet (the boot scene's billing system
+		/// makes it, through the package check) and nothing listening to the biller. Done before
+		/// and after each test, so no other test finds this one's carrier.
+		/// </summary>
+		private static void FreshBilling()
+		{
+			typeof(BillingCarrierBase).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			foreach (string name in new[] { "onBillerReady", "onPurchaseCompleteEvent", "onPurchaseFailed", "onPurchaseDeferred", "onTransactionsRestored" })
+				typeof(Unibiller).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		/// <summary>
+		/// The whole boot scene of the start, with its billing system: the package check logs
+		/// "Error #159" and asks to quit, as it does on this host; the frames go on (Engine.Step), so
+		/// what comes behind the check runs: the menu, then the player data.
+		/// </summary>
+		private static void Boot()
+		{
+			Application.LoadLevel(0);
+			Frames(40);
+			Assert.Contains("Error #159", Engine.Log);
+			Assert.True(Engine.IsQuitRequested);
+			Assert.True(BillingSystem.s_instance != null);
+			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// A billing item's game data (currency, price, one reward), stored on the server.
+		/// </summary>
+		private static void Sell(BillingItemType _item, CurrencyType _currency, int _price, RewardType _reward, int _amount)
+		{
+			GameDataItem item = new GameDataItem();
+			item.Key = _item.ToString();
+			item.Values["Currency_Type"] = _currency.ToString();
+			item.Values["Price"] = _price;
+			item.Values["Description"] = _item.ToString();
+			Reward reward = new Reward();
+			reward.reward_type = _reward;
+			reward.reward = _amount;
+			reward.condition = 1;
+			item.Values["Rewards"] = Reward.SerializeRewards(new[] { reward });
+			GameDataWrapper.SaveItem("BillingItems", item);
+		}
+
+		private static void Click(string _path)
+		{
+			GameObject go = GameObject.Find(_path);
+			Assert.True(go != null, _path);
+			UICamera.Click(go);
+			Frames(2);
+		}
+
+		private static void AssertNoException()
+		{
+			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
+		}
+
+		[Fact]
+		public void PlanesAreBoughtWithEnoughCurrencyAndTheOwnedOneIsFlown()
+		{
+			Sell(BillingItemType.BIT_PLANE_P38, CurrencyType.CT_GEMS, 10, RewardType.RT_PLANE_P38, 1);
+			Sell(BillingItemType.BIT_PLANE_P40_TIGER_SHARK, CurrencyType.CT_COINS, 1500, RewardType.RT_PLANE_P40_TIGER_SHARK, 1);
+			Boot();
+			Click("GMP_MAIN_MENU/play_button");
+			Click("GMP_ARCADE_MAP/BERLIN_2_1");
+			Click("GuiMainMenu/next_button");
+			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
+
+			// 5 gems are too few for the P38.
+			Click("GMP_PLANE_SELECTION/next_plane_button");
+			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
+			Assert.False(GameObject.Find("GuiMainMenu/next_button").GetComponent<UIButton>().isEnabled);
+			Click("GMP_PLANE_SELECTION/buy_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_GEMS, GuiMenuPage.s_active_page_type);
+			Assert.Equal(5, PlayerInventory.GetGems());
+			Assert.False(Reward.HasPersistentReward(RewardType.RT_PLANE_P38));
+
+			// 2000 coins pay for the P40.
+			Click("GuiMainMenu/back_button");
+			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
+			Click("GMP_PLANE_SELECTION/next_plane_button");
+			Click("GMP_PLANE_SELECTION/buy_button");
+			Assert.Equal(500, PlayerInventory.GetCoins());
+			Assert.True(player_controller.s_instance.GetActivePlaneModel().IsPurchased());
+			Assert.Equal(273, CloudPrefsWrapper.GetInt(RewardType.RT_PLANE_P40_TIGER_SHARK.ToString(), 0));
+			Assert.True(GameObject.Find("GuiMainMenu/next_button").GetComponent<UIButton>().isEnabled);
+
+			// The bought plane flies the mission and is remembered.
+			Click("GuiMainMenu/next_button");
+			Frames(8);
+			Click("gui_plane_selection/play_button");
+			Assert.Equal(PlayerPlaneType.PPT_P40_TIGER_SHARK, player_controller.s_instance.GetActivePlaneModel().plane_type);
+			Assert.Equal(player_controller.s_plane_model_ix, PlayerPrefs.GetInt("last_selected_plane"));
+			AssertNoException();
+		}
+	}
+}
