@@ -127,6 +127,17 @@ namespace Start
 		}
 
 		/// <summary>
+		/// Each plane's own main cannon, by plane type: the inventory finds and saves a weapon by
+		/// its type (PlayerInventory.GetWeapon, PlayerSpecialWeapon.SaveState), so no two planes
+		/// share one (SW_MAIN_CANNON only stands for "the first main weapon" in an event).
+		/// </summary>
+		private static readonly eSpecialWeaponType[] s_main_cannon_types =
+		{
+			eSpecialWeaponType.SW_NONE, eSpecialWeaponType.SW_CANNON_CORSAIR, eSpecialWeaponType.SW_ALT_P38,
+			eSpecialWeaponType.SW_ALT_P40, eSpecialWeaponType.SW_ALT_RTYPE, eSpecialWeaponType.SW_ALT_YAK
+		};
+
+		/// <summary>
 		/// A plane model: its renderer and shadow, its main cannon (two upgrade tiers) and its bomb
 		/// (one tier). It is sold as the billing item of its name (BIT_PLANE_...).
 		/// </summary>
@@ -144,7 +155,7 @@ namespace Start
 			// The main cannon: its tiers are its children.
 			GameObject cannon_go = SceneObjects.Child("main_cannon", go);
 			PlayerSpecialWeaponCannon cannon = SceneObjects.Add<PlayerSpecialWeaponCannon>(cannon_go);
-			cannon.weapon_type = eSpecialWeaponType.SW_MAIN_CANNON;
+			cannon.weapon_type = s_main_cannon_types[(int)_type];
 			cannon.slot_type = eWeaponSlotType.WST_MAIN;
 			cannon.upgrade = 0;
 			WeaponTier(cannon_go, eBulletType.BULLET_9MM);

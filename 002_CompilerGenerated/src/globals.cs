@@ -98,8 +98,10 @@ public class globals : MonoBehaviour
 	public static int s_plane_selection_count = 1;
 	[NonSerialized]
 	public static bool s_plane_selection_ingame_allowed;
+	// The weapon shop's slots show (GuiShopWeaponSlot); an event run hides them unless the event
+	// shows the shop.
 	[NonSerialized]
-	public static bool s_shop_visible;
+	public static bool s_shop_visible = true;
 	[NonSerialized]
 	public static bool s_max_weapons_upgrade;
 
@@ -258,7 +260,7 @@ public class globals : MonoBehaviour
 		s_inside_mission_victory = false;
 		s_load_check_point = false;
 		s_tutorial = false;
-		s_shop_visible = Achievements.HasPlayingEventFlag(EventFlag.EF_SHOP_VISIBLE);
+		s_shop_visible = Achievements.s_event_playing == null || Achievements.HasPlayingEventFlag(EventFlag.EF_SHOP_VISIBLE);
 		PlayerInventory.OnGameStarted();
 		Analytics.SetMissionInfo(Achievements.s_event_playing != null ? Achievements.s_event_playing.GetIdentifier() : GetMissionName());
 	}
@@ -308,6 +310,7 @@ public class globals : MonoBehaviour
 		s_tutorial = false;
 		s_load_check_point = false;
 		s_inside_mission_victory = false;
+		s_shop_visible = true;
 
 		// The next scene must not start frozen or muted by the pause.
 		Time.timeScale = 1;

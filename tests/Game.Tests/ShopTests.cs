@@ -87,6 +87,33 @@ namespace Game.Tests
 			GameDataWrapper.SaveItem("BillingItems", item);
 		}
 
+		/// <summary>
+		/// A weapon's upgrade prices in the game data (from price_min to price_max over its tiers).
+		/// </summary>
+		private static void PriceWeapon(eSpecialWeaponType _weapon, int _price_min, int _price_max)
+		{
+			GameDataItem item = new GameDataItem();
+			item.Key = _weapon.ToString();
+			item.Values["price_min"] = _price_min;
+			item.Values["price_max"] = _price_max;
+			GameDataWrapper.SaveItem("PlayerInventory", item);
+		}
+
+		/// <summary>
+		/// From the main page to the first mission's level, where the HUD's play button starts the
+		/// flight.
+		/// </summary>
+		private static void PlayFirstMission()
+		{
+			Click("GMP_MAIN_MENU/play_button");
+			Click("GMP_ARCADE_MAP/BERLIN_2_1");
+			Click("GuiMainMenu/next_button");
+			Click("GuiMainMenu/next_button");
+			Frames(8);
+			Assert.Equal(Missions.GetMissionInfo(MissionId.BERLIN_2).scene_filename, Application.loadedLevelName);
+			Click("gui_plane_selection/play_button");
+		}
+
 		private static void Click(string _path)
 		{
 			GameObject go = GameObject.Find(_path);
@@ -136,6 +163,36 @@ namespace Game.Tests
 			Click("gui_plane_selection/play_button");
 			Assert.Equal(PlayerPlaneType.PPT_P40_TIGER_SHARK, player_controller.s_instance.GetActivePlaneModel().plane_type);
 			Assert.Equal(player_controller.s_plane_model_ix, PlayerPrefs.GetInt("last_selected_plane"));
+			AssertNoException();
+		}
+
+		[Fact]
+		public void AWeaponUpgradeBoughtInTheShopIsSavedAndFlownInTheNextMission()
+		{
+			PriceWeapon(eSpecialWeaponType.SW_CANNON_CORSAIR, 500, 1000);
+			// A player who has played (the weapon shop is open) and has had today's reward.
+			PlayerPrefs.SetInt("played_first_mission", 1);
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
+			Boot();
+			PlayerSpecialWeaponCannon cannon = (PlayerSpecialWeaponCannon)player_controller.s_instance.GetActivePlaneModel().weapons_main[0];
+			Assert.Equal(0, cannon.upgrade);
+
+			Click("GMP_MAIN_MENU/shop_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SHOP_WEAPONS, GuiMenuPage.s_active_page_type);
+			Assert.True(GameObject.Find("GMP_SHOP_WEAPONS/main_slot") != null);
+			Click("GuiMainMenu/next_button");
+
+			Assert.Equal(1, cannon.upgrade);
+			Assert.Equal(1000, PlayerInventory.GetCoins());
+			Assert.Equal(1, CloudPrefsWrapper.GetInt("plane_v10_SW_CANNON_CORSAIR_upgrade", 0));
+			Assert.Equal(1000, CloudPrefsWrapper.GetInt("player_coins", 0));
+
+			Click("GuiMainMenu/back_button");
+			PlayFirstMission();
+			Frames(10);
+			Assert.Equal(1, cannon.upgrade);
+			Assert.True(cannon.weapons_list[1].IsInvoking("OnCannonFire"));
+			Assert.False(cannon.weapons_list[0].IsInvoking("OnCannonFire"));
 			AssertNoException();
 		}
 	}
