@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Unibill;
 using UnityEngine;
 using VelvoNia.Objects;
@@ -193,6 +194,134 @@ namespace Game.Tests
 			Assert.Equal(1, cannon.upgrade);
 			Assert.True(cannon.weapons_list[1].IsInvoking("OnCannonFire"));
 			Assert.False(cannon.weapons_list[0].IsInvoking("OnCannonFire"));
+			AssertNoException();
+		}
+
+		[Fact]
+		public void EnergyRefillsWithTimeAndIsBoughtWithGems()
+		{
+			// Saved by an earlier run: 5 energy of 20, the last unit 25 minutes ago (a unit each 10
+			// minutes), 60 gems, today's reward had.
+			CloudPrefsWrapper.SetInt("player_energy", 5);
+			CloudPrefsWrapper.SetString("player_energy_date_time", DateTime.Now.AddMinutes(-25).ToString());
+			CloudPrefsWrapper.SetInt("player_gems", 60);
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
+			Boot();
+
+			Assert.Equal(7, PlayerInventory.GetEnergy());
+			Assert.Equal(7, CloudPrefsWrapper.GetInt("player_energy", 0));
+			DateTime stamp = DateTime.Parse(CloudPrefsWrapper.GetString("player_energy_date_time", string.Empty));
+			Assert.True(DateTime.Now - stamp < TimeSpan.FromMinutes(1));
+
+			Click("GMP_MAIN_MENU/energy_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SHOP_ENERGY, GuiMenuPage.s_active_page_type);
+			Click("GuiMainMenu/next_button");
+			Assert.Equal(20, PlayerInventory.GetEnergy());
+			Assert.Equal(10, PlayerInventory.GetGems());
+			Assert.Equal(10, CloudPrefsWrapper.GetInt("player_gems", 0));
+			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void ARealMoneyPurchaseComesBackUnpaidUnlessTheTestPays()
+		{
+			Sell(BillingItemType.BIT_COINS_1, CurrencyType.CT_RMB, 99, RewardType.RT_COINS, 1000);
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
+			Boot();
+			Click("GMP_MAIN_MENU/coins_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SHOP_COINS, GuiMenuPage.s_active_page_type);
+			UILabel result = GameObject.Find("GuiMainMenu").GetComponent<GuiMainMenu>().gui_billing_dialog.result_label;
+
+			// Nobody pays: the dialog tells so and nothing is granted.
+			Click("GMP_SHOP_COINS/BIT_COINS_1");
+			Assert.Contains(Engine.Log, l => l.StartsWith("Unibill stand-in: purchase of", StringComparison.Ordinal) && l.Contains("failed"));
+			Assert.True(GuiBillingDialog.IsActive());
+			Assert.Equal(Localization.Get("SID_Purchase_Failed"), result.text);
+			Assert.Equal(2000, PlayerInventory.GetCoins());
+			Frames(70);
+			Assert.False(GuiBillingDialog.IsActive());
+
+			// Paid (the test's own call): the coins are granted once.
+			Unibiller.SucceedNextPurchase();
+			Click("GMP_SHOP_COINS/BIT_COINS_1");
+			Assert.Equal(Localization.Get("SID_Purchase_Successful"), result.text);
+			Frames(70);
+			Assert.Equal(3000, PlayerInventory.GetCoins());
+			Assert.Equal(3000, CloudPrefsWrapper.GetInt("player_coins", 0));
+			Assert.Null(BillingSystem.s_billing_item);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void TheNextDaysRewardIsClaimedOnTheDailyRewardPage()
+		{
+			Sell(BillingItemType.BIT_DAILY_REWARD_4, CurrencyType.CT_COINS, 0, RewardType.RT_GEMS, 3);
+			// The third day's reward was had yesterday.
+			CloudPrefsWrapper.SetInt("daily_reward_day_sequence", 2);
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.AddDays(-1).DayOfYear);
+			Boot();
+			Assert.Equal(3, PlayerInventory.s_daily_reward_day);
+			Assert.Equal(3, CloudPrefsWrapper.GetInt("daily_reward_day_sequence", 0));
+			Assert.Equal(DateTime.Now.DayOfYear, CloudPrefsWrapper.GetInt("daily_reward_last_played_day_of_year", 0));
+
+			// The reward page opens when the main page comes back.
+			Click("GMP_MAIN_MENU/coins_button");
+			Click("GuiMainMenu/back_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SHOP_DAILY_REWARD, GuiMenuPage.s_active_page_type);
+			Click("GuiMainMenu/next_button");
+			Assert.Equal(8, PlayerInventory.GetGems());
+			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void TheDailyRewardSequenceRestartsAfterAGap()
+		{
+			CloudPrefsWrapper.SetInt("daily_reward_day_sequence", 5);
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.AddDays(-3).DayOfYear);
+			Assert.True(PlayerInventory.CheckDailyReward());
+			Assert.Equal(0, PlayerInventory.s_daily_reward_day);
+			Assert.Equal(0, CloudPrefsWrapper.GetInt("daily_reward_day_sequence", -1));
+			// Once a day.
+			Assert.False(PlayerInventory.CheckDailyReward());
+		}
+
+		[Fact]
+		public void AStarOfTheMissionRaisesTheRankAndTheRankUpPagePaysItsReward()
+		{
+			// Almost rank 2 after earlier runs.
+			ObscuredPrefs.SetFloat("player_xp", 1.99f);
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
+			Boot();
+			Assert.Equal(1, PlayerInventory.GetRank());
+			PlayFirstMission();
+
+			player_controller.s_instance.OnBonusPickUp(eBonusType.BONUS_POINTS);
+			Click("HUD/Camera/pause_button");
+			Frames(3);
+			Click("gui_pause_menu/exit_button");
+			Frames(10);
+
+			Assert.Equal(2, PlayerInventory.GetRank());
+			Assert.True(ObscuredPrefs.GetFloat("player_xp", 0) >= 2);
+			Assert.Equal(eGuiMenuPageType.GMP_RANK_LEVEL_UP, GuiMenuPage.s_active_page_type);
+			// Rank 2 pays a gem; the energy is full.
+			Assert.Equal(6, PlayerInventory.GetGems());
+			Assert.Equal(PlayerInventory.GetMaxEnergy(), PlayerInventory.GetEnergy());
+			Assert.Equal(2, GuiMainMenu.s_last_rank);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void TheRedeemCodeEntryDoesNothingWhileRedeemCodesAreOff()
+		{
+			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
+			Boot();
+			Assert.False(BillingCarrierBase.GetInstance().IsRedeemCodeEnabled());
+			Click("GMP_MAIN_MENU/redeem_code_button");
+			Assert.False(GuiBillingDialog.IsActive());
+			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
 			AssertNoException();
 		}
 	}
