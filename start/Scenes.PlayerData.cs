@@ -127,14 +127,26 @@ namespace Start
 		}
 
 		/// <summary>
-		/// A plane model: its renderer and shadow, its main cannon and its bomb (one upgrade tier
-		/// each).
+		/// Each plane's own main cannon, by plane type: the inventory finds and saves a weapon by
+		/// its type (PlayerInventory.GetWeapon, PlayerSpecialWeapon.SaveState), so no two planes
+		/// share one (SW_MAIN_CANNON only stands for "the first main weapon" in an event).
+		/// </summary>
+		private static readonly eSpecialWeaponType[] s_main_cannon_types =
+		{
+			eSpecialWeaponType.SW_NONE, eSpecialWeaponType.SW_CANNON_CORSAIR, eSpecialWeaponType.SW_ALT_P38,
+			eSpecialWeaponType.SW_ALT_P40, eSpecialWeaponType.SW_ALT_RTYPE, eSpecialWeaponType.SW_ALT_YAK
+		};
+
+		/// <summary>
+		/// A plane model: its renderer and shadow, its main cannon (two upgrade tiers) and its bomb
+		/// (one tier). It is sold as the billing item of its name (BIT_PLANE_...).
 		/// </summary>
 		private static PlayerPlaneModel PlaneModel(GameObject _player, PlayerPlaneType _type)
 		{
 			GameObject go = SceneObjects.Child(_type.ToString(), _player);
 			PlayerPlaneModel model = SceneObjects.Add<PlayerPlaneModel>(go);
 			model.plane_type = _type;
+			model.billing_item_type = (BillingItemType)Enum.Parse(typeof(BillingItemType), "BIT_PLANE_" + _type.ToString().Substring("PPT_".Length));
 			GameObject mesh = SceneObjects.Child("model", go);
 			SceneObjects.Add<MeshFilter>(mesh);
 			model.plane_renderer = SceneObjects.Add<MeshRenderer>(mesh);
@@ -143,10 +155,11 @@ namespace Start
 			// The main cannon: its tiers are its children.
 			GameObject cannon_go = SceneObjects.Child("main_cannon", go);
 			PlayerSpecialWeaponCannon cannon = SceneObjects.Add<PlayerSpecialWeaponCannon>(cannon_go);
-			cannon.weapon_type = eSpecialWeaponType.SW_MAIN_CANNON;
+			cannon.weapon_type = s_main_cannon_types[(int)_type];
 			cannon.slot_type = eWeaponSlotType.WST_MAIN;
 			cannon.upgrade = 0;
 			WeaponTier(cannon_go, eBulletType.BULLET_9MM);
+			WeaponTier(cannon_go, eBulletType.BULLET_9MM, 1);
 			model.weapons_main = new PlayerSpecialWeapon[] { cannon };
 
 			// The bomb, slot 0 of the active weapons: its tiers are its upgrade infos.
@@ -165,9 +178,9 @@ namespace Start
 		/// An upgrade tier of a player weapon: a weapons component with one cannon, whose bullets
 		/// the BulletSet gives by their type.
 		/// </summary>
-		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type)
+		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type, int _tier = 0)
 		{
-			GameObject tier = SceneObjects.Child("tier_0", _weapon);
+			GameObject tier = SceneObjects.Child("tier_" + _tier, _weapon);
 			SceneObjects.Add<PlayerWeaponUpgradeInfo>(tier);
 			weapons gun = SceneObjects.Add<weapons>(tier);
 			gun.bullet_type = _bullet_type;
