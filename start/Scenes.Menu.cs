@@ -68,6 +68,10 @@ namespace Start
 			foreach (FixScoreInfo part in Missions.s_fix_score_info_list)
 				MissionItem(map, part.mission_id, part.mission_part);
 			main_menu.m_next_button_on_map = MenuButton("play_button", map, eGuiMenuPageType.GMP_SPECIAL_NEXT);
+			// The message a locked part shows (GuiMissionInfoPage): its panel shows and hides it.
+			GuiMissionInfoPage info = SceneObjects.Child<GuiMissionInfoPage>("info", SceneObjects.Child("mission_info", map));
+			info.caption_label = SceneObjects.Child<UILabel>("caption", info.gameObject);
+			info.message_label = SceneObjects.Child<UILabel>("message", info.gameObject);
 
 			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
 			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
@@ -75,7 +79,8 @@ namespace Start
 
 			pages[eGuiMenuPageType.GMP_EVENT_DETAILS].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
 			pages[eGuiMenuPageType.GMP_PLANE_SELECTION].next_page_type = eGuiMenuPageType.GMP_SPECIAL_LOAD_MISSION;
-			SceneObjects.Add<GuiPlaneSelection>(pages[eGuiMenuPageType.GMP_PLANE_SELECTION].gameObject);
+			GuiPlaneSelection plane_selection = SceneObjects.Add<GuiPlaneSelection>(pages[eGuiMenuPageType.GMP_PLANE_SELECTION].gameObject);
+			Button("next_plane_button", plane_selection.gameObject, plane_selection, "OnNextPlane");
 
 			// The result pages.
 			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_ARCADE_VICTORY].gameObject);

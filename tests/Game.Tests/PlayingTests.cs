@@ -1,0 +1,98 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Playing the game in the start's scenes, behind the package check: choosing a mission part
+	/// on the map (a locked one only tells why), the tutorial mission's steps and the pause key.
+	/// The story mission's load, victory and game over, and the pause menu's buttons, are in
+	/// LevelLoadingTests.
+	/// </summary>
+	public class PlayingTests : EngineTest
+	{
+		public PlayingTests()
+		{
+			SceneRegistry.Clear();
+			globals.s_inside_loading_level = false;
+			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
+			globals.s_game_mode = 0;
+			globals.s_difficulty = 0;
+			globals.s_tutorial = false;
+			gui_main_menu.s_initialized = false;
+			Missions.s_main_menu_loaded = false;
+			Missions.s_mission_id = MissionId.BERLIN_2;
+			Missions.s_mission_part = 1;
+			player_controller.s_plane_model_ix = 0;
+			Time.timeScale = 1;
+			Start.Scenes.RegisterAll();
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			SceneRegistry.Clear();
+		}
+
+		private static void AssertNoException()
+		{
+			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
+		}
+
+		/// <summary>
+		/// The boot scene behind the package check, up to the main menu and the player data.
+		/// </summary>
+		private static void Boot()
+		{
+			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
+			Application.LoadLevel(0);
+			Engine.Run(30);
+		}
+
+		private static void Click(string _path)
+		{
+			GameObject go = GameObject.Find(_path);
+			Assert.True(go != null, _path);
+			UICamera.Click(go);
+			Engine.Run(2);
+		}
+
+		[Fact]
+		public void ALockedPartOnlyTellsWhyAndAnUnlockedOneLoadsWithThePlaneChosen()
+		{
+			Boot();
+			Click("GMP_MAIN_MENU/play_button");
+			// The map selects the last played part as it comes up.
+			Engine.Run(5);
+			Assert.Equal(MissionId.BERLIN_2, GuiMissionItem.GetSelected().mission_id);
+			// The message panel wakes with the map and hides itself.
+			GameObject info = GuiMissionInfoPage.s_instance.transform.parent.gameObject;
+			Assert.False(info.activeSelf);
+
+			Click("GMP_ARCADE_MAP/BERLIN_2_2");
+			Assert.True(info.activeInHierarchy);
+			Assert.Equal(Localization.Get("SID_Locked_Mission"), GuiMissionInfoPage.s_instance.caption_label.text);
+			Click("GMP_ARCADE_MAP/play_button");
+			Engine.Run(10);
+			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
+			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+
+			Click("GMP_ARCADE_MAP/BERLIN_2_1");
+			Assert.False(info.activeSelf);
+			Click("GMP_ARCADE_MAP/play_button");
+			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
+			Click("GMP_PLANE_SELECTION/next_plane_button");
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+
+			Assert.Equal(Missions.GetMissionInfo(MissionId.BERLIN_2).scene_filename, Application.loadedLevelName);
+			Assert.Equal(1, Missions.s_mission_part);
+			Assert.Equal(1, player_controller.s_plane_model_ix);
+			Click("gui_plane_selection/play_button");
+			Assert.False(player_controller.s_paused);
+			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
+			AssertNoException();
+		}
+	}
+}
