@@ -24,6 +24,8 @@ namespace Game.Tests
 			Missions.s_main_menu_loaded = false;
 			Missions.s_mission_id = MissionId.BERLIN_2;
 			Missions.s_mission_part = 1;
+			// A fresh install's last played part (the menu loads it over what the process holds).
+			Missions.s_last_played_arcade.SetMissionPart(MissionId.BERLIN_2, 1, eDifficulty.EASY);
 			player_controller.s_plane_model_ix = 0;
 			Time.timeScale = 1;
 			Start.Scenes.RegisterAll();
