@@ -201,10 +201,30 @@ namespace Game.Tests
 			Assert.False(GuiHud.s_instance.gameObject.activeInHierarchy);
 
 			// The score of the run, with the points of the victory's bonuses that the player picked up.
-			Assert.True(Missions.GetMissionPartData(MissionId.BERLIN_2, 1, 0).GetScore() >= 1234);
+			int best = Missions.GetMissionPartData(MissionId.BERLIN_2, 1, 0).GetScore();
+			Assert.True(best >= 1234);
 			Assert.Equal(1, Missions.GetUnlockedMissionPartIx());
 			Assert.Equal(MissionId.BERLIN_2, Missions.s_mission_id);
 			Assert.Equal(2, Missions.s_mission_part);
+
+			// The part won again with a lower score keeps its best.
+			Click("GuiMainMenu/back_button");
+			Engine.Run(2);
+			Click("GMP_MAIN_MENU/play_button");
+			Engine.Run(8);
+			Click("GMP_ARCADE_MAP/BERLIN_2_1");
+			Engine.Run(2);
+			Click("GuiMainMenu/next_button");
+			Engine.Run(2);
+			Click("GuiMainMenu/next_button");
+			StartFlight();
+			Assert.Equal(best, GuiVictory.last_high_score);
+			globals.s_player_score = 1;
+			GameObject.Find("mission_victory").SendMessage("OnRunEvent");
+			Engine.Run(400);
+			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_VICTORY, GuiMenuPage.s_active_page_type);
+			Assert.True(globals.GetPlayerScore() < best);
+			Assert.Equal(best, Missions.GetMissionPartData(MissionId.BERLIN_2, 1, 0).GetScore());
 			AssertNoException();
 		}
 
