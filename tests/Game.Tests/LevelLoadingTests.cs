@@ -279,13 +279,24 @@ namespace Game.Tests
 			Engine.Run(3);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.True(player_controller.s_paused);
+			Assert.True(GuiHud.s_instance.gui_pause_menu.gameObject.activeInHierarchy);
 			Click("gui_pause_menu/resume_button");
 			Engine.Run(2);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.False(player_controller.s_paused);
+			Assert.False(GuiHud.s_instance.gui_pause_menu.gameObject.activeInHierarchy);
 
-			Click("HUD/Camera/pause_button");
+			// The pause key, once the plane selection has faded out (half a second).
+			Engine.Run(15);
+			Input.SetKey(KeyCode.Escape, true);
+			Engine.Step();
+			Input.SetKey(KeyCode.Escape, false);
 			Engine.Run(3);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(GuiHud.s_instance.gui_pause_menu.gameObject.activeInHierarchy);
+			float camera_z = camera_movement.s_camera_pos.z;
+			Engine.Run(10);
+			Assert.Equal(camera_z, camera_movement.s_camera_pos.z);
 			Click("gui_pause_menu/exit_button");
 			Engine.Run(10);
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
