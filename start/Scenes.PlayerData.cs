@@ -179,8 +179,8 @@ namespace Start
 		/// The HUD (GuiHud, kept across levels): its UI camera, revive, pause button and menu
 		/// (resume, exit), events, plane selection (whose play button starts the flight through the
 		/// player's pause menu),
-		/// billing dialog and loading screens, the weapon shop it hands to the player, and the
-		/// template of the enemy health bars.
+		/// billing dialog and loading screens, the tutorial's hint, the weapon shop it hands to the
+		/// player, and the template of the enemy health bars.
 		/// </summary>
 		private static GameObject Hud(SceneObjects _scene, GuiShop _shop, gui_pause_menu _pause_menu)
 		{
@@ -208,6 +208,11 @@ namespace Start
 			hud.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("gui_billing_dialog", camera, false);
 			hud.loading_root = SceneObjects.Child("loading", camera, false);
 			hud.tap_to_start_label = SceneObjects.Child("tap_to_start", camera, false);
+			// The tutorial's hint: its label under the panel whose tween shows it and, played
+			// back, hides it.
+			GameObject tutorial = SceneObjects.Child("tutorial", camera, false);
+			SceneObjects.Add<TweenAlpha>(tutorial).onFinished.Add(new EventDelegate(hud, "OnTutorialTweenFinished"));
+			hud.tutorial_label = SceneObjects.Child<UILabel>("tutorial_label", tutorial);
 
 			GameObject health = SceneObjects.Child("enemy_health", camera, false);
 			SceneObjects.Add<UISlider>(health);

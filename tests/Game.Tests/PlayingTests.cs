@@ -96,5 +96,63 @@ namespace Game.Tests
 			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
 			AssertNoException();
 		}
+
+		/// <summary>
+		/// The first part is the tutorial. Nothing in the game's code starts its steps: the level's
+		/// tutorial triggers are not in the repository, so the test starts them on the player as a
+		/// trigger would.
+		/// </summary>
+		[Fact]
+		public void TheTutorialMissionStepsThroughItsActionsAndIsSavedAsPlayed()
+		{
+			Boot();
+			Click("GMP_MAIN_MENU/play_button");
+			Engine.Run(5);
+			Click("GMP_ARCADE_MAP/play_button");
+			Assert.Equal(0, PlayerPrefs.GetInt("played_first_mission", 0));
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+			Assert.True(globals.s_tutorial);
+			Assert.Equal(1, PlayerPrefs.GetInt("played_first_mission", 0));
+			Click("gui_plane_selection/play_button");
+			Engine.Run(15);
+			player_controller player = player_controller.s_instance;
+			UILabel hint_label = GuiHud.s_instance.tutorial_label;
+
+			// The finger move, with its hint: time slows down until the finger has moved.
+			TextID hint = (TextID)Array.IndexOf(TextsLibrary.s_texts, "Move airplane with finger");
+			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_FINGER_MOVE, hint));
+			Engine.Run(40);
+			Assert.Equal(TutorialActionType.TA_FINGER_MOVE, player.GetTutorialAction());
+			Assert.Equal(0.01f, Time.timeScale);
+			Assert.True(hint_label.gameObject.activeInHierarchy);
+			Assert.Equal(Localization.Get(hint.ToString()), hint_label.text);
+			Finger(TouchPhase.Began, 640, 150);
+			Finger(TouchPhase.Moved, 900, 300);
+			Finger(TouchPhase.Ended, 900, 300);
+			// Time speeds up again over a second, then the hint fades out over another.
+			Engine.Run(70);
+			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(hint_label.gameObject.activeInHierarchy);
+
+			// The bomb: a tap drops it.
+			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_DROP_BOMB, TextID.TEXT_NONE));
+			Engine.Run(40);
+			Assert.Equal(TutorialActionType.TA_DROP_BOMB, player.GetTutorialAction());
+			Finger(TouchPhase.Began, 900, 300);
+			Finger(TouchPhase.Ended, 900, 300);
+			Engine.Run(45);
+			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
+			Assert.Equal(1f, Time.timeScale);
+			AssertNoException();
+		}
+
+		private static void Finger(TouchPhase _phase, float _x, float _y)
+		{
+			Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(_x, _y), phase = _phase });
+			Engine.Run(2);
+			Input.SetTouches();
+		}
 	}
 }
