@@ -646,7 +646,7 @@ public class Missions : MonoBehaviour
 	{
 		if (s_mission_part_list != null)
 		{
-			for (var i = 0; i < s_mission_part_list.Length - 2; i++)
+			for (var i = 0; i < s_mission_part_list.Length - 1; i++)
 				if (s_mission_part_list[i].mission_part.IsEqualTo(_mission_part))
 					return s_mission_part_list[i + 1];
 		}

@@ -98,6 +98,31 @@ namespace Game.Tests
 		}
 
 		/// <summary>
+		/// Winning the last part but one opens the last part of the campaign.
+		/// </summary>
+		[Fact]
+		public void WinningTheLastPartButOneUnlocksTheLastPart()
+		{
+			Boot();
+			Missions.s_unlocked_arcade.SetMissionPart(MissionId.JAPAN_1, 1, eDifficulty.EASY);
+			Missions.s_unlocked_arcade.SaveState();
+			Click("GMP_MAIN_MENU/play_button");
+			Engine.Run(5);
+			Click("GMP_ARCADE_MAP/JAPAN_1_1");
+			Click("GMP_ARCADE_MAP/play_button");
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+			Click("gui_plane_selection/play_button");
+			GameObject.Find("mission_victory").SendMessage("OnRunEvent");
+			Engine.Run(400);
+
+			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_VICTORY, GuiMenuPage.s_active_page_type);
+			Assert.True(Missions.IsMissionPartUnlocked(MissionId.JAPAN_1, 2, (int)eDifficulty.EASY));
+			Assert.Equal(2, Missions.s_mission_part);
+			AssertNoException();
+		}
+
+		/// <summary>
 		/// The first part is the tutorial. Nothing in the game's code starts its steps: the level's
 		/// tutorial triggers are not in the repository, so the test starts them on the player as a
 		/// trigger would.
