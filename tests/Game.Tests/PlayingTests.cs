@@ -6,9 +6,9 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// Playing the game in the start's scenes, behind the package check: choosing a mission part
-	/// on the map (a locked one only tells why), the tutorial mission's steps and the pause key.
-	/// The story mission's load, victory and game over, and the pause menu's buttons, are in
-	/// LevelLoadingTests.
+	/// and a plane (a locked part only tells why), the last part opened by the part before it, and
+	/// the tutorial mission's steps. The story mission's load, its victory (the best score kept)
+	/// and game over, and the pause menu (button and key) are in LevelLoadingTests.
 	/// </summary>
 	public class PlayingTests : EngineTest
 	{
@@ -104,6 +104,7 @@ namespace Game.Tests
 		public void WinningTheLastPartButOneUnlocksTheLastPart()
 		{
 			Boot();
+			// The saved progress of a player who has come as far as the last part but one.
 			Missions.s_unlocked_arcade.SetMissionPart(MissionId.JAPAN_1, 1, eDifficulty.EASY);
 			Missions.s_unlocked_arcade.SaveState();
 			Click("GMP_MAIN_MENU/play_button");
