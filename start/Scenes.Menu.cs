@@ -71,6 +71,10 @@ namespace Start
 			foreach (FixScoreInfo part in Missions.s_fix_score_info_list)
 				MissionItem(map, part.mission_id, part.mission_part);
 			main_menu.m_next_button_on_map = MenuButton("play_button", map, eGuiMenuPageType.GMP_SPECIAL_NEXT);
+			// The message a locked part shows (GuiMissionInfoPage): its panel shows and hides it.
+			GuiMissionInfoPage info = SceneObjects.Child<GuiMissionInfoPage>("info", SceneObjects.Child("mission_info", map));
+			info.caption_label = SceneObjects.Child<UILabel>("caption", info.gameObject);
+			info.message_label = SceneObjects.Child<UILabel>("message", info.gameObject);
 
 			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
 			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;

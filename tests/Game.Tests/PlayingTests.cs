@@ -1,0 +1,184 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Playing the game in the start's scenes, behind the package check: choosing a mission part
+	/// and a plane (a locked part only tells why), the last part opened by the part before it, and
+	/// the tutorial mission's steps. The story mission's load, its victory (the best score kept)
+	/// and game over, and the pause menu (button and key) are in LevelLoadingTests.
+	/// </summary>
+	public class PlayingTests : EngineTest
+	{
+		public PlayingTests()
+		{
+			SceneRegistry.Clear();
+			globals.s_inside_loading_level = false;
+			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
+			globals.s_game_mode = 0;
+			globals.s_difficulty = 0;
+			globals.s_tutorial = false;
+			gui_main_menu.s_initialized = false;
+			Missions.s_main_menu_loaded = false;
+			Missions.s_mission_id = MissionId.BERLIN_2;
+			Missions.s_mission_part = 1;
+			// A fresh install's last played part (the menu loads it over what the process holds).
+			Missions.s_last_played_arcade.SetMissionPart(MissionId.BERLIN_2, 1, eDifficulty.EASY);
+			player_controller.s_plane_model_ix = 0;
+			Time.timeScale = 1;
+			Start.Scenes.RegisterAll();
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			SceneRegistry.Clear();
+		}
+
+		private static void AssertNoException()
+		{
+			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
+		}
+
+		/// <summary>
+		/// The boot scene behind the package check, up to the main menu and the player data.
+		/// </summary>
+		private static void Boot()
+		{
+			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
+			Application.LoadLevel(0);
+			Engine.Run(30);
+		}
+
+		private static void Click(string _path)
+		{
+			GameObject go = GameObject.Find(_path);
+			Assert.True(go != null, _path);
+			UICamera.Click(go);
+			Engine.Run(2);
+		}
+
+		[Fact]
+		public void ALockedPartOnlyTellsWhyAndAnUnlockedOneLoadsWithThePlaneChosen()
+		{
+			Boot();
+			Click("GMP_MAIN_MENU/play_button");
+			// The map selects the last played part as it comes up.
+			Engine.Run(5);
+			Assert.Equal(MissionId.BERLIN_2, GuiMissionItem.GetSelected().mission_id);
+			// The message panel wakes with the map and hides itself.
+			GameObject info = GuiMissionInfoPage.s_instance.transform.parent.gameObject;
+			Assert.False(info.activeSelf);
+
+			Click("GMP_ARCADE_MAP/BERLIN_2_2");
+			Assert.True(info.activeInHierarchy);
+			Assert.Equal(Localization.Get("SID_Locked_Mission"), GuiMissionInfoPage.s_instance.caption_label.text);
+			Click("GMP_ARCADE_MAP/play_button");
+			Engine.Run(10);
+			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
+			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+
+			Click("GMP_ARCADE_MAP/BERLIN_2_1");
+			Assert.False(info.activeSelf);
+			Click("GMP_ARCADE_MAP/play_button");
+			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
+			Click("GMP_PLANE_SELECTION/next_plane_button");
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+
+			Assert.Equal(Missions.GetMissionInfo(MissionId.BERLIN_2).scene_filename, Application.loadedLevelName);
+			Assert.Equal(1, Missions.s_mission_part);
+			Assert.Equal(1, player_controller.s_plane_model_ix);
+			Click("gui_plane_selection/play_button");
+			Assert.False(player_controller.s_paused);
+			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
+			AssertNoException();
+		}
+
+		/// <summary>
+		/// Winning the last part but one opens the last part of the campaign.
+		/// </summary>
+		[Fact]
+		public void WinningTheLastPartButOneUnlocksTheLastPart()
+		{
+			Boot();
+			// The saved progress of a player who has come as far as the last part but one.
+			Missions.s_unlocked_arcade.SetMissionPart(MissionId.JAPAN_1, 1, eDifficulty.EASY);
+			Missions.s_unlocked_arcade.SaveState();
+			Click("GMP_MAIN_MENU/play_button");
+			Engine.Run(5);
+			Click("GMP_ARCADE_MAP/JAPAN_1_1");
+			Click("GMP_ARCADE_MAP/play_button");
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+			Click("gui_plane_selection/play_button");
+			GameObject.Find("mission_victory").SendMessage("OnRunEvent");
+			Engine.Run(400);
+
+			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_VICTORY, GuiMenuPage.s_active_page_type);
+			Assert.True(Missions.IsMissionPartUnlocked(MissionId.JAPAN_1, 2, (int)eDifficulty.EASY));
+			Assert.Equal(2, Missions.s_mission_part);
+			AssertNoException();
+		}
+
+		/// <summary>
+		/// The first part is the tutorial. Nothing in the game's code starts its steps: the level's
+		/// tutorial triggers are not in the repository, so the test starts them on the player as a
+		/// trigger would.
+		/// </summary>
+		[Fact]
+		public void TheTutorialMissionStepsThroughItsActionsAndIsSavedAsPlayed()
+		{
+			Boot();
+			Click("GMP_MAIN_MENU/play_button");
+			Engine.Run(5);
+			Click("GMP_ARCADE_MAP/play_button");
+			Assert.Equal(0, PlayerPrefs.GetInt("played_first_mission", 0));
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+			Assert.True(globals.s_tutorial);
+			Assert.Equal(1, PlayerPrefs.GetInt("played_first_mission", 0));
+			Click("gui_plane_selection/play_button");
+			Engine.Run(15);
+			player_controller player = player_controller.s_instance;
+			UILabel hint_label = GuiHud.s_instance.tutorial_label;
+
+			// The finger move, with its hint: time slows down until the finger has moved.
+			TextID hint = (TextID)Array.IndexOf(TextsLibrary.s_texts, "Move airplane with finger");
+			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_FINGER_MOVE, hint));
+			Engine.Run(40);
+			Assert.Equal(TutorialActionType.TA_FINGER_MOVE, player.GetTutorialAction());
+			Assert.Equal(0.01f, Time.timeScale);
+			Assert.True(hint_label.gameObject.activeInHierarchy);
+			Assert.Equal(Localization.Get(hint.ToString()), hint_label.text);
+			Finger(TouchPhase.Began, 640, 150);
+			Finger(TouchPhase.Moved, 900, 300);
+			Finger(TouchPhase.Ended, 900, 300);
+			// Time speeds up again over a second, then the hint fades out over another.
+			Engine.Run(70);
+			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(hint_label.gameObject.activeInHierarchy);
+
+			// The bomb: a tap drops it.
+			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_DROP_BOMB, TextID.TEXT_NONE));
+			Engine.Run(40);
+			Assert.Equal(TutorialActionType.TA_DROP_BOMB, player.GetTutorialAction());
+			Finger(TouchPhase.Began, 900, 300);
+			Finger(TouchPhase.Ended, 900, 300);
+			Engine.Run(45);
+			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
+			Assert.Equal(1f, Time.timeScale);
+			AssertNoException();
+		}
+
+		private static void Finger(TouchPhase _phase, float _x, float _y)
+		{
+			Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(_x, _y), phase = _phase });
+			Engine.Run(2);
+			Input.SetTouches();
+		}
+	}
+}
