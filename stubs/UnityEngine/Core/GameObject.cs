@@ -85,13 +85,14 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return m_active_self; } }
 
+		// A prefab (Engine.NewPrefab) is in no scene, so it is not active in any hierarchy.
 		public bool activeInHierarchy
 		{
 			get
 			{
 				for (Transform t = m_transform; t != null; t = t.m_parent)
 				{
-					if (!t.m_game_object.m_active_self)
+					if (!t.m_game_object.m_active_self || !t.m_game_object.m_registered)
 					{
 						return false;
 					}
