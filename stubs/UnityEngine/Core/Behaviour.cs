@@ -16,8 +16,9 @@ namespace UnityEngine
 					return;
 				}
 				m_enabled = value;
-				if (m_game_object != null && m_awoken && !m_destroyed && m_game_object.activeInHierarchy)
+				if (m_game_object != null && m_awoken && !m_destroyed && m_game_object.activeInHierarchy && m_enable_sent != value)
 				{
+					m_enable_sent = value;
 					Engine.SendFrameMessage(this, value ? Messages.OnEnable : Messages.OnDisable);
 				}
 			}

@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		internal GameObject m_game_object;
 		internal bool m_awoken;
+		internal bool m_enable_sent; // OnEnable was sent and OnDisable not since
 		internal bool m_started;
 
 		public GameObject gameObject { get { return m_game_object; } }

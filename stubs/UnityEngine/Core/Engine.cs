@@ -404,8 +404,9 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (c.m_awoken && IsEnabled(c))
+				if (c.m_enable_sent)
 				{
+					c.m_enable_sent = false;
 					SendFrameMessage(c, Messages.OnDisable);
 				}
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -416,7 +417,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Awake once (even for a disabled Behaviour), then OnEnable if enabled.
+		// Awake once (even for a disabled Behaviour), then OnEnable if enabled and not sent yet.
 		internal static void AwakeAndEnable(Component c)
 		{
 			if (!c.m_awoken)
@@ -424,8 +425,9 @@ namespace UnityEngine
 				c.m_awoken = true;
 				SendFrameMessage(c, Messages.Awake);
 			}
-			if (!c.m_destroyed && IsEnabled(c) && c.m_game_object.activeInHierarchy)
+			if (!c.m_destroyed && !c.m_enable_sent && IsEnabled(c) && c.m_game_object.activeInHierarchy)
 			{
+				c.m_enable_sent = true;
 				SendFrameMessage(c, Messages.OnEnable);
 			}
 		}
@@ -488,7 +490,7 @@ namespace UnityEngine
 					Debug.LogError("Can't destroy Transform component of '" + c.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
 					return;
 				}
-				DestroyComponent(c, c.m_game_object != null && c.m_game_object.activeInHierarchy);
+				DestroyComponent(c);
 				if (c.m_game_object != null)
 				{
 					c.m_game_object.m_components.Remove(c);
@@ -498,15 +500,16 @@ namespace UnityEngine
 			obj.m_destroyed = true;
 		}
 
-		// OnDisable (if it was active and enabled) and OnDestroy (if it was ever awake).
-		static void DestroyComponent(Component c, bool was_active)
+		// OnDisable (if OnEnable was sent) and OnDestroy (if it was ever awake).
+		static void DestroyComponent(Component c)
 		{
 			if (c.m_destroyed)
 			{
 				return;
 			}
-			if (was_active && c.m_awoken && IsEnabled(c))
+			if (c.m_enable_sent)
 			{
+				c.m_enable_sent = false;
 				SendFrameMessage(c, Messages.OnDisable);
 			}
 			if (c.m_awoken)
@@ -525,16 +528,11 @@ namespace UnityEngine
 		static void DestroyGameObject(GameObject root)
 		{
 			List<GameObject> subtree = root.m_transform.Subtree();
-			bool[] was_active = new bool[subtree.Count];
-			for (int i = 0; i < subtree.Count; i++)
+			foreach (GameObject go in subtree)
 			{
-				was_active[i] = subtree[i].activeInHierarchy;
-			}
-			for (int i = 0; i < subtree.Count; i++)
-			{
-				foreach (Component c in subtree[i].m_components.ToArray())
+				foreach (Component c in go.m_components.ToArray())
 				{
-					DestroyComponent(c, was_active[i]);
+					DestroyComponent(c);
 				}
 			}
 			Transform parent = root.m_transform.m_parent;
