@@ -5,12 +5,12 @@ using UnityEngine;
 public class UICamera : MonoBehaviour
 {
 	// The UI cameras that are enabled, in the order they came.
-	static readonly List<UICamera> s_list = new List<UICamera>();
-	static Camera s_current_camera;
-	static GameObject s_selected;
-	static UIWidget s_blink_widget;
-	static float s_blink_alpha;
-	static bool s_prev_submit;
+	internal static readonly List<UICamera> s_list = new List<UICamera>();
+	internal static Camera s_current_camera;
+	internal static GameObject s_selected;
+	internal static UIWidget s_blink_widget;
+	internal static float s_blink_alpha;
+	internal static bool s_prev_submit;
 
 	// The UICamera handling the current event.
 	public static UICamera current;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIKeyNavigation : MonoBehaviour
 {
-	static readonly List<UIKeyNavigation> s_list = new List<UIKeyNavigation>();
+	internal static readonly List<UIKeyNavigation> s_list = new List<UIKeyNavigation>();
 
 	public bool startsSelected;
 	// Explicit neighbours; where none is set the nearest navigable object in that direction is taken.

@@ -5,7 +5,7 @@ using UnityEngine;
 public class UIToggle : MonoBehaviour
 {
 	public static UIToggle current;
-	static readonly List<UIToggle> s_list = new List<UIToggle>();
+	internal static readonly List<UIToggle> s_list = new List<UIToggle>();
 
 	// Toggles sharing a non-zero group act as radio buttons: one on at a time.
 	public int group;

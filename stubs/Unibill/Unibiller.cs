@@ -10,9 +10,9 @@ namespace Unibill
 		public static event Action<UnibillState> onBillerReady;
 		public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
 		public static event Action<PurchaseFailedEvent> onPurchaseFailed;
-#pragma warning disable 67 // never raised: without a store no purchase is deferred
+#pragma warning disable 67, 414 // never raised: without a store no purchase is deferred
 		public static event Action<PurchasableItem> onPurchaseDeferred;
-#pragma warning restore 67
+#pragma warning restore 67, 414
 		public static event Action<bool> onTransactionsRestored;
 
 		static readonly Dictionary<string, PurchasableItem> s_items = new Dictionary<string, PurchasableItem>();
@@ -83,6 +83,19 @@ namespace Unibill
 			{
 				onTransactionsRestored(true);
 			}
+		}
+
+		// For Engine.Reset: no subscriber, no item, not initialised, no success asked for.
+		internal static void Reset()
+		{
+			onBillerReady = null;
+			onPurchaseCompleteEvent = null;
+			onPurchaseFailed = null;
+			onPurchaseDeferred = null;
+			onTransactionsRestored = null;
+			s_items.Clear();
+			s_initialised = false;
+			s_succeed_next_purchase = false;
 		}
 
 		// Stand-in only (tests): the next initiatePurchase completes instead of failing.

@@ -46,7 +46,7 @@ namespace UnityEngine
 
 		// ---- the player loop ----
 
-		// Destroys every object and clears the engine's state (settings stay as they are).
+		// Destroys every object and clears the engine's and the plug-in stand-ins' state (settings stay as they are).
 		public static void Reset()
 		{
 			foreach (GameObject go in s_game_objects.ToArray())
@@ -70,6 +70,8 @@ namespace UnityEngine
 			Screen.Reset();
 			Resources.Reset();
 			ComponentsState.Reset();
+			NGUIState.Reset();
+			Unibill.Unibiller.Reset();
 			Application.Reset();
 			PlayerPrefs.Reload();
 			Log.Clear();
