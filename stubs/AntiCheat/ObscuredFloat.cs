@@ -28,41 +28,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.m_value;
 		}
 
-		public static ObscuredFloat operator ++(ObscuredFloat value)
-		{
-			return new ObscuredFloat(value.m_value + 1);
-		}
-
-		public static ObscuredFloat operator --(ObscuredFloat value)
-		{
-			return new ObscuredFloat(value.m_value - 1);
-		}
-
-		public static ObscuredFloat operator +(ObscuredFloat a, ObscuredFloat b)
-		{
-			return new ObscuredFloat(a.m_value + b.m_value);
-		}
-
-		public static ObscuredFloat operator -(ObscuredFloat a, ObscuredFloat b)
-		{
-			return new ObscuredFloat(a.m_value - b.m_value);
-		}
-
-		public static ObscuredFloat operator *(ObscuredFloat a, ObscuredFloat b)
-		{
-			return new ObscuredFloat(a.m_value * b.m_value);
-		}
-
-		public static ObscuredFloat operator /(ObscuredFloat a, ObscuredFloat b)
-		{
-			return new ObscuredFloat(a.m_value / b.m_value);
-		}
-
-		public static ObscuredFloat operator %(ObscuredFloat a, ObscuredFloat b)
-		{
-			return new ObscuredFloat(a.m_value % b.m_value);
-		}
-
 		public static bool operator ==(ObscuredFloat a, ObscuredFloat b)
 		{
 			return a.m_value == b.m_value;
@@ -96,11 +61,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override string ToString()
 		{
 			return m_value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return m_value.ToString(format);
 		}
 	}
 }

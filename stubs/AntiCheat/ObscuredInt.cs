@@ -38,41 +38,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.m_value;
 		}
 
-		public static ObscuredInt operator ++(ObscuredInt value)
-		{
-			return new ObscuredInt(value.m_value + 1);
-		}
-
-		public static ObscuredInt operator --(ObscuredInt value)
-		{
-			return new ObscuredInt(value.m_value - 1);
-		}
-
-		public static ObscuredInt operator +(ObscuredInt a, ObscuredInt b)
-		{
-			return new ObscuredInt(a.m_value + b.m_value);
-		}
-
-		public static ObscuredInt operator -(ObscuredInt a, ObscuredInt b)
-		{
-			return new ObscuredInt(a.m_value - b.m_value);
-		}
-
-		public static ObscuredInt operator *(ObscuredInt a, ObscuredInt b)
-		{
-			return new ObscuredInt(a.m_value * b.m_value);
-		}
-
-		public static ObscuredInt operator /(ObscuredInt a, ObscuredInt b)
-		{
-			return new ObscuredInt(a.m_value / b.m_value);
-		}
-
-		public static ObscuredInt operator %(ObscuredInt a, ObscuredInt b)
-		{
-			return new ObscuredInt(a.m_value % b.m_value);
-		}
-
 		public static bool operator ==(ObscuredInt a, ObscuredInt b)
 		{
 			return a.m_value == b.m_value;
@@ -106,11 +71,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override string ToString()
 		{
 			return m_value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return m_value.ToString(format);
 		}
 	}
 }

@@ -18,11 +18,6 @@ namespace Boo.Lang.Runtime
 			return string.Concat(lhs, rhs == null ? null : rhs.ToString());
 		}
 
-		public static string op_Addition(object lhs, string rhs)
-		{
-			return string.Concat(lhs == null ? null : lhs.ToString(), rhs);
-		}
-
 		// Array `==`: the same array, or both non-null with equal length and equal elements.
 		public static bool op_Equality(Array lhs, Array rhs)
 		{

@@ -5,8 +5,7 @@ public class UIPlaySound : MonoBehaviour
 {
 	public enum Trigger
 	{
-		OnClick,
-		Custom
+		OnClick
 	}
 
 	public AudioClip audioClip;

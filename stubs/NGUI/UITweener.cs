@@ -38,19 +38,6 @@ public abstract class UITweener : MonoBehaviour
 	// +1: playing forward, -1: playing in reverse.
 	float m_direction = 1f;
 
-	// 0 at `from`, 1 at `to`.
-	public float tweenFactor
-	{
-		get
-		{
-			return m_factor;
-		}
-		set
-		{
-			m_factor = Mathf.Clamp01(value);
-		}
-	}
-
 	protected virtual void Update()
 	{
 		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;

@@ -4,7 +4,6 @@ namespace Unibill
 	public enum UnibillState
 	{
 		SUCCESS,
-		SUCCESS_WITH_ERRORS,
 		CRITICAL_ERROR
 	}
 

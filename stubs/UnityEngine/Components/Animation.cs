@@ -75,12 +75,6 @@ namespace UnityEngine
 
 		public float length { get { return clip ? clip.length : 0f; } }
 
-		public float normalizedTime
-		{
-			get { float len = length; return len > 0f ? time / len : 0f; }
-			set { time = value * length; }
-		}
-
 		public static implicit operator bool(AnimationState state)
 		{
 			return state != null;
@@ -103,12 +97,6 @@ namespace UnityEngine
 		public bool isPlaying
 		{
 			get { return m_states.Exists(s => s.enabled); }
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState state = this[name];
-			return state != null && state.enabled;
 		}
 
 		public int GetClipCount()
@@ -182,13 +170,6 @@ namespace UnityEngine
 		public void Rewind()
 		{
 			foreach (AnimationState state in m_states)
-				RewindState(state);
-		}
-
-		public void Rewind(string name)
-		{
-			AnimationState state = this[name];
-			if (state != null)
 				RewindState(state);
 		}
 

@@ -43,11 +43,6 @@ namespace UnityEngine
 			set { m_aspect = value; }
 		}
 
-		public void ResetAspect()
-		{
-			m_aspect = -1f;
-		}
-
 		// The viewport rect in pixels of the screen, or of the target texture.
 		public Rect pixelRect
 		{
@@ -136,17 +131,6 @@ namespace UnityEngine
 		{
 			m_replacement_shader = shader;
 			m_replacement_tag = replacementTag;
-		}
-
-		public void ResetReplacementShader()
-		{
-			m_replacement_shader = null;
-			m_replacement_tag = null;
-		}
-
-		// Nothing is drawn.
-		public void Render()
-		{
 		}
 
 		public Vector3 WorldToViewportPoint(Vector3 position)

@@ -169,7 +169,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
 
 		internal override Bounds LocalBounds()
 		{
@@ -191,11 +190,5 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-
-		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { return rigidbody ? rigidbody.transform : collider ? collider.transform : null; } }
-		public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
 	}
 }

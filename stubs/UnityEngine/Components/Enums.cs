@@ -3,29 +3,21 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
 		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
-		RGB565 = 7
+		ARGB32 = 5
 	}
 
 	public enum RenderTextureFormat
 	{
 		ARGB32 = 0,
-		Depth = 1,
-		ARGBHalf = 2,
 		RGB565 = 4,
-		ARGB4444 = 5,
 		Default = 7
 	}
 
 	public enum FilterMode
 	{
 		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
+		Bilinear = 1
 	}
 
 	public enum TextureWrapMode
@@ -37,8 +29,6 @@ namespace UnityEngine
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -53,15 +43,13 @@ namespace UnityEngine
 	public enum AudioRolloffMode
 	{
 		Logarithmic = 0,
-		Linear = 1,
-		Custom = 2
+		Linear = 1
 	}
 
 	public enum RigidbodyInterpolation
 	{
 		None = 0,
-		Interpolate = 1,
-		Extrapolate = 2
+		Interpolate = 1
 	}
 
 	public enum ForceMode
@@ -75,30 +63,20 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
+		SolidColor = 2
 	}
 
 	public enum ScaleMode
 	{
 		StretchToFill = 0,
-		ScaleAndCrop = 1,
-		ScaleToFit = 2
+		ScaleAndCrop = 1
 	}
 
 	public enum TextAnchor
 	{
 		UpperLeft = 0,
 		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
+		UpperRight = 2
 	}
 
 	public enum QualityLevel

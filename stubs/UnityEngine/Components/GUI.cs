@@ -40,16 +40,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Texture image { get; set; }
-		public string tooltip { get; set; } = "";
-
-		public GUIContent()
-		{
-		}
-
-		public GUIContent(string text)
-		{
-			this.text = text;
-		}
 
 		public GUIContent(string text, Texture image)
 		{
@@ -118,11 +108,6 @@ namespace UnityEngine
 		static bool Clicked(Rect position)
 		{
 			return enabled && Input.GetMouseButtonUp(0) && Contains(position, MouseInGUI());
-		}
-
-		public static bool Button(Rect position, string text)
-		{
-			return Clicked(position);
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)

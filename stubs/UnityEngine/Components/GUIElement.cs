@@ -22,8 +22,6 @@ namespace UnityEngine
 
 	public sealed class GUITexture : GUIElement
 	{
-		public Texture texture { get; set; }
-		public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset { get; set; }
 
 		internal override Rect ScreenRect()
@@ -36,6 +34,5 @@ namespace UnityEngine
 
 	public sealed class GUIText : GUIElement
 	{
-		public string text { get; set; } = "";
 	}
 }

@@ -35,10 +35,6 @@ namespace UnityEngine
 	public static class StaticBatchingUtility
 	{
 		// Batching only changes how meshes are drawn: the objects stay as they are.
-		public static void Combine(GameObject staticBatchRoot)
-		{
-		}
-
 		public static void Combine(GameObject[] gos, GameObject staticBatchRoot)
 		{
 		}

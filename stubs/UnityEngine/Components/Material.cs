@@ -104,11 +104,6 @@ namespace UnityEngine
 			return m_textures.TryGetValue(propertyName, out t) ? t : null;
 		}
 
-		public void SetMatrix(string propertyName, Matrix4x4 matrix)
-		{
-			m_matrices[propertyName] = matrix;
-		}
-
 		public Matrix4x4 GetMatrix(string propertyName)
 		{
 			Matrix4x4 m;

@@ -4,13 +4,7 @@ namespace UnityEngine
 	public struct BoneWeight
 	{
 		public int boneIndex0;
-		public int boneIndex1;
-		public int boneIndex2;
-		public int boneIndex3;
 		public float weight0;
-		public float weight1;
-		public float weight2;
-		public float weight3;
 	}
 
 	public sealed class Mesh : Object
@@ -34,7 +28,6 @@ namespace UnityEngine
 
 		public Vector3[] normals { get { return (Vector3[])m_normals.Clone(); } set { m_normals = (Vector3[])value.Clone(); } }
 		public Vector2[] uv { get { return (Vector2[])m_uv.Clone(); } set { m_uv = (Vector2[])value.Clone(); } }
-		public Color[] colors { get { return (Color[])m_colors.Clone(); } set { m_colors = (Color[])value.Clone(); } }
 		public BoneWeight[] boneWeights { get { return (BoneWeight[])m_bone_weights.Clone(); } set { m_bone_weights = (BoneWeight[])value.Clone(); } }
 		public Matrix4x4[] bindposes { get { return (Matrix4x4[])m_bindposes.Clone(); } set { m_bindposes = (Matrix4x4[])value.Clone(); } }
 

@@ -133,7 +133,6 @@ namespace UnityEngine
 		public bool loop { get; set; } = true;
 		public bool playOnAwake { get; set; } = true;
 
-		public bool isPlaying { get { return m_playing; } }
 		public int particleCount { get { return m_ages.Count; } }
 
 		public void Play()
@@ -141,11 +140,6 @@ namespace UnityEngine
 			if (!m_playing)
 				m_play_time = 0f;
 			m_playing = true;
-		}
-
-		public void Stop()
-		{
-			m_playing = false;
 		}
 
 		public void Clear()

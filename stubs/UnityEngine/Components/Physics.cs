@@ -51,12 +51,6 @@ namespace UnityEngine
 			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
 		}
 
-		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, distance, layerMask);
-		}
-
 		// The nearest hit within distance.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{

@@ -43,14 +43,6 @@ namespace UnityEngine
 			properties.CopyTo(m_property_block);
 		}
 
-		public void GetPropertyBlock(MaterialPropertyBlock dest)
-		{
-			if (m_property_block != null)
-				m_property_block.CopyTo(dest);
-			else
-				dest.Clear();
-		}
-
 		// The world-space box around the local bounds (the mesh's, or a unit box) under the transform.
 		public Bounds bounds
 		{
@@ -120,11 +112,6 @@ namespace UnityEngine
 		{
 			if (index >= 0 && index < m_positions.Count)
 				m_positions[index] = position;
-		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return m_positions[index];
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Rigidbody, ConstantForce, Joint and FixedJoint (engine not rebuilt; a body moves by its velocity and gravity in the fixed step, nothing collides).
+// Stand-in for UnityEngine.Rigidbody, ConstantForce and Joint (engine not rebuilt; a body moves by its velocity and gravity in the fixed step, nothing collides).
 namespace UnityEngine
 {
 	public class Rigidbody : Component
@@ -101,7 +101,6 @@ namespace UnityEngine
 	{
 		bool m_broken;
 
-		public Rigidbody connectedBody { get; set; }
 		public float breakForce { get; set; } = float.PositiveInfinity;
 		public float breakTorque { get; set; } = float.PositiveInfinity;
 
@@ -115,9 +114,5 @@ namespace UnityEngine
 			SendMessage("OnJointBreak", breakForce, SendMessageOptions.DontRequireReceiver);
 			Destroy(this);
 		}
-	}
-
-	public class FixedJoint : Joint
-	{
 	}
 }

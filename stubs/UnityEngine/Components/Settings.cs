@@ -24,11 +24,6 @@ namespace UnityEngine
 			set { s_level = (int)value; }
 		}
 
-		public static int GetQualityLevel()
-		{
-			return s_level;
-		}
-
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
 		{
 			s_level = Mathf.Clamp(index, 0, names.Length - 1);

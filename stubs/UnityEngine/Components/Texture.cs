@@ -22,10 +22,6 @@ namespace UnityEngine
 
 		public TextureFormat format { get; private set; }
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true)
-		{
-		}
-
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height, format, mipmap, false)
 		{
 		}
@@ -41,19 +37,6 @@ namespace UnityEngine
 		public void SetPixels32(Color32[] colors)
 		{
 			m_pixels = (Color32[])colors.Clone();
-		}
-
-		public Color32[] GetPixels32()
-		{
-			return (Color32[])m_pixels.Clone();
-		}
-
-		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
-		{
 		}
 
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)

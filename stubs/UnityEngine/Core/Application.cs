@@ -14,7 +14,6 @@ namespace UnityEngine
 		}
 
 		static PendingLoad s_pending;
-		static int s_loaded_level;
 		static string s_loaded_level_name = "";
 
 		Application()
@@ -24,7 +23,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_pending = null;
-			s_loaded_level = 0;
 			s_loaded_level_name = "";
 			targetFrameRate = -1;
 			runInBackground = false;
@@ -32,7 +30,6 @@ namespace UnityEngine
 
 		// ---- levels: a load takes effect at the end of the current frame ----
 
-		public static int loadedLevel { get { return s_loaded_level; } }
 		public static string loadedLevelName { get { return s_loaded_level_name; } }
 		public static bool isLoadingLevel { get { return s_pending != null; } }
 		public static int levelCount { get { return SceneRegistry.Count; } }
@@ -52,19 +49,9 @@ namespace UnityEngine
 			Ask(SceneRegistry.IndexOf(name), name, false);
 		}
 
-		public static void LoadLevelAdditive(int index)
-		{
-			Ask(index, SceneRegistry.NameOf(index), true);
-		}
-
 		public static void LoadLevelAdditive(string name)
 		{
 			Ask(SceneRegistry.IndexOf(name), name, true);
-		}
-
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			return Ask(index, SceneRegistry.NameOf(index), false);
 		}
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
@@ -97,7 +84,6 @@ namespace UnityEngine
 			if (!p.additive)
 			{
 				Engine.DestroySceneObjects();
-				s_loaded_level = p.index;
 				s_loaded_level_name = p.name;
 				Time.OnLevelLoaded();
 			}
@@ -136,23 +122,10 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return StandInSettings.Platform; } }
 
-		public static bool isEditor
-		{
-			get
-			{
-				RuntimePlatform p = StandInSettings.Platform;
-				return p == RuntimePlatform.WindowsEditor || p == RuntimePlatform.OSXEditor || p == RuntimePlatform.LinuxEditor;
-			}
-		}
-
-		public static bool isPlaying { get { return true; } }
-
 		// Fixed: the host's package name is never the one a licence check wants.
 		public static string bundleIdentifier { get { return "com.example.standin"; } }
 
 		public static string version { get { return StandInSettings.Version; } }
-		public static string persistentDataPath { get { return StandInSettings.DataDir; } }
-		public static string dataPath { get { return StandInSettings.DataDir; } }
 		public static SystemLanguage systemLanguage { get { return StandInSettings.Language; } }
 		public static NetworkReachability internetReachability { get { return StandInSettings.Reachability; } }
 

@@ -39,16 +39,6 @@ namespace UnityEngine
 		{
 			Types = new Type[] { requiredComponent };
 		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			Types = new Type[] { requiredComponent, requiredComponent2 };
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			Types = new Type[] { requiredComponent, requiredComponent2, requiredComponent3 };
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -83,11 +73,6 @@ namespace UnityEngine
 		public MultilineAttribute()
 		{
 			lines = 3;
-		}
-
-		public MultilineAttribute(int lines)
-		{
-			this.lines = lines;
 		}
 	}
 }

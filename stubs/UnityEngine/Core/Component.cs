@@ -31,12 +31,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get { return m_game_object.tag; }
-			set { m_game_object.tag = value; }
-		}
-
 		// The engine's old shortcut for gameObject.active.
 		public bool active
 		{
@@ -49,28 +43,17 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return m_game_object.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_game_object.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_game_object.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_game_object.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return m_game_object.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type t) { return m_game_object.GetComponentInChildren(t); }
 		public T GetComponentInChildren<T>() where T : Component { return m_game_object.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type t) { return m_game_object.GetComponentsInChildren(t, false); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_game_object.GetComponentsInChildren(t, includeInactive); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_game_object.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_game_object.GetComponentsInChildren<T>(includeInactive); }
-		public Component GetComponentInParent(Type t) { return m_game_object.GetComponentInParent(t); }
-		public T GetComponentInParent<T>() where T : Component { return m_game_object.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { m_game_object.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_game_object.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_game_object.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_game_object.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { m_game_object.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_game_object.BroadcastMessage(methodName, parameter); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_game_object.BroadcastMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_game_object.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName) { m_game_object.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_game_object.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_game_object.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_game_object.SendMessageUpwards(methodName, value, options); }
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static bool isDebugBuild { get { return false; } }
-
 		static void Write(string prefix, object message)
 		{
 			string line = prefix + (message == null ? "Null" : message.ToString());
@@ -19,29 +17,17 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
 
 		public static void LogException(Exception exception)
 		{
 			Write("Exception: ", exception);
 		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
-		}
 	}
 
 	public class UnityException : Exception
 	{
-		public UnityException()
-		{
-		}
-
 		public UnityException(string message) : base(message)
 		{
 		}

@@ -28,7 +28,6 @@ namespace UnityEngine
 		static readonly List<WeakReference<Object>> s_assets = new List<WeakReference<Object>>();
 		static int s_assets_prune_at = 1024;
 		static readonly List<PendingDestroy> s_pending_destroy = new List<PendingDestroy>();
-		static readonly Dictionary<string, Type> s_component_types = new Dictionary<string, Type>();
 		static bool s_quit;
 		static bool s_quit_handled;
 		internal static Phase s_phase = Phase.Idle;
@@ -307,44 +306,6 @@ namespace UnityEngine
 				a.SetValue(list[i], i);
 			}
 			return (Object[])a;
-		}
-
-		internal static Type FindComponentType(string name)
-		{
-			Type found;
-			if (s_component_types.TryGetValue(name, out found))
-			{
-				return found;
-			}
-			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try
-				{
-					types = asm.GetTypes();
-				}
-				catch (ReflectionTypeLoadException e)
-				{
-					types = e.Types;
-				}
-				foreach (Type t in types)
-				{
-					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-					{
-						found = t;
-						break;
-					}
-				}
-				if (found != null)
-				{
-					break;
-				}
-			}
-			if (found != null)
-			{
-				s_component_types[name] = found;
-			}
-			return found;
 		}
 
 		// ---- activation ----

@@ -14,25 +14,9 @@ namespace UnityEngine
 		int m_layer;
 		string m_tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			Init(name, true);
-		}
-
-		public GameObject(string name, params Type[] components)
-		{
-			Init(name, true);
-			if (components != null)
-			{
-				foreach (Type t in components)
-				{
-					AddComponent(t);
-				}
-			}
 		}
 
 		// Instantiate builds the copy's objects without registering them until the copy is complete.
@@ -165,17 +149,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Component AddComponent(string className)
-		{
-			Type t = Engine.FindComponentType(className);
-			if (t == null)
-			{
-				Debug.LogError("AddComponent: script '" + className + "' not found");
-				return null;
-			}
-			return AddComponent(t);
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));
@@ -242,24 +215,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_components)
-			{
-				if (TypeMatches(c, type))
-				{
-					list.Add(c);
-				}
-			}
-			return (Component[])TypedArray(type, list);
-		}
-
-		public T[] GetComponents<T>() where T : Component
-		{
-			return (T[])GetComponents(typeof(T));
-		}
-
 		// Depth first over this object and its children; inactive objects are skipped.
 		public Component GetComponentInChildren(Type type)
 		{
@@ -280,11 +235,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return (T)GetComponentInChildren(typeof(T));
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
 		}
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -316,27 +266,6 @@ namespace UnityEngine
 			return (T[])GetComponentsInChildren(typeof(T), includeInactive);
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-			{
-				if (t.m_game_object.activeInHierarchy)
-				{
-					Component c = t.m_game_object.GetComponent(type);
-					if (c != null)
-					{
-						return c;
-					}
-				}
-			}
-			return null;
-		}
-
-		public T GetComponentInParent<T>() where T : Component
-		{
-			return (T)GetComponentInParent(typeof(T));
-		}
-
 		// ---- messages ----
 
 		public void SendMessage(string methodName)
@@ -364,11 +293,6 @@ namespace UnityEngine
 			Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, Messages.Scope.Children);
 		}
 
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			Messages.Send(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, Messages.Scope.Children);
-		}
-
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			Messages.Send(this, methodName, null, false, options, Messages.Scope.Children);
@@ -377,26 +301,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			Messages.Send(this, methodName, parameter, true, options, Messages.Scope.Children);
-		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, Messages.Scope.Parents);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, Messages.Scope.Parents);
-		}
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			Messages.Send(this, methodName, null, false, options, Messages.Scope.Parents);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			Messages.Send(this, methodName, value, true, options, Messages.Scope.Parents);
 		}
 
 		// ---- look-ups ----
@@ -432,23 +336,6 @@ namespace UnityEngine
 				t = t.m_parent;
 			}
 			return !from_root || t == null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.LiveGameObjects())
-			{
-				if (go.m_tag == tag && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

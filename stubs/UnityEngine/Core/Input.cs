@@ -17,9 +17,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -139,10 +136,7 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return s_current.keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_current.keys.Contains(key) && !s_previous.keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return !s_current.keys.Contains(key) && s_previous.keys.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
 
 		// Key names as the engine writes them: "a", "space", "joystick button 3", "joystick 4 button 0"...
 		static KeyCode KeyFromName(string name)
@@ -205,7 +199,6 @@ namespace UnityEngine
 
 		public static bool GetButton(string buttonName) { return s_current.buttons.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return s_current.buttons.Contains(buttonName) && !s_previous.buttons.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return !s_current.buttons.Contains(buttonName) && s_previous.buttons.Contains(buttonName); }
 
 		// Clears this frame's input; held keys and buttons count as new presses again later.
 		public static void ResetInputAxes()

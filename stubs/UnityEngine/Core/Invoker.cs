@@ -39,18 +39,6 @@ namespace UnityEngine
 			s_entries.RemoveAll(e => e.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			foreach (Entry e in s_entries)
-			{
-				if (!e.cancelled && e.owner == (object)owner && (name == null || e.name == name))
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		internal static void Reset()
 		{
 			s_entries.Clear();

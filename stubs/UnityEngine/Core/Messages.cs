@@ -85,11 +85,6 @@ namespace UnityEngine
 			return table[message];
 		}
 
-		internal static bool Has(Component c, int message)
-		{
-			return Frame(c.GetType(), message) != null;
-		}
-
 		// Picks the method that takes the value (or none), and the argument list for it.
 		internal static MethodInfo Pick(Type type, string name, object value, bool has_value, out object[] args)
 		{

@@ -14,11 +14,6 @@ namespace UnityEngine
 
 		// ---- delayed calls by name (scaled time) ----
 
-		public void Invoke(string methodName, float time)
-		{
-			Invoker.Add(this, methodName, time, -1f);
-		}
-
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Invoker.Add(this, methodName, time, repeatRate);
@@ -32,16 +27,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			Invoker.Cancel(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Invoker.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Invoker.IsInvoking(this, methodName);
 		}
 
 		// ---- coroutines ----
@@ -75,11 +60,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine)
 		{
 			Coroutine.Stop(this, c => c.m_routine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Coroutine.Stop(this, c => c == routine);
 		}
 
 		public void StopAllCoroutines()

@@ -32,8 +32,6 @@ namespace UnityEngine
 		internal virtual string GetNameInternal() { return m_name; }
 		internal virtual void SetNameInternal(string value) { m_name = value ?? ""; }
 
-		public int GetInstanceID() { return m_instance_id; }
-
 		// Called by Instantiate on the copy after its fields were copied; a stand-in with engine-side
 		// state that the field copy does not cover fixes it here (map gives an object's copy).
 		internal virtual void OnInstantiated(Object original, Func<Object, Object> map)
@@ -114,11 +112,6 @@ namespace UnityEngine
 			Destroy(obj, 0f);
 		}
 
-		public static void DestroyObject(Object obj, float t)
-		{
-			Destroy(obj, t);
-		}
-
 		public static void DestroyImmediate(Object obj)
 		{
 			if (!IsAlive(obj))
@@ -126,11 +119,6 @@ namespace UnityEngine
 				return;
 			}
 			Engine.DestroyNow(obj);
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			DestroyImmediate(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -171,21 +159,11 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		// Components (enabled or not) and GameObjects of active objects, and other live objects
 		// made at run time (materials, textures...); the array's element type is the asked type.
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			return Engine.FindObjects(type, false);
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return (T[])Engine.FindObjects(typeof(T), false);
 		}
 	}
 }

@@ -7,14 +7,11 @@ namespace UnityEngine
 {
 	public sealed class Ping
 	{
-		readonly string m_ip;
 		volatile bool m_done;
-		int m_time = -1;
 
 		// Done only when a reply came back, as in the engine; without one it stays not done.
 		public Ping(string address)
 		{
-			m_ip = address;
 			string target = StandInSettings.PingAddress;
 			Task.Run(async () =>
 			{
@@ -25,7 +22,6 @@ namespace UnityEngine
 						PingReply reply = await p.SendPingAsync(target, 2000).ConfigureAwait(false);
 						if (reply.Status == IPStatus.Success)
 						{
-							m_time = (int)reply.RoundtripTime;
 							m_done = true;
 						}
 					}
@@ -37,11 +33,5 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return m_done; } }
-		public int time { get { return m_time; } }
-		public string ip { get { return m_ip; } }
-
-		public void DestroyPing()
-		{
-		}
 	}
 }

@@ -149,8 +149,6 @@ namespace UnityEngine
 			return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
 		}
 
-		public static string GetString(string key) { return GetString(key, ""); }
-
 		public static bool HasKey(string key)
 		{
 			Load();

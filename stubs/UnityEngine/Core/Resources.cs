@@ -21,16 +21,6 @@ namespace UnityEngine
 			s_loaded.Clear();
 		}
 
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
 		// The path is relative to the folder and has no extension, as in the engine: "a/b" finds
 		// "a/b.txt" or "a/b.png". Text-like files give a TextAsset; images give a Texture2D; a
 		// type with a static StandInLoad(string file) makes its own; other engine types a blank one.
@@ -117,11 +107,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] m_bytes;
-
-		public TextAsset()
-		{
-			m_bytes = new byte[0];
-		}
 
 		internal TextAsset(byte[] bytes)
 		{

@@ -57,7 +57,7 @@ namespace UnityEngine
 			return Enum.TryParse(Get(name, ""), true, out v) ? v : fallback;
 		}
 
-		// STANDIN_DATA_DIR: PlayerPrefs file, game-server file, Application.persistentDataPath.
+		// STANDIN_DATA_DIR: PlayerPrefs file, game-server file.
 		public static string DataDir { get; set; }
 		// STANDIN_RESOURCES: the folder that Resources.Load reads (none: every asset is missing).
 		public static string ResourcesDir { get; set; }

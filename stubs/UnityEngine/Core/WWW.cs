@@ -2,19 +2,15 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
 
-		readonly string m_url;
 		volatile bool m_done;
-		byte[] m_bytes = new byte[0];
-		string m_error;
 
 		public WWW(string url) : this(url, null)
 		{
@@ -23,13 +19,10 @@ namespace UnityEngine
 		// With post data the request is a POST, as in the engine.
 		public WWW(string url, byte[] postData)
 		{
-			m_url = url;
 			Uri target;
 			string host;
-			string error = Route(url, out target, out host);
-			if (error != null)
+			if (!Route(url, out target, out host))
 			{
-				m_error = error;
 				m_done = true;
 				return;
 			}
@@ -44,15 +37,15 @@ namespace UnityEngine
 		}
 
 		// A host named in STANDIN_HOSTS goes to its address; a host of this machine is used as it
-		// is; any other host is never contacted and fails as without a network.
-		static string Route(string url, out Uri target, out string host)
+		// is; any other host is never contacted and fails at once as without a network.
+		static bool Route(string url, out Uri target, out string host)
 		{
 			target = null;
 			host = null;
 			Uri uri;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || (uri.Scheme != "http" && uri.Scheme != "https"))
 			{
-				return "Malformed URL";
+				return false;
 			}
 			host = uri.Authority;
 			string mapped;
@@ -71,54 +64,33 @@ namespace UnityEngine
 					b.Host = mapped;
 				}
 				target = b.Uri;
-				return null;
+				return true;
 			}
 			IPAddress ip;
 			if (uri.IsLoopback || (IPAddress.TryParse(uri.Host, out ip) && IPAddress.IsLoopback(ip)))
 			{
 				target = uri;
-				return null;
+				return true;
 			}
-			return "Couldn't resolve host '" + uri.Host + "'";
+			return false;
 		}
 
+		// Done once the answer or the failure came (the game reads nothing of it).
 		async Task Send(HttpRequestMessage request)
 		{
 			try
 			{
 				using (HttpResponseMessage response = await s_client.SendAsync(request).ConfigureAwait(false))
 				{
-					m_bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					if (!response.IsSuccessStatusCode)
-					{
-						m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
-					}
+					await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 				}
 			}
-			catch (TaskCanceledException)
+			catch (Exception)
 			{
-				m_error = "Request timeout";
-			}
-			catch (Exception e)
-			{
-				m_error = e.InnerException != null ? e.InnerException.Message : e.Message;
 			}
 			m_done = true;
 		}
 
-		public string url { get { return m_url; } }
 		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1f : 0f; } }
-
-		// Null while in progress and on success.
-		public string error { get { return m_done ? m_error : null; } }
-
-		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
-
-		public string text { get { return m_done ? Encoding.UTF8.GetString(m_bytes) : ""; } }
-
-		public void Dispose()
-		{
-		}
 	}
 }

@@ -128,22 +128,6 @@ namespace UnityEngine
 				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 t = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						t[r, c] = this[c, r];
-					}
-				}
-				return t;
-			}
-		}
-
 		// General inverse by cofactors; a singular matrix gives zero, as the engine does.
 		public Matrix4x4 inverse
 		{
@@ -197,15 +181,6 @@ namespace UnityEngine
 				}
 			}
 			return res;
-		}
-
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 		}
 	}
 }

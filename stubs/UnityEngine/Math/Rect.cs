@@ -58,12 +58,6 @@ namespace UnityEngine
 			set { m_height = value - m_y; }
 		}
 
-		// Max edges excluded.
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
 		public override string ToString()
 		{
 			CultureInfo c = CultureInfo.InvariantCulture;
