@@ -39,6 +39,11 @@ namespace UnityEngine
 			s_entries.RemoveAll(e => e.cancelled);
 		}
 
+		internal static bool IsInvoking(MonoBehaviour owner, string name)
+		{
+			return s_entries.Exists(e => e.owner == (object)owner && e.name == name && !e.cancelled);
+		}
+
 		internal static void Reset()
 		{
 			s_entries.Clear();

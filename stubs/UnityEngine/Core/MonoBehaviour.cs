@@ -29,6 +29,11 @@ namespace UnityEngine
 			Invoker.Cancel(this, methodName);
 		}
 
+		public bool IsInvoking(string methodName)
+		{
+			return Invoker.IsInvoking(this, methodName);
+		}
+
 		// ---- coroutines ----
 
 		public Coroutine StartCoroutine(IEnumerator routine)
