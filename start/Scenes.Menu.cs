@@ -18,14 +18,21 @@ namespace Start
 			EnsureFramework();
 			SceneObjects scene = new SceneObjects();
 			AddMissions(scene);
-			SceneObjects.Add<Achievements>(scene.Root("Achievements"));
+			AddAchievements(scene);
 			SceneObjects.Add<globals>(scene.Root("globals"));
 			SceneObjects.Add<AudioSource>(scene.Root("Music_Menu")).playOnAwake = false;
 
-			// The events list: its first GuiEventDetails child is the template of the event items.
+			// The events list: its first GuiEventDetails child is the template of the event items,
+			// with the buttons to take part in and play its event and to show its leaderboard; the
+			// "no internet" panel.
 			GameObject events = scene.Root("Events");
-			SceneObjects.Add<GuiEvents>(events).main_instance = true;
-			SceneObjects.Child<GuiEventDetails>("event_item", events);
+			GuiEvents gui_events = SceneObjects.Add<GuiEvents>(events);
+			gui_events.main_instance = true;
+			GuiEventDetails event_item = SceneObjects.Child<GuiEventDetails>("event_item", events);
+			event_item.participate_button = Button("participate_button", event_item.gameObject, event_item, "OnParticipate").gameObject;
+			event_item.play_button = Button("play_button", event_item.gameObject, event_item, "OnPlayEvent").gameObject;
+			Button("leaderboard_button", event_item.gameObject, event_item, "OnShowLeaderboards");
+			gui_events.internetErrorPage = SceneObjects.Child<VelvoNia.UIParts.InternetErrorGUI>("internet_error", events, false);
 
 			GameObject ui_root = scene.Root("UI Root");
 			GameObject camera = SceneObjects.Child("Camera", ui_root);
@@ -48,8 +55,8 @@ namespace Start
 			}
 
 			// The main page, the one page shown when the menu wakes: its play button goes on to the
-			// campaign map, the others open the survival map, the events, the shops and the
-			// settings.
+			// campaign map, the others open the survival map, the events, the shops, the settings,
+			// the friends page (achievements, leaderboards) and the high scores.
 			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
 			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
 			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
@@ -58,6 +65,8 @@ namespace Start
 			main_menu.gui_coins_shop_button = MenuButton("coins_button", main_page, eGuiMenuPageType.GMP_SHOP_COINS).GetComponent<UIButton>();
 			main_menu.gui_gems_shop_button = MenuButton("gems_button", main_page, eGuiMenuPageType.GMP_SHOP_GEMS).GetComponent<UIButton>();
 			MenuButton("settings_button", main_page, eGuiMenuPageType.GMP_SETTINGS);
+			MenuButton("friends_button", main_page, eGuiMenuPageType.GMP_FRIENDS);
+			Button("high_score_button", main_page, main_menu, "OnShowHighScore");
 			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
 
@@ -84,7 +93,13 @@ namespace Start
 			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_EVENT_VICTORY].gameObject);
 
 			SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
-			SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
+			GuiEventRewardPage reward_page = SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
+			Button("claim_button", reward_page.gameObject, reward_page, "OnClaimReward");
+			AchievementsScreen(pages[eGuiMenuPageType.GMP_FRIENDS].gameObject);
+			GuiLeaderboards leaderboards = SceneObjects.Add<GuiLeaderboards>(pages[eGuiMenuPageType.GMP_FRIENDS].gameObject);
+			leaderboards.title_label = SceneObjects.Child<UILabel>("leaderboard_title", leaderboards.gameObject);
+			leaderboards.entries_label = SceneObjects.Child<UILabel>("leaderboard_entries", leaderboards.gameObject);
+			leaderboards.rank_label = SceneObjects.Child<UILabel>("leaderboard_rank", leaderboards.gameObject);
 			SceneObjects.Add<GuiSelectLanguage>(pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject);
 			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 
@@ -112,6 +127,45 @@ namespace Start
 			pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject.SetActive(true);
 
 			scene.Activate();
+		}
+
+		/// <summary>
+		/// The achievements (kept across levels, the first one wins): the global achievements are
+		/// its children (scene data; none of the game's own is in the repository, so one made-up
+		/// global achievement stands for them: ten enemies shot down pay 100 coins).
+		/// </summary>
+		private static void AddAchievements(SceneObjects _scene)
+		{
+			GameObject go = _scene.Root("Achievements");
+			SceneObjects.Add<Achievements>(go);
+			AchievementEx kills = SceneObjects.Child<AchievementEx>("ach_xKills10", SceneObjects.Child("Global", go));
+			kills.enemy_type = eEnemyType.ENEMY;
+			kills.condition_count = 10;
+			Reward coins = new Reward();
+			coins.reward_type = RewardType.RT_COINS;
+			coins.reward = 100;
+			coins.condition = 10;
+			kills.rewards.rewards_list = new Reward[] { coins };
+		}
+
+		/// <summary>
+		/// The achievements screen (GuiAchievements) on the friends page: its collect button and a
+		/// table with the item template (progress, rewards package with one reward and its claim
+		/// button) that the screen clones for each global achievement.
+		/// </summary>
+		private static void AchievementsScreen(GameObject _page)
+		{
+			GuiAchievements screen = SceneObjects.Add<GuiAchievements>(_page);
+			screen.m_collect_reward_button = Button("collect_button", _page, screen, "OnCollectRewardButtonOnClick");
+			GameObject table = SceneObjects.Child("table", _page);
+			SceneObjects.Add<UITable>(table);
+			GuiAchievementItem item = SceneObjects.Child<GuiAchievementItem>("achievement_item", table);
+			item.progress_label = SceneObjects.Child<UILabel>("progress", item.gameObject);
+			item.gui_rewards_package = SceneObjects.Child<GuiRewardsPackage>("rewards", item.gameObject);
+			GuiReward reward = SceneObjects.Child<GuiReward>("reward", item.gui_rewards_package.gameObject);
+			reward.claim_reward_button = SceneObjects.Child("claim_button", reward.gameObject);
+			SceneObjects.Add<BoxCollider>(reward.claim_reward_button);
+			SceneObjects.Add<UIButton>(reward.claim_reward_button);
 		}
 
 		private static GuiMenuPage MenuPage(GameObject _menu, eGuiMenuPageType _type)

@@ -179,8 +179,8 @@ namespace Start
 		/// The HUD (GuiHud, kept across levels): its UI camera, revive, pause button and menu
 		/// (resume, exit), events, plane selection (whose play button starts the flight through the
 		/// player's pause menu),
-		/// billing dialog and loading screens, the weapon shop it hands to the player, and the
-		/// template of the enemy health bars.
+		/// billing dialog and loading screens, the weapon shop it hands to the player, the
+		/// challenge to beat and the info text, and the template of the enemy health bars.
 		/// </summary>
 		private static GameObject Hud(SceneObjects _scene, GuiShop _shop, gui_pause_menu _pause_menu)
 		{
@@ -208,6 +208,14 @@ namespace Start
 			hud.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("gui_billing_dialog", camera, false);
 			hud.loading_root = SceneObjects.Child("loading", camera, false);
 			hud.tap_to_start_label = SceneObjects.Child("tap_to_start", camera, false);
+
+			// The friends' challenge to beat (its sender's photo and score) and the info text that
+			// tells of a beaten one.
+			hud.challenger_score_parent = SceneObjects.Child<UIWidget>("challenger", camera, false);
+			SceneObjects.Add<TweenAlpha>(hud.challenger_score_parent.gameObject);
+			hud.challenger_photo = SceneObjects.Child<UITexture>("photo", hud.challenger_score_parent.gameObject);
+			hud.challenger_score = SceneObjects.Child<UILabel>("score", hud.challenger_score_parent.gameObject);
+			hud.achievement_label = SceneObjects.Child<EmojiLabel>("label", SceneObjects.Child("info", camera, false));
 
 			GameObject health = SceneObjects.Child("enemy_health", camera, false);
 			SceneObjects.Add<UISlider>(health);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using VelvoNia.Objects;
 using VelvoNia.Wrappers;
 
 /// <summary>
@@ -94,12 +95,25 @@ public class Achievements : MonoBehaviour
 
 		LoadAchievements();
 		UpdateAchNotifNumber();
+		EventManager.EventsReloaded += OnEventsReloaded;
+	}
+
+	/// <summary>
+	/// The events list downloads the records as it wakes; when the events manager's list changed
+	/// since (the network came back, another account), it downloads them again.
+	/// </summary>
+	private static void OnEventsReloaded(bool _changed)
+	{
+		if (_changed && s_instance)
+			s_instance.DownloadEventsListFromDB();
 	}
 
 	public virtual void OnDestroy()
 	{
 		if (s_achievements != this)
 			return;
+
+		EventManager.EventsReloaded -= OnEventsReloaded;
 
 		s_achievements = null;
 		s_instance = null;

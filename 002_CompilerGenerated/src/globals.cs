@@ -303,6 +303,19 @@ public class globals : MonoBehaviour
 		PlayerInventory.AddMissionXP();
 		PlayerInventory.SaveCoins();
 		Stats.SaveGlobalStats();
+		// As the pause menu's exit does: the friends' challenges take the result of a survival or
+		// event run, and the run's scores go to the leaderboards.
+		if (IsSurvival() || Achievements.s_event_playing != null)
+		{
+			int run_score = Achievements.s_event_playing != null ? Achievements.s_event_playing.GetCurrentAchievementProgress() : score;
+			for (int i = ChallengeManager.ActiveChallenges.Count - 1; i >= 0; i--)
+			{
+				ChallengeManager.ActiveChallenges[i].Finished = InternetTime.UTCNow;
+				ChallengeManager.ActiveChallenges[i].RecipientScore = run_score;
+				ChallengeManager.ActiveChallenges[i].RecipSawResult = true;
+			}
+		}
+		ScorePrefs.PostChangedScores();
 		CloudPrefsWrapper.SaveItemsOnDevice();
 
 		s_tutorial = false;

@@ -66,8 +66,9 @@ namespace VelvoNia
 			bool reachable = GlobalEx.IsServerReachable();
 			string signed_in = GameServer.SignedInPlayerId;
 			string account = GlobalEx.AccountId;
-			// The account's data comes down once the server can be reached.
-			if( account != m_account && reachable )
+			// The account's data comes down once the server can be reached and the main menu is up
+			// (the game takes reloaded values there: Missions.CloudPrefsReloaded selects on it).
+			if( account != m_account && reachable && Missions.IsMainMenuLoaded() )
 			{
 				OnAccountChanged( account, !string.IsNullOrEmpty( signed_in ) );
 			}

@@ -209,6 +209,33 @@ namespace VelvoNia.Objects
 			}
 		}
 
+		/// <summary>
+		/// A board's scores (a score type's name or an event id), best first, as names and scores;
+		/// the answer comes on a later frame (after the network is back, when there is none).
+		/// </summary>
+		public void GetLeaderboard( string _board, Action<List<KeyValuePair<string, int>>> _callback )
+		{
+			StartCoroutine( GetLeaderboardCR( _board, _callback ) );
+		}
+
+		private IEnumerator GetLeaderboardCR( string _board, Action<List<KeyValuePair<string, int>>> _callback )
+		{
+			do
+			{
+				yield return null;
+			}
+			while( !GlobalEx.IsServerReachable() );
+			List<KeyValuePair<string, int>> entries = new List<KeyValuePair<string, int>>();
+			foreach( GameServer.ScoreEntry entry in GameServer.GetLeaderboard( _board ) )
+			{
+				entries.Add( new KeyValuePair<string, int>( entry.Name, entry.Score ) );
+			}
+			if( _callback != null )
+			{
+				_callback( entries );
+			}
+		}
+
 		public void SetEventAsPlayed( string _event_id )
 		{
 			m_pending_states.Add( new PendingState { account = GlobalEx.AccountId, event_id = _event_id, played = true } );

@@ -111,14 +111,17 @@ namespace VelvoNia.Wrappers
 
 		/// <summary>
 		/// Called when the player's account changes. With _take_server_values (a sign-in) the
-		/// account's values on the server replace the device's ones, keys the server lacks stay and
-		/// are sent up, and CloudDataReloaded is raised when a value changed. Otherwise (a sign-out,
-		/// or an account the server knows nothing of) the account takes over the device's values.
+		/// account's values on the server replace the device's ones, except those changed or deleted
+		/// on the device and not sent yet (newer than the server's); those and the keys the server
+		/// lacks stay and are sent up, and CloudDataReloaded is raised when a value changed.
+		/// Otherwise (a sign-out, or an account the server knows nothing of) the account takes over
+		/// the device's values.
 		/// </summary>
 		public static void SyncWithServer( string _account, bool _take_server_values )
 		{
 			Dictionary<string, string> server_values = GameServer.GetCloudPrefs( _account );
 			List<string> pending_deleted = s_table.DeletedKeys;
+			List<string> pending_changed = s_table.ChangedKeys;
 			s_table.MarkAllChanged();
 			if( !_take_server_values || server_values.Count == 0 )
 			{
@@ -129,7 +132,7 @@ namespace VelvoNia.Wrappers
 			bool changed = false;
 			foreach( KeyValuePair<string, string> pair in server_values )
 			{
-				if( pending_deleted.Contains( pair.Key ) )
+				if( pending_deleted.Contains( pair.Key ) || pending_changed.Contains( pair.Key ) )
 				{
 					continue;
 				}

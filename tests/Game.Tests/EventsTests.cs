@@ -1,0 +1,343 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using VelvoNia.Objects;
+using VelvoNia.Wrappers;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Issue 17 through the start's scenes behind the package check, against the game-server
+	/// stand-in: timed events, their rewards, achievements, friends' challenges, leaderboards and
+	/// the cloud and game data.
+	/// </summary>
+	public class EventsTests : EngineTest
+	{
+		public EventsTests()
+		{
+			SceneRegistry.Clear();
+			GameServer.Clear();
+			ResetStatics();
+			Start.Scenes.RegisterAll();
+		}
+
+		public override void Dispose()
+		{
+			StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			GameServer.SignOut();
+			base.Dispose();
+			SceneRegistry.Clear();
+		}
+
+		/// <summary>
+		/// What outlives the engine's reset and a new start of the program would not have.
+		/// </summary>
+		private static void ResetStatics()
+		{
+			globals.s_inside_loading_level = false;
+			globals.s_aplication_quit = false;
+			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
+			globals.s_game_mode = 0;
+			globals.s_difficulty = 0;
+			gui_main_menu.s_initialized = false;
+			Missions.s_main_menu_loaded = false;
+			GuiVictory.s_played_event = null;
+			ChallengeManager.SetActiveChallenges(null);
+			Time.timeScale = 1;
+		}
+
+		/// <summary>
+		/// The boot scene behind the package check brings up the menu and the player data.
+		/// </summary>
+		private static void Boot()
+		{
+			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
+			Application.LoadLevel(0);
+			Engine.Run(30);
+		}
+
+		/// <summary>
+		/// The player closes the game (the engine writes the prefs at the quit) and starts it again.
+		/// </summary>
+		private static void Restart()
+		{
+			Application.Quit();
+			Engine.Step();
+			Engine.Reset();
+			ResetStatics();
+			Boot();
+		}
+
+		private static void Click(string _path)
+		{
+			GameObject go = GameObject.Find(_path);
+			Assert.True(go != null, _path);
+			UICamera.Click(go);
+			Engine.Run(2);
+		}
+
+		private static void StoreEvent(string _id, int _from_days, int _to_days, bool _active)
+		{
+			DateTime now = DateTime.UtcNow;
+			GameServer.StoreEvent(new GameServer.EventRecord
+			{
+				ID = _id, Name = _id, Description = "Shoot down planes", Enemy = "ENEMY", Airplane = "NONE", Weapon = "NONE",
+				Missions = "BERLIN_2_1_EASY", Active = _active, ValidFrom = now.AddDays(_from_days), ValidTo = now.AddDays(_to_days),
+				Goals = "[{\"Reward_Type\":\"RT_COINS\",\"Reward\":100,\"Condition\":1}]",
+				Prizes = "[{\"Reward_Type\":\"RT_GEMS\",\"Reward\":5,\"Condition\":10}]",
+			});
+		}
+
+		/// <summary>
+		/// The item of the events list that shows an event.
+		/// </summary>
+		private static GuiEventDetails EventItem(string _id)
+		{
+			return UnityEngine.Object.FindObjectsOfType<GuiEventDetails>().Single(d => d.GetAchievement() && d.GetAchievement().GetIdentifier() == _id);
+		}
+
+		/// <summary>
+		/// From the events page into the event's mission, in flight.
+		/// </summary>
+		private static void FlyEvent(string _id)
+		{
+			UICamera.Click(EventItem(_id).participate_button);
+			Engine.Run(2);
+			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
+			Click("GuiMainMenu/next_button");
+			Engine.Run(8);
+			Click("gui_plane_selection/play_button");
+		}
+
+		/// <summary>
+		/// Out of the level through the pause menu, to the menu's result page of the event.
+		/// </summary>
+		private static void ExitToTheMenu()
+		{
+			Click("HUD/Camera/pause_button");
+			Click("gui_pause_menu/exit_button");
+			Engine.Run(8);
+			Assert.Equal(eGuiMenuPageType.GMP_EVENT_VICTORY, GuiMenuPage.s_active_page_type);
+		}
+
+		private static void PlayEvent(string _id)
+		{
+			FlyEvent(_id);
+			ShootDownTheAttackWave();
+			ExitToTheMenu();
+		}
+
+		/// <summary>
+		/// The level's attack wave comes (its trigger runs) and every enemy plane of it is hit until
+		/// it goes down.
+		/// </summary>
+		private static void ShootDownTheAttackWave()
+		{
+			GameObject.Find("attack_01").SendMessage("OnRunEvent");
+			for (int i = 0; i < 120; i++)
+			{
+				foreach (destroyable enemy in UnityEngine.Object.FindObjectsOfType<destroyable>())
+					enemy.SendMessage("OnDamage", 1e6f);
+				Engine.Step();
+			}
+		}
+
+		private static void AssertNoException()
+		{
+			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
+		}
+
+		[Fact]
+		public void AnEventValidNowIsOfferedPlayedAndItsScorePosted()
+		{
+			StoreEvent("ev_now", -1, 2, true);
+			// The server still runs it, but its dates are over.
+			StoreEvent("ev_over", -9, -1, true);
+			Boot();
+			Click("GMP_MAIN_MENU/events_button");
+
+			// Each stored event is listed once; a click on an item shows the list by the dates.
+			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<GuiEventDetails>().Count(d => d.GetAchievement()));
+			UICamera.Click(EventItem("ev_over").gameObject);
+			Engine.Step();
+			Assert.False(EventItem("ev_over").participate_button.activeSelf);
+			Assert.False(EventItem("ev_over").play_button.activeSelf);
+			Assert.True(EventItem("ev_now").participate_button.activeSelf);
+
+			PlayEvent("ev_now");
+			int score = ScorePrefs.GetInt("ev_now", 0);
+			Assert.True(score > 0);
+			Assert.Equal(score, GameServer.GetLeaderboard("ev_now").Single().Score);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void OfflineTheEventsShowTheInternetErrorUntilTheNetworkIsBack()
+		{
+			StoreEvent("ev_now", -1, 2, true);
+			StandInSettings.Reachability = NetworkReachability.NotReachable;
+			Boot();
+			Assert.True(GameObject.Find("Events/internet_error") != null);
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GuiEventDetails>(), d => d.GetAchievement());
+
+			StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Engine.Run(200);
+			Assert.True(GameObject.Find("Events/internet_error") == null);
+			Assert.True(EventItem("ev_now").participate_button.activeSelf);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void AnEndedEventsRewardsForTheRankAreClaimedOnce()
+		{
+			GameServer.SignIn("me", "Me");
+			GameServer.PostScore("rival", "ev_now", 1000);
+			StoreEvent("ev_now", -1, 2, true);
+			Boot();
+			Click("GMP_MAIN_MENU/events_button");
+			PlayEvent("ev_now");
+
+			// The event ends on the server; at the next start its final rank is fetched.
+			StoreEvent("ev_now", -9, -1, false);
+			Restart();
+			int coins = PlayerInventory.GetCoins();
+			int gems = PlayerInventory.GetGems();
+			Assert.Equal(eGuiMenuPageType.GMP_EVENT_REWARD, GuiMenuPage.s_active_page_type);
+			Assert.Equal(2, GuiEventRewardPage.s_position);
+			Click("GMP_EVENT_REWARD/claim_button");
+			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
+			Assert.Equal(gems + 5, PlayerInventory.GetGems());
+
+			Restart();
+			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
+			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
+			Assert.Equal(gems + 5, PlayerInventory.GetGems());
+			AssertNoException();
+		}
+
+		[Fact]
+		public void KillsCompleteAnAchievementWhoseRewardIsCollectedOnce()
+		{
+			Boot();
+			AchievementEx kills = (AchievementEx)Achievements.s_global_achievements[0];
+			// As a shot-down enemy counts (EnemyInfo.IncrementKilledCounter).
+			for (int i = 0; i < 10; i++)
+				Stats.StatsEnemyKilled(eEnemyType.ENEMY);
+			Assert.True(kills.done);
+			Assert.Equal(1, CloudPrefsWrapper.GetInt("achKills10", 0));
+
+			int coins = PlayerInventory.GetCoins();
+			Click("GMP_MAIN_MENU/friends_button");
+			Click("GMP_FRIENDS/collect_button");
+			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
+			Assert.True(GameObject.Find("GMP_FRIENDS/collect_button") == null);
+			// A second collect (a tap before the button went) finds nothing to collect.
+			GuiAchievements.s_instance.OnCollectRewardButtonOnClick();
+			Engine.Run(3);
+			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
+
+			Restart();
+			kills = (AchievementEx)Achievements.s_global_achievements[0];
+			Assert.True(kills.done);
+			Assert.True(kills.rewards.rewards_list[0].IsClaimed());
+			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
+			AssertNoException();
+		}
+
+		[Fact]
+		public void AFriendsChallengeShowsOnTheHudAndBeatingItIsAnnouncedAndSaved()
+		{
+			GameServer.SignIn("me", "Me");
+			GameServer.SendChallenge("anna", "Anna", "me", "ev_now", 1);
+			StoreEvent("ev_now", -1, 2, true);
+			Boot();
+			Assert.Single(ChallengeManager.ActiveChallenges);
+
+			Click("GMP_MAIN_MENU/events_button");
+			FlyEvent("ev_now");
+			Engine.Run(10);
+			Assert.True(GameObject.Find("HUD/Camera/challenger") != null);
+			Assert.Equal("1", GuiHud.s_instance.challenger_score.text);
+
+			ShootDownTheAttackWave();
+			Assert.Equal("You beat Anna's Challenge", GuiHud.s_instance.achievement_label.text);
+			Assert.True(GameObject.Find("HUD/Camera/info") != null);
+
+			ExitToTheMenu();
+			GameServer.ChallengeRecord saved = GameServer.GetChallenges("me").Single();
+			Assert.True(saved.Finished.HasValue);
+			Assert.Equal(ScorePrefs.GetInt("ev_now", 0), saved.RecipientScore);
+			Assert.Empty(ChallengeManager.ActiveChallenges);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void LeaderboardsShowTheStoredScoresAndThePlayersRank()
+		{
+			GameServer.SignIn("me", "Me");
+			GameServer.PostScore("rival", "TOTAL_SCORE", 5000);
+			GameServer.PostScore("me", "TOTAL_SCORE", 1234);
+			GameServer.PostScore("rival", "ev_now", 9);
+			GameServer.PostScore("me", "ev_now", 4);
+			GameServer.PostScore("third", "ev_now", 1);
+			StoreEvent("ev_now", -1, 2, true);
+			Boot();
+
+			Click("GMP_MAIN_MENU/high_score_button");
+			Assert.Equal(eGuiMenuPageType.GMP_FRIENDS, GuiMenuPage.s_active_page_type);
+			Assert.Equal("1. rival 5000\n2. Me 1234\n", GameObject.Find("GMP_FRIENDS/leaderboard_entries").GetComponent<UILabel>().text);
+			Assert.EndsWith(": 2", GameObject.Find("GMP_FRIENDS/leaderboard_rank").GetComponent<UILabel>().text);
+
+			Click("GuiMainMenu/back_button");
+			Click("GMP_MAIN_MENU/events_button");
+			UICamera.Click(EventItem("ev_now").transform.Find("leaderboard_button").gameObject);
+			Engine.Run(2);
+			Assert.Equal("1. rival 9\n2. Me 4\n3. third 1\n", GameObject.Find("GMP_FRIENDS/leaderboard_entries").GetComponent<UILabel>().text);
+			Assert.EndsWith(": 2", GameObject.Find("GMP_FRIENDS/leaderboard_rank").GetComponent<UILabel>().text);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void CloudValuesAndGameDataSurviveARestartAndComeFromTheServer()
+		{
+			// The developers' upload of a mission's tuning (as Missions.UpdateFromGameData uploads).
+			GameDataItem mission = new GameDataItem();
+			mission.Key = "BERLIN_2_1_EASY";
+			mission.Values["energy_cost"] = 7;
+			GameDataWrapper.SaveItem("Missions_Android_19_10", mission);
+			GameServer.SignIn("me", "Me");
+			Boot();
+			Assert.Equal(7, Missions.GetMissionPartData(MissionId.BERLIN_2, 1, 0).energy_cost);
+
+			// Offline: the cached game data is there; coins earned are kept on the device as the
+			// menu's exit page saves and quits, and wait to go up.
+			StandInSettings.Reachability = NetworkReachability.NotReachable;
+			Restart();
+			Assert.Equal(7, Missions.GetMissionPartData(MissionId.BERLIN_2, 1, 0).energy_cost);
+			int coins = PlayerInventory.GetCoins() + 250;
+			PlayerInventory.AddCoins(250);
+			GuiMainMenu.ActivateMenuPage(eGuiMenuPageType.GMP_EXIT_GAME);
+			Click("GuiMainMenu/next_button");
+			Assert.True(Engine.IsQuitRequested);
+
+			// Online again on the same device: the coins are there and go up.
+			StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Engine.Reset();
+			ResetStatics();
+			Boot();
+			Assert.Equal(coins, PlayerInventory.GetCoins());
+
+			// Another device: both come from the server.
+			Engine.Reset();
+			ResetStatics();
+			File.Delete(Path.Combine(StandInSettings.DataDir, "playerprefs.txt"));
+			Engine.Reset();
+			Boot();
+			Assert.Equal(7, Missions.GetMissionPartData(MissionId.BERLIN_2, 1, 0).energy_cost);
+			Assert.Equal(coins, PlayerInventory.GetCoins());
+			AssertNoException();
+		}
+	}
+}
