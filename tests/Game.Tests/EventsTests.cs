@@ -182,8 +182,11 @@ namespace Game.Tests
 			Assert.True(GameObject.Find("Events/internet_error") != null);
 			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GuiEventDetails>(), d => d.GetAchievement());
 
+			// The connection checker finds the network again at its next check (a real ping).
 			StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Engine.Run(200);
+			for (int i = 0; i < 900 && GameObject.Find("Events/internet_error") != null; i++)
+				Engine.Step();
+			Engine.Run(2);
 			Assert.True(GameObject.Find("Events/internet_error") == null);
 			Assert.True(EventItem("ev_now").participate_button.activeSelf);
 			AssertNoException();
