@@ -160,12 +160,12 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The credits scene (GuiMainMenu.OnLoadCredits): GuiCredits with its music.
+		/// The credits scene (GuiMainMenu.OnLoadCredits): GuiCredits with its music. It has no
+		/// globals object: no player starts there (the empty scene's loader ends its load).
 		/// </summary>
 		public static void BuildCredits()
 		{
 			SceneObjects scene = new SceneObjects();
-			SceneObjects.Add<globals>(scene.Root("globals"));
 			GameObject credits = scene.Root("credits");
 			GameObject music = SceneObjects.Child("Music", credits);
 			GuiCredits gui_credits = SceneObjects.Add<GuiCredits>(credits);

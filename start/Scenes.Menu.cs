@@ -58,6 +58,7 @@ namespace Start
 			main_menu.gui_coins_shop_button = MenuButton("coins_button", main_page, eGuiMenuPageType.GMP_SHOP_COINS).GetComponent<UIButton>();
 			main_menu.gui_gems_shop_button = MenuButton("gems_button", main_page, eGuiMenuPageType.GMP_SHOP_GEMS).GetComponent<UIButton>();
 			MenuButton("settings_button", main_page, eGuiMenuPageType.GMP_SETTINGS);
+			MenuButton("exit_button", main_page, eGuiMenuPageType.GMP_EXIT_GAME);
 			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
 
@@ -85,7 +86,11 @@ namespace Start
 
 			SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
 			SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
-			SceneObjects.Add<GuiSelectLanguage>(pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject);
+			SettingsPage(main_menu, pages[eGuiMenuPageType.GMP_SETTINGS].gameObject);
+			GameObject language_page = pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject;
+			GuiSelectLanguage language = SceneObjects.Add<GuiSelectLanguage>(language_page);
+			Button("english_button", language_page, language, "OnSelectEnglish");
+			Button("chinese_button", language_page, language, "OnSelectChinese");
 			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 
 			// The billing shops: one item a billing item of the page's kind.
@@ -112,6 +117,32 @@ namespace Start
 			pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject.SetActive(true);
 
 			scene.Activate();
+		}
+
+		/// <summary>
+		/// The settings page: screen resolution, frame rate and orientation, the co-op toggle (its
+		/// click flips the setting), the language page, rating, credits; and the debug page with
+		/// the menu's debug buttons, which only a debug build keeps (ObjectActivationFilter).
+		/// </summary>
+		private static void SettingsPage(GuiMainMenu _main_menu, GameObject _page)
+		{
+			Button("resolution_button", _page, _main_menu, "OnChangeResolution");
+			Button("fps_button", _page, _main_menu, "OnChangeTargetFPS");
+			Button("orientation_button", _page, _main_menu, "OnChangeOrientationClick");
+			UIButton coop = Button("coop_toggle", _page, _main_menu, "OnCoopTwoPlayersToggle");
+			_main_menu.coop_two_players_toggle = SceneObjects.Add<UIToggle>(coop.gameObject);
+			MenuButton("language_button", _page, eGuiMenuPageType.GMP_LANGUAGE_SELECTION);
+			_main_menu.rate_this_app_button = Button("rate_button", _page, _main_menu, "OnRateThisApp").gameObject;
+			Button("credits_button", _page, _main_menu, "OnLoadCredits");
+
+			GameObject debug = SceneObjects.Child("debug", _page);
+			ObjectActivationFilter filter = SceneObjects.Add<ObjectActivationFilter>(debug);
+			filter.filter = ObjectActivationFilterType.Debug_Version;
+			filter.debug_test = true;
+			SceneObjects.Add<GuiDebugPage>(debug);
+			Button("unlock_all_button", debug, _main_menu, "OnUnlockAllMissionsDEBUG");
+			Button("full_game_button", debug, _main_menu, "OnFullGameUnlockDEBUG");
+			Button("add_coins_button", debug, _main_menu, "DebugAddCoins");
 		}
 
 		private static GuiMenuPage MenuPage(GameObject _menu, eGuiMenuPageType _type)

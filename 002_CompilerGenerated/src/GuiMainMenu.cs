@@ -185,6 +185,8 @@ public class GuiMainMenu : MonoBehaviour {
 		} else
 			gui_airplane.Deactivate();
 		
+		// The menu that an orientation change reloads ends the wait for it.
+		s_wait_for_orientation_change = false;
 		UpdateOrientationIcon();
 
 		int i = 0;

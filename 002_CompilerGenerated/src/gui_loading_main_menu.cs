@@ -36,6 +36,9 @@ public class gui_loading_main_menu : MonoBehaviour
 		s_instance = this;
 		// The loader outlives the menu load, because the player data comes after the menu.
 		DontDestroyOnLoad(gameObject);
+		// The language the player chose holds from the start (the language page, which keeps the
+		// choice, wakes only when it is opened).
+		GuiSelectLanguage.LoadLanguage();
 	}
 
 	public virtual IEnumerator Start()
