@@ -48,8 +48,8 @@ namespace Start
 			}
 
 			// The main page, the one page shown when the menu wakes: its play button goes on to the
-			// campaign map, the others open the survival map, the events, the shops and the
-			// settings.
+			// campaign map, the others open the survival map, the events, the shops, the
+			// settings and the exit page.
 			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
 			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
 			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
