@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 using VelvoNia;
+using VelvoNia.Helpers;
+using VelvoNia.Objects;
 
 namespace Start
 {
@@ -73,11 +75,22 @@ namespace Start
 		/// <summary>
 		/// The framework's object (connection checker, social and events managers), kept across
 		/// levels: made by the boot scene, and by a scene that is built without the boot scene
-		/// before it (GlobalEx.CreateFrameworkObject finds the one there is).
+		/// before it (the one there is is kept).
 		/// </summary>
 		private static void EnsureFramework()
 		{
-			GlobalEx.CreateFrameworkObject();
+			GameObject framework = GameObject.Find("_VelvoNia");
+			if (framework == null)
+			{
+				framework = new GameObject("_VelvoNia");
+				UnityEngine.Object.DontDestroyOnLoad(framework);
+			}
+			if (framework.GetComponent<ConnectionChecker>() == null)
+				framework.AddComponent<ConnectionChecker>();
+			if (framework.GetComponent<SocialEx>() == null)
+				framework.AddComponent<SocialEx>();
+			if (framework.GetComponent<EventManager>() == null)
+				framework.AddComponent<EventManager>();
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VelvoNia.Helpers;
 using VelvoNia.Objects;
 using VelvoNia.Wrappers;
 
@@ -11,8 +10,6 @@ namespace VelvoNia
 	/// </summary>
 	public static class GlobalEx
 	{
-		public const string FrameworkObjectName = "_VelvoNia";
-
 		/// <summary>
 		/// The game's version, as the app reports it.
 		/// </summary>
@@ -63,33 +60,6 @@ namespace VelvoNia
 		public static bool HasGameCenter()
 		{
 			return Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer;
-		}
-
-		/// <summary>
-		/// The object that the game's first scene holds for the framework (kept across levels):
-		/// the connection checker, the social and events managers. Made once; later calls return it.
-		/// </summary>
-		public static GameObject CreateFrameworkObject()
-		{
-			GameObject framework = GameObject.Find( FrameworkObjectName );
-			if( framework == null )
-			{
-				framework = new GameObject( FrameworkObjectName );
-				Object.DontDestroyOnLoad( framework );
-			}
-			if( framework.GetComponent<ConnectionChecker>() == null )
-			{
-				framework.AddComponent<ConnectionChecker>();
-			}
-			if( framework.GetComponent<SocialEx>() == null )
-			{
-				framework.AddComponent<SocialEx>();
-			}
-			if( framework.GetComponent<EventManager>() == null )
-			{
-				framework.AddComponent<EventManager>();
-			}
-			return framework;
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace VelvoNia
 	/// Follows the player's social sign-in. When the account changes it loads the player's record,
 	/// cloud values, scores and friends' challenges from the server; afterwards it keeps the
 	/// player's record and the challenge results going back to the server. Lives on the framework
-	/// object (GlobalEx.CreateFrameworkObject).
+	/// object.
 	/// </summary>
 	public class SocialEx : MonoBehaviour
 	{

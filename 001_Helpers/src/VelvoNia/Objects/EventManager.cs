@@ -11,7 +11,7 @@ namespace VelvoNia.Objects
 	/// list is downloaded when the manager starts, when the account changes, and after a lost
 	/// connection comes back once the last download is an hour old (or none succeeded);
 	/// EventsReloaded tells whether it changed. Whether an event is running by its dates is left
-	/// to the screens that show it. Lives on the framework object (GlobalEx.CreateFrameworkObject).
+	/// to the screens that show it. Lives on the framework object.
 	/// </summary>
 	public class EventManager : MonoBehaviour
 	{
