@@ -30,12 +30,14 @@ namespace Start
 		}
 
 		/// <summary>
-		/// A child object; an inactive one stays off when the scene wakes.
+		/// A child object at its parent's place; an inactive one stays off when the scene wakes.
 		/// </summary>
 		public static GameObject Child(string _name, GameObject _parent, bool _active = true)
 		{
 			GameObject go = new GameObject(_name);
 			go.transform.parent = _parent.transform;
+			go.transform.localPosition = Vector3.zero;
+			go.transform.localRotation = Quaternion.identity;
 			go.layer = _parent.layer;
 			go.SetActive(_active);
 			return go;

@@ -56,7 +56,8 @@ namespace Start
 		/// The missions object, kept across levels: one MissionPartData child a part of the
 		/// campaign, named so that their name order is the unlock order. The parts are those of the
 		/// game's own score table (Missions.s_fix_score_info_list), in its order, on the easy
-		/// difficulty; the last of them is Missions.s_last_campaign_mission.
+		/// difficulty; the last of them is Missions.s_last_campaign_mission. Each part offers two
+		/// revives at game over, for 5 and then 10 gems.
 		/// </summary>
 		private static void AddMissions(SceneObjects _scene)
 		{
@@ -67,6 +68,7 @@ namespace Start
 			{
 				MissionPartData part = SceneObjects.Child<MissionPartData>("part_" + i.ToString("d2"), missions);
 				part.mission_part = new MissionPart(parts[i].mission_id, parts[i].mission_part, (int)eDifficulty.EASY);
+				part.revive_list = new ReviveInfo[] { new ReviveInfo { price = 5 }, new ReviveInfo { price = 10 } };
 			}
 		}
 

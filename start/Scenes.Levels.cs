@@ -63,9 +63,9 @@ namespace Start
 			GameObject bonus = scene.Root("bonus_manager");
 			bonus.transform.position = new Vector3(0, 0, length);
 			SceneObjects.Add<BonusManager>(bonus);
-			// The bonuses on the way are the particles of one emitter.
+			// The bonuses on the way are the particles of one emitter (which emits none of its own).
 			GameObject particler = SceneObjects.Child("bonus_particler", bonus);
-			SceneObjects.Add<ParticleEmitter>(particler);
+			SceneObjects.Add<ParticleEmitter>(particler).emit = false;
 			SceneObjects.Add<ParticleRenderer>(particler);
 			// One particle colour a bonus type; no tint.
 			BonusParticler bonus_particler = SceneObjects.Add<BonusParticler>(particler);
@@ -73,20 +73,26 @@ namespace Start
 			for (int i = 0; i < bonus_particler.particle_color.Length; i++)
 				bonus_particler.particle_color[i] = Color.white;
 
-			// An attack wave: a few enemy planes along a path across the way ahead.
-			GameObject wave = SceneObjects.Child("attack_01", triggers);
-			wave.transform.position = new Vector3(0, 0, 100);
-			SceneObjects.Add<Trigger>(wave);
-			AttackWave(wave, enemy_plane);
+			// Two attack waves of a few enemy planes.
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject wave = SceneObjects.Child("attack_0" + i, triggers);
+				wave.transform.position = new Vector3(0, 0, 100 * i);
+				SceneObjects.Add<Trigger>(wave);
+				AttackWave(wave, enemy_plane);
+			}
 
 			// Survival (the survival mission plays a mission's level): its director sends the
-			// attacks of its groups one after another; in the campaign it switches itself off.
+			// attacks of its groups, the groups in their name order, each for its time; in the
+			// campaign it switches itself off.
 			GameObject survival = scene.Root("gameplay_survival");
 			SceneObjects.Add<GameplaySurvival>(survival);
-			GameObject group = SceneObjects.Child("01_group", survival);
-			SceneObjects.Add<SurvivalAttackGroup>(group);
-			GameObject survival_attack = SceneObjects.Child("01_attack", group);
-			AttackWave(survival_attack, enemy_plane);
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject group = SceneObjects.Child("0" + i + "_group", survival);
+				SceneObjects.Add<SurvivalAttackGroup>(group).time = 5;
+				AttackWave(SceneObjects.Child("0" + i + "_attack", group), enemy_plane);
+			}
 
 			GameObject victory = SceneObjects.Child("mission_victory", triggers);
 			victory.transform.position = new Vector3(0, 0, length);
@@ -97,17 +103,19 @@ namespace Start
 		}
 
 		/// <summary>
-		/// An attack of three enemy planes along a path across the way ahead of the object (the path
-		/// moves with it).
+		/// An attack of three enemy planes, one after another, head-on down the middle of the way
+		/// from the top of the view (140 ahead of the object, where the camera is when it comes);
+		/// the path moves with the object.
 		/// </summary>
 		private static attack_spline AttackWave(GameObject _go, SplineControllerEx _enemy_plane)
 		{
 			attack_spline attack = SceneObjects.Add<attack_spline>(_go);
 			attack.attacker_count = 3;
 			attack.attacker = _enemy_plane;
+			attack.attacker_speed = 60;
 			GameObject path = SceneObjects.Child("path", _go);
 			attack.spline = SceneObjects.Add<Spline>(path);
-			Vector3[] points = { new Vector3(-80, 0, 160), new Vector3(0, 0, 100), new Vector3(80, 0, 40) };
+			Vector3[] points = { new Vector3(0, 0, 140), new Vector3(0, 0, 40), new Vector3(0, 0, -60) };
 			for (int i = 0; i < points.Length; i++)
 				SceneObjects.Child(i.ToString("d2"), path).transform.localPosition = points[i];
 			return attack;
@@ -133,7 +141,10 @@ namespace Start
 			destroyable plane_destroyable = SceneObjects.Add<destroyable>(plane);
 			plane_destroyable.is_plane = true;
 			plane_destroyable.enemy_type = eEnemyType.ENEMY;
-			SceneObjects.Add<SphereCollider>(plane);
+			plane_destroyable.health = 3;
+			// Shot down, it leaves a bonus.
+			plane_destroyable.bonus_type = eBonusType.BONUS_RANDOM;
+			SceneObjects.Add<SphereCollider>(plane).radius = 5;
 
 			GameObject model = SceneObjects.Child("model", plane);
 			SceneObjects.Add<MeshFilter>(model);

@@ -11,7 +11,7 @@ namespace Start
 		/// GlobalPlayerData object (kept across levels) with the weapons object (BulletSet and its
 		/// bullet pools and emitters, ExplosionSetList, WeaponSetList) and the tail gunner under it;
 		/// the player (player_controller and the player's inventory, its plane models and their
-		/// main cannons, the joystick, and the pause menu with gui_settings beside it); the HUD;
+		/// weapons, the joystick, and the pause menu with gui_settings beside it); the HUD;
 		/// the weapon shop. The weapons, the
 		/// player, the tail gunner, the HUD and the shop are off in the scene: GlobalPlayerData
 		/// switches on the first three as it wakes, the player switches on the HUD in a level.
@@ -36,8 +36,8 @@ namespace Start
 
 		/// <summary>
 		/// The weapons object ("1_weapons", GlobalPlayerData.GetSafeWeaponsInstance): a BulletSet
-		/// whose bullet pools (BulletsManager with a bullet prefab) and bullet emitters are its
-		/// children, one a field of the set.
+		/// whose bullet pools (BulletsManager with a bullet prefab) and the enemies' bullet emitters
+		/// are its children, one a field of the set.
 		/// </summary>
 		private static GameObject Weapons(GameObject _parent)
 		{
@@ -51,18 +51,43 @@ namespace Start
 				{
 					BulletsManager pool = SceneObjects.Child<BulletsManager>(f.Name, weapons_go);
 					GameObject prefab = Engine.NewPrefab(f.Name + "_bullet");
-					SceneObjects.Add<bullet>(prefab);
+					// The bullets (rockets, bombs) fly at 100 a second.
+					bullet shot = SceneObjects.Add<bullet>(prefab);
+					shot.speed = 100;
+					// The player's rockets and bombs fly on the player's layer and hit anything
+					// but the player.
+					if (f.Name == "bullet_rocket" || f.Name == "bullet_rocket_ballistic")
+					{
+						prefab.layer = PlayerLayer;
+						shot.layer_mask = ~(1 << PlayerLayer);
+					}
 					pool.bullet_prefab = prefab;
 					f.SetValue(set, pool);
 				}
 				else if (f.FieldType == typeof(ParticleEmitter))
 				{
 					GameObject emitter = SceneObjects.Child(f.Name, weapons_go);
-					f.SetValue(set, SceneObjects.Add<ParticleEmitter>(emitter));
-					SceneObjects.Add<ParticleRenderer>(emitter);
+					f.SetValue(set, BulletParticles(emitter, 60));
+					// The enemies' bullets hit the player's sphere.
+					SceneObjects.Add<particle_damage>(emitter).damage = 10;
 				}
 			}
 			return weapons_go;
+		}
+
+		/// <summary>
+		/// An emitter of bullets that are particles: the weapons emit them one by one, and they fly
+		/// along the emitter's forward for two seconds.
+		/// </summary>
+		private static ParticleEmitter BulletParticles(GameObject _go, float _speed)
+		{
+			ParticleEmitter particles = SceneObjects.Add<ParticleEmitter>(_go);
+			SceneObjects.Add<ParticleRenderer>(_go);
+			particles.emit = false;
+			particles.localVelocity = new Vector3(0, 0, _speed);
+			particles.minEnergy = 2;
+			particles.maxEnergy = 2;
+			return particles;
 		}
 
 		/// <summary>
@@ -102,8 +127,10 @@ namespace Start
 			player_controller player = SceneObjects.Add<player_controller>(go);
 			SceneObjects.Add<Rigidbody>(go);
 			SceneObjects.Add<SphereCollider>(go);
-			// The inventory takes its weapons from the whole tree of its root: the player's.
-			SceneObjects.Add<PlayerInventory>(go);
+			// The inventory takes its weapons from the whole tree of its root: the player's. It
+			// keeps the ammo of the super weapons.
+			PlayerInventory inventory = SceneObjects.Add<PlayerInventory>(go);
+			inventory.ammo_info_list = new AmmoInfo[] { new AmmoInfo { weapon_type = eSpecialWeaponType.SW_SUPER_CANNON, ammo = 1, max_ammo = 5 } };
 
 			GameObject cursor = SceneObjects.Child("gui_cursor", go);
 			player.gui_cursor = SceneObjects.Add<GUITexture>(cursor);
@@ -127,8 +154,8 @@ namespace Start
 		}
 
 		/// <summary>
-		/// A plane model: its renderer and shadow, its main cannon and its bomb (one upgrade tier
-		/// each).
+		/// A plane model: its renderer and shadow, its main cannon, its bomb and its super weapon
+		/// (one upgrade tier each).
 		/// </summary>
 		private static PlayerPlaneModel PlaneModel(GameObject _player, PlayerPlaneType _type)
 		{
@@ -146,7 +173,18 @@ namespace Start
 			cannon.weapon_type = eSpecialWeaponType.SW_MAIN_CANNON;
 			cannon.slot_type = eWeaponSlotType.WST_MAIN;
 			cannon.upgrade = 0;
-			WeaponTier(cannon_go, eBulletType.BULLET_9MM);
+			// Always on: it blocks no special weapon.
+			cannon.exclusive = false;
+			weapons cannon_tier = WeaponTier(cannon_go, eBulletType.BULLET_9MM);
+			// Its bullets hit what they meet but the player: a particle collider sends the hit to
+			// particle_damage_player.
+			GameObject bullets = SceneObjects.Child("bullets", cannon_tier.gameObject);
+			cannon_tier.bullet_particle = BulletParticles(bullets, 150);
+			SceneObjects.Add<particle_damage_player>(bullets).damage = 1;
+			WorldParticleCollider bullets_collider = SceneObjects.Add<WorldParticleCollider>(bullets);
+			bullets_collider.collidesWith = ~(1 << PlayerLayer);
+			bullets_collider.sendCollisionMessage = true;
+			bullets_collider.collisionEnergyLoss = cannon_tier.bullet_particle.maxEnergy;
 			model.weapons_main = new PlayerSpecialWeapon[] { cannon };
 
 			// The bomb, slot 0 of the active weapons: its tiers are its upgrade infos.
@@ -157,8 +195,33 @@ namespace Start
 			bomb.upgrade = 0;
 			weapons bomb_weapons = WeaponTier(bomb_go, eBulletType.BULLET_ROCKET_BALLISTIC);
 			bomb.upgrade_info = new PlayerWeaponUpgradeInfo[] { bomb_weapons.GetComponent<PlayerWeaponUpgradeInfo>() };
-			model.weapons_active = new PlayerSpecialWeapon[] { bomb };
+
+			// The plane's super weapon, active slot 1: for its attack time its tier fires rockets;
+			// each use takes one super weapon ammo.
+			GameObject super_go = SceneObjects.Child("super_weapon", go);
+			PlayerSpecialWeaponGeneric super_weapon = SceneObjects.Add<PlayerSpecialWeaponGeneric>(super_go);
+			super_weapon.weapon_type = SuperWeaponType(_type);
+			super_weapon.ammo = eSpecialWeaponType.SW_SUPER_CANNON;
+			super_weapon.upgrade = 0;
+			super_weapon.attack_time = 3;
+			WeaponTier(super_go, eBulletType.BULLET_ROCKET).on_enable_autofire = true;
+			model.weapons_active = new PlayerSpecialWeapon[] { bomb, super_weapon };
 			return model;
+		}
+
+		/// <summary>
+		/// Each plane's super weapon (the ones the tutorial's super weapon step waits for).
+		/// </summary>
+		private static eSpecialWeaponType SuperWeaponType(PlayerPlaneType _type)
+		{
+			switch (_type)
+			{
+				case PlayerPlaneType.PPT_P38: return eSpecialWeaponType.SW_LASER;
+				case PlayerPlaneType.PPT_P40_TIGER_SHARK: return eSpecialWeaponType.SW_RTYPE;
+				case PlayerPlaneType.PPT_SPITFIRE: return eSpecialWeaponType.SW_FLAMETHROWER;
+				case PlayerPlaneType.PPT_YAK: return eSpecialWeaponType.SW_LASER_ARC;
+				default: return eSpecialWeaponType.SW_ROCKETS_CORSAIR;
+			}
 		}
 
 		/// <summary>
@@ -176,8 +239,8 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The HUD (GuiHud, kept across levels): its UI camera, revive, pause button and menu
-		/// (resume, exit), events, plane selection (whose play button starts the flight through the
+		/// The HUD (GuiHud, kept across levels): its UI camera, revive page and shop, pause button
+		/// and menu (resume, exit), the super weapon's slot, events, plane selection (whose play button starts the flight through the
 		/// player's pause menu),
 		/// billing dialog and loading screens, the weapon shop it hands to the player, and the
 		/// template of the enemy health bars.
@@ -191,13 +254,27 @@ namespace Start
 			SceneObjects.Add<UICamera>(camera);
 
 			hud.gui_shop = _shop;
+			// The revive page: its countdown, the price and the paid revive's button; the coins and
+			// gems shop that it opens when the currency is short, with its back button.
 			hud.gui_revive = SceneObjects.Child<GuiRevive>("gui_revive", camera, false);
+			hud.gui_revive.countdown_progress = SceneObjects.Child<UISlider>("countdown", hud.gui_revive.gameObject);
+			hud.gui_revive.revive_label_1 = SceneObjects.Child<UILabel>("price", hud.gui_revive.gameObject);
+			hud.gui_revive.revive_button_1 = Button("revive_button", hud.gui_revive.gameObject, hud.gui_revive, "OnReviveClick");
+			hud.iap_shop_dialog = SceneObjects.Child("iap_shop", camera, false);
+			Button("back_button", hud.iap_shop_dialog, hud, "OnBuyCoinsBack");
 			// The pause button and the pause menu with its resume and exit buttons.
 			hud.gui_pause_menu = SceneObjects.Child<GuiPauseMenu>("gui_pause_menu", camera, false);
 			hud.gui_pause_menu.use_ngui = true;
 			Button("pause_button", camera, hud.gui_pause_menu, "OnPauseClick");
 			Button("resume_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnResumeClick");
 			Button("exit_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnExitToMainMenu");
+			// The weapon slot of active slot 1 (the super weapon); a click fires it.
+			GameObject slot_go = SceneObjects.Child("weapon_slot_1", camera);
+			GuiHudWeaponSlot slot = SceneObjects.Add<GuiHudWeaponSlot>(slot_go);
+			slot.slot_ix = 1;
+			slot.weapon_sprite = SceneObjects.Child<UISprite>("sprite", slot_go);
+			SceneObjects.Add<BoxCollider>(slot_go);
+			SceneObjects.Add<UIButton>(slot_go).onClick.Add(new EventDelegate(slot, "OnWeaponClick"));
 			hud.gui_events = SceneObjects.Child<GuiEvents>("gui_events", camera, false);
 			hud.gui_events.main_instance = false;
 			hud.gui_plane_selection = SceneObjects.Child<GuiPlaneSelection>("gui_plane_selection", camera, false);

@@ -286,6 +286,9 @@ public class globals : MonoBehaviour
 			if (score > ScorePrefs.GetInt(ScoreTypes.SURVIVAL, 0))
 				ScorePrefs.SetInt(ScoreTypes.SURVIVAL.ToString(), score);
 			CloudPrefsWrapper.SetInt("survival_distance", GetTraveledDistance());
+			// The best distance, which the survival pages show beside the run's.
+			if (GetTraveledDistance() > CloudPrefsWrapper.GetInt("s_max_distance_survival", 0))
+				CloudPrefsWrapper.SetInt("s_max_distance_survival", GetTraveledDistance());
 		}
 		else if (victory)
 		{

@@ -8,7 +8,7 @@ namespace Game.Tests
 	/// The scenes as the start registers them (Start.Scenes.RegisterAll) and the level-loading path
 	/// through them: the start stops at the package check; behind it, the boot loader brings up the
 	/// main menu and the player data, a story mission goes through the loading screen and the level
-	/// back to the menu (victory, game over), and the level's attack wave flies.
+	/// back to the menu (victory, game over). FlightTests plays the levels.
 	/// </summary>
 	public class LevelLoadingTests : EngineTest
 	{
@@ -164,7 +164,7 @@ namespace Game.Tests
 			// the menu is up.
 			Assert.True(player_controller.s_instance != null);
 			Assert.False(player_controller.s_instance.gameObject.activeSelf);
-			Assert.Equal(10, PlayerInventory.s_instance.m_weapons_all.Length);
+			Assert.Equal(15, PlayerInventory.s_instance.m_weapons_all.Length);
 			AssertNoException();
 		}
 
@@ -231,24 +231,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void APlayerShotDownOnTheLastLifeEndsOnTheGameOverPage()
-		{
-			Boot();
-			// Past the first part, which is the tutorial (invulnerable).
-			Missions.UnlockAllMissionsDebug();
-			PlayStoryMission();
-			StartFlight();
-			Assert.False(globals.s_tutorial);
-
-			player_controller.s_instance.OnDamage(100000);
-			Engine.Run(200);
-
-			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
-			Assert.Equal(eGuiMenuPageType.GMP_GAME_OVER, GuiMenuPage.s_active_page_type);
-			AssertNoException();
-		}
-
-		[Fact]
 		public void ThePauseMenuStopsTheWorldAndExitsToTheMainMenu()
 		{
 			Boot();
@@ -271,47 +253,6 @@ namespace Game.Tests
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
 			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
 			Assert.Equal(1f, Time.timeScale);
-			AssertNoException();
-		}
-
-		[Fact]
-		public void TheLevelsAttackWaveComesWhenTheCameraPassesItsTrigger()
-		{
-			Boot();
-			PlayStoryMission();
-			StartFlight();
-			Assert.Equal(0, EnemyManager.GetInstance().GetActiveEnemyCnt());
-			float trigger_z = GameObject.Find("attack_01").transform.position.z;
-
-			int frames = 0;
-			while (camera_movement.s_camera_pos.z <= trigger_z && frames++ < 600)
-				Engine.Step();
-			Engine.Run(60);
-
-			Assert.True(EnemyManager.GetInstance().GetActiveEnemyCnt() > 0);
-			AssertNoException();
-		}
-
-		[Fact]
-		public void SurvivalSendsTheAttacksOfItsGroup()
-		{
-			Boot();
-			Click("GMP_MAIN_MENU/survival_button");
-			Engine.Run(2);
-			Assert.Equal(eGuiMenuPageType.GMP_SURVIVAL_MAP, GuiMenuPage.s_active_page_type);
-			Click("GMP_SURVIVAL_MAP/SURVIVAL_JAPAN_1_1");
-			Engine.Run(2);
-			Click("GuiMainMenu/next_button");
-			Engine.Run(2);
-			Click("GuiMainMenu/next_button");
-			Engine.Run(8);
-			Assert.True(globals.IsSurvival());
-			Assert.Equal(Missions.GetMissionInfo(MissionId.SURVIVAL_JAPAN_1).scene_filename, Application.loadedLevelName);
-			Click("gui_plane_selection/play_button");
-			Engine.Run(150);
-
-			Assert.True(GameplaySurvival.s_instance != null);
-			Assert.True(EnemyManager.GetInstance().GetActiveEnemyCnt() > 0);
 			AssertNoException();
 		}
 

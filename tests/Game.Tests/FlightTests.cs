@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using VelvoNia.Helpers;
+using VelvoNia.Wrappers;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Playing the game in the start's scenes, behind the package check: flying and fighting a
+	/// mission with the finger, survival's waves and what a run saves, and the revive page at game
+	/// over.
+	/// </summary>
+	public class FlightTests : EngineTest
+	{
+		public FlightTests()
+		{
+			SceneRegistry.Clear();
+			globals.s_inside_loading_level = false;
+			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
+			globals.s_game_mode = 0;
+			globals.s_difficulty = 0;
+			globals.s_tutorial = false;
+			gui_main_menu.s_initialized = false;
+			Missions.s_main_menu_loaded = false;
+			Missions.s_mission_id = MissionId.BERLIN_2;
+			Missions.s_mission_part = 1;
+			Time.timeScale = 1;
+			Start.Scenes.RegisterAll();
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			SceneRegistry.Clear();
+		}
+
+		private static void Click(string _path)
+		{
+			GameObject go = GameObject.Find(_path);
+			Assert.True(go != null, _path);
+			UICamera.Click(go);
+		}
+
+		/// <summary>
+		/// Boots behind the package check and plays a mission of the map (past the tutorial) up to
+		/// the start of the flight.
+		/// </summary>
+		private static void Fly(string _map, string _mission)
+		{
+			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
+			Application.LoadLevel(0);
+			Engine.Run(30);
+			Missions.UnlockAllMissionsDebug();
+			Click(_map);
+			Engine.Run(2);
+			Click(_mission);
+			Engine.Run(2);
+			Click("GuiMainMenu/next_button");
+			Engine.Run(2);
+			Click("GuiMainMenu/next_button");
+			Engine.Run(10);
+			Click("gui_plane_selection/play_button");
+			Engine.Run(2);
+			Assert.False(player_controller.s_paused);
+		}
+
+		/// <summary>
+		/// One finger on the screen at the height of the plane's start, _x from the left.
+		/// </summary>
+		private static void Finger(TouchPhase _phase, float _x)
+		{
+			Input.SetTouches(new Touch { fingerId = 0, phase = _phase, position = new Vector2(_x, Screen.height * 0.2f) });
+			Engine.Step();
+			if (_phase != TouchPhase.Ended)
+				Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary, position = new Vector2(_x, Screen.height * 0.2f) });
+			else
+				Input.SetTouches();
+		}
+
+		private static void RunUntil(Func<bool> _done, int _max_frames)
+		{
+			for (int i = 0; i < _max_frames && !_done(); i++)
+				Engine.Step();
+			Assert.True(_done());
+		}
+
+		private static void AssertNoException()
+		{
+			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
+		}
+
+		[Fact]
+		public void ThePlaneFollowsTheInputTakesHitsShootsTheWavesDownAndCollectsCoins()
+		{
+			Fly("GMP_MAIN_MENU/play_button", "GMP_ARCADE_MAP/BERLIN_2_1");
+			player_controller player = player_controller.s_instance;
+			PlayerPlaneModel plane = player.GetActivePlaneModel();
+			ParticleEmitter cannon_bullets = plane.weapons_main[0].GetComponentInChildren<ParticleEmitter>();
+			int coins = PlayerInventory.GetCoins();
+
+			// The plane follows the keys (read through InputMy), then the finger: to the middle,
+			// then to the right.
+			Engine.Run(15);
+			float start_x = player_controller.s_player_pos.x;
+			Input.SetAxis("Horizontal", 1);
+			Engine.Run(15);
+			Input.SetAxis("Horizontal", 0);
+			Assert.True(player_controller.s_player_pos.x > start_x + 10);
+			Finger(TouchPhase.Began, Screen.width * 0.5f);
+			Engine.Run(10);
+			float middle_x = player_controller.s_player_pos.x;
+			Finger(TouchPhase.Moved, Screen.width * 0.7f);
+			Engine.Run(10);
+			Assert.True(player_controller.s_player_pos.x > middle_x + 10);
+			Assert.Equal(0, EnemyManager.GetInstance().GetActiveEnemyCnt());
+
+			// Out of their way, the plane is hit by the shots of the first wave, which comes as the
+			// camera passes its trigger.
+			RunUntil(() => player.health < 100, 400);
+			Assert.True(camera_movement.s_camera_pos.z > GameObject.Find("attack_01").transform.position.z);
+			Assert.True(EnemyManager.GetInstance().GetActiveEnemyCnt() > 0);
+			Assert.True(cannon_bullets.particleCount > 0);
+			// In their way, the cannon shoots the planes down; the first leaves coins on the way,
+			// which the plane picks up.
+			Finger(TouchPhase.Moved, Screen.width * 0.5f);
+			RunUntil(() => PlayerInventory.GetCoins() > coins, 300);
+			int kills = Stats.GetLevelStats().GetValue(eEnemyType.ENEMY);
+			Assert.True(kills > 0);
+			Assert.True(globals.GetPlayerScore() >= 10 * kills);
+
+			// The super weapon's slot fires its rockets for its time, for one ammo.
+			int ammo = PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON);
+			Click("HUD/Camera/weapon_slot_1");
+			Assert.Equal(ammo - 1, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
+			RunUntil(() => BulletSet.s_instance.bullet_rocket.GetComponentsInChildren<bullet>().Length > 0, 45);
+			RunUntil(() => !plane.weapons_active[1].IsWeaponActive(), 120);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void SurvivalSendsItsGroupsInOrderAndSavesTheBestScoreAndDistance()
+		{
+			Fly("GMP_MAIN_MENU/survival_button", "GMP_SURVIVAL_MAP/SURVIVAL_JAPAN_1_1");
+			Assert.True(globals.IsSurvival());
+			Assert.Equal(Missions.GetMissionInfo(MissionId.SURVIVAL_JAPAN_1).scene_filename, Application.loadedLevelName);
+			Finger(TouchPhase.Began, Screen.width * 0.5f);
+
+			// The groups take turns in their name order, each sending its attacks for its time; the
+			// plane shoots their planes down.
+			List<string> groups = new List<string>();
+			RunUntil(() =>
+			{
+				string group = GameplaySurvival.s_instance.GetGroupName();
+				if (groups.Count == 0 || groups[groups.Count - 1] != group)
+					groups.Add(group);
+				return groups.Count == 3;
+			}, 600);
+			Assert.Equal(new[] { "01_group", "02_group", "01_group" }, groups);
+			Assert.True(GameObject.Find("02_group/02_attack").GetComponent<attack_spline>().GetSpawnedCount() > 0);
+			int score = globals.GetPlayerScore();
+			int distance = globals.GetTraveledDistance();
+			Assert.True(score > 0);
+			Assert.True(distance > 0);
+
+			// Left through the pause menu, the run's score is the best one and its distance the
+			// longest.
+			Click("HUD/Camera/pause_button");
+			Engine.Run(3);
+			Click("gui_pause_menu/exit_button");
+			Engine.Run(10);
+			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+			Assert.Equal(score, ScorePrefs.GetInt(ScoreTypes.SURVIVAL, 0));
+			Assert.Equal(distance, CloudPrefsWrapper.GetInt("s_max_distance_survival", 0));
+			AssertNoException();
+		}
+
+		[Fact]
+		public void AtGameOverTheRevivePageSellsALifeSendsToTheShopOrTimesOut()
+		{
+			Fly("GMP_MAIN_MENU/play_button", "GMP_ARCADE_MAP/BERLIN_2_1");
+			player_controller player = player_controller.s_instance;
+			GuiRevive revive = GuiHud.s_instance.gui_revive;
+			int gems = PlayerInventory.GetGems();
+
+			// Shot down on the last life, the plane falls; then the world stops and the revive page
+			// offers a life for its price.
+			player.OnDamage(100000);
+			RunUntil(() => revive.gameObject.activeSelf, 120);
+			Assert.Equal(0f, Time.timeScale);
+			int price = PlayerInventory.GetRevivePrice();
+			Assert.Equal(price.ToString(), revive.revive_label_1.text);
+			Assert.True(price > 0 && price <= gems);
+			// Paid from the player's gems, the plane flies on.
+			Click("HUD/Camera/gui_revive/revive_button");
+			Assert.False(revive.gameObject.activeSelf);
+			Assert.True(player.IsAlive());
+			Assert.Equal(gems - price, PlayerInventory.GetGems());
+			Assert.Equal(1f, Time.timeScale);
+			Engine.Run(10);
+
+			// The next life costs more than the gems left: the page opens the shop and waits.
+			player.OnDamage(100000);
+			RunUntil(() => revive.gameObject.activeSelf, 120);
+			Assert.True(PlayerInventory.GetRevivePrice() > PlayerInventory.GetGems());
+			Click("HUD/Camera/gui_revive/revive_button");
+			Assert.True(GuiHud.s_instance.iap_shop_dialog.activeSelf);
+			Engine.Run(200);
+			Assert.True(revive.gameObject.activeSelf);
+			Assert.False(player.IsAlive());
+
+			// Back from the shop, its countdown runs out and the game ends on the game over page.
+			Click("HUD/Camera/iap_shop/back_button");
+			Assert.False(GuiHud.s_instance.iap_shop_dialog.activeSelf);
+			RunUntil(() => Application.loadedLevelName == Missions.s_main_menu_scene_name, 200);
+			Engine.Run(3);
+			Assert.Equal(eGuiMenuPageType.GMP_GAME_OVER, GuiMenuPage.s_active_page_type);
+			AssertNoException();
+		}
+	}
+}
