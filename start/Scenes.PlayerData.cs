@@ -154,14 +154,27 @@ namespace Start
 		}
 
 		/// <summary>
-		/// A plane model: its renderer and shadow, its main cannon, its bomb and its super weapon
-		/// (one upgrade tier each).
+		/// Each plane's own main cannon, by plane type: the inventory finds and saves a weapon by
+		/// its type (PlayerInventory.GetWeapon, PlayerSpecialWeapon.SaveState), so no two planes
+		/// share one (SW_MAIN_CANNON only stands for "the first main weapon" in an event).
+		/// </summary>
+		private static readonly eSpecialWeaponType[] s_main_cannon_types =
+		{
+			eSpecialWeaponType.SW_NONE, eSpecialWeaponType.SW_CANNON_CORSAIR, eSpecialWeaponType.SW_ALT_P38,
+			eSpecialWeaponType.SW_ALT_P40, eSpecialWeaponType.SW_ALT_RTYPE, eSpecialWeaponType.SW_ALT_YAK
+		};
+
+		/// <summary>
+		/// A plane model: its renderer and shadow, its main cannon (two upgrade tiers), its bomb and
+		/// its super weapon (one tier each). It is sold as the billing item of its name
+		/// (BIT_PLANE_...).
 		/// </summary>
 		private static PlayerPlaneModel PlaneModel(GameObject _player, PlayerPlaneType _type)
 		{
 			GameObject go = SceneObjects.Child(_type.ToString(), _player);
 			PlayerPlaneModel model = SceneObjects.Add<PlayerPlaneModel>(go);
 			model.plane_type = _type;
+			model.billing_item_type = (BillingItemType)Enum.Parse(typeof(BillingItemType), "BIT_PLANE_" + _type.ToString().Substring("PPT_".Length));
 			GameObject mesh = SceneObjects.Child("model", go);
 			SceneObjects.Add<MeshFilter>(mesh);
 			model.plane_renderer = SceneObjects.Add<MeshRenderer>(mesh);
@@ -170,21 +183,13 @@ namespace Start
 			// The main cannon: its tiers are its children.
 			GameObject cannon_go = SceneObjects.Child("main_cannon", go);
 			PlayerSpecialWeaponCannon cannon = SceneObjects.Add<PlayerSpecialWeaponCannon>(cannon_go);
-			cannon.weapon_type = eSpecialWeaponType.SW_MAIN_CANNON;
+			cannon.weapon_type = s_main_cannon_types[(int)_type];
 			cannon.slot_type = eWeaponSlotType.WST_MAIN;
 			cannon.upgrade = 0;
 			// Always on: it blocks no special weapon.
 			cannon.exclusive = false;
-			weapons cannon_tier = WeaponTier(cannon_go, eBulletType.BULLET_9MM);
-			// Its bullets hit what they meet but the player: a particle collider sends the hit to
-			// particle_damage_player.
-			GameObject bullets = SceneObjects.Child("bullets", cannon_tier.gameObject);
-			cannon_tier.bullet_particle = BulletParticles(bullets, 150);
-			SceneObjects.Add<particle_damage_player>(bullets).damage = 1;
-			WorldParticleCollider bullets_collider = SceneObjects.Add<WorldParticleCollider>(bullets);
-			bullets_collider.collidesWith = ~(1 << PlayerLayer);
-			bullets_collider.sendCollisionMessage = true;
-			bullets_collider.collisionEnergyLoss = cannon_tier.bullet_particle.maxEnergy;
+			CannonBullets(WeaponTier(cannon_go, eBulletType.BULLET_9MM));
+			CannonBullets(WeaponTier(cannon_go, eBulletType.BULLET_9MM, 1));
 			model.weapons_main = new PlayerSpecialWeapon[] { cannon };
 
 			// The bomb, slot 0 of the active weapons: its tiers are its upgrade infos.
@@ -210,6 +215,21 @@ namespace Start
 		}
 
 		/// <summary>
+		/// The bullets of a cannon tier: they hit what they meet but the player (a particle collider
+		/// sends the hit to particle_damage_player).
+		/// </summary>
+		private static void CannonBullets(weapons _tier)
+		{
+			GameObject bullets = SceneObjects.Child("bullets", _tier.gameObject);
+			_tier.bullet_particle = BulletParticles(bullets, 150);
+			SceneObjects.Add<particle_damage_player>(bullets).damage = 1;
+			WorldParticleCollider collider = SceneObjects.Add<WorldParticleCollider>(bullets);
+			collider.collidesWith = ~(1 << PlayerLayer);
+			collider.sendCollisionMessage = true;
+			collider.collisionEnergyLoss = _tier.bullet_particle.maxEnergy;
+		}
+
+		/// <summary>
 		/// Each plane's super weapon (the ones the tutorial's super weapon step waits for).
 		/// </summary>
 		private static eSpecialWeaponType SuperWeaponType(PlayerPlaneType _type)
@@ -228,9 +248,9 @@ namespace Start
 		/// An upgrade tier of a player weapon: a weapons component with one cannon, whose bullets
 		/// the BulletSet gives by their type.
 		/// </summary>
-		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type)
+		private static weapons WeaponTier(GameObject _weapon, eBulletType _bullet_type, int _tier = 0)
 		{
-			GameObject tier = SceneObjects.Child("tier_0", _weapon);
+			GameObject tier = SceneObjects.Child("tier_" + _tier, _weapon);
 			SceneObjects.Add<PlayerWeaponUpgradeInfo>(tier);
 			weapons gun = SceneObjects.Add<weapons>(tier);
 			gun.bullet_type = _bullet_type;
@@ -240,10 +260,9 @@ namespace Start
 
 		/// <summary>
 		/// The HUD (GuiHud, kept across levels): its UI camera, revive page and shop, pause button
-		/// and menu (resume, exit), the super weapon's slot, events, plane selection (whose play button starts the flight through the
-		/// player's pause menu),
-		/// billing dialog and loading screens, the weapon shop it hands to the player, and the
-		/// template of the enemy health bars.
+		/// and menu (resume, exit), the super weapon's slot, events, plane selection (whose play
+		/// button starts the flight through the player's pause menu), billing dialog and loading screens, the tutorial's hint, the weapon shop it hands to the
+		/// player, and the template of the enemy health bars.
 		/// </summary>
 		private static GameObject Hud(SceneObjects _scene, GuiShop _shop, gui_pause_menu _pause_menu)
 		{
@@ -285,6 +304,11 @@ namespace Start
 			hud.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("gui_billing_dialog", camera, false);
 			hud.loading_root = SceneObjects.Child("loading", camera, false);
 			hud.tap_to_start_label = SceneObjects.Child("tap_to_start", camera, false);
+			// The tutorial's hint: its label under the panel whose tween shows it and, played
+			// back, hides it.
+			GameObject tutorial = SceneObjects.Child("tutorial", camera, false);
+			SceneObjects.Add<TweenAlpha>(tutorial).onFinished.Add(new EventDelegate(hud, "OnTutorialTweenFinished"));
+			hud.tutorial_label = SceneObjects.Child<UILabel>("tutorial_label", tutorial);
 
 			GameObject health = SceneObjects.Child("enemy_health", camera, false);
 			SceneObjects.Add<UISlider>(health);

@@ -28,7 +28,6 @@ namespace UnityEngine
 		static readonly List<WeakReference<Object>> s_assets = new List<WeakReference<Object>>();
 		static int s_assets_prune_at = 1024;
 		static readonly List<PendingDestroy> s_pending_destroy = new List<PendingDestroy>();
-		static readonly Dictionary<string, Type> s_component_types = new Dictionary<string, Type>();
 		static bool s_quit;
 		static bool s_quit_handled;
 		internal static Phase s_phase = Phase.Idle;
@@ -46,7 +45,7 @@ namespace UnityEngine
 
 		// ---- the player loop ----
 
-		// Destroys every object and clears the engine's state (settings stay as they are).
+		// Destroys every object and clears the engine's and the plug-in stand-ins' state (settings stay as they are).
 		public static void Reset()
 		{
 			foreach (GameObject go in s_game_objects.ToArray())
@@ -70,6 +69,8 @@ namespace UnityEngine
 			Screen.Reset();
 			Resources.Reset();
 			ComponentsState.Reset();
+			NGUIState.Reset();
+			Unibill.Unibiller.Reset();
 			Application.Reset();
 			PlayerPrefs.Reload();
 			Log.Clear();
@@ -307,44 +308,6 @@ namespace UnityEngine
 			return (Object[])a;
 		}
 
-		internal static Type FindComponentType(string name)
-		{
-			Type found;
-			if (s_component_types.TryGetValue(name, out found))
-			{
-				return found;
-			}
-			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try
-				{
-					types = asm.GetTypes();
-				}
-				catch (ReflectionTypeLoadException e)
-				{
-					types = e.Types;
-				}
-				foreach (Type t in types)
-				{
-					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-					{
-						found = t;
-						break;
-					}
-				}
-				if (found != null)
-				{
-					break;
-				}
-			}
-			if (found != null)
-			{
-				s_component_types[name] = found;
-			}
-			return found;
-		}
-
 		// ---- activation ----
 
 		// Makes a change that may switch objects of the subtree on or off, then sends Awake/OnEnable
@@ -404,8 +367,9 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (c.m_awoken && IsEnabled(c))
+				if (c.m_enable_sent)
 				{
+					c.m_enable_sent = false;
 					SendFrameMessage(c, Messages.OnDisable);
 				}
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -416,7 +380,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Awake once (even for a disabled Behaviour), then OnEnable if enabled.
+		// Awake once (even for a disabled Behaviour), then OnEnable if enabled and not sent yet.
 		internal static void AwakeAndEnable(Component c)
 		{
 			if (!c.m_awoken)
@@ -424,8 +388,9 @@ namespace UnityEngine
 				c.m_awoken = true;
 				SendFrameMessage(c, Messages.Awake);
 			}
-			if (!c.m_destroyed && IsEnabled(c) && c.m_game_object.activeInHierarchy)
+			if (!c.m_destroyed && !c.m_enable_sent && IsEnabled(c) && c.m_game_object.activeInHierarchy)
 			{
+				c.m_enable_sent = true;
 				SendFrameMessage(c, Messages.OnEnable);
 			}
 		}
@@ -488,7 +453,7 @@ namespace UnityEngine
 					Debug.LogError("Can't destroy Transform component of '" + c.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
 					return;
 				}
-				DestroyComponent(c, c.m_game_object != null && c.m_game_object.activeInHierarchy);
+				DestroyComponent(c);
 				if (c.m_game_object != null)
 				{
 					c.m_game_object.m_components.Remove(c);
@@ -498,15 +463,16 @@ namespace UnityEngine
 			obj.m_destroyed = true;
 		}
 
-		// OnDisable (if it was active and enabled) and OnDestroy (if it was ever awake).
-		static void DestroyComponent(Component c, bool was_active)
+		// OnDisable (if OnEnable was sent) and OnDestroy (if it was ever awake).
+		static void DestroyComponent(Component c)
 		{
 			if (c.m_destroyed)
 			{
 				return;
 			}
-			if (was_active && c.m_awoken && IsEnabled(c))
+			if (c.m_enable_sent)
 			{
+				c.m_enable_sent = false;
 				SendFrameMessage(c, Messages.OnDisable);
 			}
 			if (c.m_awoken)
@@ -525,16 +491,11 @@ namespace UnityEngine
 		static void DestroyGameObject(GameObject root)
 		{
 			List<GameObject> subtree = root.m_transform.Subtree();
-			bool[] was_active = new bool[subtree.Count];
-			for (int i = 0; i < subtree.Count; i++)
+			foreach (GameObject go in subtree)
 			{
-				was_active[i] = subtree[i].activeInHierarchy;
-			}
-			for (int i = 0; i < subtree.Count; i++)
-			{
-				foreach (Component c in subtree[i].m_components.ToArray())
+				foreach (Component c in go.m_components.ToArray())
 				{
-					DestroyComponent(c, was_active[i]);
+					DestroyComponent(c);
 				}
 			}
 			Transform parent = root.m_transform.m_parent;

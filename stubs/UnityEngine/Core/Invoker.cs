@@ -41,14 +41,7 @@ namespace UnityEngine
 
 		internal static bool IsInvoking(MonoBehaviour owner, string name)
 		{
-			foreach (Entry e in s_entries)
-			{
-				if (!e.cancelled && e.owner == (object)owner && (name == null || e.name == name))
-				{
-					return true;
-				}
-			}
-			return false;
+			return s_entries.Exists(e => e.owner == (object)owner && e.name == name && !e.cancelled);
 		}
 
 		internal static void Reset()
