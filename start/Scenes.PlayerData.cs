@@ -261,8 +261,9 @@ namespace Start
 		/// <summary>
 		/// The HUD (GuiHud, kept across levels): its UI camera, revive page and shop, pause button
 		/// and menu (resume, exit), the super weapon's slot, events, plane selection (whose play
-		/// button starts the flight through the player's pause menu), billing dialog and loading screens, the tutorial's hint, the weapon shop it hands to the
-		/// player, and the template of the enemy health bars.
+		/// button starts the flight through the player's pause menu), billing dialog and loading
+		/// screens, the tutorial's hint, the weapon shop it hands to the player, the challenge to
+		/// beat and the info text, and the template of the enemy health bars.
 		/// </summary>
 		private static GameObject Hud(SceneObjects _scene, GuiShop _shop, gui_pause_menu _pause_menu)
 		{
@@ -309,6 +310,14 @@ namespace Start
 			GameObject tutorial = SceneObjects.Child("tutorial", camera, false);
 			SceneObjects.Add<TweenAlpha>(tutorial).onFinished.Add(new EventDelegate(hud, "OnTutorialTweenFinished"));
 			hud.tutorial_label = SceneObjects.Child<UILabel>("tutorial_label", tutorial);
+
+			// The friends' challenge to beat (its sender's photo and score) and the info text that
+			// tells of a beaten one.
+			hud.challenger_score_parent = SceneObjects.Child<UIWidget>("challenger", camera, false);
+			SceneObjects.Add<TweenAlpha>(hud.challenger_score_parent.gameObject);
+			hud.challenger_photo = SceneObjects.Child<UITexture>("photo", hud.challenger_score_parent.gameObject);
+			hud.challenger_score = SceneObjects.Child<UILabel>("score", hud.challenger_score_parent.gameObject);
+			hud.achievement_label = SceneObjects.Child<EmojiLabel>("label", SceneObjects.Child("info", camera, false));
 
 			GameObject health = SceneObjects.Child("enemy_health", camera, false);
 			SceneObjects.Add<UISlider>(health);

@@ -165,5 +165,10 @@ namespace UnityEngine
 		{
 			return Engine.FindObjects(type, false);
 		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return (T[])FindObjectsOfType(typeof(T));
+		}
 	}
 }
