@@ -67,16 +67,14 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// One finger on the screen at the height of the plane's start, _x from the left.
+		/// One finger touches (or moves to) _x from the left, a fifth of the screen up, for a frame,
+		/// and then rests there.
 		/// </summary>
 		private static void Finger(TouchPhase _phase, float _x)
 		{
 			Input.SetTouches(new Touch { fingerId = 0, phase = _phase, position = new Vector2(_x, Screen.height * 0.2f) });
 			Engine.Step();
-			if (_phase != TouchPhase.Ended)
-				Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary, position = new Vector2(_x, Screen.height * 0.2f) });
-			else
-				Input.SetTouches();
+			Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary, position = new Vector2(_x, Screen.height * 0.2f) });
 		}
 
 		private static void RunUntil(Func<bool> _done, int _max_frames)
