@@ -57,8 +57,8 @@ namespace Start
 
 			// The main page, the one page shown when the menu wakes: its play button goes on to the
 			// campaign map, the others open the survival map, the events, the shops, the settings,
-			// the energy refill, the redeem code, the friends page (achievements, leaderboards) and the
-			// high scores.
+			// the energy refill, the redeem code, the friends page (achievements, leaderboards), the
+			// high scores and the exit page.
 			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
 			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
 			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
@@ -71,6 +71,7 @@ namespace Start
 			MenuButton("redeem_code_button", main_page, eGuiMenuPageType.GMP_SPECIAL_REDEEM_CODE);
 			MenuButton("friends_button", main_page, eGuiMenuPageType.GMP_FRIENDS);
 			Button("high_score_button", main_page, main_menu, "OnShowHighScore");
+			MenuButton("exit_button", main_page, eGuiMenuPageType.GMP_EXIT_GAME);
 			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
 
@@ -112,7 +113,11 @@ namespace Start
 			leaderboards.title_label = SceneObjects.Child<UILabel>("leaderboard_title", leaderboards.gameObject);
 			leaderboards.entries_label = SceneObjects.Child<UILabel>("leaderboard_entries", leaderboards.gameObject);
 			leaderboards.rank_label = SceneObjects.Child<UILabel>("leaderboard_rank", leaderboards.gameObject);
-			SceneObjects.Add<GuiSelectLanguage>(pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject);
+			SettingsPage(main_menu, pages[eGuiMenuPageType.GMP_SETTINGS].gameObject);
+			GameObject language_page = pages[eGuiMenuPageType.GMP_LANGUAGE_SELECTION].gameObject;
+			GuiSelectLanguage language = SceneObjects.Add<GuiSelectLanguage>(language_page);
+			Button("english_button", language_page, language, "OnSelectEnglish");
+			Button("chinese_button", language_page, language, "OnSelectChinese");
 			// The weapon shop: the main cannon's slot; the menu's next button buys its upgrade.
 			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].next_page_type = eGuiMenuPageType.GMP_SPECIAL_BUY_ITEM;
@@ -185,6 +190,32 @@ namespace Start
 			reward.claim_reward_button = SceneObjects.Child("claim_button", reward.gameObject);
 			SceneObjects.Add<BoxCollider>(reward.claim_reward_button);
 			SceneObjects.Add<UIButton>(reward.claim_reward_button);
+		}
+
+		/// <summary>
+		/// The settings page: screen resolution, frame rate and orientation, the co-op toggle (its
+		/// click flips the setting), the language page, rating, credits; and the debug page with
+		/// the menu's debug buttons, which only a debug build keeps (ObjectActivationFilter).
+		/// </summary>
+		private static void SettingsPage(GuiMainMenu _main_menu, GameObject _page)
+		{
+			Button("resolution_button", _page, _main_menu, "OnChangeResolution");
+			Button("fps_button", _page, _main_menu, "OnChangeTargetFPS");
+			Button("orientation_button", _page, _main_menu, "OnChangeOrientationClick");
+			UIButton coop = Button("coop_toggle", _page, _main_menu, "OnCoopTwoPlayersToggle");
+			_main_menu.coop_two_players_toggle = SceneObjects.Add<UIToggle>(coop.gameObject);
+			MenuButton("language_button", _page, eGuiMenuPageType.GMP_LANGUAGE_SELECTION);
+			_main_menu.rate_this_app_button = Button("rate_button", _page, _main_menu, "OnRateThisApp").gameObject;
+			Button("credits_button", _page, _main_menu, "OnLoadCredits");
+
+			GameObject debug = SceneObjects.Child("debug", _page);
+			ObjectActivationFilter filter = SceneObjects.Add<ObjectActivationFilter>(debug);
+			filter.filter = ObjectActivationFilterType.Debug_Version;
+			filter.debug_test = true;
+			SceneObjects.Add<GuiDebugPage>(debug);
+			Button("unlock_all_button", debug, _main_menu, "OnUnlockAllMissionsDEBUG");
+			Button("full_game_button", debug, _main_menu, "OnFullGameUnlockDEBUG");
+			Button("add_coins_button", debug, _main_menu, "DebugAddCoins");
 		}
 
 		private static GuiMenuPage MenuPage(GameObject _menu, eGuiMenuPageType _type)
