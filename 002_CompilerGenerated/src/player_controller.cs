@@ -297,6 +297,13 @@
 		{
 		}
 
+		public virtual void Start()
+		{
+			// The missions read the game data before the player data is loaded (see
+			// Missions.UpdateFromGameData): the planes take it here.
+			UpdateFromGameData();
+		}
+
 		public virtual void AwakeInitPlayer()
 		{
 			m_transform.localPosition = m_default_local_pos;

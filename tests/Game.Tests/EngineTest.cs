@@ -17,6 +17,8 @@ namespace Game.Tests
 			StandInSettings.DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(StandInSettings.DataDir);
 			Engine.Reset();
+			// The same numbers each run, whatever ran before.
+			UnityEngine.Random.seed = 1;
 		}
 
 		public virtual void Dispose()
