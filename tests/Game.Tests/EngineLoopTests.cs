@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class EngineLoopTests : EngineTest
+	public class EngineLoopTests : GameTest
 	{
 		[Fact]
 		public void SimpleRotateTurnsItsTransformEachFrame()

@@ -13,71 +13,11 @@ namespace Game.Tests
 	/// stand-in: timed events, their rewards, achievements, friends' challenges, leaderboards and
 	/// the cloud and game data.
 	/// </summary>
-	public class EventsTests : EngineTest
+	public class EventsTests : GameTest
 	{
-		public EventsTests()
+		protected override bool TodaysRewardSeen
 		{
-			SceneRegistry.Clear();
-			GameServer.Clear();
-			ResetStatics();
-			Start.Scenes.RegisterAll();
-		}
-
-		public override void Dispose()
-		{
-			StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			GameServer.SignOut();
-			base.Dispose();
-			SceneRegistry.Clear();
-		}
-
-		/// <summary>
-		/// What outlives the engine's reset and a new start of the program would not have.
-		/// </summary>
-		private static void ResetStatics()
-		{
-			globals.s_inside_loading_level = false;
-			globals.s_aplication_quit = false;
-			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
-			globals.s_game_mode = 0;
-			globals.s_difficulty = 0;
-			gui_main_menu.s_initialized = false;
-			Missions.s_main_menu_loaded = false;
-			GuiVictory.s_played_event = null;
-			ChallengeManager.SetActiveChallenges(null);
-			Time.timeScale = 1;
-		}
-
-		/// <summary>
-		/// The boot scene behind the package check brings up the menu and the player data.
-		/// </summary>
-		private static void Boot()
-		{
-			// Today's daily reward was seen: the main page stays up when the menu comes back to it.
-			VelvoNia.Wrappers.CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", System.DateTime.Now.DayOfYear);
-			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
-			Application.LoadLevel(0);
-			Engine.Run(30);
-		}
-
-		/// <summary>
-		/// The player closes the game (the engine writes the prefs at the quit) and starts it again.
-		/// </summary>
-		private static void Restart()
-		{
-			Application.Quit();
-			Engine.Step();
-			Engine.Reset();
-			ResetStatics();
-			Boot();
-		}
-
-		private static void Click(string _path)
-		{
-			GameObject go = GameObject.Find(_path);
-			Assert.True(go != null, _path);
-			UICamera.Click(go);
-			Engine.Run(2);
+			get { return true; }
 		}
 
 		private static void StoreEvent(string _id, int _from_days, int _to_days, bool _active)
@@ -144,11 +84,6 @@ namespace Game.Tests
 					enemy.SendMessage("OnDamage", 1e6f);
 				Engine.Step();
 			}
-		}
-
-		private static void AssertNoException()
-		{
-			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
 		}
 
 		[Fact]
@@ -324,14 +259,12 @@ namespace Game.Tests
 			int coins = PlayerInventory.GetCoins() + 250;
 			PlayerInventory.AddCoins(250);
 			GuiMainMenu.ActivateMenuPage(eGuiMenuPageType.GMP_EXIT_GAME);
-			Click("GuiMainMenu/next_button");
+			Click("GuiMainMenu/next_button", 0);
 			Assert.True(Engine.IsQuitRequested);
 
 			// Online again on the same device: the coins are there and go up.
 			StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			Engine.Reset();
-			ResetStatics();
-			Boot();
+			Restart();
 			Assert.Equal(coins, PlayerInventory.GetCoins());
 
 			// Another device: both come from the server.

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using VelvoNia.Helpers;
@@ -12,81 +11,22 @@ namespace Game.Tests
 	/// mission with the finger, survival's waves and what a run saves, and the revive page at game
 	/// over.
 	/// </summary>
-	public class FlightTests : EngineTest
+	public class FlightTests : GameTest
 	{
-		public FlightTests()
-		{
-			SceneRegistry.Clear();
-			globals.s_inside_loading_level = false;
-			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
-			globals.s_game_mode = 0;
-			globals.s_difficulty = 0;
-			globals.s_tutorial = false;
-			gui_main_menu.s_initialized = false;
-			Missions.s_main_menu_loaded = false;
-			Missions.s_mission_id = MissionId.BERLIN_2;
-			Missions.s_mission_part = 1;
-			Time.timeScale = 1;
-			Start.Scenes.RegisterAll();
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			SceneRegistry.Clear();
-		}
-
-		private static void Click(string _path)
-		{
-			GameObject go = GameObject.Find(_path);
-			Assert.True(go != null, _path);
-			UICamera.Click(go);
-		}
-
 		/// <summary>
 		/// Boots behind the package check and plays a mission of the map (past the tutorial) up to
 		/// the start of the flight.
 		/// </summary>
-		private static void Fly(string _map, string _mission)
+		private void Fly(string _map, string _mission)
 		{
-			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
-			Application.LoadLevel(0);
-			Engine.Run(30);
+			Boot();
 			Missions.UnlockAllMissionsDebug();
 			Click(_map);
-			Engine.Run(2);
 			Click(_mission);
-			Engine.Run(2);
 			Click("GuiMainMenu/next_button");
-			Engine.Run(2);
-			Click("GuiMainMenu/next_button");
-			Engine.Run(10);
+			Click("GuiMainMenu/next_button", 10);
 			Click("gui_plane_selection/play_button");
-			Engine.Run(2);
 			Assert.False(player_controller.s_paused);
-		}
-
-		/// <summary>
-		/// One finger touches (or moves to) _x from the left, a fifth of the screen up, for a frame,
-		/// and then rests there.
-		/// </summary>
-		private static void Finger(TouchPhase _phase, float _x)
-		{
-			Input.SetTouches(new Touch { fingerId = 0, phase = _phase, position = new Vector2(_x, Screen.height * 0.2f) });
-			Engine.Step();
-			Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Stationary, position = new Vector2(_x, Screen.height * 0.2f) });
-		}
-
-		private static void RunUntil(Func<bool> _done, int _max_frames)
-		{
-			for (int i = 0; i < _max_frames && !_done(); i++)
-				Engine.Step();
-			Assert.True(_done());
-		}
-
-		private static void AssertNoException()
-		{
-			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
 		}
 
 		[Fact]
@@ -106,10 +46,10 @@ namespace Game.Tests
 			Engine.Run(15);
 			Input.SetAxis("Horizontal", 0);
 			Assert.True(player_controller.s_player_pos.x > start_x + 10);
-			Finger(TouchPhase.Began, Screen.width * 0.5f);
+			Finger(TouchPhase.Began, Screen.width * 0.5f, Screen.height * 0.2f);
 			Engine.Run(10);
 			float middle_x = player_controller.s_player_pos.x;
-			Finger(TouchPhase.Moved, Screen.width * 0.7f);
+			Finger(TouchPhase.Moved, Screen.width * 0.7f, Screen.height * 0.2f);
 			Engine.Run(10);
 			Assert.True(player_controller.s_player_pos.x > middle_x + 10);
 			Assert.Equal(0, EnemyManager.GetInstance().GetActiveEnemyCnt());
@@ -122,7 +62,7 @@ namespace Game.Tests
 			Assert.True(cannon_bullets.particleCount > 0);
 			// In their way, the cannon shoots the planes down; the first leaves coins on the way,
 			// which the plane picks up.
-			Finger(TouchPhase.Moved, Screen.width * 0.5f);
+			Finger(TouchPhase.Moved, Screen.width * 0.5f, Screen.height * 0.2f);
 			RunUntil(() => PlayerInventory.GetCoins() > coins, 300);
 			int kills = Stats.GetLevelStats().GetValue(eEnemyType.ENEMY);
 			Assert.True(kills > 0);
@@ -130,7 +70,7 @@ namespace Game.Tests
 
 			// The super weapon's slot fires its rockets for its time, for one ammo.
 			int ammo = PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON);
-			Click("HUD/Camera/weapon_slot_1");
+			Click("HUD/Camera/weapon_slot_1", 0);
 			Assert.Equal(ammo - 1, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
 			RunUntil(() => BulletSet.s_instance.bullet_rocket.GetComponentsInChildren<bullet>().Length > 0, 45);
 			RunUntil(() => !plane.weapons_active[1].IsWeaponActive(), 120);
@@ -143,7 +83,7 @@ namespace Game.Tests
 			Fly("GMP_MAIN_MENU/survival_button", "GMP_SURVIVAL_MAP/SURVIVAL_JAPAN_1_1");
 			Assert.True(globals.IsSurvival());
 			Assert.Equal(Missions.GetMissionInfo(MissionId.SURVIVAL_JAPAN_1).scene_filename, Application.loadedLevelName);
-			Finger(TouchPhase.Began, Screen.width * 0.5f);
+			Finger(TouchPhase.Began, Screen.width * 0.5f, Screen.height * 0.2f);
 
 			// The groups take turns in their name order, each sending its attacks for its time; the
 			// plane shoots their planes down.
@@ -164,10 +104,8 @@ namespace Game.Tests
 
 			// Left through the pause menu, the run's score is the best one and its distance the
 			// longest.
-			Click("HUD/Camera/pause_button");
-			Engine.Run(3);
-			Click("gui_pause_menu/exit_button");
-			Engine.Run(10);
+			Click("HUD/Camera/pause_button", 3);
+			Click("gui_pause_menu/exit_button", 10);
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
 			Assert.Equal(score, ScorePrefs.GetInt(ScoreTypes.SURVIVAL, 0));
 			Assert.Equal(distance, CloudPrefsWrapper.GetInt("s_max_distance_survival", 0));
@@ -191,7 +129,7 @@ namespace Game.Tests
 			Assert.Equal(price.ToString(), revive.revive_label_1.text);
 			Assert.True(price > 0 && price <= gems);
 			// Paid from the player's gems, the plane flies on.
-			Click("HUD/Camera/gui_revive/revive_button");
+			Click("HUD/Camera/gui_revive/revive_button", 0);
 			Assert.False(revive.gameObject.activeSelf);
 			Assert.True(player.IsAlive());
 			Assert.Equal(gems - price, PlayerInventory.GetGems());
@@ -202,14 +140,14 @@ namespace Game.Tests
 			player.OnDamage(100000);
 			RunUntil(() => revive.gameObject.activeSelf, 120);
 			Assert.True(PlayerInventory.GetRevivePrice() > PlayerInventory.GetGems());
-			Click("HUD/Camera/gui_revive/revive_button");
+			Click("HUD/Camera/gui_revive/revive_button", 0);
 			Assert.True(GuiHud.s_instance.iap_shop_dialog.activeSelf);
 			Engine.Run(200);
 			Assert.True(revive.gameObject.activeSelf);
 			Assert.False(player.IsAlive());
 
 			// Back from the shop, its countdown runs out and the game ends on the game over page.
-			Click("HUD/Camera/iap_shop/back_button");
+			Click("HUD/Camera/iap_shop/back_button", 0);
 			Assert.False(GuiHud.s_instance.iap_shop_dialog.activeSelf);
 			RunUntil(() => Application.loadedLevelName == Missions.s_main_menu_scene_name, 200);
 			Engine.Run(3);

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class HelpersTests
+	public class HelpersTests : GameTest
 	{
 		[Fact]
 		public void LanvoraTupleComparesByItemValues()

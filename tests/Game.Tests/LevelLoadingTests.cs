@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -10,72 +9,22 @@ namespace Game.Tests
 	/// main menu and the player data, a story mission goes through the loading screen and the level
 	/// back to the menu (victory, game over). FlightTests plays the levels.
 	/// </summary>
-	public class LevelLoadingTests : EngineTest
+	public class LevelLoadingTests : GameTest
 	{
-		public LevelLoadingTests()
-		{
-			SceneRegistry.Clear();
-			globals.s_inside_loading_level = false;
-			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
-			globals.s_game_mode = 0;
-			globals.s_difficulty = 0;
-			globals.s_tutorial = false;
-			gui_main_menu.s_initialized = false;
-			Missions.s_main_menu_loaded = false;
-			Missions.s_mission_id = MissionId.BERLIN_2;
-			Missions.s_mission_part = 1;
-			Time.timeScale = 1;
-			Start.Scenes.RegisterAll();
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			SceneRegistry.Clear();
-		}
-
 		private static string MissionScene()
 		{
 			return Missions.GetMissionInfo(MissionId.BERLIN_2).scene_filename;
-		}
-
-		private static void AssertNoException()
-		{
-			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
-		}
-
-		/// <summary>
-		/// The boot scene behind the package check: its loader brings up the menu and the player
-		/// data.
-		/// </summary>
-		private static void Boot()
-		{
-			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
-			Application.LoadLevel(0);
-			Engine.Run(30);
-		}
-
-		private static void Click(string _path)
-		{
-			GameObject go = GameObject.Find(_path);
-			Assert.True(go != null, _path);
-			UICamera.Click(go);
 		}
 
 		/// <summary>
 		/// From the main page to the map, the first story mission, the plane selection, and on to
 		/// the loading screen.
 		/// </summary>
-		private static void PlayStoryMission()
+		private static void StartStoryMission()
 		{
-			Click("GMP_MAIN_MENU/play_button");
-			Engine.Run(2);
-			Click("GMP_ARCADE_MAP/BERLIN_2_1");
-			Engine.Run(2);
-			Click("GuiMainMenu/next_button");
-			Engine.Run(2);
+			OpenPlaneSelection();
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
-			Click("GuiMainMenu/next_button");
+			Click("GuiMainMenu/next_button", 0);
 		}
 
 		/// <summary>
@@ -87,7 +36,6 @@ namespace Game.Tests
 			Assert.Equal(MissionScene(), Application.loadedLevelName);
 			Assert.True(player_controller.s_paused);
 			Click("gui_plane_selection/play_button");
-			Engine.Run(2);
 			Assert.False(player_controller.s_paused);
 		}
 
@@ -172,7 +120,7 @@ namespace Game.Tests
 		public void StoryMissionGoesThroughTheLoadingScreenAndVictoryBackToTheMenu()
 		{
 			Boot();
-			PlayStoryMission();
+			StartStoryMission();
 			Engine.Step();
 			Assert.EndsWith("Loading_Screen", Application.loadedLevelName);
 			Assert.False(Missions.IsMainMenuLoaded());
@@ -209,14 +157,10 @@ namespace Game.Tests
 
 			// The part won again with a lower score keeps its best.
 			Click("GuiMainMenu/back_button");
-			Engine.Run(2);
-			Click("GMP_MAIN_MENU/play_button");
-			Engine.Run(8);
+			Click("GMP_MAIN_MENU/play_button", 8);
 			Click("GMP_ARCADE_MAP/BERLIN_2_1");
-			Engine.Run(2);
 			Click("GuiMainMenu/next_button");
-			Engine.Run(2);
-			Click("GuiMainMenu/next_button");
+			Click("GuiMainMenu/next_button", 0);
 			StartFlight();
 			Assert.Equal(best, GuiVictory.last_high_score);
 			globals.s_player_score = 1;
@@ -232,7 +176,7 @@ namespace Game.Tests
 		public void GameOverReturnsToTheGameOverPageOnce()
 		{
 			Boot();
-			PlayStoryMission();
+			StartStoryMission();
 			StartFlight();
 
 			Time.timeScale = 0;
@@ -254,16 +198,14 @@ namespace Game.Tests
 		public void ThePauseMenuStopsTheWorldAndExitsToTheMainMenu()
 		{
 			Boot();
-			PlayStoryMission();
+			StartStoryMission();
 			StartFlight();
 
-			Click("HUD/Camera/pause_button");
-			Engine.Run(3);
+			Click("HUD/Camera/pause_button", 3);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.True(player_controller.s_paused);
 			Assert.True(GuiHud.s_instance.gui_pause_menu.gameObject.activeInHierarchy);
 			Click("gui_pause_menu/resume_button");
-			Engine.Run(2);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.False(player_controller.s_paused);
 			Assert.False(GuiHud.s_instance.gui_pause_menu.gameObject.activeInHierarchy);
@@ -279,8 +221,7 @@ namespace Game.Tests
 			float camera_z = camera_movement.s_camera_pos.z;
 			Engine.Run(10);
 			Assert.Equal(camera_z, camera_movement.s_camera_pos.z);
-			Click("gui_pause_menu/exit_button");
-			Engine.Run(10);
+			Click("gui_pause_menu/exit_button", 10);
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
 			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
 			Assert.Equal(1f, Time.timeScale);

@@ -10,56 +10,8 @@ namespace Game.Tests
 	/// the tutorial mission's steps. The story mission's load, its victory (the best score kept)
 	/// and game over, and the pause menu (button and key) are in LevelLoadingTests.
 	/// </summary>
-	public class PlayingTests : EngineTest
+	public class PlayingTests : GameTest
 	{
-		public PlayingTests()
-		{
-			SceneRegistry.Clear();
-			globals.s_inside_loading_level = false;
-			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
-			globals.s_game_mode = 0;
-			globals.s_difficulty = 0;
-			globals.s_tutorial = false;
-			gui_main_menu.s_initialized = false;
-			Missions.s_main_menu_loaded = false;
-			Missions.s_mission_id = MissionId.BERLIN_2;
-			Missions.s_mission_part = 1;
-			// A fresh install's last played part (the menu loads it over what the process holds).
-			Missions.s_last_played_arcade.SetMissionPart(MissionId.BERLIN_2, 1, eDifficulty.EASY);
-			player_controller.s_plane_model_ix = 0;
-			Time.timeScale = 1;
-			Start.Scenes.RegisterAll();
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			SceneRegistry.Clear();
-		}
-
-		private static void AssertNoException()
-		{
-			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
-		}
-
-		/// <summary>
-		/// The boot scene behind the package check, up to the main menu and the player data.
-		/// </summary>
-		private static void Boot()
-		{
-			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
-			Application.LoadLevel(0);
-			Engine.Run(30);
-		}
-
-		private static void Click(string _path)
-		{
-			GameObject go = GameObject.Find(_path);
-			Assert.True(go != null, _path);
-			UICamera.Click(go);
-			Engine.Run(2);
-		}
-
 		[Fact]
 		public void ALockedPartOnlyTellsWhyAndAnUnlockedOneLoadsWithThePlaneChosen()
 		{
@@ -153,9 +105,9 @@ namespace Game.Tests
 			Assert.Equal(0.01f, Time.timeScale);
 			Assert.True(hint_label.gameObject.activeInHierarchy);
 			Assert.Equal(Localization.Get(hint.ToString()), hint_label.text);
-			Finger(TouchPhase.Began, 640, 150);
-			Finger(TouchPhase.Moved, 900, 300);
-			Finger(TouchPhase.Ended, 900, 300);
+			Finger(TouchPhase.Began, 640, 150, 2);
+			Finger(TouchPhase.Moved, 900, 300, 2);
+			Finger(TouchPhase.Ended, 900, 300, 2);
 			// Time speeds up again over a second, then the hint fades out over another.
 			Engine.Run(70);
 			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
@@ -166,19 +118,12 @@ namespace Game.Tests
 			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_DROP_BOMB, TextID.TEXT_NONE));
 			Engine.Run(40);
 			Assert.Equal(TutorialActionType.TA_DROP_BOMB, player.GetTutorialAction());
-			Finger(TouchPhase.Began, 900, 300);
-			Finger(TouchPhase.Ended, 900, 300);
+			Finger(TouchPhase.Began, 900, 300, 2);
+			Finger(TouchPhase.Ended, 900, 300, 2);
 			Engine.Run(45);
 			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
 			Assert.Equal(1f, Time.timeScale);
 			AssertNoException();
-		}
-
-		private static void Finger(TouchPhase _phase, float _x, float _y)
-		{
-			Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(_x, _y), phase = _phase });
-			Engine.Run(2);
-			Input.SetTouches();
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Game.Tests
 	/// <summary>
 	/// Rules of the given code that the jobs rest on: unlock order, event chains, rewards read from data.
 	/// </summary>
-	public class RulesTests : EngineTest
+	public class RulesTests : GameTest
 	{
 		[Fact]
 		public void MissionPartsUnlockInTheOrderOfTheirObjectNames()

@@ -17,56 +17,14 @@ namespace Game.Tests
 	/// co-op, language, rating, credits, exit, debug), the pause menu's settings (gui_settings), ads,
 	/// analytics and the connection check, in the start's scenes behind the package check.
 	/// </summary>
-	public class SettingsTests : EngineTest
+	public class SettingsTests : GameTest
 	{
-		public SettingsTests()
+		protected override bool TodaysRewardSeen
 		{
-			SceneRegistry.Clear();
-			globals.s_inside_loading_level = false;
-			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
-			globals.s_game_mode = 0;
-			globals.s_difficulty = 0;
-			globals.s_tutorial = false;
-			globals.s_aplication_quit = false;
-			gui_main_menu.s_initialized = false;
-			Missions.s_main_menu_loaded = false;
-			Missions.s_mission_id = MissionId.BERLIN_2;
-			Missions.s_mission_part = 1;
-			GuiMainMenu.s_wait_for_orientation_change = false;
-			GlobalEx.s_coop = false;
-			QualityManager.s_screen_res_ratio_ix = 0;
-			Time.timeScale = 1;
-			Start.Scenes.RegisterAll();
+			get { return true; }
 		}
 
-		public override void Dispose()
-		{
-			base.Dispose();
-			SceneRegistry.Clear();
-			GlobalEx.s_coop = false;
-			GuiMainMenu.s_wait_for_orientation_change = false;
-			globals.s_chinese_version = false;
-			TextsLibrary.s_texts[1] = "Checkpoint";
-		}
-
-		private static void Boot()
-		{
-			// Today's daily reward was seen: the main page stays up when the menu comes back to it.
-			VelvoNia.Wrappers.CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", System.DateTime.Now.DayOfYear);
-			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
-			Application.LoadLevel(0);
-			Engine.Run(30);
-		}
-
-		private static void Click(string _path)
-		{
-			GameObject go = GameObject.Find(_path);
-			Assert.True(go != null, _path);
-			UICamera.Click(go);
-			Engine.Run(2);
-		}
-
-		private static void OpenSettings()
+		private void OpenSettings()
 		{
 			Boot();
 			OpenSettingsPage();
@@ -76,37 +34,6 @@ namespace Game.Tests
 		{
 			Click("GMP_MAIN_MENU/settings_button");
 			Assert.Equal(eGuiMenuPageType.GMP_SETTINGS, GuiMenuPage.s_active_page_type);
-		}
-
-		/// <summary>
-		/// From the main page to the first story mission of the map, its plane selection and on.
-		/// </summary>
-		private static void PlayStoryMission()
-		{
-			Click("GMP_MAIN_MENU/play_button");
-			Click("GMP_ARCADE_MAP/BERLIN_2_1");
-			Click("GuiMainMenu/next_button");
-			Click("GuiMainMenu/next_button");
-		}
-
-		/// <summary>
-		/// The program started again: its files stay, its objects and statics start afresh.
-		/// </summary>
-		private static void Restart()
-		{
-			Engine.Reset();
-			globals.s_chinese_version = false;
-			TextsLibrary.s_texts[1] = "Checkpoint";
-			globals.s_aplication_quit = false;
-			globals.s_inside_loading_level = false;
-			gui_main_menu.s_initialized = false;
-			Missions.s_main_menu_loaded = false;
-			Boot();
-		}
-
-		private static void AssertNoException()
-		{
-			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
 		}
 
 		[Fact]
@@ -171,7 +98,7 @@ namespace Game.Tests
 			Click("GuiMainMenu/back_button");
 			Click("GuiMainMenu/back_button");
 			Click("GMP_MAIN_MENU/exit_button");
-			Click("GuiMainMenu/next_button");
+			Click("GuiMainMenu/next_button", 0);
 			Assert.True(Engine.IsQuitRequested);
 			Restart();
 			Assert.True(globals.s_chinese_version);
@@ -358,12 +285,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("OnConnectionReconnected event fired", Engine.Log);
 
 				StandInSettings.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-				for (int i = 0; i < 400 && !ConnectionChecker.Connected; i++)
-				{
-					Engine.Step();
-					System.Threading.Thread.Sleep(1);
-				}
-				Assert.True(ConnectionChecker.Connected);
+				RunUntil(() => ConnectionChecker.Connected, 400, 1);
 				int fired = Engine.Log.IndexOf("OnConnectionReconnected event fired");
 				Assert.True(fired >= 0);
 				// Missions.OnInternetReconnect takes the game data again (no part has an item).

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Unibill;
 using UnityEngine;
@@ -16,51 +15,14 @@ namespace Game.Tests
 	/// redeem code entry. Prices and rewards come from game data stored on the game server the way
 	/// the developers upload it; a player's earlier progress from the values the game stores.
 	/// </summary>
-	public class ShopTests : EngineTest
+	public class ShopTests : GameTest
 	{
-		public ShopTests()
-		{
-			SceneRegistry.Clear();
-			globals.s_inside_loading_level = false;
-			globals.s_game_finished_reason = GameFinishedReason.GFR_NONE;
-			globals.s_game_mode = 0;
-			globals.s_difficulty = 0;
-			globals.s_tutorial = false;
-			gui_main_menu.s_initialized = false;
-			GuiMainMenu.s_first_time = true;
-			GuiMainMenu.s_last_rank = 0;
-			Missions.s_main_menu_loaded = false;
-			player_controller.s_plane_model_ix = 0;
-			Time.timeScale = 1;
-			FreshBilling();
-			Start.Scenes.RegisterAll();
-		}
-
-		public override void Dispose()
-		{
-			base.Dispose();
-			SceneRegistry.Clear();
-			FreshBilling();
-		}
-
-		/// <summary>
-		/// As in a new run of the program: no billing carrier yet (the boot scene's billing system
-		/// makes it, through the package check) and nothing listening to the biller. Done before
-		/// and after each test, so no other test finds this one's carrier.
-		/// </summary>
-		private static void FreshBilling()
-		{
-			typeof(BillingCarrierBase).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			foreach (string name in new[] { "onBillerReady", "onPurchaseCompleteEvent", "onPurchaseFailed", "onPurchaseDeferred", "onTransactionsRestored" })
-				typeof(Unibiller).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		/// <summary>
 		/// The whole boot scene of the start, with its billing system: the package check logs
 		/// "Error #159" and asks to quit, as it does on this host; the frames go on (Engine.Step), so
 		/// what comes behind the check runs: the menu, then the player data.
 		/// </summary>
-		private static void Boot()
+		private static void BootThroughTheCheck()
 		{
 			Application.LoadLevel(0);
 			Frames(40);
@@ -106,26 +68,10 @@ namespace Game.Tests
 		/// </summary>
 		private static void PlayFirstMission()
 		{
-			Click("GMP_MAIN_MENU/play_button");
-			Click("GMP_ARCADE_MAP/BERLIN_2_1");
-			Click("GuiMainMenu/next_button");
-			Click("GuiMainMenu/next_button");
+			PlayStoryMission();
 			Frames(8);
 			Assert.Equal(Missions.GetMissionInfo(MissionId.BERLIN_2).scene_filename, Application.loadedLevelName);
 			Click("gui_plane_selection/play_button");
-		}
-
-		private static void Click(string _path)
-		{
-			GameObject go = GameObject.Find(_path);
-			Assert.True(go != null, _path);
-			UICamera.Click(go);
-			Frames(2);
-		}
-
-		private static void AssertNoException()
-		{
-			Assert.DoesNotContain(Engine.Log, l => l.StartsWith("Exception", StringComparison.Ordinal));
 		}
 
 		[Fact]
@@ -133,10 +79,8 @@ namespace Game.Tests
 		{
 			Sell(BillingItemType.BIT_PLANE_P38, CurrencyType.CT_GEMS, 10, RewardType.RT_PLANE_P38, 1);
 			Sell(BillingItemType.BIT_PLANE_P40_TIGER_SHARK, CurrencyType.CT_COINS, 1500, RewardType.RT_PLANE_P40_TIGER_SHARK, 1);
-			Boot();
-			Click("GMP_MAIN_MENU/play_button");
-			Click("GMP_ARCADE_MAP/BERLIN_2_1");
-			Click("GuiMainMenu/next_button");
+			BootThroughTheCheck();
+			OpenPlaneSelection();
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 
 			// 5 gems are too few for the P38.
@@ -173,8 +117,8 @@ namespace Game.Tests
 			PriceWeapon(eSpecialWeaponType.SW_CANNON_CORSAIR, 500, 1000);
 			// A player who has played (the weapon shop is open) and has had today's reward.
 			PlayerPrefs.SetInt("played_first_mission", 1);
-			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
-			Boot();
+			SeeTodaysReward();
+			BootThroughTheCheck();
 			PlayerSpecialWeaponCannon cannon = (PlayerSpecialWeaponCannon)player_controller.s_instance.GetActivePlaneModel().weapons_main[0];
 			Assert.Equal(0, cannon.upgrade);
 
@@ -205,8 +149,8 @@ namespace Game.Tests
 			CloudPrefsWrapper.SetInt("player_energy", 5);
 			CloudPrefsWrapper.SetString("player_energy_date_time", DateTime.Now.AddMinutes(-25).ToString());
 			CloudPrefsWrapper.SetInt("player_gems", 60);
-			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
-			Boot();
+			SeeTodaysReward();
+			BootThroughTheCheck();
 
 			Assert.Equal(7, PlayerInventory.GetEnergy());
 			Assert.Equal(7, CloudPrefsWrapper.GetInt("player_energy", 0));
@@ -227,8 +171,8 @@ namespace Game.Tests
 		public void ARealMoneyPurchaseComesBackUnpaidUnlessTheTestPays()
 		{
 			Sell(BillingItemType.BIT_COINS_1, CurrencyType.CT_RMB, 99, RewardType.RT_COINS, 1000);
-			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
-			Boot();
+			SeeTodaysReward();
+			BootThroughTheCheck();
 			Click("GMP_MAIN_MENU/coins_button");
 			Assert.Equal(eGuiMenuPageType.GMP_SHOP_COINS, GuiMenuPage.s_active_page_type);
 			UILabel result = GameObject.Find("GuiMainMenu").GetComponent<GuiMainMenu>().gui_billing_dialog.result_label;
@@ -260,7 +204,7 @@ namespace Game.Tests
 			// The third day's reward was had yesterday.
 			CloudPrefsWrapper.SetInt("daily_reward_day_sequence", 2);
 			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.AddDays(-1).DayOfYear);
-			Boot();
+			BootThroughTheCheck();
 			Assert.Equal(3, PlayerInventory.s_daily_reward_day);
 			Assert.Equal(3, CloudPrefsWrapper.GetInt("daily_reward_day_sequence", 0));
 			Assert.Equal(DateTime.Now.DayOfYear, CloudPrefsWrapper.GetInt("daily_reward_last_played_day_of_year", 0));
@@ -292,8 +236,8 @@ namespace Game.Tests
 		{
 			// Almost rank 2 after earlier runs.
 			ObscuredPrefs.SetFloat("player_xp", 1.99f);
-			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
-			Boot();
+			SeeTodaysReward();
+			BootThroughTheCheck();
 			Assert.Equal(1, PlayerInventory.GetRank());
 			PlayFirstMission();
 
@@ -316,8 +260,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheRedeemCodeEntryDoesNothingWhileRedeemCodesAreOff()
 		{
-			CloudPrefsWrapper.SetInt("daily_reward_last_played_day_of_year", DateTime.Now.DayOfYear);
-			Boot();
+			SeeTodaysReward();
+			BootThroughTheCheck();
 			Assert.False(BillingCarrierBase.GetInstance().IsRedeemCodeEnabled());
 			Click("GMP_MAIN_MENU/redeem_code_button");
 			Assert.False(GuiBillingDialog.IsActive());
