@@ -118,12 +118,16 @@ namespace Start
 			GuiSelectLanguage language = SceneObjects.Add<GuiSelectLanguage>(language_page);
 			Button("english_button", language_page, language, "OnSelectEnglish");
 			Button("chinese_button", language_page, language, "OnSelectChinese");
-			// The weapon shop: the main cannon's slot; the menu's next button buys its upgrade.
+			// The weapon shop: the main cannon's slot and the super weapon's (active slot 1; a tap
+			// selects it); the menu's next button buys the selected slot's upgrade or ammo.
 			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].next_page_type = eGuiMenuPageType.GMP_SPECIAL_BUY_ITEM;
 			GuiShopWeaponSlot slot = SceneObjects.Child<GuiShopWeaponSlot>("main_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			slot.weapon_slot_type = eWeaponSlotType.WST_MAIN;
 			SceneObjects.Add<BoxCollider>(slot.gameObject);
+			GuiShopWeaponSlot super_slot = SceneObjects.Child<GuiShopWeaponSlot>("super_weapon_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
+			super_slot.slot_ix = 1;
+			SceneObjects.Add<BoxCollider>(super_slot.gameObject);
 
 			// The billing shops: one item a billing item of the page's kind.
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_COINS], SceneObjects.Add<GuiShopGeneric>, "BIT_COINS_");

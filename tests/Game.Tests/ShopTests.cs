@@ -115,6 +115,7 @@ namespace Game.Tests
 		public void AWeaponUpgradeBoughtInTheShopIsSavedAndFlownInTheNextMission()
 		{
 			PriceWeapon(eSpecialWeaponType.SW_CANNON_CORSAIR, 500, 1000);
+			PriceWeapon(eSpecialWeaponType.SW_ROCKETS_CORSAIR, 300, 300);
 			// A player who has played (the weapon shop is open) and has had today's reward.
 			PlayerPrefs.SetInt("played_first_mission", 1);
 			SeeTodaysReward();
@@ -132,12 +133,24 @@ namespace Game.Tests
 			Assert.Equal(1, CloudPrefsWrapper.GetInt("plane_v10_SW_CANNON_CORSAIR_upgrade", 0));
 			Assert.Equal(1000, CloudPrefsWrapper.GetInt("player_coins", 0));
 
+			// The super weapon's slot sells one ammo of its kind.
+			Click("GMP_SHOP_WEAPONS/super_weapon_slot");
+			Click("GuiMainMenu/next_button");
+			Assert.Equal(2, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
+			Assert.Equal(700, PlayerInventory.GetCoins());
+			Assert.Equal(2, CloudPrefsWrapper.GetInt("plane_v10_SW_SUPER_CANNON_ammo", 0));
+
+			// The next mission, past the tutorial (which fires no super weapon), flies both.
 			Click("GuiMainMenu/back_button");
+			Missions.UnlockAllMissionsDebug();
 			PlayFirstMission();
 			Frames(10);
 			Assert.Equal(1, cannon.upgrade);
 			Assert.True(cannon.weapons_list[1].IsInvoking("OnCannonFire"));
 			Assert.False(cannon.weapons_list[0].IsInvoking("OnCannonFire"));
+			Click("HUD/Camera/weapon_slot_1", 0);
+			Assert.Equal(1, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
+			Assert.True(player_controller.s_instance.GetActivePlaneModel().weapons_active[1].IsWeaponActive());
 			AssertNoException();
 		}
 
