@@ -86,6 +86,13 @@ namespace Start
 			GuiMissionInfoPage info = SceneObjects.Child<GuiMissionInfoPage>("info", SceneObjects.Child("mission_info", map));
 			info.caption_label = SceneObjects.Child<UILabel>("caption", info.gameObject);
 			info.message_label = SceneObjects.Child<UILabel>("message", info.gameObject);
+			// The events' islands on the map (GuiEvents' island mode, waking with the map): the hidden
+			// island that it copies for each event, with its lock overlay.
+			GuiEvents islands = SceneObjects.Child<GuiEvents>("events", map);
+			islands.main_instance = false;
+			islands.mission_item_template = SceneObjects.Child("event_island", islands.gameObject, false);
+			SceneObjects.Add<BoxCollider>(islands.mission_item_template);
+			SceneObjects.Add<GuiMissionItem>(islands.mission_item_template).mission_locked_ui_root = SceneObjects.Child("locked", islands.mission_item_template);
 
 			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
 			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;

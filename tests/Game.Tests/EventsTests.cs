@@ -20,13 +20,13 @@ namespace Game.Tests
 			get { return true; }
 		}
 
-		private static void StoreEvent(string _id, int _from_days, int _to_days, bool _active)
+		private static void StoreEvent(string _id, int _from_days, int _to_days, bool _active, string _min_version = null)
 		{
 			DateTime now = DateTime.UtcNow;
 			GameServer.StoreEvent(new GameServer.EventRecord
 			{
 				ID = _id, Name = _id, Description = "Shoot down planes", Enemy = "ENEMY", Airplane = "NONE", Weapon = "NONE",
-				Missions = "BERLIN_2_1_EASY", Active = _active, ValidFrom = now.AddDays(_from_days), ValidTo = now.AddDays(_to_days),
+				Missions = "BERLIN_2_1_EASY", MinVersion = _min_version, Active = _active, ValidFrom = now.AddDays(_from_days), ValidTo = now.AddDays(_to_days),
 				Goals = "[{\"Reward_Type\":\"RT_COINS\",\"Reward\":100,\"Condition\":1}]",
 				Prizes = "[{\"Reward_Type\":\"RT_GEMS\",\"Reward\":5,\"Condition\":10}]",
 			});
@@ -107,6 +107,33 @@ namespace Game.Tests
 			int score = ScorePrefs.GetInt("ev_now", 0);
 			Assert.True(score > 0);
 			Assert.Equal(score, GameServer.GetLeaderboard("ev_now").Single().Score);
+			AssertNoException();
+		}
+
+		[Fact]
+		public void OnTheMapAnEventNeedingANewerGameVersionIsLockedAndACurrentOneIsPlayed()
+		{
+			StoreEvent("ev_now", -1, 2, true);
+			StoreEvent("ev_next", -1, 2, true, "1.10");
+			Boot();
+			// The saved progress of a player who has won the first part: events can be played.
+			Missions.s_unlocked_arcade.SetMissionPart(MissionId.BERLIN_2, 2, eDifficulty.EASY);
+			Missions.s_unlocked_arcade.SaveState();
+			Click("GMP_MAIN_MENU/play_button", 5);
+
+			// The game (version 1.0) is older than the one ev_next needs.
+			const string islands = "GMP_ARCADE_MAP/events/_Dynamic_Event_Items_Root/";
+			Assert.True(GameObject.Find(islands + "ev_next/locked") != null);
+			Assert.True(GameObject.Find(islands + "ev_now/locked") == null);
+			Click(islands + "ev_next");
+			Assert.Equal(Localization.Get("SID_Locked_Event_Update"), GuiMissionInfoPage.s_instance.caption_label.text);
+			Click("GMP_ARCADE_MAP/play_button");
+			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
+
+			Click(islands + "ev_now");
+			Click("GMP_ARCADE_MAP/play_button");
+			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
+			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());
 			AssertNoException();
 		}
 
