@@ -139,11 +139,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheMenuAsksForABannerThatTheAdsStandInDoesNotHave()
+		public void TheMenuAsksForABannerThatTheAdsStandInDoesNotHaveUntilNoAdsIsOwned()
 		{
 			Boot();
 			Engine.Run(40);
 			Assert.Contains("AdsUtils: no banner available", Engine.Log);
+
+			// A no-ads reward (what a purchase that carries it grants) stops the ads, also after a restart.
+			new Reward { reward_type = RewardType.RT_NO_ADS, reward = 1 }.ClaimReward();
+			Assert.False(globals.HasAds());
+			Restart();
+			Engine.Run(40);
+			Assert.False(globals.HasAds());
+			Assert.DoesNotContain("AdsUtils: no banner available", Engine.Log);
 			AssertNoException();
 		}
 
