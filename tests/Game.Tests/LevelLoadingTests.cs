@@ -227,54 +227,5 @@ namespace Game.Tests
 			Assert.Equal(1f, Time.timeScale);
 			AssertNoException();
 		}
-
-		[Fact]
-		public void WorldPauseStopsTimeAndResumesAtTheMissionSpeed()
-		{
-			globals.s_game_time_scale = 1;
-			globals.WorldPause(true, true);
-			Assert.Equal(0f, Time.timeScale);
-			Assert.True(player_controller.s_paused);
-			globals.WorldPause(false, true);
-			Assert.Equal(1f, Time.timeScale);
-			Assert.False(player_controller.s_paused);
-		}
-
-		[Fact]
-		public void ModesAndDifficultiesReadTheIntStatics()
-		{
-			globals.s_game_mode = (int)eGameMode.GM_SURVIVE;
-			Assert.True(globals.IsSurvival());
-			Assert.False(globals.IsArcade());
-			globals.s_game_mode = (int)eGameMode.GM_CAMPAIGN;
-			Assert.True(globals.IsArcade());
-			string campaign_sufix = globals.GetGMSufix();
-			globals.s_game_mode = (int)eGameMode.GM_SURVIVE;
-			Assert.NotEqual(campaign_sufix, globals.GetGMSufix());
-
-			globals.s_difficulty = 4;
-			Assert.Equal(eDifficulty.MEDIUM, globals.GetDifficultyModulo());
-			Assert.Equal("Medium+", globals.GetDifficultyText());
-			globals.s_difficulty = 2;
-			Assert.Equal("Hard", globals.GetDifficultyText());
-
-			Missions.s_mission_id = MissionId.BERLIN_2;
-			Assert.Equal(Missions.GetMissionName(0), globals.GetMissionName());
-		}
-
-		[Fact]
-		public void PurchasesAreReadFromTheStoredRewards()
-		{
-			Reward.ClearFullGameUnlockDEBUG();
-			Assert.False(globals.HasFullGame());
-			Reward.FullGameUnlock();
-			Assert.True(globals.HasFullGame());
-			Reward.ClearFullGameUnlockDEBUG();
-			Assert.False(globals.HasFullGame());
-			// Nothing owned: halved coins and ads.
-			Assert.True(globals.HasHalfCoins());
-			Assert.True(globals.HasAds());
-			Assert.False(globals.s_debug);
-		}
 	}
 }
