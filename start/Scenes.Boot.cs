@@ -81,10 +81,10 @@ namespace Start
 		/// </summary>
 		private static void EnsureFramework()
 		{
-			GameObject framework = GameObject.Find("_VelvoNia");
+			GameObject framework = GameObject.Find("Framework");
 			if (framework == null)
 			{
-				framework = new GameObject("_VelvoNia");
+				framework = new GameObject("Framework");
 				UnityEngine.Object.DontDestroyOnLoad(framework);
 			}
 			if (framework.GetComponent<ConnectionChecker>() == null)

@@ -41,15 +41,4 @@ public static class ChallengeManager
 			s_sorted[j + 1] = item;
 		}
 	}
-
-	/// <summary>
-	/// Shows the event of a challenge on the map (an empty id for survival).
-	/// </summary>
-	public static void CenterOnMap( string _event_id )
-	{
-		if( OnCenterOnMap != null )
-		{
-			OnCenterOnMap( _event_id ?? string.Empty );
-		}
-	}
 }

@@ -4,6 +4,5 @@
 public enum EvbeDorShowResult
 {
 	SUCCESS,
-	SKIPPED,
 	FAILED
 }

@@ -69,8 +69,8 @@ public class GuiBillingDialog : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The base billing carrier has no store to answer; its test buttons answer instead. They show
-	/// only in debug builds.
+	/// The base billing carrier has no store to answer: the dialog's test-button root shows, in
+	/// debug builds only.
 	/// </summary>
 	public static void ShowTestButtons()
 	{
@@ -155,36 +155,6 @@ public class GuiBillingDialog : MonoBehaviour
 		m_result_timer -= RealTime.deltaTime;
 		if (m_result_timer <= 0)
 			Close();
-	}
-
-	/// <summary>
-	/// A tap on the answer closes it at once.
-	/// </summary>
-	public virtual void OnResultClose()
-	{
-		if (m_state == State.Result)
-			Close();
-	}
-
-	public virtual void OnTestBillingFailed()
-	{
-		if (BillingSystem.s_instance && BillingSystem.s_billing_item != null)
-			BillingSystem.s_instance.OnBillingResult("0");
-	}
-
-	/// <summary>
-	/// Answers with the carrier's paid code, in debug builds only (which the carriers treat as paid
-	/// anyway).
-	/// </summary>
-	public virtual void OnTestBillingSucceeded()
-	{
-		if (!globals.s_debug)
-		{
-			Debug.Log("GuiBillingDialog: test purchases answer only in debug builds");
-			return;
-		}
-		if (BillingSystem.s_instance && BillingSystem.s_billing_item != null)
-			BillingSystem.s_instance.OnBillingResult("6378");
 	}
 
 	private GameObject GetRoot()

@@ -86,10 +86,7 @@ public class GuiEmptyScene : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		Color color = GUI.color;
-		GUI.color = Color.black;
-		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), GUIMy.GetWhiteTexture());
-		GUI.color = color;
+		GUIMy.BoxColored(new Rect(0, 0, Screen.width, Screen.height), Color.black);
 	}
 
 	/// <summary>

@@ -51,13 +51,15 @@ public class GuiLeaderboards : MonoBehaviour
 			return;
 
 		// Answers for a board that is no longer shown are dropped.
-		EventManager.Instance.GetLeaderboard(_board, (entries) => {
+		EventManager.Instance.GetLeaderboard(_board, (entries) =>
+		{
 			if (m_board == _board)
 				ShowEntries(entries);
 		});
 		if (score > 0)
 		{
-			EventManager.Instance.GetScorePosition(score, _board, (position) => {
+			EventManager.Instance.GetScorePosition(score, _board, (position) =>
+			{
 				if (m_board == _board)
 					SetRankText(position.ToString());
 			});

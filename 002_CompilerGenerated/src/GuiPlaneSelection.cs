@@ -5,7 +5,7 @@ using UnityEngine;
 /// The plane selection screen, on the main menu's GMP_PLANE_SELECTION page and in the HUD before a
 /// level starts. It shows the player's planes (the player controller's plane models, and the
 /// GuiPlaneItem children laid out around the selected one), the selected plane's name, qualities,
-/// price and owned state, selects another plane (OnNextPlane, OnPrevPlane) and buys the selected one
+/// price and owned state, selects the next plane (OnNextPlane) and buys the selected one
 /// (BuyItem, the menu's buy button) through its billing item. A plane that is not owned is never
 /// flown: leaving the screen, or going on from it, takes the last owned plane back.
 /// It is the NGUI form of the empty gui_plane_selection component.
@@ -134,15 +134,6 @@ public class GuiPlaneSelection : gui_plane_selection
 	{
 		if (HasPlanes())
 			SelectPlane((player_controller.s_plane_model_ix + 1) % player_controller.s_instance.plane_models_list.Length);
-	}
-
-	public virtual void OnPrevPlane()
-	{
-		if (HasPlanes())
-		{
-			int count = player_controller.s_instance.plane_models_list.Length;
-			SelectPlane((player_controller.s_plane_model_ix + count - 1) % count);
-		}
 	}
 
 	/// <summary>

@@ -142,15 +142,6 @@ public class GuiShop : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The selected slot's unequip button.
-	/// </summary>
-	public virtual void OnUnequipItem()
-	{
-		if (m_selected_slot)
-			m_selected_slot.EquipItem(null);
-	}
-
-	/// <summary>
 	/// Closes the shop; a shop opened during a flight gives the paused world back.
 	/// </summary>
 	public virtual void OnCloseShop()

@@ -5,7 +5,7 @@ using UnityEngine;
 /// The main menu's tutorial: after the first mission has been started, the next visits of the menu
 /// walk the player through tutorial_steps, one hint each. A step's hint shows while its page
 /// (step_pages, GMP_NONE for any page) is the active one; the step is done when the player moves
-/// on to another page or taps the hint (OnTutorialStepDone). The step reached is saved, so the walk
+/// on to another page. The step reached is saved, so the walk
 /// goes on where it stopped; after the last step the tutorial is not shown again.
 /// </summary>
 [Serializable]
@@ -80,21 +80,6 @@ public class GuiTutorial : MonoBehaviour
 			step = -1;
 		}
 		ShowStep(step);
-	}
-
-	public virtual void OnTutorialStepDone()
-	{
-		if (m_shown_step == -1)
-			return;
-		NextStep();
-		ShowStep(-1);
-	}
-
-	public virtual void OnTutorialSkip()
-	{
-		s_show = false;
-		SaveState();
-		ShowStep(-1);
 	}
 
 	private void NextStep()

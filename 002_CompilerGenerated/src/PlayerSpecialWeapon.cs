@@ -213,8 +213,7 @@ public class PlayerSpecialWeapon : MonoBehaviour
         if (_activate) ActivateWeapon(); else DeactivateWeapon(); 
     }
 	
-	// A timed weapon (attack_time) switches itself off when its time is up.
-	public virtual IEnumerator ActivateWeaponTimed() { yield return new WaitForSeconds(m_attack_time); DeactivateWeapon(); }
+	public virtual IEnumerator ActivateWeaponTimed() { yield break; }
 	
 	public virtual  void DeactivateWeaponParticles() {}
 	

@@ -115,12 +115,6 @@ public class Spline : MonoBehaviour
 		return m_length;
 	}
 
-	public virtual int GetPointCount()
-	{
-		CheckInit();
-		return m_points.Length;
-	}
-
 	/// <summary>
 	/// Distance along the path at which control point _ix lies (clamped to the points there are).
 	/// </summary>

@@ -208,11 +208,6 @@ public class SplineControllerEx : MonoBehaviour
 		return m_finished;
 	}
 
-	public virtual bool IsFalling()
-	{
-		return m_falling;
-	}
-
 	public virtual Spline GetSpline()
 	{
 		return m_spline;

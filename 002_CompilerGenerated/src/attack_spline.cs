@@ -182,9 +182,4 @@ public class attack_spline : MonoBehaviour
 	{
 		return m_spawned_cnt;
 	}
-
-	public virtual int GetDestroyedCount()
-	{
-		return m_destroyed_cnt;
-	}
 }

@@ -29,7 +29,7 @@ public class globals : MonoBehaviour
 
 	// game and mode
 	/// <summary>
-	/// (int)eGameMode: 0 arcade (campaign), 1 survival.
+	/// (int)eGameMode: 0 arcade, 1 survival, 2 campaign (played as arcade).
 	/// </summary>
 	[NonSerialized]
 	public static int s_game_mode;
@@ -195,11 +195,6 @@ public class globals : MonoBehaviour
 	{
 		if (s_instance == this)
 			s_instance = null;
-	}
-
-	public virtual void OnApplicationQuit()
-	{
-		s_aplication_quit = true;
 	}
 
 	#region level loading

@@ -98,10 +98,7 @@ public class gui_loading_screen : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		Color color = GUI.color;
-		GUI.color = Color.black;
-		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), GUIMy.GetWhiteTexture());
-		GUI.color = color;
+		GUIMy.BoxColored(new Rect(0, 0, Screen.width, Screen.height), Color.black);
 		if (m_texture)
 			GUI.DrawTexture(PlatformUtils.GuiRectFull(), m_texture, ScaleMode.ScaleAndCrop, false);
 		globals.ShadowText(PlatformUtils.GuiRect(50, 400, 220, 50), "Loading", new Color(1, 1, 1, 1));

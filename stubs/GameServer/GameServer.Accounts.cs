@@ -102,22 +102,4 @@ public static partial class GameServer
 			Save();
 		}
 	}
-
-	/// <summary>
-	/// Stand-in only: puts an account into a league.
-	/// </summary>
-	public static void SetPlayerLeague( string _player_id, int _league )
-	{
-		lock( s_lock )
-		{
-			PlayerRecord record;
-			if( !Data.Players.TryGetValue( _player_id, out record ) )
-			{
-				record = new PlayerRecord { Id = _player_id, Name = _player_id };
-				Data.Players[_player_id] = record;
-			}
-			record.League = _league;
-			Save();
-		}
-	}
 }

@@ -62,20 +62,6 @@ public static partial class GameServer
 	}
 
 	/// <summary>
-	/// Stand-in only: removes an event.
-	/// </summary>
-	public static void RemoveEvent( string _event_id )
-	{
-		lock( s_lock )
-		{
-			if( Data.Events.RemoveAll( e => e.ID == _event_id ) > 0 )
-			{
-				Save();
-			}
-		}
-	}
-
-	/// <summary>
 	/// Copies of the stored events in the order they were stored; with _only_active those whose
 	/// Active flag is set.
 	/// </summary>

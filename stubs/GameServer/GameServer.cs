@@ -10,8 +10,8 @@ using System.Text.Json;
 /// again when the data folder changes. Who is signed in is kept in memory only, so every start
 /// begins signed out. It answers only from what was stored; the ad network has no ads.
 ///
-/// Stand-in only (for the start and tests): Clear, SignIn, SignOut, SetPlayerLeague, StoreEvent,
-/// RemoveEvent, SendChallenge (a friend's challenge), and PostScore with another player's account.
+/// Stand-in only (for the start and tests): Clear, SignIn, SignOut, StoreEvent,
+/// SendChallenge (a friend's challenge), and PostScore with another player's account.
 /// </summary>
 public static partial class GameServer
 {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Issue 17 through the start's scenes behind the package check, against the game-server
+	/// Through the start's scenes behind the package check, against the game-server
 	/// stand-in: timed events, their rewards, achievements, friends' challenges, leaderboards and
 	/// the cloud and game data.
 	/// </summary>

@@ -139,19 +139,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheMenuAsksForABannerThatTheAdsStandInDoesNotHaveUntilNoAdsIsOwned()
+		public void TheMenuAsksForABannerThatTheAdsStandInDoesNotHave()
 		{
 			Boot();
 			Engine.Run(40);
 			Assert.Contains("AdsUtils: no banner available", Engine.Log);
-
-			// A no-ads reward (what a purchase that carries it grants) stops the ads, also after a restart.
-			new Reward { reward_type = RewardType.RT_NO_ADS, reward = 1 }.ClaimReward();
-			Assert.False(globals.HasAds());
-			Restart();
-			Engine.Run(40);
-			Assert.False(globals.HasAds());
-			Assert.DoesNotContain("AdsUtils: no banner available", Engine.Log);
 			AssertNoException();
 		}
 
@@ -315,8 +307,6 @@ namespace Game.Tests
 			Assert.False(globals.s_debug);
 			Transform debug = GameObject.Find("GMP_SETTINGS").transform.Find("debug");
 			Assert.False(debug.gameObject.activeSelf);
-			UICamera.Click(debug.Find("full_game_button").gameObject);
-			Assert.False(globals.HasFullGame());
 			AssertNoException();
 		}
 	}

@@ -35,7 +35,7 @@ namespace Game.Tests
 		/// <summary>
 		/// A billing item's game data (currency, price, one reward), stored on the server.
 		/// </summary>
-		private static void Sell(BillingItemType _item, CurrencyType _currency, int _price, RewardType _reward, int _amount)
+		private static void Sell(BillingItemType _item, CurrencyType _currency, int _price, RewardType _reward, int _amount, RewardType _also = RewardType.RT_NONE)
 		{
 			GameDataItem item = new GameDataItem();
 			item.Key = _item.ToString();
@@ -46,7 +46,11 @@ namespace Game.Tests
 			reward.reward_type = _reward;
 			reward.reward = _amount;
 			reward.condition = 1;
-			item.Values["Rewards"] = Reward.SerializeRewards(new[] { reward });
+			Reward also = new Reward();
+			also.reward_type = _also;
+			also.reward = 1;
+			also.condition = 1;
+			item.Values["Rewards"] = Reward.SerializeRewards(_also == RewardType.RT_NONE ? new[] { reward } : new[] { reward, also });
 			GameDataWrapper.SaveItem("BillingItems", item);
 		}
 
@@ -183,7 +187,8 @@ namespace Game.Tests
 		[Fact]
 		public void ARealMoneyPurchaseComesBackUnpaidUnlessTheTestPays()
 		{
-			Sell(BillingItemType.BIT_COINS_1, CurrencyType.CT_RMB, 99, RewardType.RT_COINS, 1000);
+			// A coins pack that also takes the ads away.
+			Sell(BillingItemType.BIT_COINS_1, CurrencyType.CT_RMB, 99, RewardType.RT_COINS, 1000, RewardType.RT_NO_ADS);
 			SeeTodaysReward();
 			BootThroughTheCheck();
 			Click("GMP_MAIN_MENU/coins_button");
@@ -196,10 +201,11 @@ namespace Game.Tests
 			Assert.True(GuiBillingDialog.IsActive());
 			Assert.Equal(Localization.Get("SID_Purchase_Failed"), result.text);
 			Assert.Equal(2000, PlayerInventory.GetCoins());
+			Assert.True(globals.HasAds());
 			Frames(70);
 			Assert.False(GuiBillingDialog.IsActive());
 
-			// Paid (the test's own call): the coins are granted once.
+			// Paid (the test's own call): the coins are granted once, and the ads are gone.
 			Unibiller.SucceedNextPurchase();
 			Click("GMP_SHOP_COINS/BIT_COINS_1");
 			Assert.Equal(Localization.Get("SID_Purchase_Successful"), result.text);
@@ -207,6 +213,7 @@ namespace Game.Tests
 			Assert.Equal(3000, PlayerInventory.GetCoins());
 			Assert.Equal(3000, CloudPrefsWrapper.GetInt("player_coins", 0));
 			Assert.Null(BillingSystem.s_billing_item);
+			Assert.False(globals.HasAds());
 			AssertNoException();
 		}
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 			s_pending = null;
 			s_loaded_level_name = "";
 			targetFrameRate = -1;
-			runInBackground = false;
 		}
 
 		// ---- levels: a load takes effect at the end of the current frame ----
@@ -130,7 +129,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability { get { return StandInSettings.Reachability; } }
 
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		public static void OpenURL(string url)
 		{

@@ -32,7 +32,6 @@ namespace UnityEngine
 			public Vector3 mouse_position;
 			public Touch[] touches = new Touch[0];
 			public Vector3 acceleration = new Vector3(0f, 0f, -1f);
-			public DeviceOrientation? orientation;
 
 			public State Copy()
 			{
@@ -47,7 +46,6 @@ namespace UnityEngine
 				s.mouse_position = mouse_position;
 				s.touches = (Touch[])touches.Clone();
 				s.acceleration = acceleration;
-				s.orientation = orientation;
 				return s;
 			}
 		}
@@ -125,11 +123,6 @@ namespace UnityEngine
 		public static void SetAcceleration(Vector3 acceleration)
 		{
 			s_next.acceleration = acceleration;
-		}
-
-		public static void SetDeviceOrientation(DeviceOrientation orientation)
-		{
-			s_next.orientation = orientation;
 		}
 
 		// ---- keys ----
@@ -236,17 +229,10 @@ namespace UnityEngine
 
 		public static Vector3 acceleration { get { return s_current.acceleration; } }
 
-		// Unless set, the device is held the way the screen is shaped.
+		// The device is held the way the screen is shaped.
 		public static DeviceOrientation deviceOrientation
 		{
-			get
-			{
-				if (s_current.orientation.HasValue)
-				{
-					return s_current.orientation.Value;
-				}
-				return Screen.width >= Screen.height ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait;
-			}
+			get { return Screen.width >= Screen.height ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait; }
 		}
 	}
 }

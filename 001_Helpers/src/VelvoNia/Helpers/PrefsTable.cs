@@ -80,11 +80,6 @@ namespace VelvoNia.Helpers
 			AddTo( "deleted", _key );
 		}
 
-		public List<string> Keys
-		{
-			get { return ReadList( "keys" ); }
-		}
-
 		public List<string> ChangedKeys
 		{
 			get { return ReadList( "dirty" ); }

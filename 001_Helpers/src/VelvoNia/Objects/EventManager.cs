@@ -340,47 +340,12 @@ namespace VelvoNia.Objects
 			{
 				return _text;
 			}
-			string language = Application.systemLanguage.ToString();
-			string[] wanted = { language, LanguageCode( language ), "English", "en" };
-			foreach( string key in wanted )
+			object value;
+			if( texts.TryGetValue( Application.systemLanguage.ToString(), out value ) || texts.TryGetValue( "English", out value ) )
 			{
-				object value;
-				if( key != null && texts.TryGetValue( key, out value ) && value != null )
-				{
-					return value.ToString();
-				}
-			}
-			foreach( object value in texts.Values )
-			{
-				if( value != null )
-				{
-					return value.ToString();
-				}
+				return value == null ? _text : value.ToString();
 			}
 			return _text;
-		}
-
-		private static string LanguageCode( string _language )
-		{
-			switch( _language )
-			{
-				case "English": return "en";
-				case "German": return "de";
-				case "French": return "fr";
-				case "Spanish": return "es";
-				case "Italian": return "it";
-				case "Portuguese": return "pt";
-				case "Russian": return "ru";
-				case "Chinese": return "zh";
-				case "Japanese": return "ja";
-				case "Korean": return "ko";
-				case "Polish": return "pl";
-				case "Czech": return "cs";
-				case "Slovak": return "sk";
-				case "Turkish": return "tr";
-				case "Dutch": return "nl";
-				default: return null;
-			}
 		}
 	}
 }

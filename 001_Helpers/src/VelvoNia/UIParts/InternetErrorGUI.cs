@@ -5,8 +5,7 @@ namespace VelvoNia.UIParts
 {
 	/// <summary>
 	/// The "no internet" panel of the events screen. GuiEvents shows it while the connection checker
-	/// finds no connection; it hides itself once the connection is back. Retry asks the checker to
-	/// check at once.
+	/// finds no connection; it hides itself once the connection is back.
 	/// </summary>
 	public class InternetErrorGUI : MonoBehaviour
 	{
@@ -14,12 +13,6 @@ namespace VelvoNia.UIParts
 		{
 			if (ConnectionChecker.Instance != null && ConnectionChecker.Connected)
 				gameObject.SetActive(false);
-		}
-
-		public virtual void OnRetry()
-		{
-			if (ConnectionChecker.Instance != null)
-				ConnectionChecker.Instance.CheckConnection();
 		}
 	}
 }
