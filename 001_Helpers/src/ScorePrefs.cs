@@ -30,13 +30,7 @@ public static class ScorePrefs
 
 	public static int GetInt( string _key, int _default_value )
 	{
-		int value;
-		string text = s_table.Get( _key );
-		if( text != null && int.TryParse( text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value ) )
-		{
-			return value;
-		}
-		return _default_value;
+		return s_table.GetInt( _key, _default_value );
 	}
 
 	public static int GetInt( ScoreTypes _score_type, int _default_value )

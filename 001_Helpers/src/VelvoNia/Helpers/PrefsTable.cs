@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace VelvoNia.Helpers
@@ -34,6 +35,16 @@ namespace VelvoNia.Helpers
 		{
 			string stored = StoredKey( _key );
 			return PlayerPrefs.HasKey( stored ) ? PlayerPrefs.GetString( stored, string.Empty ) : null;
+		}
+
+		/// <summary>
+		/// The stored number, or _default_value when the key has none.
+		/// </summary>
+		public int GetInt( string _key, int _default_value )
+		{
+			int value;
+			string text = Get( _key );
+			return text != null && int.TryParse( text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value ) ? value : _default_value;
 		}
 
 		/// <summary>

@@ -20,13 +20,7 @@ namespace VelvoNia.Wrappers
 
 		public static int GetInt( string _key, int _default_value )
 		{
-			int value;
-			string text = s_table.Get( _key );
-			if( text != null && int.TryParse( text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value ) )
-			{
-				return value;
-			}
-			return _default_value;
+			return s_table.GetInt( _key, _default_value );
 		}
 
 		public static void SetInt( string _key, int _value )
