@@ -8,19 +8,14 @@ public static class EvbeDor
 {
 	public static void ShowVideoAd( Action<EvbeDorShowResult> _on_closed )
 	{
-		EvbeDorShowResult result = EvbeDorShowResult.FAILED;
-		if( LanvoraAds.IsLoaded() )
-		{
-			// The ad network's player is not part of the game; an ad it had would count as watched.
-			result = EvbeDorShowResult.SUCCESS;
-		}
-		else
+		// The ad network's player is not part of the game: no video is shown.
+		if( !LanvoraAds.IsLoaded() )
 		{
 			Logger.LogInfo( "EvbeDor: no video ad available" );
 		}
 		if( _on_closed != null )
 		{
-			_on_closed( result );
+			_on_closed( EvbeDorShowResult.FAILED );
 		}
 	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// How a video ad ended: watched to the end, skipped, or not shown.
+/// How a video ad ended: watched to the end, or not shown.
 /// </summary>
 public enum EvbeDorShowResult
 {

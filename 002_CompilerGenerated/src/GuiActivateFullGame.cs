@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The HUD dialog that the tutorial's TA_ACTIVATE_FULL_GAME step opens: it offers the full game
 /// (billing item BIT_ACTIVATE_FULL_GAME, or its activation code where the carrier takes codes).
-/// The tutorial step ends by itself once the full game is owned; declining ends the trial run.
+/// The tutorial step ends by itself once the full game is owned.
 /// </summary>
 [Serializable]
 public class GuiActivateFullGame : MonoBehaviour
@@ -73,16 +73,6 @@ public class GuiActivateFullGame : MonoBehaviour
 			HideDialog();
 		else
 			UpdateGui();
-	}
-
-	/// <summary>
-	/// Without the full game the trial ends here: the run finishes and the menu comes back.
-	/// </summary>
-	public virtual void OnCancel()
-	{
-		HideDialog();
-		if (!globals.HasFullGame())
-			globals.GameFinished(GameFinishedReason.GFR_DEMO_END);
 	}
 
 	private void SetVisible(bool _visible)

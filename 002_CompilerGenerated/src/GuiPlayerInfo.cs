@@ -5,7 +5,7 @@ using VelvoNia.Helpers;
 using VelvoNia.Wrappers;
 
 /// <summary>
-/// Shows one value of the player (type) on the label, slider and texture found on this object or
+/// Shows one value of the player (type) on the label and slider found on this object or
 /// set in the inspector: coins, gems, rank and its points, energy, scores, the active plane's name
 /// and qualities, the run's kills... The main menu refreshes every GuiPlayerInfo of the menu
 /// through UpdateGui. Values the game does not keep leave the widgets as they are.
@@ -16,9 +16,6 @@ public class GuiPlayerInfo : MonoBehaviour
 	public GuiPlayerInfoType type = GuiPlayerInfoType.GPI_COINS;
 	public UILabel label = null;
 	public UISlider slider = null;
-	public UITexture ui_texture = null;
-	public string prefix = string.Empty;
-	public string suffix = string.Empty;
 
 	public virtual void Awake()
 	{
@@ -26,8 +23,6 @@ public class GuiPlayerInfo : MonoBehaviour
 			label = (UILabel)GetComponent(typeof(UILabel));
 		if (!slider)
 			slider = (UISlider)GetComponent(typeof(UISlider));
-		if (!ui_texture)
-			ui_texture = (UITexture)GetComponent(typeof(UITexture));
 	}
 
 	public virtual void OnEnable()
@@ -168,7 +163,7 @@ public class GuiPlayerInfo : MonoBehaviour
 	private void SetText(string _text)
 	{
 		if (label)
-			label.text = prefix + _text + suffix;
+			label.text = _text;
 	}
 
 	private void SetSlider(float _value)

@@ -232,7 +232,9 @@ public class PlayerSpecialWeaponSidePlanes : PlayerSpecialWeapon
 	}
 
 	/// <summary>
-	/// A formation is locked when the event being played has no side planes or names the other one.
+	/// Whether the event being played fixes formation _formation_ix (or has no side planes), which
+	/// locks the other one: GuiShopWeaponSlot shows formation 1's lock for index 1 and formation 2's
+	/// for index 0.
 	/// </summary>
 	public override bool IsSidePlanesFormationLockedByEvent(int _formation_ix)
 	{
@@ -241,9 +243,9 @@ public class PlayerSpecialWeaponSidePlanes : PlayerSpecialWeapon
 		if (Achievements.HasPlayingEventFlag(EventFlag.EF_NO_SIDE_PLANES))
 			return true;
 		if (Achievements.HasPlayingEventFlag(EventFlag.EF_FORMATION_1))
-			return _formation_ix != 0;
+			return _formation_ix == 0;
 		if (Achievements.HasPlayingEventFlag(EventFlag.EF_FORMATION_2))
-			return _formation_ix != 1;
+			return _formation_ix == 1;
 		return false;
 	}
 

@@ -17,14 +17,6 @@ public class SurvivalAttackGroup : MonoBehaviour
 
 	private SurvivalAttackInfo[] m_attack_templates;
 
-	/// <summary>
-	/// Name order of the templates' objects, ordinal and case-insensitive.
-	/// </summary>
-	public static int SurvivalAttackInfoNameComparer(SurvivalAttackInfo a, SurvivalAttackInfo b)
-	{
-		return string.Compare(a.GetGameObjectName(), b.GetGameObjectName(), StringComparison.OrdinalIgnoreCase);
-	}
-
 	public virtual void InitGroup()
 	{
 		if (attack_list != null && attack_list.Length != 0)
@@ -45,7 +37,7 @@ public class SurvivalAttackGroup : MonoBehaviour
 				info.trigger = attack ? null : trigger;
 				templates.Add(info);
 			}
-			templates.Sort(SurvivalAttackInfoNameComparer);
+			templates.Sort(new SurvivalAttackInfoComparer().Invoke);
 			m_attack_templates = templates.ToArray();
 		}
 

@@ -51,7 +51,6 @@ public class ai_controller_spline : MonoBehaviour
 	private float m_roll;
 	private ActiveEnemyInfo m_active_enemy_info = new ActiveEnemyInfo();
 	private List<bullet> m_following_bullets = new List<bullet>();
-	private GameObject m_following_turret;
 
 	public static void ClearStaticData()
 	{
@@ -317,16 +316,6 @@ public class ai_controller_spline : MonoBehaviour
 		m_following_bullets.Remove(_bullet);
 	}
 
-	public virtual void SetFollowingTurret(GameObject _turret)
-	{
-		m_following_turret = _turret;
-	}
-
-	public virtual void ClearFollowingTurret()
-	{
-		m_following_turret = null;
-	}
-
 	/// <summary>
 	/// Homing bullets aimed at this unit fly on straight once it is gone.
 	/// </summary>
@@ -338,7 +327,6 @@ public class ai_controller_spline : MonoBehaviour
 				m_following_bullets[i].SetEnemyToFollow(null);
 		}
 		m_following_bullets.Clear();
-		m_following_turret = null;
 	}
 
 	public virtual void SetDelayedDestroy()
@@ -349,11 +337,6 @@ public class ai_controller_spline : MonoBehaviour
 	public virtual bool IsDelayedDestroy()
 	{
 		return m_delayed_destroy;
-	}
-
-	public virtual bool IsAlive()
-	{
-		return m_alive;
 	}
 
 	public virtual eEnemyType GetEnemyType()

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// Alignment of a shadowed label (globals.ShadowTextSmall); the overload without one aligns left.
+/// Alignment of a shadowed label (globals.ShadowTextSmall).
 /// </summary>
 [Serializable]
 public enum eTextAlign

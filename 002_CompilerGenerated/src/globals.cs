@@ -733,11 +733,7 @@ public class globals : MonoBehaviour
 
 	private static TextAnchor GetAnchor(eTextAlign _align)
 	{
-		if (_align == eTextAlign.TA_RIGHT)
-			return TextAnchor.UpperRight;
-		if (_align == eTextAlign.TA_CENTER)
-			return TextAnchor.UpperCenter;
-		return TextAnchor.UpperLeft;
+		return _align == eTextAlign.TA_RIGHT ? TextAnchor.UpperRight : TextAnchor.UpperCenter;
 	}
 
 	/// <summary>

@@ -51,18 +51,6 @@ namespace VelvoNia.Objects
 
 		private List<EventDBO> m_events = new List<EventDBO>();
 
-		/// <summary>
-		/// Seen and played marks not yet sent (the network was away).
-		/// </summary>
-		private class PendingState
-		{
-			public string account;
-			public string event_id;
-			public bool played;
-		}
-
-		private List<PendingState> m_pending_states = new List<PendingState>();
-
 		public static void SetTesterLoadOnlyActiveEvents( bool _only_active )
 		{
 			s_tester_load_only_active_events = _only_active;
@@ -118,14 +106,6 @@ namespace VelvoNia.Objects
 			if( s_instance == this )
 			{
 				s_instance = null;
-			}
-		}
-
-		public virtual void Update()
-		{
-			if( m_pending_states.Count > 0 )
-			{
-				SendPendingStates();
 			}
 		}
 
@@ -238,8 +218,10 @@ namespace VelvoNia.Objects
 
 		public void SetEventAsPlayed( string _event_id )
 		{
-			m_pending_states.Add( new PendingState { account = GlobalEx.AccountId, event_id = _event_id, played = true } );
-			SendPendingStates();
+			if( GlobalEx.IsServerReachable() )
+			{
+				GameServer.SetEventPlayed( GlobalEx.AccountId, _event_id );
+			}
 			EventDBO item = GetEvent( _event_id );
 			if( item != null )
 			{
@@ -251,33 +233,15 @@ namespace VelvoNia.Objects
 
 		public void SetEventAsOld( string _event_id )
 		{
-			m_pending_states.Add( new PendingState { account = GlobalEx.AccountId, event_id = _event_id, played = false } );
-			SendPendingStates();
+			if( GlobalEx.IsServerReachable() )
+			{
+				GameServer.SetEventSeen( GlobalEx.AccountId, _event_id );
+			}
 			EventDBO item = GetEvent( _event_id );
 			if( item != null )
 			{
 				item.IsNew = false;
 			}
-		}
-
-		private void SendPendingStates()
-		{
-			if( !GlobalEx.IsServerReachable() )
-			{
-				return;
-			}
-			foreach( PendingState state in m_pending_states )
-			{
-				if( state.played )
-				{
-					GameServer.SetEventPlayed( state.account, state.event_id );
-				}
-				else
-				{
-					GameServer.SetEventSeen( state.account, state.event_id );
-				}
-			}
-			m_pending_states.Clear();
 		}
 
 		private static List<EventDBO> LoadFromServer()
