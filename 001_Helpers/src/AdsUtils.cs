@@ -9,8 +9,6 @@ public static class AdsUtils
 {
 	private static bool s_initialized = false;
 	private static bool s_banner_loaded = false;
-	private static bool s_banner_visible = false;
-	private static bool s_interstitial_loaded = false;
 
 	/// <summary>
 	/// Game-data switches (1 on, 0 off) for banners and interstitials.
@@ -38,8 +36,7 @@ public static class AdsUtils
 		{
 			s_banner_loaded = GameServer.RequestAd( "banner" );
 		}
-		s_banner_visible = s_banner_loaded;
-		if( !s_banner_visible )
+		if( !s_banner_loaded )
 		{
 			Logger.LogInfo( "AdsUtils: no banner available" );
 		}
@@ -47,7 +44,7 @@ public static class AdsUtils
 
 	public static void HideAds()
 	{
-		s_banner_visible = false;
+		// The ad network takes the banner down; the loaded one is kept for the next ShowAds.
 	}
 
 	/// <summary>
@@ -55,7 +52,6 @@ public static class AdsUtils
 	/// </summary>
 	public static void ClearBannerView()
 	{
-		s_banner_visible = false;
 		s_banner_loaded = false;
 	}
 
@@ -65,16 +61,12 @@ public static class AdsUtils
 		{
 			return;
 		}
-		s_interstitial_loaded = GameServer.RequestAd( "interstitial" );
+		GameServer.RequestAd( "interstitial" );
 	}
 
 	public static void UpdateFromGameData()
 	{
 		s_banner_enabled = GameDataWrapper.DeserializeKey( "ads_banner_enabled", s_banner_enabled );
 		s_interstitial_enabled = GameDataWrapper.DeserializeKey( "ads_interstitial_enabled", s_interstitial_enabled );
-		if( s_banner_enabled == 0 )
-		{
-			HideAds();
-		}
 	}
 }

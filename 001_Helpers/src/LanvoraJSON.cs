@@ -120,10 +120,6 @@ public static class LanvoraJSON
 		{
 			_writer.WriteBooleanValue( (bool)_value );
 		}
-		else if( _value is Enum || _value is char || _value is DateTime )
-		{
-			_writer.WriteStringValue( Convert.ToString( _value, CultureInfo.InvariantCulture ) );
-		}
 		else if( _value is float )
 		{
 			_writer.WriteNumberValue( (float)_value );
@@ -132,17 +128,9 @@ public static class LanvoraJSON
 		{
 			_writer.WriteNumberValue( (double)_value );
 		}
-		else if( _value is decimal )
+		else if( _value is int || _value is long )
 		{
-			_writer.WriteNumberValue( (decimal)_value );
-		}
-		else if( _value is ulong )
-		{
-			_writer.WriteNumberValue( (ulong)_value );
-		}
-		else if( _value is sbyte || _value is byte || _value is short || _value is ushort || _value is int || _value is uint || _value is long )
-		{
-			_writer.WriteNumberValue( Convert.ToInt64( _value, CultureInfo.InvariantCulture ) );
+			_writer.WriteNumberValue( Convert.ToInt64( _value ) );
 		}
 		else if( _value is IDictionary )
 		{

@@ -180,7 +180,6 @@ public static class PlatformUtils
 	public static void InitByResolutionAndOrientation()
 	{
 		s_gui_offset_y = 0f;
-		Debug.Log( "PlatformUtils: screen " + Screen.width + "x" + Screen.height + ( IsLandscape() ? " landscape" : " portrait" ) );
 	}
 
 	public static void SetWideGui( bool _wide )

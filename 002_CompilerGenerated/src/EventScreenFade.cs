@@ -25,18 +25,9 @@ public class EventScreenFade : EventBase
 
 	public virtual IEnumerator OnRunEvent()
 	{
-		if (!enabled)
-			yield break;
 		// The fade runs on this object, so a caller that stops (TailGunnerController switches itself
 		// off as the fade ends) does not leave the screen dark.
-		if (gameObject.activeInHierarchy)
-			yield return StartCoroutine(FadeCR());
-		else
-		{
-			IEnumerator fade = FadeCR();
-			while (fade.MoveNext())
-				yield return fade.Current;
-		}
+		yield return StartCoroutine(FadeCR());
 	}
 
 	private IEnumerator FadeCR()

@@ -27,19 +27,15 @@ public class ExplosionVolumetric : MonoBehaviour
 	[NonSerialized]
 	public static int s_explosion_mask = (1 << 9) | (1 << 12) | (1 << 16) | (1 << 30);
 
-	private Transform m_transform;
 	private bullet m_bullet;
 
 	public virtual void Awake()
 	{
-		m_transform = transform;
 		m_bullet = (bullet)GetComponent(typeof(bullet));
 	}
 
 	public virtual IEnumerator DoExplosionVolumetric(Vector3 _pos, GameObject _receiver)
 	{
-		if (m_transform == null)
-			Awake();
 		float center_damage = damage != 0 ? damage : (m_bullet ? m_bullet.damage : 0);
 		// Damage from a player weapon (layer 10) counts as bomb damage.
 		bool player_bomb = gameObject.layer == 10;

@@ -18,18 +18,8 @@ public class GuiReward : MonoBehaviour
 	public GameObject	claimed_root;
 	public GameObject	claim_reward_button;
 
-	// Set once this reward's handler is on the button's click; a copy hooks its own button.
-	[NonSerialized]
-	private bool		m_button_hooked = false;
-
 	public virtual void Awake()
 	{
-		HookClaimButton();
-	}
-
-	public virtual void Start()
-	{
-		// For a button assigned after Awake.
 		HookClaimButton();
 	}
 
@@ -39,14 +29,11 @@ public class GuiReward : MonoBehaviour
 	/// </summary>
 	private void HookClaimButton()
 	{
-		if (m_button_hooked || !claim_reward_button)
+		if (!claim_reward_button)
 			return;
 
 		UIButton button = claim_reward_button.GetComponent(typeof(UIButton)) as UIButton;
-		if (!button)
-			button = claim_reward_button.AddComponent(typeof(UIButton)) as UIButton;
 		EventDelegate.Add(button.onClick, OnClaimRewardButtonClick);
-		m_button_hooked = true;
 	}
 
 	public virtual void SetReward(Reward _reward, Texture _player_photo, bool _reached)

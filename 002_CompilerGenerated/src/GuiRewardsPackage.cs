@@ -60,11 +60,6 @@ public class GuiRewardsPackage : MonoBehaviour
 		}
 	}
 
-	public virtual RewardsPackage GetRewardsPackage()
-	{
-		return m_rewards_package;
-	}
-
 	public virtual void UpdateGui(int _progress)
 	{
 		m_progress = _progress;

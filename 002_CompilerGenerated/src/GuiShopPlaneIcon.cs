@@ -13,11 +13,6 @@ public class GuiShopPlaneIcon : MonoBehaviour
 	// Shown while the active plane is not owned.
 	public GameObject locked_root = null;
 
-	public virtual void OnEnable()
-	{
-		UpdateGui();
-	}
-
 	public virtual void UpdateGui()
 	{
 		if (!player_controller.s_instance || player_controller.s_instance.plane_models_list == null)

@@ -51,9 +51,6 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 	private IEnumerator TailGunnerTimedCR()
 	{
 		ActivateTailGunnerScreenFade();
-		// Without an attack time the cockpit stays until DeactivateTailGunner.
-		if (m_attack_time <= 0)
-			yield break;
 		yield return new WaitForSeconds(m_attack_time);
 		m_timer_routine = null;
 		yield return m_runner.StartCoroutine(DeactivateTailGunnerScreenFade());

@@ -11,7 +11,6 @@ using UnityEngine;
 [Serializable]
 public class Spline : MonoBehaviour
 {
-	public bool closed;
 	public int segment_samples = 12;
 
 	private Transform m_transform;
@@ -55,7 +54,7 @@ public class Spline : MonoBehaviour
 	private void BuildSamples()
 	{
 		int n = m_points.Length;
-		int seg_cnt = (n < 2) ? 0 : (closed ? n : n - 1);
+		int seg_cnt = (n < 2) ? 0 : n - 1;
 		int steps = Mathf.Max(1, segment_samples);
 		m_samples = new Vector3[seg_cnt * steps + 1];
 		m_sample_dist = new float[m_samples.Length];
@@ -76,8 +75,8 @@ public class Spline : MonoBehaviour
 				s++;
 			}
 		}
-		// The last point of an open path sits on the last sample.
-		if (!closed && n > 1)
+		// The last point sits on the last sample.
+		if (n > 1)
 			m_point_sample_ix[n - 1] = m_samples.Length - 1;
 		m_length = m_sample_dist[m_samples.Length - 1];
 	}
@@ -85,9 +84,7 @@ public class Spline : MonoBehaviour
 	private Vector3 GetControlPoint(int _ix)
 	{
 		int n = m_points.Length;
-		if (closed)
-			return m_points[((_ix % n) + n) % n];
-		// The open ends are extended in a straight line, so the curve leaves the end points along
+		// The ends are extended in a straight line, so the curve leaves the end points along
 		// the last chord.
 		if (_ix < 0)
 			return m_points[0] * 2.0f - m_points[1];
@@ -126,15 +123,13 @@ public class Spline : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Wraps the distance on a closed path and clamps it on an open one.
+	/// Clamps the distance to the path.
 	/// </summary>
 	public virtual float WrapDistance(float _dist)
 	{
 		CheckInit();
 		if (m_length <= 0)
 			return 0;
-		if (closed)
-			return Mathf.Repeat(_dist, m_length);
 		return Mathf.Clamp(_dist, 0, m_length);
 	}
 
@@ -168,7 +163,7 @@ public class Spline : MonoBehaviour
 			return m_transform.forward;
 		float step = Mathf.Min(1.0f, m_length * 0.01f);
 		Vector3 a, b;
-		if (!closed && _dist + step > m_length)
+		if (_dist + step > m_length)
 		{
 			a = GetLocalPosition(m_length - step);
 			b = GetLocalPosition(m_length);
@@ -185,6 +180,6 @@ public class Spline : MonoBehaviour
 	public virtual bool IsEnd(float _dist)
 	{
 		CheckInit();
-		return !closed && _dist >= m_length;
+		return _dist >= m_length;
 	}
 }

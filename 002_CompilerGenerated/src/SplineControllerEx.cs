@@ -10,10 +10,7 @@ using UnityEngine;
 [Serializable]
 public class SplineControllerEx : MonoBehaviour
 {
-	public Spline spline;
 	public float speed = 20.0f;
-	public bool start_on_awake;
-	public bool face_direction = true;
 	public float turn_smooth = 10.0f;
 	/// <summary>
 	/// Downward pull on a falling wreck, in units a second squared.
@@ -49,12 +46,6 @@ public class SplineControllerEx : MonoBehaviour
 		}
 	}
 
-	public virtual void Start()
-	{
-		if (start_on_awake && spline)
-			StartSplineEx(spline, Vector3.zero, 0);
-	}
-
 	/// <summary>
 	/// Starts at control point _start_ix of _spline; _offset is added in the path's own frame (x to
 	/// the right of the flight direction, y up, z along it).
@@ -63,8 +54,6 @@ public class SplineControllerEx : MonoBehaviour
 	{
 		if (m_transform == null)
 			m_transform = transform;
-		if (_spline == null)
-			_spline = spline;
 		m_spline = _spline;
 		m_offset = _offset;
 		m_finished = false;
@@ -166,11 +155,8 @@ public class SplineControllerEx : MonoBehaviour
 		right.Normalize();
 		Vector3 up = Vector3.Cross(dir, right);
 		m_transform.position = m_spline.GetPosition(m_dist) + right * m_offset.x + up * m_offset.y + dir * m_offset.z;
-		if (face_direction)
-		{
-			Quaternion target = Quaternion.LookRotation(dir);
-			m_transform.rotation = (_snap || turn_smooth <= 0) ? target : Quaternion.Slerp(m_transform.rotation, target, Mathf.Clamp01(Time.deltaTime * turn_smooth));
-		}
+		Quaternion target = Quaternion.LookRotation(dir);
+		m_transform.rotation = (_snap || turn_smooth <= 0) ? target : Quaternion.Slerp(m_transform.rotation, target, Mathf.Clamp01(Time.deltaTime * turn_smooth));
 	}
 
 	/// <summary>

@@ -13,10 +13,6 @@ using UnityEngine;
 public class TriggerAnimationLinker : MonoBehaviour
 {
 	public Trigger[] triggers;
-	/// <summary>
-	/// With the z check off, a trigger runs once the animated object comes within this distance.
-	/// </summary>
-	public float trigger_radius = 30.0f;
 
 	public virtual IEnumerator CheckTriggersByAnimationCR(Transform _animated_trans, bool _check_z)
 	{
@@ -42,9 +38,7 @@ public class TriggerAnimationLinker : MonoBehaviour
 					pending.RemoveAt(i);
 					continue;
 				}
-				Vector3 trigger_pos = trigger.transform.position;
-				bool passed = _check_z ? pos.z >= trigger_pos.z : (pos - trigger_pos).sqrMagnitude <= trigger_radius * trigger_radius;
-				if (passed)
+				if (pos.z >= trigger.transform.position.z)
 				{
 					pending.RemoveAt(i);
 					if (trigger.gameObject.activeInHierarchy)

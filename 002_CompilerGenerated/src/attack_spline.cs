@@ -92,10 +92,7 @@ public class attack_spline : MonoBehaviour
 			yield break;
 		EnemyInfo enemy_info = GetAttackerInfo();
 		if (!enemy_info || !spline)
-		{
-			Debug.LogWarning("attack_spline " + gameObject.name + ": no attacker pool or spline");
 			yield break;
-		}
 		m_spawning = true;
 		m_spawned_cnt = 0;
 		m_destroyed_cnt = 0;

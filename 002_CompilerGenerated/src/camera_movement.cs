@@ -31,8 +31,7 @@ public class camera_movement : MonoBehaviour
 	/// </summary>
 	public float lights_camera_dist_z = 0.0f;
 	/// <summary>
-	/// Root of the level's triggers (inactive ones included); every active Trigger in the scene at
-	/// start when empty.
+	/// Root of the level's triggers (inactive ones included).
 	/// </summary>
 	public Transform triggers_root;
 
@@ -648,16 +647,7 @@ public class camera_movement : MonoBehaviour
 	private void CollectTriggers()
 	{
 		m_triggers.Clear();
-		if (triggers_root)
-		{
-			m_triggers.AddRange(triggers_root.GetComponentsInChildren<Trigger>(true));
-		}
-		else
-		{
-			UnityEngine.Object[] found = FindObjectsOfType(typeof(Trigger));
-			for (int i = 0; i < found.Length; i++)
-				m_triggers.Add((Trigger)found[i]);
-		}
+		m_triggers.AddRange(triggers_root.GetComponentsInChildren<Trigger>(true));
 		m_triggers.Sort(TriggerZComparer);
 	}
 

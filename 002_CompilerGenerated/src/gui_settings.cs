@@ -100,13 +100,8 @@ public class gui_settings : MonoBehaviour
 		s_music_volume = Mathf.Clamp01(PlayerPrefs.GetFloat("music_volume", 1.0f));
 		s_sound_volume = Mathf.Clamp01(PlayerPrefs.GetFloat("sound_volume", 1.0f));
 		s_bomb_btn_visible = PlayerPrefs.GetInt("bomb_btn_visible", 1) != 0;
-		s_mouse_use_system = PlayerPrefs.GetInt("mouse_use_system", 0) != 0;
 		s_buttons_layout = PlayerPrefs.GetInt("buttons_layout", 0);
 		s_graphic_quality = PlayerPrefs.GetInt("graphic_quality", 1);
-		s_joypad_sensitivity = PlayerPrefs.GetFloat("joypad_sensitivity", 1.0f);
-		s_keyboard_sensitivity = PlayerPrefs.GetFloat("keyboard_sensitivity", 1.0f);
-		s_mouse_sensitivity = PlayerPrefs.GetFloat("mouse_sensitivity", 1.0f);
-		s_relative_sensitivity = PlayerPrefs.GetFloat("relative_sensitivity", 1.0f);
 		s_controlls_sensitivity = PlayerPrefs.GetFloat("controlls_sensitivity", 0.35f);
 		s_controlls_zero_pos = PlayerPrefs.GetFloat("controlls_zero_pos", -0.5f);
 		if (PlayerPrefs.HasKey("controlls_type"))
@@ -120,13 +115,8 @@ public class gui_settings : MonoBehaviour
 		PlayerPrefs.SetFloat("music_volume", s_music_volume);
 		PlayerPrefs.SetFloat("sound_volume", s_sound_volume);
 		PlayerPrefs.SetInt("bomb_btn_visible", s_bomb_btn_visible ? 1 : 0);
-		PlayerPrefs.SetInt("mouse_use_system", s_mouse_use_system ? 1 : 0);
 		PlayerPrefs.SetInt("buttons_layout", s_buttons_layout);
 		PlayerPrefs.SetInt("graphic_quality", s_graphic_quality);
-		PlayerPrefs.SetFloat("joypad_sensitivity", s_joypad_sensitivity);
-		PlayerPrefs.SetFloat("keyboard_sensitivity", s_keyboard_sensitivity);
-		PlayerPrefs.SetFloat("mouse_sensitivity", s_mouse_sensitivity);
-		PlayerPrefs.SetFloat("relative_sensitivity", s_relative_sensitivity);
 		PlayerPrefs.SetFloat("controlls_sensitivity", s_controlls_sensitivity);
 		PlayerPrefs.SetFloat("controlls_zero_pos", s_controlls_zero_pos);
 		PlayerPrefs.SetInt("controlls_type", player_controller.s_controlls_type);

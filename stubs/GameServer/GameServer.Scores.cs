@@ -94,19 +94,6 @@ public static partial class GameServer
 		}
 	}
 
-	public static Dictionary<string, int> GetAchievements( string _account )
-	{
-		lock( s_lock )
-		{
-			Dictionary<string, int> row;
-			if( _account != null && Data.Achievements.TryGetValue( _account, out row ) )
-			{
-				return new Dictionary<string, int>( row );
-			}
-			return new Dictionary<string, int>();
-		}
-	}
-
 	private static string NameOf( string _account )
 	{
 		PlayerRecord record;

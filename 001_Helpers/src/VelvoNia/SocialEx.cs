@@ -113,16 +113,15 @@ namespace VelvoNia
 		}
 
 		/// <summary>
-		/// Reports the progress (percent) of an achievement to the player's account.
+		/// Reports the progress (percent) of an achievement to the player's account under its
+		/// platform id (an achievement without one is not on the platform).
 		/// </summary>
 		public void OnAchievementEarned( string _platform_id, string _facebook_id, string _short_name, string _text, int _percent )
 		{
-			string id = !string.IsNullOrEmpty( _platform_id ) ? _platform_id : ( !string.IsNullOrEmpty( _facebook_id ) ? _facebook_id : _short_name );
-			if( string.IsNullOrEmpty( id ) )
+			if( !string.IsNullOrEmpty( _platform_id ) )
 			{
-				return;
+				GameServer.ReportAchievement( GlobalEx.AccountId, _platform_id, _percent );
 			}
-			GameServer.ReportAchievement( GlobalEx.AccountId, id, Mathf.Clamp( _percent, 0, 100 ) );
 		}
 
 		/// <summary>
@@ -137,10 +136,8 @@ namespace VelvoNia
 				ChallengeDBO challenge = new ChallengeDBO();
 				challenge.ID = record.Id;
 				challenge.EventId = record.EventId ?? string.Empty;
-				challenge.SenderId = record.SenderId;
-				challenge.RecipientId = record.RecipientId;
 				challenge.SenderScore = record.SenderScore;
-				challenge.SenderPlayerInfo = new PlayerInfoDBO { ID = record.SenderId, Name = record.SenderName };
+				challenge.SenderPlayerInfo = new PlayerInfoDBO { Name = record.SenderName };
 				challenge.RecipientScore = record.RecipientScore;
 				challenge.RecipSawResult = record.RecipSawResult;
 				challenge.Finished = record.Finished.HasValue ? record.Finished.Value : DateTime.MinValue;
@@ -164,7 +161,6 @@ namespace VelvoNia
 			m_account = _account;
 			m_signed_in = _signed_in;
 			PlayerDataPrepared = false;
-			Logger.LogInfo( "SocialEx: account " + _account + ( _signed_in ? " (signed in)" : " (signed out)" ) );
 
 			if( _signed_in )
 			{

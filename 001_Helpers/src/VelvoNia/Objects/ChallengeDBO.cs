@@ -11,8 +11,6 @@ namespace VelvoNia.Objects
 	{
 		public string ID { get; set; }
 		public string EventId { get; set; }
-		public string SenderId { get; set; }
-		public string RecipientId { get; set; }
 		public int SenderScore { get; set; }
 		public PlayerInfoDBO SenderPlayerInfo { get; set; }
 		public bool Beaten { get; set; }

@@ -8,12 +8,5 @@ namespace VelvoNia.Objects
 	/// </summary>
 	public class DBObject : Dictionary<string, object>
 	{
-		public DBObject()
-		{
-		}
-
-		public DBObject( IDictionary<string, object> _values ) : base( _values )
-		{
-		}
 	}
 }

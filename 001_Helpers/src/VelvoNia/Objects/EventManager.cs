@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using VelvoNia.Helpers;
@@ -64,7 +63,6 @@ namespace VelvoNia.Objects
 			if( !GlobalEx.IsServerReachable() )
 			{
 				// The request fails: nothing comes back.
-				Logger.LogInfo( "EventManager: no network, no events" );
 				return;
 			}
 			List<EventDBO> events = LoadFromServer();
@@ -121,7 +119,6 @@ namespace VelvoNia.Objects
 		{
 			if( !GlobalEx.IsServerReachable() )
 			{
-				Logger.LogInfo( "EventManager: no network, the events wait" );
 				return;
 			}
 			List<EventDBO> events = LoadFromServer();
@@ -145,7 +142,6 @@ namespace VelvoNia.Objects
 			old_list = old;
 			m_last_download_date = DateTime.UtcNow;
 			EventsPrepared = true;
-			Logger.LogInfo( "EventManager: " + events.Count + " events, " + to_show.Count + " running, " + old.Count + " ended" + ( changed ? ", changed" : string.Empty ) );
 
 			if( EventsReloaded != null )
 			{
@@ -166,45 +162,27 @@ namespace VelvoNia.Objects
 		}
 
 		/// <summary>
-		/// Asks the event's leaderboard which place the score takes there; the answer comes on a
-		/// later frame (after the network is back, when there is none).
+		/// Asks the event's leaderboard which place the score takes there; without network nothing
+		/// comes back.
 		/// </summary>
 		public void GetScorePosition( int _score, string _event_id, Action<int> _callback )
 		{
-			StartCoroutine( GetScorePositionCR( _score, _event_id, _callback ) );
-		}
-
-		private IEnumerator GetScorePositionCR( int _score, string _event_id, Action<int> _callback )
-		{
-			// The request is answered on a later frame, once the server can be reached.
-			do
+			if( GlobalEx.IsServerReachable() && _callback != null )
 			{
-				yield return null;
-			}
-			while( !GlobalEx.IsServerReachable() );
-			int position = GameServer.GetScorePosition( _event_id, _score );
-			if( _callback != null )
-			{
-				_callback( position );
+				_callback( GameServer.GetScorePosition( _event_id, _score ) );
 			}
 		}
 
 		/// <summary>
 		/// A board's scores (a score type's name or an event id), best first, as names and scores;
-		/// the answer comes on a later frame (after the network is back, when there is none).
+		/// without network nothing comes back.
 		/// </summary>
 		public void GetLeaderboard( string _board, Action<List<KeyValuePair<string, int>>> _callback )
 		{
-			StartCoroutine( GetLeaderboardCR( _board, _callback ) );
-		}
-
-		private IEnumerator GetLeaderboardCR( string _board, Action<List<KeyValuePair<string, int>>> _callback )
-		{
-			do
+			if( !GlobalEx.IsServerReachable() )
 			{
-				yield return null;
+				return;
 			}
-			while( !GlobalEx.IsServerReachable() );
 			List<KeyValuePair<string, int>> entries = new List<KeyValuePair<string, int>>();
 			foreach( GameServer.ScoreEntry entry in GameServer.GetLeaderboard( _board ) )
 			{

@@ -7,7 +7,6 @@ namespace VelvoNia.Objects
 	/// </summary>
 	public class PlayerInfoDBO
 	{
-		public string ID { get; set; }
 		public string Name { get; set; }
 		public Texture Photo { get; set; }
 	}

@@ -138,7 +138,6 @@ namespace VelvoNia.Wrappers
 			}
 			SaveItemsToServer();
 
-			Logger.LogInfo( "CloudPrefsWrapper: values of " + _account + " loaded, " + ( changed ? "some changed" : "none changed" ) );
 			if( changed && CloudDataReloaded != null )
 			{
 				CloudDataReloaded();

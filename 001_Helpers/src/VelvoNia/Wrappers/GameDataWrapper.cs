@@ -70,7 +70,7 @@ namespace VelvoNia.Wrappers
 		}
 
 		/// <summary>
-		/// The value of a single-value item, or _default_value when there is none or it is no number.
+		/// The value of a single-value item, or _default_value when there is none.
 		/// </summary>
 		public static int DeserializeKey( string _key, int _default_value )
 		{
@@ -78,14 +78,7 @@ namespace VelvoNia.Wrappers
 			GameDataItem item = GetItem( _key );
 			if( item != null && item.Values != null && item.Values.TryGetValue( ValueName, out value ) )
 			{
-				try
-				{
-					return Convert.ToInt32( value, CultureInfo.InvariantCulture );
-				}
-				catch( Exception exception )
-				{
-					Logger.LogException( exception );
-				}
+				return Convert.ToInt32( value, CultureInfo.InvariantCulture );
 			}
 			return _default_value;
 		}
@@ -96,14 +89,7 @@ namespace VelvoNia.Wrappers
 			GameDataItem item = GetItem( _key );
 			if( item != null && item.Values != null && item.Values.TryGetValue( ValueName, out value ) )
 			{
-				try
-				{
-					return Convert.ToSingle( value, CultureInfo.InvariantCulture );
-				}
-				catch( Exception exception )
-				{
-					Logger.LogException( exception );
-				}
+				return Convert.ToSingle( value, CultureInfo.InvariantCulture );
 			}
 			return _default_value;
 		}
@@ -152,25 +138,16 @@ namespace VelvoNia.Wrappers
 			bool updated = false;
 			if( !GlobalEx.IsServerReachable() )
 			{
-				Logger.LogInfo( "GameDataWrapper: no network, the cached game data stays" );
 				DataLoading = false;
 				yield break;
 			}
-			try
+			int server_version = GameServer.GetGameDataVersion();
+			if( server_version > 0 && ( _force || server_version != PlayerPrefs.GetInt( VersionPrefsKey, 0 ) ) )
 			{
-				int server_version = GameServer.GetGameDataVersion();
-				int cached_version = PlayerPrefs.GetInt( VersionPrefsKey, 0 );
-				if( server_version > 0 && ( _force || server_version != cached_version ) )
-				{
-					Download( server_version );
-					updated = true;
-				}
-				DataDownloaded = true;
+				Download( server_version );
+				updated = true;
 			}
-			catch( Exception exception )
-			{
-				Logger.LogException( exception );
-			}
+			DataDownloaded = true;
 			DataLoading = false;
 
 			if( updated && GameDataUpdated != null )
@@ -231,7 +208,6 @@ namespace VelvoNia.Wrappers
 				items[item.Key] = item;
 
 				Dictionary<string, object> fields = new Dictionary<string, object>();
-				fields["Table"] = record.Table;
 				fields["Key"] = item.Key;
 				fields["Order"] = item.Order;
 				fields["Values"] = item.Values;
@@ -242,7 +218,6 @@ namespace VelvoNia.Wrappers
 			PlayerPrefs.SetString( ItemsPrefsKey, LanvoraJSON.jsonEncode( cache ) );
 			PlayerPrefs.SetInt( VersionPrefsKey, _version );
 			PlayerPrefs.Save();
-			Logger.LogInfo( "GameDataWrapper: " + items.Count + " items of version " + _version + " downloaded" );
 		}
 
 		private static object GetField( Dictionary<string, object> _fields, string _name )

@@ -1,12 +1,10 @@
-using System;
 using UnityEngine;
-using VelvoNia.Helpers;
 
 namespace VelvoNia.Wrappers
 {
 	/// <summary>
-	/// The counts of waiting notices by kind; their sum is the app's badge. Counts are kept on the
-	/// device (PlayerPrefs), so the badge outlives a restart.
+	/// The counts of waiting notices by kind, kept on the device (PlayerPrefs), so they outlive a
+	/// restart.
 	/// </summary>
 	public class NotificationsWrapper
 	{
@@ -36,23 +34,7 @@ namespace VelvoNia.Wrappers
 
 		public void SetNotificationsCount( GameNotificationType _type, int _count )
 		{
-			_count = Math.Max( 0, _count );
-			if( GetNotificationsCount( _type ) == _count )
-			{
-				return;
-			}
 			PlayerPrefs.SetInt( PrefsKey( _type ), _count );
-			Logger.LogInfo( "Notifications: " + _type + " = " + _count + ", badge " + GetBadgeCount() );
-		}
-
-		public int GetBadgeCount()
-		{
-			int sum = 0;
-			foreach( GameNotificationType type in Enum.GetValues( typeof( GameNotificationType ) ) )
-			{
-				sum += GetNotificationsCount( type );
-			}
-			return sum;
 		}
 	}
 }
