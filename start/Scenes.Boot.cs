@@ -17,15 +17,18 @@ namespace Start
 		{
 			SceneObjects scene = new SceneObjects();
 
-			// The billing system with one billing item a type; prices, currencies and rewards come
-			// from the game data (BillingSystem.UpdateFromGameData).
+			// The billing system with one billing item a type, whose store id (unibill_id) is its
+			// type's name; prices, currencies and rewards come from the game data
+			// (BillingSystem.UpdateFromGameData).
 			GameObject billing = scene.Root("BillingSystem");
 			SceneObjects.Add<BillingSystem>(billing);
 			foreach (BillingItemType type in Enum.GetValues(typeof(BillingItemType)))
 			{
 				if (type == BillingItemType.BIT_NONE)
 					continue;
-				SceneObjects.Child<BillingItem>(type.ToString(), billing).item_type = type;
+				BillingItem item = SceneObjects.Child<BillingItem>(type.ToString(), billing);
+				item.item_type = type;
+				item.unibill_id = type.ToString();
 			}
 			scene.Activate();
 

@@ -31,11 +31,11 @@ namespace Start
 		/// <summary>
 		/// The level that each mission scene holds (no level of the game is in the repository): a
 		/// globals object, where the player starts; the flying camera (camera_movement, with its
-		/// main camera above and behind the start, heading +z); an enemy plane, whose copies the
-		/// attacks send; the level's triggers, which the camera runs as it passes them: an attack
-		/// wave, and at the level's end (the pause menu's level length ahead) the mission victory;
-		/// the bonus manager at the level's end with the emitter of the bonuses; the survival
-		/// director with one group of one attack.
+		/// main camera above and behind the start, heading +z); the render settings and quality
+		/// presets; an enemy plane, whose copies the attacks send; the level's triggers, which the
+		/// camera runs as it passes them: an attack wave, and at the level's end (the pause menu's
+		/// level length ahead) the mission victory; the bonus manager at the level's end with the
+		/// emitter of the bonuses; the survival director with one group of one attack.
 		/// </summary>
 		public static void BuildLevel()
 		{
@@ -51,6 +51,13 @@ namespace Start
 			camera.transform.rotation = Quaternion.Euler(60, 0, 0);
 			movement.camera_obj = SceneObjects.Add<Camera>(camera);
 			SceneObjects.Add<AudioListener>(camera);
+			// The level's render settings and their quality (QualityManager): one plain, made-up
+			// preset a quality platform (the game's own are not in the repository), of which the
+			// manager picks the saved setting's.
+			GameObject quality = scene.Root("quality");
+			SceneObjects.Add<RenderSettingsMy>(quality);
+			SceneObjects.Add<QualityManager>(quality).quality_list = Array.ConvertAll((QualityPlatform[])Enum.GetValues(typeof(QualityPlatform)),
+				p => new QualityInfo { platform_type = p, disable_objects = new GameObject[0] });
 			// The enemy plane of the attack waves: a unit in the level that makes the pool of its
 			// copies as it wakes (EnemyInfo) and is put away by the enemy manager (before the
 			// triggers, whose attacks take it as their attacker).

@@ -126,15 +126,20 @@ namespace Start
 			Button("english_button", language_page, language, "OnSelectEnglish");
 			Button("chinese_button", language_page, language, "OnSelectChinese");
 			// The weapon shop: the main cannon's slot and the super weapon's (active slot 1; a tap
-			// selects it); the menu's next button buys the selected slot's upgrade or ammo.
+			// selects it), each with its buy button (greyed while it can't buy); the menu's next
+			// button buys the selected slot's upgrade or ammo.
 			SceneObjects.Add<GuiShop>(pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].next_page_type = eGuiMenuPageType.GMP_SPECIAL_BUY_ITEM;
 			GuiShopWeaponSlot slot = SceneObjects.Child<GuiShopWeaponSlot>("main_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			slot.weapon_slot_type = eWeaponSlotType.WST_MAIN;
 			SceneObjects.Add<BoxCollider>(slot.gameObject);
+			slot.buy_button_root = Button("buy_button", slot.gameObject, slot, "BuyItem").gameObject;
+			SceneObjects.Add<UISprite>(slot.buy_button_root);
 			GuiShopWeaponSlot super_slot = SceneObjects.Child<GuiShopWeaponSlot>("super_weapon_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			super_slot.slot_ix = 1;
 			SceneObjects.Add<BoxCollider>(super_slot.gameObject);
+			super_slot.buy_button_root = Button("buy_button", super_slot.gameObject, super_slot, "BuyItem").gameObject;
+			SceneObjects.Add<UISprite>(super_slot.buy_button_root);
 
 			// The billing shops: one item a billing item of the page's kind.
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_COINS], SceneObjects.Add<GuiShopGeneric>, "BIT_COINS_");
@@ -155,10 +160,18 @@ namespace Start
 			pages[eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_GEMS].next_page_type = eGuiMenuPageType.GMP_SHOP_GEMS;
 			pages[eGuiMenuPageType.GMP_EXIT_GAME].next_page_type = eGuiMenuPageType.GMP_MAIN_MENU;
 			pages[eGuiMenuPageType.GMP_SHOP_ENERGY].next_page_type = eGuiMenuPageType.GMP_MAIN_MENU;
+			// The energy page's 3x offer.
+			Button("energy_3x_button", pages[eGuiMenuPageType.GMP_SHOP_ENERGY].gameObject, main_menu, "OnBuyEnergy3x");
 
 			// The message page wakes with the menu (GuiMessagePage.s_instance); the menu hides its
-			// page when it shows the main page.
-			SceneObjects.Add<GuiMessagePage>(pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject);
+			// page when it shows the main page. Its caption and message, the confirm button and the
+			// ok and back buttons that leave it.
+			GuiMessagePage message_page = SceneObjects.Add<GuiMessagePage>(pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject);
+			message_page.caption_label = SceneObjects.Child<UILabel>("caption", message_page.gameObject);
+			message_page.message_label = SceneObjects.Child<UILabel>("message", message_page.gameObject);
+			message_page.buy_itunes_button = Button("buy_itunes_button", message_page.gameObject, message_page, "OnRedirectITunes");
+			message_page.ok_button = MenuButton("ok_button", message_page.gameObject, eGuiMenuPageType.GMP_SPECIAL_BACK).GetComponent<UIButton>();
+			message_page.back_button = MenuButton("back_button", message_page.gameObject, eGuiMenuPageType.GMP_SPECIAL_BACK).GetComponent<UIButton>();
 			pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject.SetActive(true);
 
 			scene.Activate();
@@ -217,6 +230,8 @@ namespace Start
 			_main_menu.coop_two_players_toggle = SceneObjects.Add<UIToggle>(coop.gameObject);
 			MenuButton("language_button", _page, eGuiMenuPageType.GMP_LANGUAGE_SELECTION);
 			_main_menu.rate_this_app_button = Button("rate_button", _page, _main_menu, "OnRateThisApp").gameObject;
+			// Shown when the rating is due, never once rated.
+			SceneObjects.Add<ObjectActivationFilter>(_main_menu.rate_this_app_button).filter = ObjectActivationFilterType.Rate_This_App;
 			Button("credits_button", _page, _main_menu, "OnLoadCredits");
 
 			GameObject debug = SceneObjects.Child("debug", _page);

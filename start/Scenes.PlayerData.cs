@@ -201,15 +201,20 @@ namespace Start
 			weapons bomb_weapons = WeaponTier(bomb_go, eBulletType.BULLET_ROCKET_BALLISTIC);
 			bomb.upgrade_info = new PlayerWeaponUpgradeInfo[] { bomb_weapons.GetComponent<PlayerWeaponUpgradeInfo>() };
 
-			// The plane's super weapon, active slot 1: for its attack time its tier fires rockets;
-			// each use takes one super weapon ammo.
+			// The plane's super weapon, active slot 1: its own upgrade info, its one tier, prices its
+			// ammo by the ammo held and for its attack time switches on the rockets; each use takes
+			// one super weapon ammo.
 			GameObject super_go = SceneObjects.Child("super_weapon", go);
 			PlayerSpecialWeaponGeneric super_weapon = SceneObjects.Add<PlayerSpecialWeaponGeneric>(super_go);
 			super_weapon.weapon_type = SuperWeaponType(_type);
 			super_weapon.ammo = eSpecialWeaponType.SW_SUPER_CANNON;
 			super_weapon.upgrade = 0;
 			super_weapon.attack_time = 3;
-			WeaponTier(super_go, eBulletType.BULLET_ROCKET).on_enable_autofire = true;
+			weapons rockets = SceneObjects.Child<weapons>("rockets", super_go);
+			rockets.bullet_type = eBulletType.BULLET_ROCKET;
+			rockets.cannon_list = new Transform[] { rockets.transform };
+			rockets.on_enable_autofire = true;
+			SceneObjects.Add<PlayerWeaponUpgradeInfo>(super_go).weapon_gos = new GameObject[] { rockets.gameObject };
 			model.weapons_active = new PlayerSpecialWeapon[] { bomb, super_weapon };
 			return model;
 		}

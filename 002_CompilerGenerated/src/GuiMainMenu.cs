@@ -207,9 +207,6 @@ public class GuiMainMenu : MonoBehaviour {
 			sorted_list = null;
 		}
 		Missions.LoadLastPlayedMissionPart();
-		// The main menu goes onto the page stack first, so any result page opened below sits on
-		// top of it and back returns to the main menu.
-		ActivateMenuPage(eGuiMenuPageType.GMP_MAIN_MENU);
 		
 		{
 			GuiMenuPage victory_page = FindMenuPage(eGuiMenuPageType.GMP_ARCADE_VICTORY);
@@ -250,6 +247,12 @@ public class GuiMainMenu : MonoBehaviour {
 			GuiMainMenu.s_last_rank = PlayerInventory.GetRank();
 			Analytics.OnSetRankLevel(GuiMainMenu.s_last_rank);
 		}
+		// A daily reward that is due opens with the main page, or once a rank-up is shown (see
+		// ActivateMenuPageInternal).
+		m_show_daily_rewards_later = PlayerInventory.CheckDailyReward();
+		// The main menu goes onto the page stack first, so any result page opened below sits on
+		// top of it and back returns to the main menu.
+		ActivateMenuPage(eGuiMenuPageType.GMP_MAIN_MENU);
 
 		AudioSource music_menu = null;
 		float music_seek = 0;
@@ -386,9 +389,6 @@ public class GuiMainMenu : MonoBehaviour {
 
 		if(GuiMainMenu.s_first_time)
 			GuiMainMenu.s_first_time = false;
-		// A daily reward that is due opens when the main page comes back, after a rank-up that is
-		// shown first (see ActivateMenuPageInternal).
-		m_show_daily_rewards_later = PlayerInventory.CheckDailyReward();
 		// Rank-up is shown only over the main menu, not over a result screen. s_last_rank is set
 		// on the first menu load and then only moved by ShowRankUpPageCR.
 		if(GuiMenuPage.s_active_page_type==eGuiMenuPageType.GMP_MAIN_MENU && GuiMainMenu.s_last_rank < PlayerInventory.GetRank())
@@ -1022,6 +1022,7 @@ public class GuiMainMenu : MonoBehaviour {
 		gui_airplane.Deactivate();
 		AdsUtils.HideAds();
 		AdsUtils.ClearBannerView();
+		Screen.orientation = PlatformUtils.IsLandscape() ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
 		Missions.LoadMainMenu();
 	}
 

@@ -15,11 +15,6 @@ namespace Game.Tests
 	/// </summary>
 	public class EventsTests : GameTest
 	{
-		protected override bool TodaysRewardSeen
-		{
-			get { return true; }
-		}
-
 		private static void StoreEvent(string _id, int _from_days, int _to_days, bool _active, string _min_version = null)
 		{
 			DateTime now = DateTime.UtcNow;

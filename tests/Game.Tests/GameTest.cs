@@ -72,7 +72,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Today's daily reward was seen: the main page stays up when the menu comes back to it.
+		/// Today's daily reward was seen: the main page stays up when the menu shows it.
 		/// </summary>
 		protected static void SeeTodaysReward()
 		{
@@ -80,21 +80,12 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Whether today's daily reward was seen before each boot.
-		/// </summary>
-		protected virtual bool TodaysRewardSeen
-		{
-			get { return false; }
-		}
-
-		/// <summary>
-		/// The boot scene behind the package check: its loader brings up the menu and the player
-		/// data.
+		/// The boot scene behind the package check, today's daily reward seen: its loader brings up
+		/// the menu and the player data.
 		/// </summary>
 		protected void Boot()
 		{
-			if (TodaysRewardSeen)
-				SeeTodaysReward();
+			SeeTodaysReward();
 			SceneRegistry.Register(Start.Scenes.BootSceneName, Start.Scenes.BuildBootBehindTheCheck);
 			Application.LoadLevel(0);
 			Engine.Run(30);

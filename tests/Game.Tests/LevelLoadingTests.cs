@@ -63,6 +63,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheMainMenuSceneShowsTheMainMenuPage()
 		{
+			SeeTodaysReward();
 			Application.LoadLevel(Missions.s_main_menu_scene_name);
 			Engine.Run(3);
 
@@ -128,6 +129,8 @@ namespace Game.Tests
 			Assert.False(globals.s_inside_loading_level);
 			Assert.True(gui_loading_screen.s_music_go != null);
 			Assert.True(GuiHud.s_instance.gameObject.activeInHierarchy);
+			// The level's quality preset reached its render settings.
+			Assert.True(RenderSettingsMy.s_instance.GetQualityInfo() != null);
 			float camera_z = camera_movement.s_camera_pos.z;
 			Engine.Run(30);
 			Assert.True(camera_movement.s_camera_pos.z > camera_z);

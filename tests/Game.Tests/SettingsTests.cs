@@ -19,11 +19,6 @@ namespace Game.Tests
 	/// </summary>
 	public class SettingsTests : GameTest
 	{
-		protected override bool TodaysRewardSeen
-		{
-			get { return true; }
-		}
-
 		private void OpenSettings()
 		{
 			Boot();
@@ -68,15 +63,22 @@ namespace Game.Tests
 			Engine.Run(10);
 			Assert.True(GuiMainMenu.s_instance != null && GuiMainMenu.s_instance != menu);
 			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
+			Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+			Assert.True(Screen.width < Screen.height);
 			Assert.True(GlobalEx.s_coop);
 			Assert.True(GuiMainMenu.s_instance.coop_two_players_toggle.value);
 
-			// A second change reloads the menu again.
+			// Back to landscape: the performance warning, confirmed, reloads the menu again.
 			menu = GuiMainMenu.s_instance;
 			Click("GMP_MAIN_MENU/settings_button");
 			Click("GMP_SETTINGS/orientation_button");
+			Assert.Equal(eGuiMenuPageType.GMP_LEVEL_LOCKED, GuiMenuPage.s_active_page_type);
+			Assert.Equal(Localization.Get("SID_Performance_Warning"), GuiMessagePage.s_instance.caption_label.text);
+			Assert.False(GuiMessagePage.s_instance.ok_button.gameObject.activeSelf);
+			Click("GMP_LEVEL_LOCKED/buy_itunes_button");
 			Engine.Run(10);
 			Assert.True(GuiMainMenu.s_instance != null && GuiMainMenu.s_instance != menu);
+			Assert.True(Screen.width > Screen.height);
 			AssertNoException();
 		}
 
@@ -113,11 +115,17 @@ namespace Game.Tests
 		[Fact]
 		public void RatingOpensTheStorePageAndIsRemembered()
 		{
+			// The settings were opened 9 times before: the 10th asks for a rating.
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("rate_this_app_shown_cnt", 9);
 			OpenSettings();
 			Click("GMP_SETTINGS/rate_button");
 			Engine.Run(10);
 			Assert.Contains("Application.OpenURL: market://details?id=" + Application.bundleIdentifier, Engine.Log);
 			Assert.Equal(1, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("rate_this_app_done", 0));
+			Assert.False(GameObject.Find("GMP_SETTINGS").transform.Find("rate_button").gameObject.activeSelf);
+			// Also after a restart.
+			Restart();
+			OpenSettingsPage();
 			Assert.False(GameObject.Find("GMP_SETTINGS").transform.Find("rate_button").gameObject.activeSelf);
 			AssertNoException();
 		}

@@ -83,6 +83,7 @@ namespace Game.Tests
 		{
 			Sell(BillingItemType.BIT_PLANE_P38, CurrencyType.CT_GEMS, 10, RewardType.RT_PLANE_P38, 1);
 			Sell(BillingItemType.BIT_PLANE_P40_TIGER_SHARK, CurrencyType.CT_COINS, 1500, RewardType.RT_PLANE_P40_TIGER_SHARK, 1);
+			SeeTodaysReward();
 			BootThroughTheCheck();
 			OpenPlaneSelection();
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
@@ -119,7 +120,7 @@ namespace Game.Tests
 		public void AWeaponUpgradeBoughtInTheShopIsSavedAndFlownInTheNextMission()
 		{
 			PriceWeapon(eSpecialWeaponType.SW_CANNON_CORSAIR, 500, 1000);
-			PriceWeapon(eSpecialWeaponType.SW_ROCKETS_CORSAIR, 300, 300);
+			PriceWeapon(eSpecialWeaponType.SW_ROCKETS_CORSAIR, 300, 1100);
 			// A player who has played (the weapon shop is open) and has had today's reward.
 			PlayerPrefs.SetInt("played_first_mission", 1);
 			SeeTodaysReward();
@@ -137,12 +138,20 @@ namespace Game.Tests
 			Assert.Equal(1, CloudPrefsWrapper.GetInt("plane_v10_SW_CANNON_CORSAIR_upgrade", 0));
 			Assert.Equal(1000, CloudPrefsWrapper.GetInt("player_coins", 0));
 
-			// The super weapon's slot sells one ammo of its kind.
+			// The super weapon's slot sells one ammo of its kind, priced by the ammo held (1 of 5).
 			Click("GMP_SHOP_WEAPONS/super_weapon_slot");
 			Click("GuiMainMenu/next_button");
 			Assert.Equal(2, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
-			Assert.Equal(700, PlayerInventory.GetCoins());
+			Assert.Equal(500, PlayerInventory.GetCoins());
 			Assert.Equal(2, CloudPrefsWrapper.GetInt("plane_v10_SW_SUPER_CANNON_ammo", 0));
+			// The next one (700) costs more than the coins left: the slot's buy button is greyed
+			// and buys nothing.
+			GameObject buy_button = GameObject.Find("GMP_SHOP_WEAPONS/super_weapon_slot/buy_button");
+			Assert.False(buy_button.GetComponent<UIButton>().isEnabled);
+			Assert.Equal(0.35f, buy_button.GetComponent<UISprite>().alpha, 2);
+			Click("GMP_SHOP_WEAPONS/super_weapon_slot/buy_button");
+			Assert.Equal(2, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
+			Assert.Equal(500, PlayerInventory.GetCoins());
 
 			// The next mission, past the tutorial (which fires no super weapon), flies both.
 			Click("GuiMainMenu/back_button");
@@ -176,6 +185,8 @@ namespace Game.Tests
 
 			Click("GMP_MAIN_MENU/energy_button");
 			Assert.Equal(eGuiMenuPageType.GMP_SHOP_ENERGY, GuiMenuPage.s_active_page_type);
+			Click("GMP_SHOP_ENERGY/energy_3x_button");
+			Assert.Equal(10, PlayerInventory.GetEnergy());
 			Click("GuiMainMenu/next_button");
 			Assert.Equal(20, PlayerInventory.GetEnergy());
 			Assert.Equal(10, PlayerInventory.GetGems());
@@ -197,7 +208,7 @@ namespace Game.Tests
 
 			// Nobody pays: the dialog tells so and nothing is granted.
 			Click("GMP_SHOP_COINS/BIT_COINS_1");
-			Assert.Contains(Engine.Log, l => l.StartsWith("Unibill stand-in: purchase of", StringComparison.Ordinal) && l.Contains("failed"));
+			Assert.Contains("Unibill stand-in: purchase of BIT_COINS_1 failed (no store: nothing was paid)", Engine.Log);
 			Assert.True(GuiBillingDialog.IsActive());
 			Assert.Equal(Localization.Get("SID_Purchase_Failed"), result.text);
 			Assert.Equal(2000, PlayerInventory.GetCoins());
@@ -229,9 +240,7 @@ namespace Game.Tests
 			Assert.Equal(3, CloudPrefsWrapper.GetInt("daily_reward_day_sequence", 0));
 			Assert.Equal(DateTime.Now.DayOfYear, CloudPrefsWrapper.GetInt("daily_reward_last_played_day_of_year", 0));
 
-			// The reward page opens when the main page comes back.
-			Click("GMP_MAIN_MENU/coins_button");
-			Click("GuiMainMenu/back_button");
+			// The day's first main page opens the reward page.
 			Assert.Equal(eGuiMenuPageType.GMP_SHOP_DAILY_REWARD, GuiMenuPage.s_active_page_type);
 			Click("GuiMainMenu/next_button");
 			Assert.Equal(8, PlayerInventory.GetGems());

@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.Screen and SleepTimeout (engine not rebuilt): the size from the settings and plain values.
+// Stand-in for UnityEngine.Screen and SleepTimeout (engine not rebuilt): the size from the settings, turned with the orientation, and plain values.
 namespace UnityEngine
 {
 	public sealed class Screen
 	{
-		// Set by SetResolution; otherwise the size is the setting's.
+		// Set by SetResolution or a turn of the orientation; otherwise the size is the setting's.
 		static int s_width;
 		static int s_height;
 		static ScreenOrientation? s_orientation;
@@ -44,7 +44,19 @@ namespace UnityEngine
 				}
 				return width >= height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
 			}
-			set { s_orientation = value; }
+			set
+			{
+				// The device turns: between a portrait and a landscape orientation the sides swap.
+				bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
+				bool landscape = value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
+				if ((portrait && width > height) || (landscape && width < height))
+				{
+					int w = width;
+					s_width = height;
+					s_height = w;
+				}
+				s_orientation = value;
+			}
 		}
 
 		public static bool fullScreen { get; set; } = true;
