@@ -171,7 +171,8 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The credits scene (GuiMainMenu.OnLoadCredits): GuiCredits with its music. It has no
+		/// The credits scene (GuiMainMenu.OnLoadCredits): GuiCredits with its music, its home button
+		/// and its victory screen (close and full version buttons). It has no
 		/// globals object: no player starts there (the empty scene's loader ends its load).
 		/// </summary>
 		public static void BuildCredits()
@@ -183,6 +184,10 @@ namespace Start
 			gui_credits.music = SceneObjects.Add<AudioSource>(music);
 			gui_credits.music.playOnAwake = false;
 			gui_credits.victory_ui_root = SceneObjects.Child("victory", credits, false);
+			// The home button; the victory screen's close and full version buttons.
+			Button("home_button", credits, gui_credits, "OnClickHomeButton");
+			Button("close_button", gui_credits.victory_ui_root, gui_credits, "OnCloseVictoryScreen");
+			Button("buy_full_version_button", gui_credits.victory_ui_root, gui_credits, "OnBuyFullVersion");
 			scene.Activate();
 		}
 	}

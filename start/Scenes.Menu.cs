@@ -46,6 +46,7 @@ namespace Start
 			main_menu.gui_billing_dialog = SceneObjects.Child<GuiBillingDialog>("billing_dialog", menu, false);
 			main_menu.gui_billing_dialog.result_label = SceneObjects.Child<UILabel>("result", main_menu.gui_billing_dialog.gameObject);
 			main_menu.gui_achievements_for_mission = SceneObjects.Child<GuiAchievementsForMission>("achievements_for_mission", menu);
+			main_menu.gui_tutorial = MenuTutorial(menu);
 
 			Dictionary<eGuiMenuPageType, GuiMenuPage> pages = new Dictionary<eGuiMenuPageType, GuiMenuPage>();
 			foreach (eGuiMenuPageType type in Enum.GetValues(typeof(eGuiMenuPageType)))
@@ -58,10 +59,11 @@ namespace Start
 			// The main page, the one page shown when the menu wakes: its play button goes on to the
 			// campaign map, the others open the survival map, the events, the shops, the settings,
 			// the energy refill, the redeem code, the friends page (achievements, leaderboards), the
-			// high scores and the exit page.
+			// high scores, more games and the exit page; the survival button also refreshes the menu.
 			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
 			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
 			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
+			main_menu.gui_survival_button.onClick.Add(new EventDelegate(main_menu, "OnSurvivalSelected"));
 			main_menu.gui_event_button = MenuButton("events_button", main_page, eGuiMenuPageType.GMP_EVENTS).GetComponent<UIButton>();
 			main_menu.shop_button_root = MenuButton("shop_button", main_page, eGuiMenuPageType.GMP_SHOP_WEAPONS);
 			main_menu.gui_coins_shop_button = MenuButton("coins_button", main_page, eGuiMenuPageType.GMP_SHOP_COINS).GetComponent<UIButton>();
@@ -71,6 +73,7 @@ namespace Start
 			MenuButton("redeem_code_button", main_page, eGuiMenuPageType.GMP_SPECIAL_REDEEM_CODE);
 			MenuButton("friends_button", main_page, eGuiMenuPageType.GMP_FRIENDS);
 			Button("high_score_button", main_page, main_menu, "OnShowHighScore");
+			Button("more_games_button", main_page, main_menu, "OnShowMoreGames");
 			MenuButton("exit_button", main_page, eGuiMenuPageType.GMP_EXIT_GAME);
 			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
@@ -86,13 +89,20 @@ namespace Start
 			GuiMissionInfoPage info = SceneObjects.Child<GuiMissionInfoPage>("info", SceneObjects.Child("mission_info", map));
 			info.caption_label = SceneObjects.Child<UILabel>("caption", info.gameObject);
 			info.message_label = SceneObjects.Child<UILabel>("message", info.gameObject);
+			info.update_button = Button("update_button", info.gameObject, info, "OnUpdateClick");
 			// The events' islands on the map (GuiEvents' island mode, waking with the map): the hidden
-			// island that it copies for each event, with its lock overlay.
+			// island that it copies for each event, with its challenger's photo and its lock overlay
+			// (whose button tells that the event is locked in the free version); the button that
+			// selects the newest event.
 			GuiEvents islands = SceneObjects.Child<GuiEvents>("events", map);
 			islands.main_instance = false;
 			islands.mission_item_template = SceneObjects.Child("event_island", islands.gameObject, false);
 			SceneObjects.Add<BoxCollider>(islands.mission_item_template);
-			SceneObjects.Add<GuiMissionItem>(islands.mission_item_template).mission_locked_ui_root = SceneObjects.Child("locked", islands.mission_item_template);
+			GuiMissionItem island = SceneObjects.Add<GuiMissionItem>(islands.mission_item_template);
+			island.mission_locked_ui_root = SceneObjects.Child("locked", islands.mission_item_template);
+			Button("challenger_photo", islands.mission_item_template, island, "OnChallengerPhotoClick");
+			Button("full_version_button", island.mission_locked_ui_root, island, "OnFullVersionEventLockClicked");
+			Button("newest_event_button", map, islands, "OnSelectNewestEvent");
 
 			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
 			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
@@ -135,6 +145,11 @@ namespace Start
 			GuiShopWeaponSlot super_slot = SceneObjects.Child<GuiShopWeaponSlot>("super_weapon_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			super_slot.slot_ix = 1;
 			SceneObjects.Add<BoxCollider>(super_slot.gameObject);
+			// The side planes' slot: its two formation buttons, each with the toggle that shows it.
+			GuiShopWeaponSlot side_slot = SceneObjects.Child<GuiShopWeaponSlot>("side_planes_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
+			side_slot.weapon_slot_type = eWeaponSlotType.WST_SIDE_PLANES;
+			side_slot.side_planes_formation_1_ui_toggle = SceneObjects.Child<UIToggle>("toggle", Button("formation_1_button", side_slot.gameObject, side_slot, "OnSidePlanesFormation1").gameObject);
+			side_slot.side_planes_formation_2_ui_toggle = SceneObjects.Child<UIToggle>("toggle", Button("formation_2_button", side_slot.gameObject, side_slot, "OnSidePlanesFormation2").gameObject);
 
 			// The billing shops: one item a billing item of the page's kind.
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_COINS], SceneObjects.Add<GuiShopGeneric>, "BIT_COINS_");
@@ -143,6 +158,8 @@ namespace Start
 			ShopPage(pages[eGuiMenuPageType.GMP_SHOP_DAILY_REWARD], SceneObjects.Add<GuiShopDailyRewards>, "BIT_DAILY_REWARD_");
 			// The daily reward's next button claims the day's reward.
 			pages[eGuiMenuPageType.GMP_SHOP_DAILY_REWARD].next_page_type = eGuiMenuPageType.GMP_MAIN_MENU;
+			// The real-model prize's contact page: its button saves the order.
+			Button("saved_order_button", pages[eGuiMenuPageType.GMP_SHOP_EVENT_PLAYER_CONTACT].gameObject, main_menu, "OnSavedOrder");
 
 			// Pop-ups stay over the page they open on and leave the page stack when they close.
 			eGuiMenuPageType[] pop_ups = { eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_COINS, eGuiMenuPageType.GMP_SHOP_NOT_ENOUGH_GEMS, eGuiMenuPageType.GMP_LEVEL_LOCKED, eGuiMenuPageType.GMP_EXIT_GAME, eGuiMenuPageType.GMP_RANK_LEVEL_UP, eGuiMenuPageType.GMP_SHOP_ENERGY };
@@ -159,6 +176,7 @@ namespace Start
 			// The message page wakes with the menu (GuiMessagePage.s_instance); the menu hides its
 			// page when it shows the main page.
 			SceneObjects.Add<GuiMessagePage>(pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject);
+			Button("buy_full_version_button", pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject, pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].GetComponent<GuiMessagePage>(), "OnBuyFullVersion");
 			pages[eGuiMenuPageType.GMP_LEVEL_LOCKED].gameObject.SetActive(true);
 
 			scene.Activate();
@@ -205,8 +223,10 @@ namespace Start
 
 		/// <summary>
 		/// The settings page: screen resolution, frame rate and orientation, the co-op toggle (its
-		/// click flips the setting), the language page, rating, credits; and the debug page with
-		/// the menu's debug buttons, which only a debug build keeps (ObjectActivationFilter).
+		/// click flips the setting) and buttons (one or two players), the language page, rating,
+		/// credits, the tutorial mission, the notification settings, the game data's reload; and
+		/// the debug page with the menu's debug buttons, which only a debug build keeps
+		/// (ObjectActivationFilter).
 		/// </summary>
 		private static void SettingsPage(GuiMainMenu _main_menu, GameObject _page)
 		{
@@ -218,6 +238,11 @@ namespace Start
 			MenuButton("language_button", _page, eGuiMenuPageType.GMP_LANGUAGE_SELECTION);
 			_main_menu.rate_this_app_button = Button("rate_button", _page, _main_menu, "OnRateThisApp").gameObject;
 			Button("credits_button", _page, _main_menu, "OnLoadCredits");
+			Button("coop_single_player_button", _page, _main_menu, "OnCoopSinglePlayerClick");
+			Button("coop_two_players_button", _page, _main_menu, "OnCoopTwoPlayersClick");
+			Button("tutorial_button", _page, _main_menu, "OnLoadTutorialMission");
+			Button("notifications_button", _page, _main_menu, "OnOpenNotificationSettings");
+			Button("game_data_button", _page, _main_menu, "OnUpdateFromGameDataForceReload");
 
 			GameObject debug = SceneObjects.Child("debug", _page);
 			ObjectActivationFilter filter = SceneObjects.Add<ObjectActivationFilter>(debug);
@@ -227,6 +252,28 @@ namespace Start
 			Button("unlock_all_button", debug, _main_menu, "OnUnlockAllMissionsDEBUG");
 			Button("full_game_button", debug, _main_menu, "OnFullGameUnlockDEBUG");
 			Button("add_coins_button", debug, _main_menu, "DebugAddCoins");
+		}
+
+		/// <summary>
+		/// The menu's tutorial (GuiTutorial), asked for when the first mission starts: one plain
+		/// hint a step of its walk (GuiTutorialState) on the main page: the start, then the plane's
+		/// upgrade in the shop. The walk's shop steps are left out: a step ends when its page is
+		/// left, and the weapon shop is left only by the back button, which the hint holds.
+		/// </summary>
+		private static GuiTutorial MenuTutorial(GameObject _menu)
+		{
+			GuiTutorial tutorial = SceneObjects.Child<GuiTutorial>("tutorial", _menu);
+			string[] hints = { "Your plane's weapons can be upgraded now.", "Tap the shop to upgrade your plane." };
+			tutorial.tutorial_steps = new GameObject[hints.Length];
+			tutorial.step_pages = new eGuiMenuPageType[hints.Length];
+			for (int i = 0; i < hints.Length; i++)
+			{
+				UILabel hint = SceneObjects.Child<UILabel>("hint_" + i, tutorial.gameObject);
+				hint.text = hints[i];
+				tutorial.tutorial_steps[i] = hint.gameObject;
+				tutorial.step_pages[i] = eGuiMenuPageType.GMP_MAIN_MENU;
+			}
+			return tutorial;
 		}
 
 		private static GuiMenuPage MenuPage(GameObject _menu, eGuiMenuPageType _type)

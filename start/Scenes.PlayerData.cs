@@ -260,7 +260,8 @@ namespace Start
 
 		/// <summary>
 		/// The HUD (GuiHud, kept across levels): its UI camera, revive page and shop, pause button
-		/// and menu (resume, exit), the super weapon's slot, events, plane selection (whose play
+		/// and menu (resume, exit, buy, perspective correction), the in-app shop's button, the weapon
+		/// selection, the FPS and HUD toggles, the super weapon's slot, events, plane selection (whose play
 		/// button starts the flight through the player's pause menu), billing dialog and loading
 		/// screens, the tutorial's hint, the weapon shop it hands to the player, the challenge to
 		/// beat and the info text, and the template of the enemy health bars.
@@ -288,6 +289,15 @@ namespace Start
 			Button("pause_button", camera, hud.gui_pause_menu, "OnPauseClick");
 			Button("resume_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnResumeClick");
 			Button("exit_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnExitToMainMenu");
+			// Its buy button (enabled with the full game) and perspective correction toggle.
+			hud.gui_pause_menu.buy_button = Button("buy_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnBuyClick");
+			hud.gui_pause_menu.perspective_correction_toggle = Toggle("perspective_correction_toggle", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnTogglePerspectiveCorrection", player_controller.s_perspective_correction);
+			// The in-app shop's button (shown once the shop is unlocked), the weapon selection, and
+			// the FPS and HUD visibility toggles.
+			hud.iap_shop_buttons = new GameObject[] { Button("iap_shop_button", camera, hud, "OnShowShopIAPClick").gameObject };
+			Button("weapon_selection_button", camera, hud, "OnWeaponSelectionClick");
+			hud.fps_toggle = Toggle("fps_toggle", camera, hud, "OnToggleFPS", player_controller.s_fps_visible);
+			hud.hud_visible_toggle = Toggle("hud_visible_toggle", camera, hud, "OnToggleHudVisible", GuiHud.s_hud_visible);
 			// The weapon slot of active slot 1 (the super weapon); a click fires it.
 			GameObject slot_go = SceneObjects.Child("weapon_slot_1", camera);
 			GuiHudWeaponSlot slot = SceneObjects.Add<GuiHudWeaponSlot>(slot_go);
@@ -336,6 +346,19 @@ namespace Start
 			UIButton button = SceneObjects.Add<UIButton>(go);
 			button.onClick.Add(new EventDelegate(_target, _method));
 			return button;
+		}
+
+		/// <summary>
+		/// An NGUI toggle, on or off at first, whose change calls a method of a component.
+		/// </summary>
+		private static UIToggle Toggle(string _name, GameObject _parent, MonoBehaviour _target, string _method, bool _value)
+		{
+			GameObject go = SceneObjects.Child(_name, _parent);
+			SceneObjects.Add<BoxCollider>(go);
+			UIToggle toggle = SceneObjects.Add<UIToggle>(go);
+			toggle.value = _value;
+			toggle.onChange.Add(new EventDelegate(_target, _method));
+			return toggle;
 		}
 	}
 }

@@ -125,12 +125,17 @@ namespace Game.Tests
 			const string islands = "GMP_ARCADE_MAP/events/_Dynamic_Event_Items_Root/";
 			Assert.True(GameObject.Find(islands + "ev_next/locked") != null);
 			Assert.True(GameObject.Find(islands + "ev_now/locked") == null);
-			Click(islands + "ev_next");
+			// The newest event not played yet is the first one.
+			Click("GMP_ARCADE_MAP/newest_event_button");
 			Assert.Equal(Localization.Get("SID_Locked_Event_Update"), GuiMissionInfoPage.s_instance.caption_label.text);
+			Click("info/update_button");
+			Assert.Contains("Application.OpenURL: " + globals.s_aa2_full_version_link, Engine.Log);
+			Click(islands + "ev_next/locked/full_version_button");
+			Assert.Equal(Localization.Get("Event locked"), GuiMissionInfoPage.s_instance.caption_label.text);
 			Click("GMP_ARCADE_MAP/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 
-			Click(islands + "ev_now");
+			Click(islands + "ev_now/challenger_photo");
 			Click("GMP_ARCADE_MAP/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());

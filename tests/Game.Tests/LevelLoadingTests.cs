@@ -225,6 +225,12 @@ namespace Game.Tests
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
 			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
 			Assert.Equal(1f, Time.timeScale);
+			// The first mission asked for the menu's tutorial: its first hint is up until the main
+			// page is left.
+			Assert.True(GameObject.Find("GuiMainMenu/tutorial/hint_0") != null);
+			Assert.True(GuiMainMenu.IsMenuTutorialActive());
+			Click("GMP_MAIN_MENU/shop_button");
+			Assert.False(GuiMainMenu.IsMenuTutorialActive());
 			AssertNoException();
 		}
 	}

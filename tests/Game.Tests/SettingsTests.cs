@@ -301,6 +301,47 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMenusOtherButtonsDoTheirWork()
+		{
+			Boot();
+			// The survival button also refreshes the menu, a frame after the click.
+			GameObject mission_achievements = GuiMainMenu.s_instance.gui_achievements_for_mission.gameObject;
+			mission_achievements.SetActive(false);
+			Click("GMP_MAIN_MENU/survival_button");
+			Assert.True(mission_achievements.activeSelf);
+			Click("GuiMainMenu/back_button");
+
+			GuiMessagePage.s_instance.ShowModal("Full version", "Buy it", MessagePageType.MPT_BUY);
+			Click("GMP_LEVEL_LOCKED/buy_full_version_button");
+			Assert.Contains("Application.OpenURL: " + globals.s_aa2_full_version_link, Engine.Log);
+			Click("GuiMainMenu/back_button");
+
+			// A claimed real-model prize opens its contact page, whose button saves the order.
+			new Reward { reward_type = RewardType.RT_PLANE_REAL_MODEL_1 }.ClaimReward();
+			Click("GMP_SHOP_EVENT_PLAYER_CONTACT/saved_order_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SHOP_EVENT_CONTACT_APPROVED, GuiMenuPage.s_active_page_type);
+			Click("GuiMainMenu/back_button");
+			Click("GuiMainMenu/back_button");
+
+			// More games asks the billing carrier: here its package check.
+			Assert.DoesNotContain("Error #159", Engine.Log);
+			Click("GMP_MAIN_MENU/more_games_button");
+			Assert.Contains("Error #159", Engine.Log);
+
+			OpenSettingsPage();
+			Click("GMP_SETTINGS/coop_two_players_button");
+			Assert.True(GlobalEx.s_coop);
+			Click("GMP_SETTINGS/coop_single_player_button");
+			Assert.False(GlobalEx.s_coop);
+			Click("GMP_SETTINGS/notifications_button");
+			Assert.Contains("Application.OpenURL: package:" + Application.bundleIdentifier, Engine.Log);
+			Click("GMP_SETTINGS/tutorial_button", 1);
+			Assert.True(globals.s_tutorial);
+			Assert.EndsWith("Loading_Screen", Application.loadedLevelName);
+			AssertNoException();
+		}
+
+		[Fact]
 		public void TheDebugPageAndButtonsStayOffOutsideADebugBuild()
 		{
 			OpenSettings();
