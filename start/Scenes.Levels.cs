@@ -33,7 +33,8 @@ namespace Start
 		/// globals object, where the player starts; the flying camera (camera_movement, with its
 		/// main camera above and behind the start, heading +z); an enemy plane, whose copies the
 		/// attacks send; the level's triggers, which the camera runs as it passes them: an attack
-		/// wave, and at the level's end (the pause menu's level length ahead) the mission victory;
+		/// wave, the tutorial's steps (in the tutorial only), and at the level's end (the pause
+		/// menu's level length ahead) the mission victory;
 		/// the bonus manager at the level's end with the emitter of the bonuses; the survival
 		/// director with one group of one attack.
 		/// </summary>
@@ -80,6 +81,25 @@ namespace Start
 				wave.transform.position = new Vector3(0, 0, 100 * i);
 				SceneObjects.Add<Trigger>(wave);
 				AttackWave(wave, enemy_plane);
+			}
+
+			// The tutorial's steps, after the waves and a few seconds apart, when the level is
+			// played as the tutorial (the filter switches them off otherwise): each trigger starts
+			// its action with its hint, the index of the hint's text in TextsLibrary.s_texts ("Move
+			// airplane with finger", "Double Tap to Drop a Bomb", "Tap 'Tail Gunner' button", "Tap
+			// 'Super Cannon' button").
+			GameObject tutorial = SceneObjects.Child("tutorial", triggers);
+			SceneObjects.Add<ObjectActivationFilter>(tutorial).filter = ObjectActivationFilterType.Tutorial_Game;
+			TutorialActionType[] steps = { TutorialActionType.TA_FINGER_MOVE, TutorialActionType.TA_DROP_BOMB, TutorialActionType.TA_TAIL_GUNNER, TutorialActionType.TA_SUPER_CANON };
+			int[] hints = { 5, 2, 7, 6 };
+			for (int i = 0; i < steps.Length; i++)
+			{
+				GameObject step = SceneObjects.Child("tutorial_0" + (i + 1), tutorial);
+				step.transform.position = new Vector3(0, 0, 300 + 80 * i);
+				SceneObjects.Add<Trigger>(step);
+				EventTutorialAction action = SceneObjects.Add<EventTutorialAction>(step);
+				action.tutorial_action = steps[i];
+				action.text_id = (TextID)hints[i];
 			}
 
 			// Survival (the survival mission plays a mission's level): its director sends the

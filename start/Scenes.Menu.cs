@@ -75,15 +75,19 @@ namespace Start
 			main_page.SetActive(true);
 			pages[eGuiMenuPageType.GMP_MAIN_MENU].next_page_type = eGuiMenuPageType.GMP_ARCADE_MAP;
 
-			// The campaign map: one mission item a part of the campaign; its play button goes on to
-			// the plane selection, which loads the mission.
+			// The campaign map: one mission item a part of the campaign.
 			GameObject map = pages[eGuiMenuPageType.GMP_ARCADE_MAP].gameObject;
-			pages[eGuiMenuPageType.GMP_ARCADE_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
 			foreach (FixScoreInfo part in Missions.s_fix_score_info_list)
 				MissionItem(map, part.mission_id, part.mission_part);
-			main_menu.m_next_button_on_map = MenuButton("play_button", map, eGuiMenuPageType.GMP_SPECIAL_NEXT);
-			// The message a locked part shows (GuiMissionInfoPage): its panel shows and hides it.
-			GuiMissionInfoPage info = SceneObjects.Child<GuiMissionInfoPage>("info", SceneObjects.Child("mission_info", map));
+			// What both maps show with them (their next page is none: the menu's next button is
+			// hidden there): the play button, the one way on to the plane selection, which loads
+			// the mission - a locked part disables it (EnableNextButtonOnMap) -, and the message a
+			// locked part shows (GuiMissionInfoPage): its panel shows and hides it.
+			GameObject map_panel = SceneObjects.Child("map_panel", menu, false);
+			pages[eGuiMenuPageType.GMP_ARCADE_MAP].activate_other = map_panel;
+			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].activate_other = map_panel;
+			main_menu.m_next_button_on_map = MenuButton("play_button", map_panel, eGuiMenuPageType.GMP_PLANE_SELECTION);
+			GuiMissionInfoPage info = SceneObjects.Child<GuiMissionInfoPage>("info", SceneObjects.Child("mission_info", map_panel));
 			info.caption_label = SceneObjects.Child<UILabel>("caption", info.gameObject);
 			info.message_label = SceneObjects.Child<UILabel>("message", info.gameObject);
 			// The events' islands on the map (GuiEvents' island mode, waking with the map): the hidden
@@ -95,7 +99,6 @@ namespace Start
 			SceneObjects.Add<GuiMissionItem>(islands.mission_item_template).mission_locked_ui_root = SceneObjects.Child("locked", islands.mission_item_template);
 
 			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
-			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
 			MissionItem(survival_map, MissionId.SURVIVAL_JAPAN_1, 1);
 
 			pages[eGuiMenuPageType.GMP_EVENT_DETAILS].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;

@@ -128,9 +128,9 @@ namespace Start
 			SceneObjects.Add<Rigidbody>(go);
 			SceneObjects.Add<SphereCollider>(go);
 			// The inventory takes its weapons from the whole tree of its root: the player's. It
-			// keeps the ammo of the super weapons.
+			// keeps the ammo of the super weapons and the tail gunner.
 			PlayerInventory inventory = SceneObjects.Add<PlayerInventory>(go);
-			inventory.ammo_info_list = new AmmoInfo[] { new AmmoInfo { weapon_type = eSpecialWeaponType.SW_SUPER_CANNON, ammo = 1, max_ammo = 5 } };
+			inventory.ammo_info_list = new AmmoInfo[] { new AmmoInfo { weapon_type = eSpecialWeaponType.SW_SUPER_CANNON, ammo = 1, max_ammo = 5 }, new AmmoInfo { weapon_type = eSpecialWeaponType.SW_TAIL_GUNNER, ammo = 0, max_ammo = 5 } };
 
 			GameObject cursor = SceneObjects.Child("gui_cursor", go);
 			player.gui_cursor = SceneObjects.Add<GUITexture>(cursor);
@@ -166,8 +166,8 @@ namespace Start
 
 		/// <summary>
 		/// A plane model: its renderer and shadow, its main cannon (two upgrade tiers), its bomb and
-		/// its super weapon (one tier each). It is sold as the billing item of its name
-		/// (BIT_PLANE_...).
+		/// its super weapon (one tier each), its tail gunner. It is sold as the billing item of its
+		/// name (BIT_PLANE_...).
 		/// </summary>
 		private static PlayerPlaneModel PlaneModel(GameObject _player, PlayerPlaneType _type)
 		{
@@ -210,7 +210,11 @@ namespace Start
 			super_weapon.upgrade = 0;
 			super_weapon.attack_time = 3;
 			WeaponTier(super_go, eBulletType.BULLET_ROCKET).on_enable_autofire = true;
-			model.weapons_active = new PlayerSpecialWeapon[] { bomb, super_weapon };
+			// The tail gunner, active slot 2 (its own ammo; the tutorial's tail gunner step waits
+			// for its slot).
+			PlayerSpecialWeaponTailGunner tail_gunner = SceneObjects.Child<PlayerSpecialWeaponTailGunner>("tail_gunner", go);
+			tail_gunner.slot_type = eWeaponSlotType.WST_ACTIVE;
+			model.weapons_active = new PlayerSpecialWeapon[] { bomb, super_weapon, tail_gunner };
 			return model;
 		}
 
@@ -288,13 +292,17 @@ namespace Start
 			Button("pause_button", camera, hud.gui_pause_menu, "OnPauseClick");
 			Button("resume_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnResumeClick");
 			Button("exit_button", hud.gui_pause_menu.gameObject, hud.gui_pause_menu, "OnExitToMainMenu");
-			// The weapon slot of active slot 1 (the super weapon); a click fires it.
-			GameObject slot_go = SceneObjects.Child("weapon_slot_1", camera);
-			GuiHudWeaponSlot slot = SceneObjects.Add<GuiHudWeaponSlot>(slot_go);
-			slot.slot_ix = 1;
-			slot.weapon_sprite = SceneObjects.Child<UISprite>("sprite", slot_go);
-			SceneObjects.Add<BoxCollider>(slot_go);
-			SceneObjects.Add<UIButton>(slot_go).onClick.Add(new EventDelegate(slot, "OnWeaponClick"));
+			// The weapon slots of active slots 1 (the super weapon) and 2 (the tail gunner); a click
+			// fires the slot's weapon.
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject slot_go = SceneObjects.Child("weapon_slot_" + i, camera);
+				GuiHudWeaponSlot slot = SceneObjects.Add<GuiHudWeaponSlot>(slot_go);
+				slot.slot_ix = i;
+				slot.weapon_sprite = SceneObjects.Child<UISprite>("sprite", slot_go);
+				SceneObjects.Add<BoxCollider>(slot_go);
+				SceneObjects.Add<UIButton>(slot_go).onClick.Add(new EventDelegate(slot, "OnWeaponClick"));
+			}
 			hud.gui_events = SceneObjects.Child<GuiEvents>("gui_events", camera, false);
 			hud.gui_events.main_instance = false;
 			hud.gui_plane_selection = SceneObjects.Child<GuiPlaneSelection>("gui_plane_selection", camera, false);

@@ -33,9 +33,17 @@ public class GuiPlaneSelection : gui_plane_selection
 	private int m_last_owned_ix = -1;
 	// Set while this screen holds the menu's next button disabled.
 	private bool m_next_button_disabled = false;
+	// Set once the plane saved as the last one flown (gui_pause_menu) has been taken back this run.
+	private static bool s_saved_plane_taken = false;
 
 	public virtual void InitPlaneSelection()
 	{
+		// The first selection of a run (the menu's, as the menu starts) takes the saved plane back.
+		if (!s_saved_plane_taken)
+		{
+			s_saved_plane_taken = true;
+			player_controller.s_plane_model_ix = PlayerPrefs.GetInt("last_selected_plane", player_controller.s_plane_model_ix);
+		}
 		m_plane_items = gameObject.GetComponentsInChildren<GuiPlaneItem>(true);
 		if (HasPlanes())
 		{

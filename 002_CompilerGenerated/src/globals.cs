@@ -302,6 +302,9 @@ public class globals : MonoBehaviour
 
 		PlayerInventory.AddMissionXP();
 		PlayerInventory.SaveCoins();
+		// The ammo taken in flight (and the rest of the inventory).
+		if (player_controller.s_instance != null)
+			player_controller.s_instance.SaveInventoryState();
 		Stats.SaveGlobalStats();
 		// As the pause menu's exit does: the friends' challenges take the result of a survival or
 		// event run, and the run's scores go to the leaderboards.

@@ -127,11 +127,11 @@ namespace Game.Tests
 			Assert.True(GameObject.Find(islands + "ev_now/locked") == null);
 			Click(islands + "ev_next");
 			Assert.Equal(Localization.Get("SID_Locked_Event_Update"), GuiMissionInfoPage.s_instance.caption_label.text);
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 
 			Click(islands + "ev_now");
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());
 			AssertNoException();

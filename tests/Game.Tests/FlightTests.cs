@@ -23,7 +23,7 @@ namespace Game.Tests
 			Missions.UnlockAllMissionsDebug();
 			Click(_map);
 			Click(_mission);
-			Click("GuiMainMenu/next_button");
+			Click("map_panel/play_button");
 			Click("GuiMainMenu/next_button", 10);
 			Click("gui_plane_selection/play_button");
 			Assert.False(player_controller.s_paused);
@@ -38,9 +38,12 @@ namespace Game.Tests
 			ParticleEmitter cannon_bullets = plane.weapons_main[0].GetComponentInChildren<ParticleEmitter>();
 			int coins = PlayerInventory.GetCoins();
 
-			// The plane follows the keys (read through InputMy), then the finger: to the middle,
-			// then to the right.
+			// With touch controls and no finger the plane stays at its start; it follows the keys
+			// (read through InputMy), then the finger: to the middle, then to the right.
 			Engine.Run(15);
+			Assert.Equal(new Vector3(Screen.width * 0.5f, Screen.height * 0.2f, 0), player.GetScreenPos());
+			// Past the tutorial, the level's tutorial steps are off.
+			Assert.True(GameObject.Find("triggers/tutorial") == null);
 			float start_x = player_controller.s_player_pos.x;
 			Input.SetAxis("Horizontal", 1);
 			Engine.Run(15);

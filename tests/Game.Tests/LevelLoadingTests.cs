@@ -112,7 +112,7 @@ namespace Game.Tests
 			// the menu is up.
 			Assert.True(player_controller.s_instance != null);
 			Assert.False(player_controller.s_instance.gameObject.activeSelf);
-			Assert.Equal(15, PlayerInventory.s_instance.m_weapons_all.Length);
+			Assert.Equal(20, PlayerInventory.s_instance.m_weapons_all.Length);
 			AssertNoException();
 		}
 
@@ -159,7 +159,7 @@ namespace Game.Tests
 			Click("GuiMainMenu/back_button");
 			Click("GMP_MAIN_MENU/play_button", 8);
 			Click("GMP_ARCADE_MAP/BERLIN_2_1");
-			Click("GuiMainMenu/next_button");
+			Click("map_panel/play_button");
 			Click("GuiMainMenu/next_button", 0);
 			StartFlight();
 			Assert.Equal(best, GuiVictory.last_high_score);

@@ -15,6 +15,7 @@ namespace Game.Tests
 		[Fact]
 		public void ALockedPartOnlyTellsWhyAndAnUnlockedOneLoadsWithThePlaneChosen()
 		{
+			SeeTodaysReward();
 			Boot();
 			Click("GMP_MAIN_MENU/play_button");
 			// The map selects the last played part as it comes up.
@@ -24,17 +25,30 @@ namespace Game.Tests
 			GameObject info = GuiMissionInfoPage.s_instance.transform.parent.gameObject;
 			Assert.False(info.activeSelf);
 
+			// The map's play button is the one way on (the menu's next button is not on the map);
+			// a locked part disables it. The same on the survival map, whose survival is locked.
+			Assert.True(GameObject.Find("GuiMainMenu/next_button") == null);
 			Click("GMP_ARCADE_MAP/BERLIN_2_2");
 			Assert.True(info.activeInHierarchy);
 			Assert.Equal(Localization.Get("SID_Locked_Mission"), GuiMissionInfoPage.s_instance.caption_label.text);
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Engine.Run(10);
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
+			Click("GuiMainMenu/back_button");
+			Click("GMP_MAIN_MENU/survival_button");
+			Assert.True(GameObject.Find("GuiMainMenu/next_button") == null);
+			Click("GMP_SURVIVAL_MAP/SURVIVAL_JAPAN_1_1");
+			Assert.True(info.activeInHierarchy);
+			Assert.Equal(Localization.Get("SID_Locked_Survival"), GuiMissionInfoPage.s_instance.caption_label.text);
+			Click("map_panel/play_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SURVIVAL_MAP, GuiMenuPage.s_active_page_type);
+			Click("GuiMainMenu/back_button");
+			Click("GMP_MAIN_MENU/play_button");
 
 			Click("GMP_ARCADE_MAP/BERLIN_2_1");
 			Assert.False(info.activeSelf);
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Click("GMP_PLANE_SELECTION/next_plane_button");
 			Click("GuiMainMenu/next_button");
@@ -45,6 +59,11 @@ namespace Game.Tests
 			Assert.Equal(1, player_controller.s_plane_model_ix);
 			Click("gui_plane_selection/play_button");
 			Assert.False(player_controller.s_paused);
+			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
+
+			// After a restart the menu's plane selection takes the chosen plane back.
+			Restart();
+			Assert.Equal(1, player_controller.s_plane_model_ix);
 			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
 			AssertNoException();
 		}
@@ -62,7 +81,7 @@ namespace Game.Tests
 			Click("GMP_MAIN_MENU/play_button");
 			Engine.Run(5);
 			Click("GMP_ARCADE_MAP/JAPAN_1_1");
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Click("GuiMainMenu/next_button");
 			Engine.Run(8);
 			Click("gui_plane_selection/play_button");
@@ -76,9 +95,8 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// The first part is the tutorial. Nothing in the game's code starts its steps: the level's
-		/// tutorial triggers are not in the repository, so the test starts them on the player as a
-		/// trigger would.
+		/// The first part is the tutorial: the level's triggers start its steps one after another,
+		/// and the player's own actions end them.
 		/// </summary>
 		[Fact]
 		public void TheTutorialMissionStepsThroughItsActionsAndIsSavedAsPlayed()
@@ -86,24 +104,22 @@ namespace Game.Tests
 			Boot();
 			Click("GMP_MAIN_MENU/play_button");
 			Engine.Run(5);
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Assert.Equal(0, PlayerPrefs.GetInt("played_first_mission", 0));
 			Click("GuiMainMenu/next_button");
 			Engine.Run(8);
 			Assert.True(globals.s_tutorial);
 			Assert.Equal(1, PlayerPrefs.GetInt("played_first_mission", 0));
 			Click("gui_plane_selection/play_button");
-			Engine.Run(15);
 			player_controller player = player_controller.s_instance;
 			UILabel hint_label = GuiHud.s_instance.tutorial_label;
 
 			// The finger move, with its hint: time slows down until the finger has moved.
-			TextID hint = (TextID)Array.IndexOf(TextsLibrary.s_texts, "Move airplane with finger");
-			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_FINGER_MOVE, hint));
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_FINGER_MOVE, 600);
 			Engine.Run(40);
-			Assert.Equal(TutorialActionType.TA_FINGER_MOVE, player.GetTutorialAction());
 			Assert.Equal(0.01f, Time.timeScale);
 			Assert.True(hint_label.gameObject.activeInHierarchy);
+			TextID hint = (TextID)Array.IndexOf(TextsLibrary.s_texts, "Move airplane with finger");
 			Assert.Equal(Localization.Get(hint.ToString()), hint_label.text);
 			Finger(TouchPhase.Began, 640, 150, 2);
 			Finger(TouchPhase.Moved, 900, 300, 2);
@@ -115,13 +131,24 @@ namespace Game.Tests
 			Assert.False(hint_label.gameObject.activeInHierarchy);
 
 			// The bomb: a tap drops it.
-			player.StartCoroutine(player.StartTutorialAction(TutorialActionType.TA_DROP_BOMB, TextID.TEXT_NONE));
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_DROP_BOMB, 90);
 			Engine.Run(40);
-			Assert.Equal(TutorialActionType.TA_DROP_BOMB, player.GetTutorialAction());
 			Finger(TouchPhase.Began, 900, 300, 2);
 			Finger(TouchPhase.Ended, 900, 300, 2);
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_NONE, 5);
+
+			// The tail gunner and the super cannon: each step gives one ammo, its slot's tap ends it.
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_TAIL_GUNNER, 120);
+			Engine.Run(40);
+			Assert.Equal(1, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_TAIL_GUNNER));
+			Click("HUD/Camera/weapon_slot_2", 0);
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_NONE, 5);
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_SUPER_CANON, 120);
+			Engine.Run(40);
+			Click("HUD/Camera/weapon_slot_1", 0);
+			RunUntil(() => player.GetTutorialAction() == TutorialActionType.TA_NONE, 5);
+			Assert.True(player.GetActivePlaneModel().weapons_active[1].IsWeaponActive());
 			Engine.Run(45);
-			Assert.Equal(TutorialActionType.TA_NONE, player.GetTutorialAction());
 			Assert.Equal(1f, Time.timeScale);
 			AssertNoException();
 		}

@@ -155,6 +155,12 @@ namespace Game.Tests
 			Click("HUD/Camera/weapon_slot_1", 0);
 			Assert.Equal(1, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
 			Assert.True(player_controller.s_instance.GetActivePlaneModel().weapons_active[1].IsWeaponActive());
+
+			// The ammo fired stays spent when the run ends and the game starts again.
+			Click("HUD/Camera/pause_button", 3);
+			Click("gui_pause_menu/exit_button", 10);
+			Restart();
+			Assert.Equal(1, PlayerInventory.s_instance.GetAmmo(eSpecialWeaponType.SW_SUPER_CANNON));
 			AssertNoException();
 		}
 
