@@ -256,6 +256,8 @@ public static class PlatformUtils
 	{
 		TouchInternalReset();
 		s_last_tap_time = -1000f;
+		// Until a finger steers, the touch stays where the player starts steering (player_controller).
+		s_moving_touch_pos = new Vector2(GetScreenWidth() * 0.5f, GetScreenHeight() * 0.2f);
 	}
 
 	/// <summary>

@@ -1390,7 +1390,7 @@
 							}
 						}
 					}
-					else if ( (m_use_controlls_type == eControllsType.CTRL_TOUCH && PlatformUtils.GetTouchFingerId() != -1) )
+					else if ( (m_use_controlls_type == eControllsType.CTRL_TOUCH) )
 					{
 						m_screen_pos = PlatformUtils.GetMovingTouchPos();
 						if ( (globals.s_gameplay_type == 1 && TailGunnerController.s_instance != null) )

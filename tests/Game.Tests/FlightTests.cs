@@ -38,10 +38,11 @@ namespace Game.Tests
 			ParticleEmitter cannon_bullets = plane.weapons_main[0].GetComponentInChildren<ParticleEmitter>();
 			int coins = PlayerInventory.GetCoins();
 
-			// With touch controls and no finger the plane stays at its start; it follows the keys
-			// (read through InputMy), then the finger: to the middle, then to the right.
+			// With touch controls and no finger the plane rests where steering starts, the finger's
+			// offset (a tenth of the height) above it; it follows the keys (read through InputMy),
+			// then the finger: to the middle, then to the right.
 			Engine.Run(15);
-			Assert.Equal(new Vector3(Screen.width * 0.5f, Screen.height * 0.2f, 0), player.GetScreenPos());
+			Assert.Equal(new Vector3(Screen.width * 0.5f, Screen.height * 0.2f + Screen.height * 0.1f, 0), player.GetScreenPos());
 			// Past the tutorial, the level's tutorial steps are off.
 			Assert.True(GameObject.Find("triggers/tutorial") == null);
 			float start_x = player_controller.s_player_pos.x;
