@@ -127,11 +127,11 @@ namespace Game.Tests
 			Assert.Contains("Application.OpenURL: " + globals.s_aa2_full_version_link, Engine.Log);
 			Click(islands + "ev_next/locked/full_version_button");
 			Assert.Equal(Localization.Get("Event locked"), GuiMissionInfoPage.s_instance.caption_label.text);
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 
 			Click(islands + "ev_now/challenger_photo");
-			Click("GMP_ARCADE_MAP/play_button");
+			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());
 			AssertNoException();
