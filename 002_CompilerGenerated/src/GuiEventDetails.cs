@@ -154,6 +154,8 @@ public class GuiEventDetails : MonoBehaviour
 						time_label_tween = null;
 					}
 				}
+				// The buttons follow the dates: an event found not running offers no take part.
+				UpdateGui ();
 				event_finished_right_away = true;
 			}
 		}

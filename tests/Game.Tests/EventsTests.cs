@@ -90,20 +90,23 @@ namespace Game.Tests
 		public void AnEventValidNowIsOfferedPlayedAndItsScorePosted()
 		{
 			StoreEvent("ev_now", -1, 2, true);
-			// The server still runs it, but its dates are over.
-			StoreEvent("ev_over", -9, -1, true);
+			// The server already runs it, but its dates have not begun.
+			StoreEvent("ev_soon", 1, 3, true);
 			Boot();
 			Click("GMP_MAIN_MENU/events_button");
 
-			// Each stored event is listed once; a click on an item shows the list by the dates.
+			// Each stored event is listed once, its buttons by the dates.
 			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<GuiEventDetails>().Count(d => d.GetAchievement()));
-			UICamera.Click(EventItem("ev_over").gameObject);
-			Engine.Step();
-			Assert.False(EventItem("ev_over").participate_button.activeSelf);
-			Assert.False(EventItem("ev_over").play_button.activeSelf);
+			Assert.False(EventItem("ev_soon").participate_button.activeSelf);
+			Assert.False(EventItem("ev_soon").play_button.activeSelf);
 			Assert.True(EventItem("ev_now").participate_button.activeSelf);
 
 			PlayEvent("ev_now");
+			// Played, it is offered to play again, not to take part.
+			Click("GuiMainMenu/back_button");
+			Click("GMP_MAIN_MENU/events_button");
+			Assert.False(EventItem("ev_now").participate_button.activeSelf);
+			Assert.True(EventItem("ev_now").play_button.activeSelf);
 			int score = ScorePrefs.GetInt("ev_now", 0);
 			Assert.True(score > 0);
 			Assert.Equal(score, GameServer.GetLeaderboard("ev_now").Single().Score);

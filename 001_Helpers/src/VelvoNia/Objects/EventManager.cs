@@ -207,6 +207,17 @@ namespace VelvoNia.Objects
 				item.Participate = true;
 				item.IsNew = false;
 			}
+			// The menu shows the events that the events list made from its own copies of the
+			// records.
+			AchievementEx[] shown = Achievements.s_events_achievements;
+			for( int i = 0; shown != null && i < shown.Length; i++ )
+			{
+				if( shown[i].GetIdentifier() == _event_id )
+				{
+					shown[i].played = true;
+					shown[i].SetParticipating( true );
+				}
+			}
 		}
 
 		public void SetEventAsOld( string _event_id )
