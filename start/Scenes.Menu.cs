@@ -23,8 +23,8 @@ namespace Start
 			SceneObjects.Add<AudioSource>(scene.Root("Music_Menu")).playOnAwake = false;
 
 			// The events list: its first GuiEventDetails child is the template of the event items,
-			// with the buttons to take part in and play its event and to show its leaderboard; the
-			// "no internet" panel.
+			// with the buttons to take part in and play its event and to show its leaderboard, and
+			// its rank; the "no internet" panel.
 			GameObject events = scene.Root("Events");
 			GuiEvents gui_events = SceneObjects.Add<GuiEvents>(events);
 			gui_events.main_instance = true;
@@ -32,6 +32,7 @@ namespace Start
 			event_item.participate_button = Button("participate_button", event_item.gameObject, event_item, "OnParticipate").gameObject;
 			event_item.play_button = Button("play_button", event_item.gameObject, event_item, "OnPlayEvent").gameObject;
 			Button("leaderboard_button", event_item.gameObject, event_item, "OnShowLeaderboards");
+			event_item.gui_rank_label = SceneObjects.Child<UILabel>("rank", event_item.gameObject);
 			gui_events.internetErrorPage = SceneObjects.Child<VelvoNia.UIParts.InternetErrorGUI>("internet_error", events, false);
 
 			GameObject ui_root = scene.Root("UI Root");
@@ -98,6 +99,13 @@ namespace Start
 			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
 			MissionItem(survival_map, MissionId.SURVIVAL_JAPAN_1, 1);
 
+			// The events list's template is also the details of the event selected on the map
+			// (events_bottom_panel), whose rank the map's rank button asks for through the event
+			// islands (each with its GuiEventDetails).
+			main_menu.events_bottom_panel = event_item;
+			SceneObjects.Add<GuiEventDetails>(islands.mission_item_template);
+			Button("rank_button", map, event_item, "OnRankDetailSelected");
+
 			pages[eGuiMenuPageType.GMP_EVENT_DETAILS].next_page_type = eGuiMenuPageType.GMP_PLANE_SELECTION;
 			pages[eGuiMenuPageType.GMP_PLANE_SELECTION].next_page_type = eGuiMenuPageType.GMP_SPECIAL_LOAD_MISSION;
 			// The plane selection: the next plane and buy buttons.
@@ -114,6 +122,10 @@ namespace Start
 
 			SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
 			GuiEventRewardPage reward_page = SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
+			reward_page.event_name_label = SceneObjects.Child<UILabel>("event_name", reward_page.gameObject);
+			reward_page.position_label = SceneObjects.Child<UILabel>("position", reward_page.gameObject);
+			reward_page.reward_label = SceneObjects.Child<UILabel>("reward", reward_page.gameObject);
+			reward_page.achieved_rewards_label = SceneObjects.Child<UILabel>("achieved_rewards", reward_page.gameObject);
 			Button("claim_button", reward_page.gameObject, reward_page, "OnClaimReward");
 			AchievementsScreen(pages[eGuiMenuPageType.GMP_FRIENDS].gameObject);
 			GuiLeaderboards leaderboards = SceneObjects.Add<GuiLeaderboards>(pages[eGuiMenuPageType.GMP_FRIENDS].gameObject);

@@ -116,6 +116,9 @@ namespace Game.Tests
 		[Fact]
 		public void OnTheMapAnEventNeedingANewerGameVersionIsLockedAndACurrentOneIsPlayed()
 		{
+			GameServer.SignIn("me", "Me");
+			GameServer.PostScore("rival", "ev_now", 9);
+			GameServer.PostScore("me", "ev_now", 4);
 			StoreEvent("ev_now", -1, 2, true);
 			StoreEvent("ev_next", -1, 2, true, "1.10");
 			Boot();
@@ -134,6 +137,9 @@ namespace Game.Tests
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 
 			Click(islands + "ev_now");
+			// Its rank, asked for on the map, shows in the selected event's details.
+			Click("GMP_ARCADE_MAP/rank_button");
+			Assert.EndsWith("2[-]", GuiMainMenu.s_instance.events_bottom_panel.gui_rank_label.text);
 			Click("GMP_ARCADE_MAP/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());
@@ -175,7 +181,8 @@ namespace Game.Tests
 			int coins = PlayerInventory.GetCoins();
 			int gems = PlayerInventory.GetGems();
 			Assert.Equal(eGuiMenuPageType.GMP_EVENT_REWARD, GuiMenuPage.s_active_page_type);
-			Assert.Equal(2, GuiEventRewardPage.s_position);
+			Assert.Equal("2", GameObject.Find("GMP_EVENT_REWARD/position").GetComponent<UILabel>().text);
+			Assert.Equal("5", GameObject.Find("GMP_EVENT_REWARD/reward").GetComponent<UILabel>().text);
 			Click("GMP_EVENT_REWARD/claim_button");
 			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
 			Assert.Equal(gems + 5, PlayerInventory.GetGems());
