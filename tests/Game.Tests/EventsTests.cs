@@ -85,20 +85,23 @@ namespace Game.Tests
 		public void AnEventValidNowIsOfferedPlayedAndItsScorePosted()
 		{
 			StoreEvent("ev_now", -1, 2, true);
-			// The server still runs it, but its dates are over.
-			StoreEvent("ev_over", -9, -1, true);
+			// The server already runs it, but its dates have not begun.
+			StoreEvent("ev_soon", 1, 3, true);
 			Boot();
 			Click("GMP_MAIN_MENU/events_button");
 
-			// Each stored event is listed once; a click on an item shows the list by the dates.
+			// Each stored event is listed once, its buttons by the dates.
 			Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<GuiEventDetails>().Count(d => d.GetAchievement()));
-			UICamera.Click(EventItem("ev_over").gameObject);
-			Engine.Step();
-			Assert.False(EventItem("ev_over").participate_button.activeSelf);
-			Assert.False(EventItem("ev_over").play_button.activeSelf);
+			Assert.False(EventItem("ev_soon").participate_button.activeSelf);
+			Assert.False(EventItem("ev_soon").play_button.activeSelf);
 			Assert.True(EventItem("ev_now").participate_button.activeSelf);
 
 			PlayEvent("ev_now");
+			// Played, it is offered to play again, not to take part.
+			Click("GuiMainMenu/back_button");
+			Click("GMP_MAIN_MENU/events_button");
+			Assert.False(EventItem("ev_now").participate_button.activeSelf);
+			Assert.True(EventItem("ev_now").play_button.activeSelf);
 			int score = ScorePrefs.GetInt("ev_now", 0);
 			Assert.True(score > 0);
 			Assert.Equal(score, GameServer.GetLeaderboard("ev_now").Single().Score);
@@ -108,6 +111,9 @@ namespace Game.Tests
 		[Fact]
 		public void OnTheMapAnEventNeedingANewerGameVersionIsLockedAndACurrentOneIsPlayed()
 		{
+			GameServer.SignIn("me", "Me");
+			GameServer.PostScore("rival", "ev_now", 9);
+			GameServer.PostScore("me", "ev_now", 4);
 			StoreEvent("ev_now", -1, 2, true);
 			StoreEvent("ev_next", -1, 2, true, "1.10");
 			Boot();
@@ -131,6 +137,9 @@ namespace Game.Tests
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 
 			Click(islands + "ev_now/challenger_photo");
+			// Its rank, asked for on the map, shows in the selected event's details.
+			Click("GMP_ARCADE_MAP/rank_button");
+			Assert.EndsWith("2[-]", GuiMainMenu.s_instance.events_bottom_panel.gui_rank_label.text);
 			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());
@@ -172,7 +181,8 @@ namespace Game.Tests
 			int coins = PlayerInventory.GetCoins();
 			int gems = PlayerInventory.GetGems();
 			Assert.Equal(eGuiMenuPageType.GMP_EVENT_REWARD, GuiMenuPage.s_active_page_type);
-			Assert.Equal(2, GuiEventRewardPage.s_position);
+			Assert.Equal("2", GameObject.Find("GMP_EVENT_REWARD/position").GetComponent<UILabel>().text);
+			Assert.Equal("5", GameObject.Find("GMP_EVENT_REWARD/reward").GetComponent<UILabel>().text);
 			Click("GMP_EVENT_REWARD/claim_button");
 			Assert.Equal(coins + 100, PlayerInventory.GetCoins());
 			Assert.Equal(gems + 5, PlayerInventory.GetGems());
