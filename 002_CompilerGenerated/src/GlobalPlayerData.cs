@@ -84,10 +84,10 @@ public class GlobalPlayerData : MonoBehaviour
 		s_global_player_data_scene_initializing = false;
 		// Waits one frame before hiding the player when the main menu is loaded.
 		yield return null;
-		// The energy refills with time for the whole run, on this object that stays active.
-		StartCoroutine(PlayerInventory.s_instance.UpdateEnergyByTimeCR());
 		if (Missions.IsMainMenuLoaded())
 			DeactivateStaticPlayer();
+		// The energy refills with time for the whole run, on this object that stays active.
+		StartCoroutine(PlayerInventory.s_instance.UpdateEnergyByTimeCR());
 	}
 
 	/// <summary>

@@ -11,13 +11,7 @@ using UnityEngine;
 [Serializable]
 public class GuiBillingDialog : MonoBehaviour
 {
-	// Shown and hidden as the dialog; this object when not set.
-	public GameObject dialog_root = null;
-	public GameObject progress_root = null;
-	public GameObject result_root = null;
-	public UILabel item_label = null;
 	public UILabel result_label = null;
-	public GameObject test_buttons_root = null;
 	public float result_time = 2f;
 
 	private enum State
@@ -69,13 +63,11 @@ public class GuiBillingDialog : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The base billing carrier has no store to answer: the dialog's test-button root shows, in
-	/// debug builds only.
+	/// The base billing carrier asks for its test buttons; this dialog has none (no test answers a
+	/// purchase).
 	/// </summary>
 	public static void ShowTestButtons()
 	{
-		if (s_instance && s_instance.test_buttons_root)
-			s_instance.test_buttons_root.SetActive(globals.s_debug);
 	}
 
 	private void ShowDialogInternal()
@@ -88,20 +80,12 @@ public class GuiBillingDialog : MonoBehaviour
 		SetVisible(true);
 		// A dialog under a hidden screen (the HUD's, while the menu is up) cannot show or close
 		// itself: it stays out of the way.
-		if (!GetRoot().activeInHierarchy)
+		if (!gameObject.activeInHierarchy)
 		{
 			m_state = State.Hidden;
 			SetVisible(false);
 			return;
 		}
-		if (progress_root)
-			progress_root.SetActive(true);
-		if (result_root)
-			result_root.SetActive(false);
-		if (test_buttons_root)
-			test_buttons_root.SetActive(false);
-		if (item_label)
-			item_label.text = BillingSystem.s_billing_item ? Localization.Get(BillingSystem.s_billing_item.item_type.ToString()) : " ";
 		GUIMy.ShowCursor();
 
 		// BillingSystem calls its finish callback with the answer just before HideDialog.
@@ -124,8 +108,6 @@ public class GuiBillingDialog : MonoBehaviour
 	{
 		if (m_state != State.InProgress)
 			return;
-		if (test_buttons_root)
-			test_buttons_root.SetActive(false);
 		// A restore or an unanswered request has no result to show.
 		if (!m_answered || result_time <= 0)
 		{
@@ -134,10 +116,6 @@ public class GuiBillingDialog : MonoBehaviour
 		}
 		m_state = State.Result;
 		m_result_timer = result_time;
-		if (progress_root)
-			progress_root.SetActive(false);
-		if (result_root)
-			result_root.SetActive(true);
 		if (result_label)
 			result_label.text = Localization.Get(m_success ? "SID_Purchase_Successful" : "SID_Purchase_Failed");
 	}
@@ -157,13 +135,8 @@ public class GuiBillingDialog : MonoBehaviour
 			Close();
 	}
 
-	private GameObject GetRoot()
-	{
-		return dialog_root ? dialog_root : gameObject;
-	}
-
 	private void SetVisible(bool _visible)
 	{
-		GetRoot().SetActive(_visible);
+		gameObject.SetActive(_visible);
 	}
 }

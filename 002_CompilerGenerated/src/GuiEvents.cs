@@ -475,7 +475,7 @@ public class GuiEvents : MonoBehaviour
 	
 	/// <summary>
 	/// Selection goes through the item's OnClick so it follows the same path as a tap. An empty id
-	/// selects the MI_ILL02 mission item instead of an event.
+	/// selects the survival mission item instead of an event.
 	/// </summary>
 	public virtual void SelectEvent(string _event_id)
 	{

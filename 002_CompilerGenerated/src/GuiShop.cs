@@ -21,8 +21,6 @@ public class GuiShop : MonoBehaviour
 	private GuiShopWeapon[] m_weapons = null;
 	private GuiShopWeaponSlot m_selected_slot = null;
 	private bool m_initialized = false;
-	// Set when the shop was opened during a flight, which paused the world for it.
-	private bool m_opened_in_flight = false;
 
 	/// <summary>
 	/// The HUD's shop stands in when no shop has woken yet; a shop that wakes (the menu's page)
@@ -67,8 +65,6 @@ public class GuiShop : MonoBehaviour
 	public virtual void OnShowShop()
 	{
 		AwakeInit();
-		m_opened_in_flight = !Missions.IsMainMenuLoaded() && player_controller.s_paused
-			&& !(GuiHud.s_instance && GuiHud.s_instance.gui_plane_selection && GuiHud.s_instance.gui_plane_selection.gameObject.activeInHierarchy);
 		if (buy_item_effect_root)
 			buy_item_effect_root.SetActive(false);
 		// The first slot is selected when none is, or when the selected one belongs to another plane
@@ -139,21 +135,5 @@ public class GuiShop : MonoBehaviour
 					slot_weapons[i] = m_selected_slot.GetSpecialWeapon();
 		}
 		m_selected_slot.EquipItem(_gui_weapon);
-	}
-
-	/// <summary>
-	/// Closes the shop; a shop opened during a flight gives the paused world back.
-	/// </summary>
-	public virtual void OnCloseShop()
-	{
-		gameObject.SetActive(false);
-		if (m_opened_in_flight)
-		{
-			m_opened_in_flight = false;
-			if (player_controller.s_instance)
-				player_controller.s_instance.SaveInventoryState();
-			player_controller.WorldPause(false);
-			player_controller.PlayMusicAndSounds(true);
-		}
 	}
 }

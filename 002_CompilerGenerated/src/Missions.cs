@@ -324,13 +324,9 @@ public class Missions : MonoBehaviour
 			}
 			if (PlayerInventory.s_instance != null)
 				PlayerInventory.s_instance.UpdateFromGameData();
-            else
-                VelvoNia.Helpers.Logger.LogInfo("PlayerInventory.s_instance == null... treba pridat UpdateFromGameData do PlayerInventory->Start() !!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
 
 			if (player_controller.s_instance != null)
 				player_controller.s_instance.UpdateFromGameData();
-            else
-                VelvoNia.Helpers.Logger.LogInfo("player_controller.s_instance == null... treba pridat UpdateFromGameData do player_controller->Start() !!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
 
 			if (BillingSystem.s_instance != null)
 				BillingSystem.s_instance.UpdateFromGameData();

@@ -154,7 +154,7 @@ public class PlayerControllerTester : MonoBehaviour
 		m_time += dt;
 		float w = PlatformUtils.GetScreenWidth();
 		float h = PlatformUtils.GetScreenHeight();
-		float phase = sweep_time > 0 ? m_time * 2.0f * MathF.PI / sweep_time : 0;
+		float phase = sweep_time > 0 ? m_time * 2.0f * Mathf.PI / sweep_time : 0;
 		m_smooth_screen_pos = new Vector3(w * (0.5f + 0.4f * Mathf.Sin(phase)), h * (0.25f + 0.1f * Mathf.Sin(phase * 0.5f)), 0);
 
 		player_controller player = player_controller.s_instance;

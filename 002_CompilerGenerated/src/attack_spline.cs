@@ -174,9 +174,4 @@ public class attack_spline : MonoBehaviour
 		float fly_time = (spline && speed > 0) ? spline.GetLength() / speed : 0;
 		return Mathf.Max(0, m_attacker_count - 1) * spawn_delay + fly_time;
 	}
-
-	public virtual int GetSpawnedCount()
-	{
-		return m_spawned_cnt;
-	}
 }

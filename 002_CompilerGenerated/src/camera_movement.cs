@@ -593,7 +593,7 @@ public class camera_movement : MonoBehaviour
 			return Vector3.zero;
 		m_shake_timer = Mathf.Max(0, m_shake_timer - _dt);
 		float fade = m_shake_timer / m_shake_length;
-		float phase = (m_shake_length - m_shake_timer) * m_shake_frequency * 2.0f * MathF.PI;
+		float phase = (m_shake_length - m_shake_timer) * m_shake_frequency * 2.0f * Mathf.PI;
 		return new Vector3(Mathf.Sin(phase), Mathf.Sin(phase * 1.3f + 1.0f), 0) * (m_shake_amplitude * fade);
 	}
 
@@ -679,7 +679,7 @@ public class camera_movement : MonoBehaviour
 		if (aspect <= 0 || aspect >= c_portrait_reference_aspect)
 			return _fov;
 		float half = _fov * 0.5f * Mathf.Deg2Rad;
-		return 2.0f * MathF.Atan(MathF.Tan(half) * c_portrait_reference_aspect / aspect) * (180.0f / MathF.PI);
+		return 2.0f * Mathf.Atan(Mathf.Tan(half) * c_portrait_reference_aspect / aspect) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>

@@ -63,14 +63,9 @@ public class gui_loading_main_menu : MonoBehaviour
 
 		if (GlobalPlayerData.s_instance == null)
 		{
-			if (globals.s_instance == null)
-				Debug.LogError("Boot: the main menu has no globals object; the player data is not loaded");
-			else
-			{
-				GlobalPlayerData.LoadGlobalPlayerData();
-				for (int i = 0; i < 10 && (GlobalPlayerData.s_instance == null || GlobalPlayerData.s_global_player_data_scene_initializing); i++)
-					yield return null;
-			}
+			GlobalPlayerData.LoadGlobalPlayerData();
+			for (int i = 0; i < 10 && (GlobalPlayerData.s_instance == null || GlobalPlayerData.s_global_player_data_scene_initializing); i++)
+				yield return null;
 		}
 		globals.LoadSurvivalDistance();
 

@@ -67,32 +67,20 @@ public class gui_loading_screen : MonoBehaviour
 		// One frame with the screen up before the load starts.
 		yield return null;
 
-		string scene_name = GetMissionSceneName();
-		if (scene_name == null)
-		{
-			Debug.LogError("Loading screen: no scene for mission " + Missions.s_mission_id + " part " + Missions.s_mission_part);
-			globals.s_inside_loading_level = false;
-			Missions.LoadMainMenu(false);
-			yield break;
-		}
-		m_async = Application.LoadLevelAsync(scene_name);
+		m_async = Application.LoadLevelAsync(GetMissionSceneName());
 		yield return m_async;
 	}
 
 	/// <summary>
 	/// The part's own scene if there is one, else the mission's scene, as Missions.LoadMissionByID
-	/// chose; null when neither can be loaded.
+	/// chose.
 	/// </summary>
 	public static string GetMissionSceneName()
 	{
 		MissionInfo mission_info = Missions.GetMissionInfo(Missions.s_mission_id);
-		if (mission_info == null)
-			return null;
 		string scene_name = mission_info.scene_filename_part + "_Part_" + Missions.s_mission_part;
 		if (!Application.CanStreamedLevelBeLoaded(scene_name))
 			scene_name = mission_info.scene_filename;
-		if (!Application.CanStreamedLevelBeLoaded(scene_name))
-			return null;
 		return scene_name;
 	}
 

@@ -15,14 +15,11 @@ public static class iCadeBinding
 
 	public static iCadeState state;
 
-	private static bool s_active = false;
-
 	/// <summary>
-	/// Starts or stops listening for the pad.
+	/// Starts or stops listening for the pad: with no pad connected, nothing is held either way.
 	/// </summary>
 	public static void setActive( bool _active )
 	{
-		s_active = _active;
 		ClearState();
 	}
 

@@ -17,8 +17,6 @@ public class UICamera : MonoBehaviour
 	// What the last successful Raycast hit.
 	public static RaycastHit lastHit;
 
-	public LayerMask eventReceiverMask = -1;
-
 	// The camera of the last event, else the camera of the first enabled UICamera.
 	public static Camera currentCamera
 	{
@@ -96,7 +94,7 @@ public class UICamera : MonoBehaviour
 				continue;
 			}
 			RaycastHit hit;
-			if (Physics.Raycast(cam.ScreenPointToRay(inPos), out hit, float.PositiveInfinity, cam.cullingMask & ui.eventReceiverMask.value))
+			if (Physics.Raycast(cam.ScreenPointToRay(inPos), out hit, float.PositiveInfinity, cam.cullingMask))
 			{
 				lastHit = hit;
 				s_current_camera = cam;

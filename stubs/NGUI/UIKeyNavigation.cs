@@ -6,32 +6,9 @@ public class UIKeyNavigation : MonoBehaviour
 {
 	internal static readonly List<UIKeyNavigation> s_list = new List<UIKeyNavigation>();
 
-	public bool startsSelected;
-	// Explicit neighbours; where none is set the nearest navigable object in that direction is taken.
-	public GameObject onUp;
-	public GameObject onDown;
-	public GameObject onLeft;
-	public GameObject onRight;
-
-	bool m_nav_started;
-
 	protected virtual void OnEnable()
 	{
 		s_list.Add(this);
-		if (m_nav_started)
-		{
-			Start();
-		}
-	}
-
-	// Selected at its start (and when enabled again) if it starts selected and nothing else is.
-	protected virtual void Start()
-	{
-		m_nav_started = true;
-		if (startsSelected && (UICamera.selectedObjectLanvora == null || !UICamera.selectedObjectLanvora.activeInHierarchy))
-		{
-			UICamera.selectedObjectLanvora = gameObject;
-		}
 	}
 
 	protected virtual void OnDisable()
@@ -46,25 +23,20 @@ public class UIKeyNavigation : MonoBehaviour
 	}
 
 	// The game's own addition: an arrow key (or pad direction) moves the selection from the
-	// selected object; with nothing selected the first navigable object that starts selected (or
-	// else the first one) is.
+	// selected object; with nothing selected the first navigable object is.
 	public static void NavigationKeyDown(KeyCode key)
 	{
 		GameObject selected = UICamera.selectedObjectLanvora;
 		UIKeyNavigation from = selected != null && selected.activeInHierarchy ? selected.GetComponent<UIKeyNavigation>() : null;
 		if (from == null)
 		{
-			UIKeyNavigation first = null;
 			foreach (UIKeyNavigation nav in s_list)
 			{
-				if (nav.IsNavigable() && (first == null || (nav.startsSelected && !first.startsSelected)))
+				if (nav.IsNavigable())
 				{
-					first = nav;
+					UICamera.selectedObjectLanvora = nav.gameObject;
+					break;
 				}
-			}
-			if (first != null)
-			{
-				UICamera.selectedObjectLanvora = first.gameObject;
 			}
 			return;
 		}
@@ -83,18 +55,13 @@ public class UIKeyNavigation : MonoBehaviour
 	GameObject GetTarget(KeyCode key)
 	{
 		Vector3 dir;
-		GameObject link;
 		switch (key)
 		{
-			case KeyCode.UpArrow: dir = new Vector3(0f, 1f, 0f); link = onUp; break;
-			case KeyCode.DownArrow: dir = new Vector3(0f, -1f, 0f); link = onDown; break;
-			case KeyCode.LeftArrow: dir = new Vector3(-1f, 0f, 0f); link = onLeft; break;
-			case KeyCode.RightArrow: dir = new Vector3(1f, 0f, 0f); link = onRight; break;
+			case KeyCode.UpArrow: dir = new Vector3(0f, 1f, 0f); break;
+			case KeyCode.DownArrow: dir = new Vector3(0f, -1f, 0f); break;
+			case KeyCode.LeftArrow: dir = new Vector3(-1f, 0f, 0f); break;
+			case KeyCode.RightArrow: dir = new Vector3(1f, 0f, 0f); break;
 			default: return null;
-		}
-		if (link != null && link.activeInHierarchy)
-		{
-			return link;
 		}
 		// The nearest other navigable object lying in that direction (within 45 degrees of it), by
 		// world position.

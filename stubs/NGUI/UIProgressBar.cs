@@ -7,7 +7,6 @@ public class UIProgressBar : MonoBehaviour
 	public static UIProgressBar current;
 
 	public UIWidget foregroundWidget;
-	public UIWidget backgroundWidget;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField]
@@ -42,26 +41,18 @@ public class UIProgressBar : MonoBehaviour
 		}
 	}
 
-	// The alpha of the bar's widgets.
+	// The alpha of the bar's widget.
 	public float alpha
 	{
 		get
 		{
-			if (foregroundWidget != null)
-			{
-				return foregroundWidget.alpha;
-			}
-			return backgroundWidget != null ? backgroundWidget.alpha : 1f;
+			return foregroundWidget != null ? foregroundWidget.alpha : 1f;
 		}
 		set
 		{
 			if (foregroundWidget != null)
 			{
 				foregroundWidget.alpha = value;
-			}
-			if (backgroundWidget != null)
-			{
-				backgroundWidget.alpha = value;
 			}
 		}
 	}

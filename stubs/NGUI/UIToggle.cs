@@ -10,9 +10,6 @@ public class UIToggle : MonoBehaviour
 	// Toggles sharing a non-zero group act as radio buttons: one on at a time.
 	public int group;
 	public bool startsActive;
-	public bool optionCanBeNone;
-	// Shown (alpha 1) while the toggle is on, hidden (alpha 0) while off.
-	public UIWidget activeSprite;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool m_is_active;
@@ -31,7 +28,7 @@ public class UIToggle : MonoBehaviour
 			{
 				startsActive = value;
 			}
-			else if (group == 0 || value || optionCanBeNone || !m_is_active)
+			else if (group == 0 || value || !m_is_active)
 			{
 				Set(value, true);
 			}
@@ -89,10 +86,6 @@ public class UIToggle : MonoBehaviour
 			}
 		}
 		m_is_active = state;
-		if (activeSprite != null)
-		{
-			activeSprite.alpha = state ? 1f : 0f;
-		}
 		if (notify && current == null)
 		{
 			current = this;

@@ -24,8 +24,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
-	// Runs on real time, so a paused game (timeScale 0) does not stop it.
-	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -40,8 +38,9 @@ public abstract class UITweener : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? RealTime.time : Time.time;
+		// Real time, so a paused game (timeScale 0) does not stop it.
+		float delta = RealTime.deltaTime;
+		float time = RealTime.time;
 		if (!m_tween_started)
 		{
 			m_tween_started = true;

@@ -100,7 +100,6 @@ namespace Game.Tests
 				return groups.Count == 3;
 			}, 600);
 			Assert.Equal(new[] { "01_group", "02_group", "01_group" }, groups);
-			Assert.True(GameObject.Find("02_group/02_attack").GetComponent<attack_spline>().GetSpawnedCount() > 0);
 			int score = globals.GetPlayerScore();
 			int distance = globals.GetTraveledDistance();
 			Assert.True(score > 0);

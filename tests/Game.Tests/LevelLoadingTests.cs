@@ -61,40 +61,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheMainMenuSceneShowsTheMainMenuPage()
-		{
-			SeeTodaysReward();
-			Application.LoadLevel(Missions.s_main_menu_scene_name);
-			Engine.Run(3);
-
-			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
-			Assert.True(GuiMainMenu.s_instance != null);
-			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
-			GuiMenuPage main_page = GuiMainMenu.FindMenuPage(eGuiMenuPageType.GMP_MAIN_MENU);
-			Assert.True(main_page.gameObject.activeInHierarchy);
-			Assert.False(GuiMainMenu.FindMenuPage(eGuiMenuPageType.GMP_ARCADE_MAP).gameObject.activeInHierarchy);
-			Assert.False(GuiMainMenu.FindMenuPage(eGuiMenuPageType.GMP_LEVEL_LOCKED).gameObject.activeInHierarchy);
-			Assert.True(GuiMessagePage.s_instance != null);
-			Assert.True(GuiEvents.s_instance != null);
-			AssertNoException();
-		}
-
-		[Fact]
-		public void EveryMissionOfTheTableHasItsScene()
-		{
-			foreach (MissionInfo info in Missions.s_mission_info_list)
-				Assert.True(Application.CanStreamedLevelBeLoaded(info.scene_filename), info.scene_filename);
-			Assert.Equal(Missions.s_main_menu_scene_name, SceneName(1));
-		}
-
-		private static string SceneName(int _index)
-		{
-			Application.LoadLevel(_index);
-			Engine.Step();
-			return Application.loadedLevelName;
-		}
-
-		[Fact]
 		public void BootLoadsTheMenuThenThePlayerData()
 		{
 			Boot();

@@ -27,7 +27,6 @@ namespace UnityEngine
 		{
 			public readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 			public readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-			public readonly HashSet<string> buttons = new HashSet<string>();
 			public readonly bool[] mouse = new bool[3];
 			public Vector3 mouse_position;
 			public Touch[] touches = new Touch[0];
@@ -41,7 +40,6 @@ namespace UnityEngine
 				{
 					s.axes[a.Key] = a.Value;
 				}
-				s.buttons.UnionWith(buttons);
 				Array.Copy(mouse, s.mouse, mouse.Length);
 				s.mouse_position = mouse_position;
 				s.touches = (Touch[])touches.Clone();
@@ -90,18 +88,6 @@ namespace UnityEngine
 			s_next.axes[axisName] = value;
 		}
 
-		public static void SetButton(string buttonName, bool down)
-		{
-			if (down)
-			{
-				s_next.buttons.Add(buttonName);
-			}
-			else
-			{
-				s_next.buttons.Remove(buttonName);
-			}
-		}
-
 		public static void SetMousePosition(Vector3 position)
 		{
 			s_next.mouse_position = position;
@@ -118,11 +104,6 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches)
 		{
 			s_next.touches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
-		}
-
-		public static void SetAcceleration(Vector3 acceleration)
-		{
-			s_next.acceleration = acceleration;
 		}
 
 		// ---- keys ----
@@ -190,8 +171,9 @@ namespace UnityEngine
 			return GetAxis(axisName);
 		}
 
-		public static bool GetButton(string buttonName) { return s_current.buttons.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return s_current.buttons.Contains(buttonName) && !s_previous.buttons.Contains(buttonName); }
+		// No virtual button is held: the host sets keys, axes, the mouse and touches only.
+		public static bool GetButton(string buttonName) { return false; }
+		public static bool GetButtonDown(string buttonName) { return false; }
 
 		// Clears this frame's input; held keys and buttons count as new presses again later.
 		public static void ResetInputAxes()

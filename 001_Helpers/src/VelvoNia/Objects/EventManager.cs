@@ -74,8 +74,8 @@ namespace VelvoNia.Objects
 
 		/// <summary>
 		/// An event's name in the device's language. A name may be plain text, or a JSON object of
-		/// texts by language (the language's name such as "English", or its two-letter code); the
-		/// English one, then the first one, stands in for a missing language.
+		/// texts by the language's name (such as "English"); the English one stands in for a missing
+		/// language, and the text itself when neither is there.
 		/// </summary>
 		public static string GetLocalizedEventName( string _name )
 		{
