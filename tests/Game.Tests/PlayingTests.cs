@@ -15,7 +15,6 @@ namespace Game.Tests
 		[Fact]
 		public void ALockedPartOnlyTellsWhyAndAnUnlockedOneLoadsWithThePlaneChosen()
 		{
-			SeeTodaysReward();
 			Boot();
 			Click("GMP_MAIN_MENU/play_button");
 			// The map selects the last played part as it comes up.
