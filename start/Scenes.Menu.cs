@@ -23,8 +23,8 @@ namespace Start
 			SceneObjects.Add<AudioSource>(scene.Root("Music_Menu")).playOnAwake = false;
 
 			// The events list: its first GuiEventDetails child is the template of the event items,
-			// with the buttons to take part in and play its event and to show its leaderboard, and
-			// its rank; the "no internet" panel.
+			// with the buttons to take part in and play its event, to show its leaderboard and its
+			// details, to claim its reward once it has ended, and its rank; the "no internet" panel.
 			GameObject events = scene.Root("Events");
 			GuiEvents gui_events = SceneObjects.Add<GuiEvents>(events);
 			gui_events.main_instance = true;
@@ -32,6 +32,8 @@ namespace Start
 			event_item.participate_button = Button("participate_button", event_item.gameObject, event_item, "OnParticipate").gameObject;
 			event_item.play_button = Button("play_button", event_item.gameObject, event_item, "OnPlayEvent").gameObject;
 			Button("leaderboard_button", event_item.gameObject, event_item, "OnShowLeaderboards");
+			Button("details_button", event_item.gameObject, event_item, "OnShowDetails");
+			event_item.claim_reward_button = Button("claim_reward_button", event_item.gameObject, event_item, "OnClaimReward").gameObject;
 			event_item.gui_rank_label = SceneObjects.Child<UILabel>("rank", event_item.gameObject);
 			gui_events.internetErrorPage = SceneObjects.Child<VelvoNia.UIParts.InternetErrorGUI>("internet_error", events, false);
 
@@ -63,7 +65,12 @@ namespace Start
 			// high scores, more games and the exit page; the survival button also refreshes the menu.
 			GameObject main_page = pages[eGuiMenuPageType.GMP_MAIN_MENU].gameObject;
 			MenuButton("play_button", main_page, eGuiMenuPageType.GMP_SPECIAL_NEXT);
-			main_menu.gui_survival_button = MenuButton("survival_button", main_page, eGuiMenuPageType.GMP_SURVIVAL_MAP).GetComponent<UIButton>();
+			// The survival button's page opens first (its GuiMenuButton before its UIButton), so the
+			// survival item that its click selects below shows its message on the open map.
+			GameObject survival_button = SceneObjects.Child("survival_button", main_page);
+			SceneObjects.Add<BoxCollider>(survival_button);
+			SceneObjects.Add<GuiMenuButton>(survival_button).activate_page_type = eGuiMenuPageType.GMP_SURVIVAL_MAP;
+			main_menu.gui_survival_button = SceneObjects.Add<UIButton>(survival_button);
 			main_menu.gui_survival_button.onClick.Add(new EventDelegate(main_menu, "OnSurvivalSelected"));
 			main_menu.gui_event_button = MenuButton("events_button", main_page, eGuiMenuPageType.GMP_EVENTS).GetComponent<UIButton>();
 			main_menu.shop_button_root = MenuButton("shop_button", main_page, eGuiMenuPageType.GMP_SHOP_WEAPONS);
@@ -98,7 +105,7 @@ namespace Start
 			// The events' islands on the map (GuiEvents' island mode, waking with the map): the hidden
 			// island that it copies for each event, with its challenger's photo and its lock overlay
 			// (whose button tells that the event is locked in the free version); the button that
-			// selects the newest event.
+			// selects the newest event after the one selected (which the main events list holds).
 			GuiEvents islands = SceneObjects.Child<GuiEvents>("events", map);
 			islands.main_instance = false;
 			islands.mission_item_template = SceneObjects.Child("event_island", islands.gameObject, false);
@@ -107,10 +114,16 @@ namespace Start
 			island.mission_locked_ui_root = SceneObjects.Child("locked", islands.mission_item_template);
 			Button("challenger_photo", islands.mission_item_template, island, "OnChallengerPhotoClick");
 			Button("full_version_button", island.mission_locked_ui_root, island, "OnFullVersionEventLockClicked");
-			Button("newest_event_button", map, islands, "OnSelectNewestEvent");
+			Button("newest_event_button", map, gui_events, "OnSelectNewestEvent");
 
+			// The survival map lies on the campaign map, which it opens as its parent: the menu's
+			// mission items (the campaign map's) hold the survival item too.
 			GameObject survival_map = pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].gameObject;
-			MissionItem(survival_map, MissionId.SURVIVAL_JAPAN_1, 1);
+			survival_map.transform.parent = map.transform;
+			pages[eGuiMenuPageType.GMP_SURVIVAL_MAP].activate_parent = true;
+			// Opening the survival map selects its item, as GuiEvents.SelectEvent(string.Empty) does.
+			GuiMissionItem survival_item = MissionItem(survival_map, MissionId.SURVIVAL_JAPAN_1, 1);
+			main_menu.gui_survival_button.onClick.Add(new EventDelegate(survival_item, "OnClick"));
 
 			// The events list's template is also the details of the event selected on the map
 			// (events_bottom_panel), whose rank the map's rank button asks for through the event
@@ -133,7 +146,9 @@ namespace Start
 			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_SURVIVAL_VICTORY].gameObject);
 			SceneObjects.Add<GuiVictory>(pages[eGuiMenuPageType.GMP_EVENT_VICTORY].gameObject);
 
-			SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
+			// The details of the event that the list's details or claim button opens.
+			GuiEventDetails details = SceneObjects.Add<GuiEventDetails>(pages[eGuiMenuPageType.GMP_EVENT_DETAILS].gameObject);
+			details.name_label = SceneObjects.Child<UILabel>("name", details.gameObject);
 			GuiEventRewardPage reward_page = SceneObjects.Add<GuiEventRewardPage>(pages[eGuiMenuPageType.GMP_EVENT_REWARD].gameObject);
 			reward_page.event_name_label = SceneObjects.Child<UILabel>("event_name", reward_page.gameObject);
 			reward_page.position_label = SceneObjects.Child<UILabel>("position", reward_page.gameObject);

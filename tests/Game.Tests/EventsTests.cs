@@ -15,7 +15,7 @@ namespace Game.Tests
 	/// </summary>
 	public class EventsTests : GameTest
 	{
-		private static void StoreEvent(string _id, int _from_days, int _to_days, bool _active, string _min_version = null)
+		private static void StoreEvent(string _id, int _from_days, double _to_days, bool _active, string _min_version = null)
 		{
 			DateTime now = DateTime.UtcNow;
 			GameServer.StoreEvent(new GameServer.EventRecord
@@ -135,6 +135,9 @@ namespace Game.Tests
 			Assert.Equal(Localization.Get("Event locked"), GuiMissionInfoPage.s_instance.caption_label.text);
 			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
+			// The next tap goes on to the next event not played yet.
+			Click("GMP_ARCADE_MAP/newest_event_button");
+			Assert.Equal("ev_now", GuiMissionItem.GetSelected().GetEvent().GetIdentifier());
 
 			Click(islands + "ev_now/challenger_photo");
 			// Its rank, asked for on the map, shows in the selected event's details.
@@ -143,6 +146,28 @@ namespace Game.Tests
 			Click("map_panel/play_button");
 			Assert.Equal(eGuiMenuPageType.GMP_PLANE_SELECTION, GuiMenuPage.s_active_page_type);
 			Assert.Equal("ev_now", Achievements.s_event_playing.GetIdentifier());
+			AssertNoException();
+		}
+
+		[Fact]
+		public void AnEventsDetailsOpenFromTheListAndAnEndedOneOffersItsReward()
+		{
+			StoreEvent("ev_now", -1, 2, true);
+			StoreEvent("ev_ended", -3, -2 / 24.0, true);
+			Boot();
+			Click("GMP_MAIN_MENU/events_button");
+			UICamera.Click(EventItem("ev_now").transform.Find("details_button").gameObject);
+			Assert.Equal(eGuiMenuPageType.GMP_EVENT_DETAILS, GuiMenuPage.s_active_page_type);
+			UILabel details_name = GameObject.Find("GMP_EVENT_DETAILS/name").GetComponent<UILabel>();
+			Assert.Equal("ev_now", details_name.text);
+			Click("GuiMainMenu/back_button");
+			Assert.Equal(eGuiMenuPageType.GMP_EVENTS, GuiMenuPage.s_active_page_type);
+
+			// The ended event is still listed; only it offers its reward, which opens its details.
+			Assert.False(EventItem("ev_now").claim_reward_button.activeSelf);
+			UICamera.Click(EventItem("ev_ended").claim_reward_button);
+			Assert.Equal(eGuiMenuPageType.GMP_EVENT_DETAILS, GuiMenuPage.s_active_page_type);
+			Assert.Equal("ev_ended", details_name.text);
 			AssertNoException();
 		}
 

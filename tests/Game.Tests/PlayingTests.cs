@@ -25,7 +25,7 @@ namespace Game.Tests
 			Assert.False(info.activeSelf);
 
 			// The map's play button is the one way on (the menu's next button is not on the map);
-			// a locked part disables it. The same on the survival map, whose survival is locked.
+			// a locked part disables it.
 			Assert.True(GameObject.Find("GuiMainMenu/next_button") == null);
 			Click("GMP_ARCADE_MAP/BERLIN_2_2");
 			Assert.True(info.activeInHierarchy);
@@ -34,17 +34,6 @@ namespace Game.Tests
 			Engine.Run(10);
 			Assert.Equal(eGuiMenuPageType.GMP_ARCADE_MAP, GuiMenuPage.s_active_page_type);
 			Assert.Equal(Missions.s_main_menu_scene_name, Application.loadedLevelName);
-			Click("GuiMainMenu/back_button");
-			Click("GMP_MAIN_MENU/survival_button");
-			Assert.True(GameObject.Find("GuiMainMenu/next_button") == null);
-			Click("GMP_SURVIVAL_MAP/SURVIVAL_JAPAN_1_1");
-			Assert.True(info.activeInHierarchy);
-			Assert.Equal(Localization.Get("SID_Locked_Survival"), GuiMissionInfoPage.s_instance.caption_label.text);
-			Click("map_panel/play_button");
-			Assert.Equal(eGuiMenuPageType.GMP_SURVIVAL_MAP, GuiMenuPage.s_active_page_type);
-			Click("GuiMainMenu/back_button");
-			Click("GMP_MAIN_MENU/play_button");
-
 			Click("GMP_ARCADE_MAP/BERLIN_2_1");
 			Assert.False(info.activeSelf);
 			Click("map_panel/play_button");
@@ -64,6 +53,32 @@ namespace Game.Tests
 			Restart();
 			Assert.Equal(1, player_controller.s_plane_model_ix);
 			Assert.Equal(PlayerPlaneType.PPT_P38, player_controller.s_instance.GetActivePlaneModel().plane_type);
+			AssertNoException();
+		}
+
+		/// <summary>
+		/// Opening the survival map selects survival: while it is locked its message shows at once
+		/// and play stays on the map; once unlocked, play loads it.
+		/// </summary>
+		[Fact]
+		public void TheSurvivalMapSelectsSurvivalWhichPlaysOnceUnlocked()
+		{
+			Boot();
+			Click("GMP_MAIN_MENU/survival_button");
+			Assert.True(GameObject.Find("GuiMainMenu/next_button") == null);
+			Assert.Equal(Localization.Get("SID_Locked_Survival"), GuiMissionInfoPage.s_instance.caption_label.text);
+			Assert.False(GameObject.Find("map_panel/play_button").GetComponent<UIButton>().isEnabled);
+			Click("map_panel/play_button");
+			Assert.Equal(eGuiMenuPageType.GMP_SURVIVAL_MAP, GuiMenuPage.s_active_page_type);
+			Click("GuiMainMenu/back_button");
+
+			Missions.UnlockAllMissionsDebug();
+			Click("GMP_MAIN_MENU/survival_button");
+			Assert.False(GuiMissionInfoPage.s_instance.transform.parent.gameObject.activeSelf);
+			Click("map_panel/play_button");
+			Click("GuiMainMenu/next_button", 10);
+			Assert.Equal(Missions.GetMissionInfo(MissionId.SURVIVAL_JAPAN_1).scene_filename, Application.loadedLevelName);
+			Assert.True(globals.IsSurvival());
 			AssertNoException();
 		}
 
