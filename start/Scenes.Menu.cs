@@ -165,9 +165,11 @@ namespace Start
 			SceneObjects.Add<BoxCollider>(super_slot.gameObject);
 			super_slot.buy_button_root = Button("buy_button", super_slot.gameObject, super_slot, "BuyItem").gameObject;
 			SceneObjects.Add<UISprite>(super_slot.buy_button_root);
-			// The side planes' slot: its two formation buttons, each with the toggle that shows it.
+			// The side planes' slot (a tap selects it): its two formation buttons, each with the
+			// toggle that shows it.
 			GuiShopWeaponSlot side_slot = SceneObjects.Child<GuiShopWeaponSlot>("side_planes_slot", pages[eGuiMenuPageType.GMP_SHOP_WEAPONS].gameObject);
 			side_slot.weapon_slot_type = eWeaponSlotType.WST_SIDE_PLANES;
+			SceneObjects.Add<BoxCollider>(side_slot.gameObject);
 			side_slot.side_planes_formation_1_ui_toggle = SceneObjects.Child<UIToggle>("toggle", Button("formation_1_button", side_slot.gameObject, side_slot, "OnSidePlanesFormation1").gameObject);
 			side_slot.side_planes_formation_2_ui_toggle = SceneObjects.Child<UIToggle>("toggle", Button("formation_2_button", side_slot.gameObject, side_slot, "OnSidePlanesFormation2").gameObject);
 

@@ -118,7 +118,7 @@ namespace Start
 		/// <summary>
 		/// The player, on the player's layer, with the player's inventory: one plane model a plane
 		/// type, the cursor, the joystick, and the pause menu object (gui_pause_menu with
-		/// gui_settings beside it).
+		/// gui_settings beside it), and the side planes that the plane models share.
 		/// </summary>
 		private static GameObject Player(SceneObjects _scene)
 		{
@@ -150,7 +150,47 @@ namespace Start
 			player.plane_models_list = new PlayerPlaneModel[types.Length - 1];
 			for (int i = 1; i < types.Length; i++)
 				player.plane_models_list[i - 1] = PlaneModel(go, types[i]);
+			// The side planes: one for all planes (the inventory saves a weapon by its type).
+			PlayerSpecialWeaponSidePlanes side_planes = SidePlanes(go);
+			foreach (PlayerPlaneModel model in player.plane_models_list)
+				model.side_planes = new PlayerSpecialWeaponSidePlanes[] { side_planes };
 			return go;
+		}
+
+		/// <summary>
+		/// The side planes' slot's weapon: one upgrade tier at a made-up 1500 coins (the game data
+		/// prices it as the other weapons) and its two wingmen, left and right. Its type, the
+		/// discharge (no plane here holds one; its event rule reads other slots only), keys its
+		/// saved level, formation and game data.
+		/// </summary>
+		private static PlayerSpecialWeaponSidePlanes SidePlanes(GameObject _player)
+		{
+			PlayerSpecialWeaponSidePlanes side_planes = SceneObjects.Child<PlayerSpecialWeaponSidePlanes>("side_planes", _player);
+			side_planes.weapon_type = eSpecialWeaponType.SW_DISCHARGE;
+			side_planes.max_upgrade = 0;
+			PlayerWeaponUpgradeInfo tier = SceneObjects.Child<PlayerWeaponUpgradeInfo>("tier_0", side_planes.gameObject);
+			tier.price = 1500;
+			side_planes.upgrade_info = new PlayerWeaponUpgradeInfo[] { tier };
+			side_planes.side_plane_left = Wingman("left", side_planes.gameObject);
+			side_planes.side_plane_right = Wingman("right", side_planes.gameObject);
+			return side_planes;
+		}
+
+		/// <summary>
+		/// A wingman: its model, shadow and a one-tier cannon (no saved level of its own) that fires
+		/// along with the player's main cannon.
+		/// </summary>
+		private static SidePlane Wingman(string _name, GameObject _side_planes)
+		{
+			SidePlane plane = SceneObjects.Child<SidePlane>(_name, _side_planes);
+			plane.plane_model = SceneObjects.Child("model", plane.gameObject).transform;
+			plane.shadow = SceneObjects.Child("shadow", plane.gameObject).transform;
+			PlayerSpecialWeaponCannon cannon = SceneObjects.Child<PlayerSpecialWeaponCannon>("cannon", plane.gameObject);
+			cannon.weapon_type = eSpecialWeaponType.SW_NONE;
+			cannon.upgrade = 0;
+			CannonBullets(WeaponTier(cannon.gameObject, eBulletType.BULLET_9MM));
+			plane.weapon_1 = cannon;
+			return plane;
 		}
 
 		/// <summary>

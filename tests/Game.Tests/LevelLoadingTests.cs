@@ -75,11 +75,11 @@ namespace Game.Tests
 			Assert.False(globals.s_inside_loading_level);
 			Assert.Equal(eGuiMenuPageType.GMP_MAIN_MENU, GuiMenuPage.s_active_page_type);
 			Assert.Contains(Engine.Log, l => l.Contains(Start.Scenes.PlayerDataSceneName()) && l.Contains("(additive)"));
-			// The player and its inventory (the weapons of every plane) are there, put away while
-			// the menu is up.
+			// The player and its inventory (the weapons of every plane, the side planes and their
+			// two wingmen's cannons) are there, put away while the menu is up.
 			Assert.True(player_controller.s_instance != null);
 			Assert.False(player_controller.s_instance.gameObject.activeSelf);
-			Assert.Equal(20, PlayerInventory.s_instance.m_weapons_all.Length);
+			Assert.Equal(23, PlayerInventory.s_instance.m_weapons_all.Length);
 			AssertNoException();
 		}
 

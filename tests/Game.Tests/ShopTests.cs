@@ -174,6 +174,46 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SidePlanesBoughtInTheShopFlyBehindInFormation2AndFireWithThePlayer()
+		{
+			// Past the first mission, the weapon shop sells the side planes for 1500 of the 2000 coins.
+			PlayerPrefs.SetInt("played_first_mission", 1);
+			Boot();
+			Click("GMP_MAIN_MENU/shop_button");
+			Click("GMP_SHOP_WEAPONS/side_planes_slot");
+			Click("GuiMainMenu/next_button");
+			Assert.Equal(500, PlayerInventory.GetCoins());
+			Assert.Equal(0, CloudPrefsWrapper.GetInt("plane_v10_SW_DISCHARGE_upgrade", -1));
+
+			// Still owned after a restart; formation 2 flies behind, formation 1 abreast.
+			Restart();
+			PlayerSpecialWeaponSidePlanes side_planes = player_controller.s_instance.GetActivePlaneModel().side_planes[0];
+			Assert.Equal(0, side_planes.upgrade);
+			Click("GMP_MAIN_MENU/shop_button");
+			Click("side_planes_slot/formation_2_button");
+			Assert.Equal(1, side_planes.GetSidePlanesFormation());
+			Click("side_planes_slot/formation_1_button");
+			Assert.Equal(0, side_planes.GetSidePlanesFormation());
+			Click("side_planes_slot/formation_2_button");
+			Click("GuiMainMenu/back_button");
+			Missions.UnlockAllMissionsDebug();
+			PlayFirstMission();
+			Frames(40);
+			// Both fly 13 to either side and 10 behind, and shoot.
+			Transform player = player_controller.s_instance.GetPlayerTransform();
+			SidePlane[] wingmen = { side_planes.side_plane_left, side_planes.side_plane_right };
+			for (int i = 0; i < wingmen.Length; i++)
+			{
+				Vector3 offset = wingmen[i].transform.position - player.position;
+				Assert.True(wingmen[i].gameObject.activeInHierarchy);
+				Assert.Equal(i * 26 - 13, Vector3.Dot(offset, player.right), 1);
+				Assert.Equal(-10, Vector3.Dot(offset, player.forward), 1);
+				Assert.True(((PlayerSpecialWeaponCannon)wingmen[i].weapon_1).weapons_list[0].bullet_particle.particleCount > 0);
+			}
+			AssertNoException();
+		}
+
+		[Fact]
 		public void EnergyRefillsWithTimeAndIsBoughtWithGems()
 		{
 			// Saved by an earlier run: 5 energy of 20, the last unit 25 minutes ago (a unit each 10
