@@ -93,8 +93,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// The player closes the game unless it has quit already (the engine writes the prefs at the
-		/// quit) and starts it again: its files stay, its objects and statics start afresh.
+		/// The player closes the game (the engine writes the prefs at the quit; after the package
+		/// check's quit, what came behind it is written as well) and starts it again: its files
+		/// stay, its objects and statics start afresh.
 		/// </summary>
 		protected void Restart()
 		{
@@ -103,6 +104,8 @@ namespace Game.Tests
 				Application.Quit();
 				Engine.Step();
 			}
+			else
+				PlayerPrefs.Save();
 			Engine.Reset();
 			ResetStatics();
 			Boot();
