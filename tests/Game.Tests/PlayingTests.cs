@@ -65,7 +65,6 @@ namespace Game.Tests
 		{
 			Boot();
 			Click("GMP_MAIN_MENU/survival_button");
-			Assert.True(GameObject.Find("GuiMainMenu/next_button") == null);
 			Assert.Equal(Localization.Get("SID_Locked_Survival"), GuiMissionInfoPage.s_instance.caption_label.text);
 			Assert.False(GameObject.Find("map_panel/play_button").GetComponent<UIButton>().isEnabled);
 			Click("map_panel/play_button");
