@@ -25,7 +25,7 @@ public class DistortionMobileLanvora : MonoBehaviour
         m_render_camera.CopyFrom(main_camera);
         // One higher than the main camera, so this camera renders after it.
         m_render_camera.depth = Camera.main.depth + 1;
-        m_render_camera.clearFlags = CameraClearFlags.SolidColor;
+        m_render_camera.clearFlags = CameraClearFlags.Depth;
         // As a bit mask, 2 selects layer index 1 alone.
         m_render_camera.cullingMask = 2;
         // Parented so it follows the main camera's position and rotation.

@@ -63,7 +63,8 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		SolidColor = 2
+		SolidColor = 2,
+		Depth = 3
 	}
 
 	public enum ScaleMode
