@@ -65,7 +65,7 @@ using UnityEngine;
 		if (temp_enemy == null && m_enemy_cnt < m_enemy_list.Length){
 			GameObject _go = null;
 
-			_go = (GameObject)UnityEngine.Object.Instantiate(m_enemy_prefab.gameObject, Vector3.zero, Quaternion.identity);
+			_go = (GameObject)UnityEngine.Object.Instantiate(m_enemy_prefab.gameObject, pos, rot);
 			_go.SetActive( true );
 			temp_enemy = (EnemyInfo)_go.GetComponent(typeof(EnemyInfo));
 			m_enemy_list[m_enemy_cnt] = temp_enemy;
@@ -75,6 +75,8 @@ using UnityEngine;
 		}
 		
 		if (temp_enemy){
+			temp_enemy.transform.position = pos;
+			temp_enemy.transform.rotation = rot;
 			// The index given is the active count before AddEnemy, which is exactly the slot
 			// AddEnemy fills. DeactivateEnemy relies on this match.
 			temp_enemy.SetEnemyIx(EnemyManager.GetInstance().GetActiveEnemyCnt());
