@@ -37,6 +37,7 @@ public class FallingPart : FallingPartBase
 		// Caches the rest pose and the parent so OnSpawn can put the part back after it was
 		// unparented. Init reads them again.
 		m_explosion_volumetric = (ExplosionVolumetric)gameObject.GetComponent(typeof(ExplosionVolumetric));
+		m_constant_force = (ConstantForce)gameObject.GetComponent(typeof(ConstantForce));
 		m_local_pos = m_transform.localPosition;
 		m_local_rot = m_transform.localRotation;
 		m_parent = m_transform.parent;
