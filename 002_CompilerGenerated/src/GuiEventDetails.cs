@@ -188,6 +188,7 @@ public class GuiEventDetails : MonoBehaviour
 		
 		// Clears the rank from the previously shown event so the new one is fetched again.
 		m_player_position = -1;
+		event_finished_right_away = false;
 	}
 
 	public virtual void GetScorePositionCB (int pos)
