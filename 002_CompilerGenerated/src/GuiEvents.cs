@@ -86,6 +86,8 @@ public class GuiEvents : MonoBehaviour
 	public virtual void OnDestroy()
 	{
 		ChallengeManager.OnCenterOnMap -= SelectEventWithChallengeTab;
+		EventManager.EventsReloaded -= OnEventsReloaded;
+		ScorePrefs.ScoreDataReloaded -= OnScorePrefsReloaded;
 		if (s_instance == this)
 			s_instance = null;
 	}
@@ -241,7 +243,10 @@ public class GuiEvents : MonoBehaviour
 			});
 		}
 		else
+		{
+			EventManager.old_list.Remove(_event);
 			m_checking_old_event = false;
+		}
 	}
 	
 	/// <summary>
@@ -434,7 +439,7 @@ public class GuiEvents : MonoBehaviour
 	
 	public virtual void UpdateScoresInEventList()
 	{
-		Logger.LogInfo("Achievements.s_events_achievements.Count: " + Achievements.s_events_achievements.Length);
+		Logger.LogInfo("Achievements.s_events_achievements.Count: " + (Achievements.s_events_achievements == null ? 0 : Achievements.s_events_achievements.Length));
 		if(Achievements.s_events_achievements != null && Achievements.s_events_achievements.Length > 0 && s_gui_mission_items != null)
 		{
 			// Marks the current selection so it is kept through the score refresh.

@@ -15,7 +15,7 @@ namespace Game.Tests
 	/// </summary>
 	public class EventsTests : GameTest
 	{
-		private static void StoreEvent(string _id, int _from_days, double _to_days, bool _active, string _min_version = null)
+		private static void StoreEvent(string _id, int _from_days, double _to_days, bool _active, string _min_version = null, bool _prizes = true)
 		{
 			DateTime now = DateTime.UtcNow;
 			GameServer.StoreEvent(new GameServer.EventRecord
@@ -23,7 +23,7 @@ namespace Game.Tests
 				ID = _id, Name = _id, Description = "Shoot down planes", Enemy = "ENEMY", Airplane = "NONE", Weapon = "NONE",
 				Missions = "BERLIN_2_1_EASY", MinVersion = _min_version, Active = _active, ValidFrom = now.AddDays(_from_days), ValidTo = now.AddDays(_to_days),
 				Goals = "[{\"Reward_Type\":\"RT_COINS\",\"Reward\":100,\"Condition\":1}]",
-				Prizes = "[{\"Reward_Type\":\"RT_GEMS\",\"Reward\":5,\"Condition\":10}]",
+				Prizes = _prizes ? "[{\"Reward_Type\":\"RT_GEMS\",\"Reward\":5,\"Condition\":10}]" : null,
 			});
 		}
 
@@ -195,6 +195,10 @@ namespace Game.Tests
 		{
 			GameServer.SignIn("me", "Me");
 			GameServer.PostScore("rival", "ev_now", 1000);
+			// An ended event played before, with no prizes for the rank: nothing to claim, and it
+			// holds back no later event's reward.
+			StoreEvent("ev_plain", -9, -2, false, null, false);
+			GameServer.SetEventPlayed("me", "ev_plain");
 			StoreEvent("ev_now", -1, 2, true);
 			Boot();
 			Click("GMP_MAIN_MENU/events_button");
