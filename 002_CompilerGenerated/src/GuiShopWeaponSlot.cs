@@ -117,8 +117,8 @@ public class GuiShopWeaponSlot : GuiShopWeaponSlotDummy
 
 				if( side_planes_formation_1_locked && side_planes_formation_2_locked )
 				{
-					side_planes_formation_1_locked.SetActive( m_special_weapon.IsSidePlanesFormationLockedByEvent(1) );
-					side_planes_formation_2_locked.SetActive( m_special_weapon.IsSidePlanesFormationLockedByEvent(0) );
+					side_planes_formation_1_locked.SetActive( m_special_weapon.IsSidePlanesFormationLockedByEvent(0) );
+					side_planes_formation_2_locked.SetActive( m_special_weapon.IsSidePlanesFormationLockedByEvent(1) );
 				}
 
 				if( locked_root )
