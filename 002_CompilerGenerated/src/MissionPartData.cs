@@ -186,6 +186,8 @@ public class MissionPartData : MonoBehaviour
     _game_data_item.Values["enemy_health_min"] = this.enemy_health_min;
     _game_data_item.Values["enemy_health_max"] = this.enemy_health_max;
     _game_data_item.Values["enemy_attack_power_mp"] = this.enemy_attack_power_mp;
+    _game_data_item.Values["boss_health_mp"] = this.boss_health_mp;
+    _game_data_item.Values["boss_bomb_damage_mp"] = this.boss_bomb_damage_mp;
 
     // save data used by mission selection screen
     _game_data_item.Values["recommended_plane"] = this.recommended_plane.ToString();
@@ -198,6 +200,31 @@ public class MissionPartData : MonoBehaviour
 
     _game_data_item.Values["price"] = this.price;
     _game_data_item.Values["currency"] = this.currency_type.ToString();
+
+    // revive
+    if( this.revive_list != null && this.revive_list.Length > 0 )
+      _game_data_item.Values["revive"] = SerializeRevive( this.revive_list );
+
+    //speed
+    _game_data_item.Values["speed_min"] = this.speed_min;
+    _game_data_item.Values["speed_max"] = this.speed_max;
+
+    //planes_shoots_cnt
+    _game_data_item.Values["planes_shoots_cnt"] = this.planes_shoots_cnt;
+  }
+
+  private static string SerializeRevive( ReviveInfo[] _list )
+  {
+    // The keys that ReviveInfo.Deserialize reads: price_1..price_9 with their currency and video.
+    DBObject dbo = new DBObject();
+    for( int i=0; i<_list.Length && i<9; ++i )
+    {
+      string n = ( i + 1 ).ToString();
+      dbo["price_" + n] = _list[i].price;
+      dbo["currency_" + n] = _list[i].currency.ToString();
+      dbo["video_" + n] = _list[i].video_ad;
+    }
+    return LanvoraJSON.jsonEncode( dbo );
   }
 
   public virtual void Deserialize( GameDataItem _game_data_item )
