@@ -91,6 +91,7 @@ public class MobileBloomLanvora : MonoBehaviour
 		else
 		{		
         	if (!enabled) return;
+        	if (!apply && bloomShader) CreateMaterials();
         	if (!apply) return;
 
 			// Quarter resolution with integer division, e.g. 1920x1080 gives 480x270.
