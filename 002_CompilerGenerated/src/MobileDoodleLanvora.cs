@@ -84,6 +84,7 @@ public class MobileDoodleLanvora : MonoBehaviour
     public virtual void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
         if (!enabled) return;
+        if (!apply && bloomShader) CreateMaterials();
         if (!apply) return;
         		
 		// One pass straight to the destination, with no temporary textures.
