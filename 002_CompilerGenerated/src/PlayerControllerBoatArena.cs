@@ -14,7 +14,7 @@ public class PlayerControllerBoatArena : PlayerControllerBoatBase {
 	public virtual void OnEnable() {
 		// Only one controller may be live at a time, so the previous instance's object is
 		// deactivated before this one takes over.
-		if(s_instance)
+		if(s_instance && s_instance != this)
 			NGUITools.SetActive(s_instance.gameObject, false);
 		m_transform = transform;
 		s_instance = this;
