@@ -45,7 +45,7 @@ public class PlayerControllerCameraFromBack : PlayerControllerBoatBase {
 
 			var angle = Vector3.Angle(m_transform.forward, point - m_transform.position);
 			Debug.Log(angle + " " + point + " " + m_transform.position);
-			// A target more than 30 degrees off the heading is moved by a vector turned 30 degrees
+			// A target more than 30 degrees off the heading is placed along a vector turned 30 degrees
 			// from forward, at the target's distance, which limits how sharply the boat turns.
 			if(angle > 30) {
 				var temp_cross = Vector3.Cross(m_transform.forward, point - m_transform.position);
@@ -53,7 +53,7 @@ public class PlayerControllerCameraFromBack : PlayerControllerBoatBase {
 					angle = -30;
 				else
 					angle = 30;
-				point = point + Quaternion.Euler(0, angle, 0) * (m_transform.forward * (point - m_transform.position).magnitude);
+				point = m_transform.position + Quaternion.Euler(0, angle, 0) * (m_transform.forward * (point - m_transform.position).magnitude);
 			}
 			// The smoothed position is computed before the heading update but applied after it, so
 			// this frame's turn uses the pre-move position.
