@@ -1010,7 +1010,8 @@ public class PlayerPlaneModel : MonoBehaviour {
 			// Fields are assigned in order. A missing key throws and is logged, so the fields
 			// before it keep their new values and those after it keep their old ones.
 			armor				= System.Convert.ToSingle(_game_data_item.Values["armor"]) ;
-			armor_gui			= System.Convert.ToSingle(_game_data_item.Values["armor_gui"]) ;
+			if (_game_data_item.Values.ContainsKey("armor_gui"))
+				armor_gui		= System.Convert.ToSingle(_game_data_item.Values["armor_gui"]) ;
 			attack_power_min	= System.Convert.ToSingle(_game_data_item.Values["attack_power_min"]) ;
 			attack_power_max	= System.Convert.ToSingle(_game_data_item.Values["attack_power_max"]) ;
 			attack_power_gui	= System.Convert.ToSingle(_game_data_item.Values["attack_power_gui"]) ;
