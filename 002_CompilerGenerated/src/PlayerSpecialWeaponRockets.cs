@@ -4,6 +4,8 @@ using UnityScript.Lang;
 
 using System;
 
+using System.Collections;
+
 
 
 [Serializable]
@@ -26,7 +28,13 @@ public class @PlayerSpecialWeaponRockets:PlayerSpecialWeapon
         upgrade = Mathf.Max(0, upgrade - 1);
         PlayerSpecialWeapon.s_special_weapons_flags |= m_weapon_flag;
         ((special_weapon_rockets)).gameObject.active = true;
-        StartCoroutine(special_weapon_rockets.SpreadCannonFire());
+        StartCoroutine(FireAndDeactivate());
+        player_controller.s_instance.UpdateSpecialWeaponTextures();
+    }
+
+    private IEnumerator FireAndDeactivate()
+    {
+        yield return StartCoroutine(special_weapon_rockets.SpreadCannonFire());
         ((special_weapon_rockets)).gameObject.active = false;
         PlayerSpecialWeapon.s_special_weapons_flags &= ~m_weapon_flag;
         player_controller.s_instance.UpdateSpecialWeaponTextures();
