@@ -197,6 +197,7 @@ public class TailGunnerController : MonoBehaviour
             ((Component)this.cabine_model_root).gameObject.SetActive(true);
             player_controller.s_instance.GetActivePlaneModel()
                 .DeactivateAllWeaponsExcept(eSpecialWeaponType.SW_TAIL_GUNNER);
+            Stats.s_weapon_type = eSpecialWeaponType.SW_TAIL_GUNNER;
             player_controller.s_instance.ActivatePlaneModelForTailGunner(false);
             if (GlobalEx.s_coop
                 && player_controller.s_instance_player_2 != null)
