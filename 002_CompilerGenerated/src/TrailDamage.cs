@@ -61,7 +61,7 @@ public class TrailDamage : MonoBehaviour
             }
 
         }
-        for ( int ix = 0; ix < m_positions_cnt; ++ix)
+        for ( int ix = 0; ix < m_positions_cnt - 1; ++ix)
         {
             // Walks the buffer from oldest to newest, wrapping past the end.
             int eix = ix + m_positions_ix;
