@@ -83,8 +83,9 @@ public class TrailFlameDamage : MonoBehaviour
             m_line_renderer.SetPosition(ix, m_positions_list[eix]);
 
             dir = (m_positions_list[eixp] - m_positions_list[eix]);
-            // Segments under 1 unit are skipped, which also avoids normalizing a zero vector.
-            if (dir.sqrMagnitude < 1.0)
+            // The newest sample ends the trail, so it starts no segment. Segments under 1 unit are
+            // skipped, which also avoids normalizing a zero vector.
+            if (ix == m_positions_cnt - 1 || dir.sqrMagnitude < 1.0)
                 continue;
 
             if (Physics.Raycast(m_positions_list[eix], dir.normalized,
