@@ -53,7 +53,7 @@ private float m_vehicle_speed;
                 if (m_start_delay <= 0.0001F) {
                     m_start_delay = 0;
                     if (cam_animation) { cam_animation.Play(); }
-                    { foreach( AnimationState state in cam_animation) {
+                    if (cam_animation) { foreach( AnimationState state in cam_animation) {
                         ((AnimationState)state).speed = 0.25F;
                         break;
                     } }
