@@ -156,6 +156,10 @@ public class WeaponChain : MonoBehaviour
 			// frame.
 			if ((!m_was_lock_formation))
 			{
+				if (m_childs_pos.Length < Extensions.get_length((Array)chain_childs))
+				{
+					m_childs_pos= new Vector3[Extensions.get_length((Array)chain_childs)];
+				}
 				for (i= 0; i < Extensions.get_length((Array)chain_childs); i++)
 				{
 					m_childs_pos[i]= chain_childs[i].position;
@@ -382,7 +386,7 @@ public class WeaponChain : MonoBehaviour
 			}
 			else
 			{
-				chain_childs[i].gameObject.SetActive((i <= _upgrade*2+1));
+				chain_childs[i].gameObject.SetActive((i <= _upgrade));
 			}
 		}
 		for (int i = 0; i < Extensions.get_length((Array)chain_childs); i++)
