@@ -163,8 +163,8 @@ public class WeaponChainFormation : MonoBehaviour
 					formation_big[i].localPosition, Mathf.SmoothStep(0, 1f, m_lerp)));
 				chain_childs[i].position= node_pos;
 				// The blended local rotation is combined with the node's rotation.
-				chain_childs[i].rotation= Quaternion.Slerp(formation_small[i].localRotation,
-						formation_big[i].localRotation, Mathf.SmoothStep(0, 1f, m_lerp)) * linked_transform.rotation;
+				chain_childs[i].rotation= linked_transform.rotation * Quaternion.Slerp(formation_small[i].localRotation,
+						formation_big[i].localRotation, Mathf.SmoothStep(0, 1f, m_lerp));
 			}
 		}
 		if ((Extensions.get_length((Array)chain_childs) > 1) && !PlayerSpecialWeapon.IsSidePlanesNoChain() &&
