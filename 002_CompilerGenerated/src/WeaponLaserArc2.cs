@@ -147,7 +147,7 @@ public class WeaponLaserArc2 : MonoBehaviour
 				if(length > 0)
 				{
 					diff /= length;
-					if(Physics.Raycast(hit_pos,diff,out hit,length,PlayerSpecialWeaponLightning.s_lighting_layer_mask))
+					if(Physics.Raycast(prev_hit_pos,diff,out hit,length,PlayerSpecialWeaponLightning.s_lighting_layer_mask))
 					{
 						if(explosion_hit)
 							explosion_hit.OnExplosion(hit.collider.transform.position);
