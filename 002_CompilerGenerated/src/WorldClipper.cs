@@ -54,7 +54,7 @@ public class WorldClipper : MonoBehaviour
    }
    else if(obj_renderer.m_object.layer == 22)
      if(_visible)
-         obj_renderer.m_object.transform.parent.gameObject.active = true;
+         obj_renderer.m_object.transform.parent.gameObject.SetActiveRecursively(true);
        else
          obj_renderer.m_object.transform.parent.gameObject.SetActiveRecursively(false);
    else
