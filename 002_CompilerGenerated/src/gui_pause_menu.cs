@@ -253,23 +253,26 @@ public class gui_pause_menu : MonoBehaviour
                         {
                             ObscuredPrefs.SetInt("last_played_score", score);
 
-                            // Every active challenge gets this run's score, finish time and the
+                            // Each active challenge for the event just played (or without an
+                            // event, for a survival run) gets this run's score, finish time and the
                             // result-seen flag; going in reverse order keeps the indices valid if
                             // the list shrinks.
                             for (int i = ChallengeManager.ActiveChallenges.Count - 1; i >= 0; i--)
                             {
-                                ChallengeManager.ActiveChallenges[i].Finished = InternetTime.UTCNow;
-                                ChallengeManager.ActiveChallenges[i].RecipientScore = score;
-                                ChallengeManager.ActiveChallenges[i].RecipSawResult = true;
-                                
                                 if (Achievements.s_event_playing)
                                 {
                                     if (Achievements.s_event_playing.GetIdentifier() == ChallengeManager.ActiveChallenges[i].EventId)
                                     {
+                                        ChallengeManager.ActiveChallenges[i].Finished = InternetTime.UTCNow;
+                                        ChallengeManager.ActiveChallenges[i].RecipientScore = score;
+                                        ChallengeManager.ActiveChallenges[i].RecipSawResult = true;
                                     }
                                 }
                                 else if (string.IsNullOrEmpty(ChallengeManager.ActiveChallenges[i].EventId))
                                 {
+                                    ChallengeManager.ActiveChallenges[i].Finished = InternetTime.UTCNow;
+                                    ChallengeManager.ActiveChallenges[i].RecipientScore = score;
+                                    ChallengeManager.ActiveChallenges[i].RecipSawResult = true;
                                 }
                             }
                         }
