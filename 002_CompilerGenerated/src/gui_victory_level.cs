@@ -121,7 +121,7 @@ public class gui_victory_level : MonoBehaviour
 	{
 		GUI.skin = mySkin;
 		// In the Chinese version the victory texture is released before the next level loads.
-		if (m_load_next_level)
+		if (m_load_next_level && !s_show_full_version_info)
 		{
 			if (globals.s_chinese_version)
 			{
