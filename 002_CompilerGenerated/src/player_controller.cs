@@ -2571,7 +2571,10 @@
 			{
 				Time.timeScale = Mathf.Max(Time.timeScale - Time.unscaledDeltaTime, minTimeScale);
 				musicPitch = Mathf.Max(musicPitch - Time.unscaledDeltaTime, 0.1f);
-				gui_settings.GetMusic().pitch = musicPitch;
+				if ( (gui_settings.GetMusic() != null) )
+				{
+					gui_settings.GetMusic().pitch = musicPitch;
+				}
 				yield return null;
 			}
 			Time.timeScale = minTimeScale;
@@ -2660,10 +2663,16 @@
 			{
 				Time.timeScale = Mathf.Min(Time.timeScale + Time.unscaledDeltaTime, 1f);
 				musicPitch = Mathf.Min(musicPitch + Time.unscaledDeltaTime, 1f);
-				gui_settings.GetMusic().pitch = musicPitch;
+				if ( (gui_settings.GetMusic() != null) )
+				{
+					gui_settings.GetMusic().pitch = musicPitch;
+				}
 				yield return null;
 			}
-			gui_settings.GetMusic().pitch = 1f;
+			if ( (gui_settings.GetMusic() != null) )
+			{
+				gui_settings.GetMusic().pitch = 1f;
+			}
 			Time.timeScale = globals.s_game_time_scale;
 			if ( (_text_id != TextID.TEXT_NONE) )
 			{
