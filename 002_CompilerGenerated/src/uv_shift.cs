@@ -10,6 +10,9 @@ public class uv_shift : MonoBehaviour {
 	
 	private Vector2 m_uv;
 	private Renderer m_renderer;
+	private float m_saved_u_shift;
+	private float m_saved_v_shift;
+	private bool m_stopped;
 	
 	public uv_shift() {
 		u_shift = 0.5f;
@@ -43,8 +46,9 @@ public class uv_shift : MonoBehaviour {
 	}
 
 	public virtual IEnumerator StartUVShiftCR () {
-		float _end_u_shift = u_shift;
-		float _end_v_shift = v_shift;
+		float _end_u_shift = m_stopped ? m_saved_u_shift : u_shift;
+		float _end_v_shift = m_stopped ? m_saved_v_shift : v_shift;
+		m_stopped = false;
 		float _blend_time = start_blend_time;
 		while (_blend_time > 0) {
 			// Speeds rise from 0 to the captured targets; the loop guard keeps the divisor
@@ -63,6 +67,11 @@ public class uv_shift : MonoBehaviour {
 	}
 
 	public virtual IEnumerator StopUVShiftCR () {
+		if (!m_stopped) {
+			m_saved_u_shift = u_shift;
+			m_saved_v_shift = v_shift;
+			m_stopped = true;
+		}
 		float _start_u_shift = u_shift;
 		float _start_v_shift = v_shift;
 		float _blend_time = stop_blend_time;
