@@ -227,20 +227,7 @@ public class WindZonesManager : MonoBehaviour
       if(object_data.m_transform && object_data.IsFree())
       {
         object_data.m_transform = null;
-        object_data.m_renderer.SetPropertyBlock(null);
-        bool material_found = false;
-        if(use_texture_cutoff && object_data.m_destroyed)
-        {
-          for(int conf_ix = 0; conf_ix < materials_list.Length; conf_ix++)
-            if(materials_list[conf_ix].normal_material == object_data.m_shared_material)
-            {
-              object_data.m_renderer.sharedMaterial = materials_list[conf_ix].destroyed_material;
-              material_found = true;
-              break;
-            }
-        }
-        if(!material_found)
-          object_data.m_renderer.sharedMaterial = object_data.m_shared_material;
+        ReleaseObjectData(object_data);
       }
       if(!object_data.m_transform)
       {
@@ -275,12 +262,14 @@ public class WindZonesManager : MonoBehaviour
   {
     WindZoneData zone_data = null;
     bool added = false;
+    bool slot_found = false;
     for(int zone_ix = 0; zone_ix < m_wind_zone_data.Length; zone_ix++)
     {
       zone_data = m_wind_zone_data[zone_ix];
       // Only the first free zone slot is tried, whatever is hit.
       if(zone_data.m_sender == -1)
       {
+        slot_found = true;
         // Only colliders on layer 17 are affected.
         Collider[] colliders = Physics.OverlapSphere(_pos, _max_radius, 1 << 17);
         if(colliders.Length != 0)
@@ -311,6 +300,9 @@ public class WindZonesManager : MonoBehaviour
               if(!m_object_wind_zone_data[objects_ix].m_transform || m_object_wind_zone_data[objects_ix].IsFree())
               {
                 object_data = m_object_wind_zone_data[objects_ix];
+                if(object_data.m_transform)
+                  ReleaseObjectData(object_data);
+                object_data.m_windzone_dir = Vector3.zero;
                 object_data.m_transform = colliders[cols_ix].transform;
                 object_data.m_renderer = colliders[cols_ix].renderer;
                 object_data.m_shared_material = object_data.m_renderer.sharedMaterial;
@@ -330,10 +322,29 @@ public class WindZonesManager : MonoBehaviour
 
     if(!added)
     {
-      zone_data.m_sender = -1;
+      if(slot_found)
+        zone_data.m_sender = -1;
       zone_data = null;
     }
     return zone_data;
+  }
+  
+  private void ReleaseObjectData(ObjectWindZoneData _object_data)
+  {
+    _object_data.m_renderer.SetPropertyBlock(null);
+    bool material_found = false;
+    if(use_texture_cutoff && _object_data.m_destroyed)
+    {
+      for(int conf_ix = 0; conf_ix < materials_list.Length; conf_ix++)
+        if(materials_list[conf_ix].normal_material == _object_data.m_shared_material)
+        {
+          _object_data.m_renderer.sharedMaterial = materials_list[conf_ix].destroyed_material;
+          material_found = true;
+          break;
+        }
+    }
+    if(!material_found)
+      _object_data.m_renderer.sharedMaterial = _object_data.m_shared_material;
   }
   
   public virtual float EvaluateExplosionCurve(float _time)
