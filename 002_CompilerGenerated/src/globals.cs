@@ -306,13 +306,16 @@ public class globals : MonoBehaviour
 		if (player_controller.s_instance != null)
 			player_controller.s_instance.SaveInventoryState();
 		Stats.SaveGlobalStats();
-		// As the pause menu's exit does: the friends' challenges take the result of a survival or
-		// event run, and the run's scores go to the leaderboards.
+		// As the pause menu's exit does: the friends' challenges of the event played (without one,
+		// of survival) take the run's result, and the run's scores go to the leaderboards.
 		if (IsSurvival() || Achievements.s_event_playing != null)
 		{
 			int run_score = Achievements.s_event_playing != null ? Achievements.s_event_playing.GetCurrentAchievementProgress() : score;
+			string event_id = Achievements.s_event_playing != null ? Achievements.s_event_playing.GetIdentifier() : string.Empty;
 			for (int i = ChallengeManager.ActiveChallenges.Count - 1; i >= 0; i--)
 			{
+				if ((ChallengeManager.ActiveChallenges[i].EventId ?? string.Empty) != event_id)
+					continue;
 				ChallengeManager.ActiveChallenges[i].Finished = InternetTime.UTCNow;
 				ChallengeManager.ActiveChallenges[i].RecipientScore = run_score;
 				ChallengeManager.ActiveChallenges[i].RecipSawResult = true;

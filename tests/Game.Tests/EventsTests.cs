@@ -257,9 +257,11 @@ namespace Game.Tests
 		{
 			GameServer.SignIn("me", "Me");
 			GameServer.SendChallenge("anna", "Anna", "me", "ev_now", 1);
+			// A survival challenge: the event's run leaves it open.
+			GameServer.SendChallenge("ben", "Ben", "me", null, 1);
 			StoreEvent("ev_now", -1, 2, true);
 			Boot();
-			Assert.Single(ChallengeManager.ActiveChallenges);
+			Assert.Equal(2, ChallengeManager.ActiveChallenges.Count);
 
 			Click("GMP_MAIN_MENU/events_button");
 			FlyEvent("ev_now");
@@ -272,10 +274,11 @@ namespace Game.Tests
 			Assert.True(GameObject.Find("HUD/Camera/info") != null);
 
 			ExitToTheMenu();
-			GameServer.ChallengeRecord saved = GameServer.GetChallenges("me").Single();
+			GameServer.ChallengeRecord saved = GameServer.GetChallenges("me").Single(c => c.SenderId == "anna");
 			Assert.True(saved.Finished.HasValue);
 			Assert.Equal(ScorePrefs.GetInt("ev_now", 0), saved.RecipientScore);
-			Assert.Empty(ChallengeManager.ActiveChallenges);
+			Assert.False(GameServer.GetChallenges("me").Single(c => c.SenderId == "ben").Finished.HasValue);
+			Assert.Equal(string.Empty, Assert.Single(ChallengeManager.ActiveChallenges).EventId);
 			AssertNoException();
 		}
 
