@@ -9,11 +9,11 @@ using System;
 /// off together.
 /// </summary>
 [Serializable]
-public class @PlayerSpecialWeaponChain:PlayerSpecialWeapon
+public class PlayerSpecialWeaponChain:PlayerSpecialWeapon
 {
     public GameObject[] special_weapon_gos;
 
-    public @PlayerSpecialWeaponChain()
+    public PlayerSpecialWeaponChain()
     {
     }
     public override  void InitWeapon()

@@ -13,12 +13,12 @@ using System.Collections.Generic;
 /// time.
 /// </summary>
 [Serializable]
-public class @PlayerSpecialWeaponFlamethrower:PlayerSpecialWeapon
+public class PlayerSpecialWeaponFlamethrower:PlayerSpecialWeapon
 {
     public ParticleEmitter[] flame_particle_emitters;
     public GameObject[] special_weapon_gos;
 
-    public @PlayerSpecialWeaponFlamethrower()
+    public PlayerSpecialWeaponFlamethrower()
     {
     }
     public override  void InitWeapon()

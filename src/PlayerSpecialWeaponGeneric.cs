@@ -13,7 +13,7 @@ using System.Collections.Generic;
 /// second attack costs one level.
 /// </summary>
 [Serializable]
-public class @PlayerSpecialWeaponGeneric:PlayerSpecialWeapon
+public class PlayerSpecialWeaponGeneric:PlayerSpecialWeapon
 {
     public eBonusType bonus_type = eBonusType.BONUS_NONE;
     public GameObject[] special_weapon_gos;

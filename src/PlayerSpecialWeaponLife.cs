@@ -12,9 +12,9 @@ using System;
 /// Never activated and never lost on death. Only the base init runs.
 /// </summary>
 [Serializable]
-public class @PlayerSpecialWeaponLife:PlayerSpecialWeapon
+public class PlayerSpecialWeaponLife:PlayerSpecialWeapon
 {
-    public @PlayerSpecialWeaponLife()
+    public PlayerSpecialWeaponLife()
     {
     }
     public override  void InitWeapon()

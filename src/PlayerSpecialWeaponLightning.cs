@@ -15,14 +15,14 @@ using System.Collections.Generic;
 /// frame.
 /// </summary>
 [Serializable]
-public class @PlayerSpecialWeaponLightning:PlayerSpecialWeapon
+public class PlayerSpecialWeaponLightning:PlayerSpecialWeapon
 {
     public ParticleEmitter special_weapon_lighting;
     public AudioSource lighting_sound;
     [NonSerialized]
     public static int s_lighting_layer_mask = (int)(512 + 4096);
 
-    public @PlayerSpecialWeaponLightning()
+    public PlayerSpecialWeaponLightning()
     {
     }
     public override  void InitWeapon()
@@ -30,7 +30,7 @@ public class @PlayerSpecialWeaponLightning:PlayerSpecialWeapon
         base.InitWeapon();
         if (special_weapon_lighting)
         {
-            ((special_weapon_lighting)).gameObject.active = false;
+            special_weapon_lighting.gameObject.active = false;
         }
     }
     public override  void ActivateWeapon()
@@ -59,7 +59,7 @@ public class @PlayerSpecialWeaponLightning:PlayerSpecialWeapon
             var lifetime = 7.0f;
             var lifetime_left = lifetime;
             Transform origin_transform = null;
-            ((special_weapon_lighting)).gameObject.active = true;
+            special_weapon_lighting.gameObject.active = true;
             special_weapon_lighting.Emit(1);
             var pe_transform = (special_weapon_lighting).transform;
             var pe_particle_renderer = (ParticleRenderer)(special_weapon_lighting).GetComponent(typeof(ParticleRenderer));
@@ -89,7 +89,7 @@ public class @PlayerSpecialWeaponLightning:PlayerSpecialWeapon
             }
             lighting_sound.Stop();
             special_weapon_lighting.ClearParticles();
-            ((special_weapon_lighting)).gameObject.active = false;
+            special_weapon_lighting.gameObject.active = false;
             // Clears only this weapon's bit.
             PlayerSpecialWeapon.s_special_weapons_flags &= ~m_weapon_flag;
             player_controller.s_instance.UpdateSpecialWeaponTextures();

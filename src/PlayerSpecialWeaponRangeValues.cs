@@ -13,7 +13,7 @@ using System;
 /// upgrades in coins.
 /// </summary>
 [Serializable]
-public class @PlayerSpecialWeaponRangeValues:PlayerSpecialWeapon
+public class PlayerSpecialWeaponRangeValues:PlayerSpecialWeapon
 {
     public float value_min = 1.0F;
     public float value_max = 2.0F;

@@ -9,11 +9,11 @@ using System.Collections;
 
 
 [Serializable]
-public class @PlayerSpecialWeaponRockets:PlayerSpecialWeapon
+public class PlayerSpecialWeaponRockets:PlayerSpecialWeapon
 {
     public weapons special_weapon_rockets;
 
-    public @PlayerSpecialWeaponRockets()
+    public PlayerSpecialWeaponRockets()
     {
     }
     public override  void ActivateWeapon()
@@ -27,7 +27,7 @@ public class @PlayerSpecialWeaponRockets:PlayerSpecialWeapon
         // Each launch spends one upgrade level, never going below zero.
         upgrade = Mathf.Max(0, upgrade - 1);
         PlayerSpecialWeapon.s_special_weapons_flags |= m_weapon_flag;
-        ((special_weapon_rockets)).gameObject.active = true;
+        special_weapon_rockets.gameObject.active = true;
         StartCoroutine(FireAndDeactivate());
         player_controller.s_instance.UpdateSpecialWeaponTextures();
     }
@@ -35,7 +35,7 @@ public class @PlayerSpecialWeaponRockets:PlayerSpecialWeapon
     private IEnumerator FireAndDeactivate()
     {
         yield return StartCoroutine(special_weapon_rockets.SpreadCannonFire());
-        ((special_weapon_rockets)).gameObject.active = false;
+        special_weapon_rockets.gameObject.active = false;
         PlayerSpecialWeapon.s_special_weapons_flags &= ~m_weapon_flag;
         player_controller.s_instance.UpdateSpecialWeaponTextures();
     }
