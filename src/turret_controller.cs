@@ -44,7 +44,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 	private float m_cur_rotation_speed_y = default(float);
 	private float m_check_enemy_timer = default(float);
 	public virtual void Awake () {
-		active_weapons = (weapons)(object)((UnityEngine.Component)this).gameObject.GetComponent(typeof(weapons));
+		active_weapons = (weapons)gameObject.GetComponent(typeof(weapons));
 		m_activation_delay = activation_delay;
 		// InternalInit in Start replaces this with the player transform when turn_to_enemy is set
 		// and the target type is the player. While it is set, the periodic re-roll of non-player
@@ -80,7 +80,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 			if ((bool)(UnityEngine.Object)destroyable_obj) {
 				destroyable_obj.OnSetInvulnerable();
 			} else {
-				((UnityEngine.Component)this).SendMessage("OnSetInvulnerable", (object)null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				SendMessage("OnSetInvulnerable", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
@@ -96,7 +96,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 			if ((bool)(UnityEngine.Object)destroyable_obj) {
 				destroyable_obj.OnSetInvulnerable();
 			} else {
-				((UnityEngine.Component)this).SendMessage("OnSetInvulnerable", (object)null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				SendMessage("OnSetInvulnerable", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		m_cur_rotation_speed_x = 0;
@@ -198,13 +198,13 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 			if (m_check_enemy_timer > (float)2) {
 				m_check_enemy_timer = 0;
 				if ((bool)(UnityEngine.Object)m_enemy_plane_trans) {
-					((UnityEngine.Component)m_enemy_plane_trans).SendMessage("ClearFollowingTurret", (object)null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+					m_enemy_plane_trans.SendMessage("ClearFollowingTurret", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 					m_enemy_plane_trans = null;
 				}
 				trans = globals.s_instance.GetRandomEnemyTransform(target_enemy_type, turret_mesh);
 				if ((bool)(UnityEngine.Object)trans) {
 					m_enemy_plane_trans = trans;
-					((UnityEngine.Component)m_enemy_plane_trans).SendMessage("SetFollowingTurret", ((UnityEngine.Component)this).gameObject, UnityEngine.SendMessageOptions.DontRequireReceiver);
+					m_enemy_plane_trans.SendMessage("SetFollowingTurret", gameObject, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}
@@ -357,7 +357,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 					m_rocket_bullet_fired = true;
 				}
 			}
-			if (m_rocket_bullet_fired && ((UnityEngine.Component)rocket_bullet).gameObject.active) {
+			if (m_rocket_bullet_fired && rocket_bullet.gameObject.active) {
 				rocket_bullet.UpdateInternal();
 			}
 		}
@@ -425,7 +425,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 	/// </summary>
 	public virtual System.Collections.IEnumerator PlayAnimationsCR () {
 		float blend_time = (float)1;
-		while (((UnityEngine.Component)this).gameObject.activeInHierarchy) {
+		while (gameObject.activeInHierarchy) {
 			if ((bool)(UnityEngine.Object)camera_collider_obj) {
 				camera_collider_obj.SetActive(true);
 			}
@@ -434,16 +434,16 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 			if ((bool)(UnityEngine.Object)destroyable_obj) {
 				destroyable_obj.OnSetVulnerable();
 			} else {
-				((UnityEngine.Component)this).SendMessage("OnSetVulnerable", (object)null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				SendMessage("OnSetVulnerable", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 			}
 			animation_show.Play();
-			System.Collections.IEnumerator show_states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)animation_show);
+			System.Collections.IEnumerator show_states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(animation_show);
 			while (show_states.MoveNext()) {
 				UnityEngine.AnimationState state = (UnityEngine.AnimationState)Boo.Lang.Runtime.RuntimeServices.Coerce(show_states.Current, typeof(UnityEngine.AnimationState));
 				state.speed = anim_speed;
-				UnityScript.Lang.UnityRuntimeServices.Update(show_states, (object)state);
+				UnityScript.Lang.UnityRuntimeServices.Update(show_states, state);
 				state.time = (float)0;
-				UnityScript.Lang.UnityRuntimeServices.Update(show_states, (object)state);
+				UnityScript.Lang.UnityRuntimeServices.Update(show_states, state);
 			}
 			while (animation_show.isPlaying) {
 				yield return null;
@@ -461,14 +461,14 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 			}
 			SetBlendTime(blend_time);
 			animation_show.Play();
-			System.Collections.IEnumerator hide_states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)animation_show);
+			System.Collections.IEnumerator hide_states = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(animation_show);
 			while (hide_states.MoveNext()) {
 				UnityEngine.AnimationState state = (UnityEngine.AnimationState)Boo.Lang.Runtime.RuntimeServices.Coerce(hide_states.Current, typeof(UnityEngine.AnimationState));
 				// Hiding plays the same clips backwards from their end.
 				state.speed = -anim_speed;
-				UnityScript.Lang.UnityRuntimeServices.Update(hide_states, (object)state);
+				UnityScript.Lang.UnityRuntimeServices.Update(hide_states, state);
 				state.time = state.length;
-				UnityScript.Lang.UnityRuntimeServices.Update(hide_states, (object)state);
+				UnityScript.Lang.UnityRuntimeServices.Update(hide_states, state);
 			}
 			while (animation_show.isPlaying) {
 				yield return null;
@@ -479,7 +479,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 			if ((bool)(UnityEngine.Object)destroyable_obj) {
 				destroyable_obj.OnSetInvulnerable();
 			} else {
-				((UnityEngine.Component)this).SendMessage("OnSetInvulnerable", (object)null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				SendMessage("OnSetInvulnerable", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 			}
 			yield return new UnityEngine.WaitForSeconds(anim_hidden_time);
 		}
