@@ -101,7 +101,7 @@ public class BulletSet : MonoBehaviour
 
 	public static void DeactivateStaticPlayer()
 	{
-		if ((UnityEngine.Object)s_instance != (UnityEngine.Object)null)
+		if (s_instance != null)
 		{
 			s_instance.DeactivateStaticPlayerInternal();
 		}
@@ -117,9 +117,9 @@ public class BulletSet : MonoBehaviour
 		{
 			for (num = 0; num < 27; num++)
 			{
-				if ((UnityEngine.Object)m_bullets_particle_list[num] != (UnityEngine.Object)null)
+				if (m_bullets_particle_list[num] != null)
 				{
-					((Component)m_bullets_particle_list[num]).gameObject.SetActive(false);
+					m_bullets_particle_list[num].gameObject.SetActive(false);
 					m_bullets_particle_list[num].ClearParticles();
 				}
 			}
@@ -132,10 +132,10 @@ public class BulletSet : MonoBehaviour
 	/// </summary>
 	public static void SetWeaponBullet(weapons _weapon)
 	{
-		if (!((UnityEngine.Object)s_instance != (UnityEngine.Object)null))
+		if (!(s_instance != null))
 		{
 			GameObject safeWeaponsInstance = GlobalPlayerData.GetSafeWeaponsInstance();
-			if (!((UnityEngine.Object)safeWeaponsInstance != (UnityEngine.Object)null))
+			if (!(safeWeaponsInstance != null))
 			{
 				return;
 			}

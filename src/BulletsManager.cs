@@ -68,7 +68,7 @@ public class BulletsManager : MonoBehaviour
  {
   for (int i = 0; i < bullets_cnt; i++)
   {
-   if ((UnityEngine.Object)bullets_array[i] != (UnityEngine.Object)null)
+   if (bullets_array[i] != null)
    {
     bullets_array[i].damage = _damage_per_bullet;
    }
@@ -82,7 +82,7 @@ public class BulletsManager : MonoBehaviour
  {
   for (int i = 0; i < s_active_bullets_cnt; i++)
   {
-   if ((UnityEngine.Object)s_active_bullets_array[i] != (UnityEngine.Object)null)
+   if (s_active_bullets_array[i] != null)
    {
     s_active_bullets_array[i].DeactivateBulletOnLevelExit();
     s_active_bullets_array[i] = null;
@@ -99,16 +99,16 @@ public class BulletsManager : MonoBehaviour
  public static BulletsManager CreatePrefabInstance(BulletsManager _bullets_mng_instance)
  {
   BulletsManager bulletsManager = _bullets_mng_instance;
-  if ((UnityEngine.Object)_bullets_mng_instance != (UnityEngine.Object)null && !((Component)_bullets_mng_instance).gameObject.active)
+  if (_bullets_mng_instance != null && !_bullets_mng_instance.gameObject.active)
   {
    for (int i = 0; i < s_bullets_mng_instances_cnt; i++)
    {
-    if ((UnityEngine.Object)s_bullets_mng_prefab_list[i] == (UnityEngine.Object)_bullets_mng_instance && (UnityEngine.Object)s_bullets_mng_instance_list[i] != (UnityEngine.Object)null)
+    if ((UnityEngine.Object)s_bullets_mng_prefab_list[i] == (UnityEngine.Object)_bullets_mng_instance && s_bullets_mng_instance_list[i] != null)
     {
      return s_bullets_mng_instance_list[i];
     }
    }
-   GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)((Component)_bullets_mng_instance).gameObject);
+   GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)_bullets_mng_instance.gameObject);
    if (globals.s_loading_static_player_data)
    {
     // Kept across scenes while static player data loads.
@@ -145,10 +145,10 @@ public class BulletsManager : MonoBehaviour
  {
   // Uses the pool round-robin. If the next slot is still active, or 100 bullets are active
   // globally, the shot is dropped.
-  if (!((UnityEngine.Object)sender_trans == (UnityEngine.Object)null) && !((UnityEngine.Object)bullet_prefab == (UnityEngine.Object)null))
+  if (!(sender_trans == null) && !(bullet_prefab == null))
   {
    bullet bullet_array = bullets_array[activeIndex];
-   if (!((Component)bullet_array).gameObject.active && s_active_bullets_cnt < 100)
+   if (!bullet_array.gameObject.active && s_active_bullets_cnt < 100)
    {
     // The bullet receives its slot in the shared list so it can remove itself later.
     bullet_array.EmitBullet(sender_trans, pos, rot, s_active_bullets_cnt, _speed);

@@ -11,7 +11,7 @@ public class BurningMaterial : MonoBehaviour
  public virtual void Update()
  {
   // Passed as a Vector4 with w = 0. Runs in edit mode too, so the materials update in the editor.
-  Vector4 vector = ((Component)this).transform.position;
+  Vector4 vector = transform.position;
   for (int i = 0; i < Extensions.get_length((Array)burning_materials); i++)
   {
    burning_materials[i].SetFloat("_Fire_Offset", fire_radius);

@@ -38,7 +38,7 @@ public class CameraColliderPlane : MonoBehaviour
             Transform j = (Transform)item_transform;
             CameraColliderChild camera_collider_child = (CameraColliderChild)(j.GetComponent(typeof(CameraColliderChild)) as CameraColliderChild);
             UnityRuntimeServices.Update(enumerator, j);
-            if (!((UnityEngine.Object)camera_collider_child == (UnityEngine.Object)null)) camera_collider_child.SetParentDestroyable(this.m_parent_destroyable);
+            if (!(camera_collider_child == null)) camera_collider_child.SetParentDestroyable(this.m_parent_destroyable);
         }
     }
     
@@ -69,17 +69,17 @@ public class CameraColliderPlane : MonoBehaviour
     {
         // Disables the collider tree together with this object so that stale colliders stay out of
         // play.
-        if (!((UnityEngine.Object)this.collider_root == (UnityEngine.Object)null)) ((UnityEngine.Component)collider_root).gameObject.SetActiveRecursively(false);
+        if (!(this.collider_root == null)) collider_root.gameObject.SetActiveRecursively(false);
     }
     
     public virtual void OnEnable()
     {
-        ((UnityEngine.Component)collider_root).gameObject.SetActiveRecursively(true);
+        collider_root.gameObject.SetActiveRecursively(true);
     }
     
     public virtual void OnDestroyMy()
     {
-        ((UnityEngine.Component)this).gameObject.active = false;
+        gameObject.active = false;
     }
     
     /// <summary>

@@ -18,9 +18,9 @@ public class DeactivateOnAwake : MonoBehaviour
     {
         // Optionally hides the object at load, and optionally moves it to start_pos first.
         if (this.deactivate)
-            ((UnityEngine.Component)this).gameObject.SetActive(false);
+            gameObject.SetActive(false);
         if (this.use_start_pos)
-            ((UnityEngine.Component)this).transform.position = this.start_pos;
+            transform.position = this.start_pos;
     }
     
     public virtual void Main()

@@ -48,14 +48,14 @@ public class DecalSet : MonoBehaviour
         DecalInfo dinfo = GetDecalInfo(_layer, _decal_type);
         GameObject decal_obj = null;
         if (dinfo != null) {
-            if (!((UnityEngine.Object)dinfo.hit_decal == (UnityEngine.Object)null)) {
+            if (!(dinfo.hit_decal == null)) {
                 if (_cast_decal) {
                     decal_obj = (GameObject)UnityEngine.Object.Instantiate(dinfo.hit_decal, _pos, Quaternion.LookRotation(_normal));
                     if (dinfo.random_rotation)
                         decal_obj.transform.RotateAround(_normal, UnityEngine.Random.Range(0.0F, 360.0F));
                 }
             }
-            if (!((UnityEngine.Object)dinfo.hit_explosion == (UnityEngine.Object)null))
+            if (!(dinfo.hit_explosion == null))
                 dinfo.hit_explosion.OnExplosion(_pos);
         }
         return decal_obj;
@@ -67,13 +67,13 @@ public class DecalSet : MonoBehaviour
     /// </summary>
     public static void DecalCast(RaycastHit _raycast_hit, float _damage_HACK)
     {
-        if (!((UnityEngine.Object)DecalSet.s_instance == (UnityEngine.Object)null)) {
+        if (!(DecalSet.s_instance == null)) {
             int _layer = ((UnityEngine.Component)_raycast_hit.collider).gameObject.layer;
             DecalInfo decal_info = s_instance.GetDecalInfo(_layer, eDecalType.DECAL_NORMAL);
             if (decal_info == null)
                 return;
-            if ((UnityEngine.Object)decal_info.hit_decal == (UnityEngine.Object)null) {
-                if ((UnityEngine.Object)decal_info.hit_explosion != (UnityEngine.Object)null) {
+            if (decal_info.hit_decal == null) {
+                if (decal_info.hit_explosion != null) {
                     decal_info.hit_explosion.OnExplosion(_raycast_hit.point);
                 }
                 return;
@@ -134,15 +134,15 @@ public class DecalSet : MonoBehaviour
                 cast = test_type == eDecalType.DECAL_CORNER;
             }
             GameObject decal_obj = s_instance.CreateDecal(pos, normal, _layer, test_type, cast);
-            if ((UnityEngine.Object)decal_obj == (UnityEngine.Object)null) {
+            if (decal_obj == null) {
                 return;
             }
             // Parent to the hit surface so the decal moves with it.
             decal_obj.transform.parent = _raycast_hit.transform;
             ObjectReference oref = (ObjectReference)(((UnityEngine.Component)_raycast_hit.transform).gameObject.GetComponent(typeof(ObjectReference)));
-            if ((UnityEngine.Object)oref != (UnityEngine.Object)null && (UnityEngine.Object)oref.object_reference != (UnityEngine.Object)null) {
+            if (oref != null && oref.object_reference != null) {
                 destroyable dst = (destroyable)(oref.object_reference.GetComponent(typeof(destroyable)));
-                if ((UnityEngine.Object)dst != (UnityEngine.Object)null) {
+                if (dst != null) {
                     oref.object_reference.active = true;
                     // Damage that reaches the remaining health swaps in the destroyed object and
                     // forces destruction; otherwise it only deals damage.
@@ -155,7 +155,7 @@ public class DecalSet : MonoBehaviour
                         dst.OnDamage(_damage_HACK);
                     }
                     // Reparent to the first physical child so the decal falls with the debris.
-                    if ((UnityEngine.Object)decal_obj != (UnityEngine.Object)null && Extensions.get_length(dst.physical_child_list) > 0)
+                    if (decal_obj != null && Extensions.get_length(dst.physical_child_list) > 0)
                         decal_obj.transform.parent = dst.physical_child_list[0].transform;
                 }
             }

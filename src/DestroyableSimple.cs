@@ -33,46 +33,46 @@ public class DestroyableSimple : MonoBehaviour
     public virtual void OnDamage(float _damage)
     {
         // Only the first call does anything, because the object is deactivated right afterwards.
-        if ((UnityEngine.Object)this.destroyed_object == (UnityEngine.Object)null || !s_buildings_destroyable)
+        if (this.destroyed_object == null || !s_buildings_destroyable)
             return;
         // Layer-30 explosions cannot topple buildings while no falling parts are allowed.
-        if (globals.s_plane_fall_building_part_cnt == 0 && ((UnityEngine.Object)m_last_volumetric_explosion != (UnityEngine.Object)null) && (m_last_volumetric_explosion.gameObject.layer == 30))
+        if (globals.s_plane_fall_building_part_cnt == 0 && (m_last_volumetric_explosion != null) && (m_last_volumetric_explosion.gameObject.layer == 30))
             return;
-        ((UnityEngine.Component)this).gameObject.SetActive(false);
+        gameObject.SetActive(false);
         FallingBuildingRoot fbr = (FallingBuildingRoot)(this.destroyed_object.GetComponent(typeof(FallingBuildingRoot)) as FallingBuildingRoot);
-        if ((UnityEngine.Object)fbr != (UnityEngine.Object)null) {
+        if (fbr != null) {
             // Runtime-clone templates are instantiated per building; the clone then replaces
             // destroyed_object for later use.
             if (fbr.runtime_clone) {
-                Transform parent = ((UnityEngine.Component)this).transform;
+                Transform parent = transform;
                 fbr = (FallingBuildingRoot)UnityEngine.Object.Instantiate(fbr, parent.position, parent.rotation);
-                this.destroyed_object = ((UnityEngine.Component)fbr).gameObject;
+                this.destroyed_object = fbr.gameObject;
                 this.destroyed_object.SetActive(false);
-                this.destroyed_object.transform.localScale = ((UnityEngine.Component)this).transform.localScale;
-                if ((UnityEngine.Object)fbr.base_object != (UnityEngine.Object)null) {
+                this.destroyed_object.transform.localScale = transform.localScale;
+                if (fbr.base_object != null) {
                     // Mirrors the base through this position, which puts the base where this
                     // building stands.
-                    this.destroyed_object.transform.position = (2.0F * (((UnityEngine.Component)this).transform.position) - fbr.base_object.transform.position);
+                    this.destroyed_object.transform.position = (2.0F * (transform.position) - fbr.base_object.transform.position);
                 }
                 MeshRenderer mrend = (MeshRenderer)(this.gameObject.GetComponent(typeof(MeshRenderer)));
-                if ((UnityEngine.Object)mrend != (UnityEngine.Object)null) {
+                if (mrend != null) {
                     Renderer rend = null;
                     // Copies the building's lightmap to the debris so that its lighting matches.
                     int lightmap_idx = mrend.lightmapIndex;
                     Vector4 lightmap_offset = mrend.lightmapTilingOffset;
                     int partcnt = fbr.falling_parts.Length;
                     for (int i = 0; i < partcnt; i++) {
-                        if ((UnityEngine.Object)fbr.falling_parts[i] != (UnityEngine.Object)null) {
+                        if (fbr.falling_parts[i] != null) {
                             rend = fbr.falling_parts[i].GetComponent<Renderer>();
-                            if ((UnityEngine.Object)rend != (UnityEngine.Object)null) {
+                            if (rend != null) {
                                 rend.lightmapIndex = lightmap_idx;
                                 rend.lightmapTilingOffset = lightmap_offset;
                             }
                         }
                     }
-                    if ((UnityEngine.Object)fbr.base_object != (UnityEngine.Object)null) {
+                    if (fbr.base_object != null) {
                         rend = fbr.base_object.gameObject.GetComponent<Renderer>();
-                        if ((UnityEngine.Object)rend != (UnityEngine.Object)null) {
+                        if (rend != null) {
                             rend.lightmapIndex = lightmap_idx;
                             rend.lightmapTilingOffset = lightmap_offset;
                         }
@@ -86,7 +86,7 @@ public class DestroyableSimple : MonoBehaviour
         this.SolveDynamicAttach();
         if (PlayerSpecialWeapon.s_damage_weapon_type == eSpecialWeaponType.SW_TAIL_GUNNER)
             m_last_volumetric_explosion = particle_damage_raycast.s_explosion_volumetric;
-        if ((UnityEngine.Object)m_last_volumetric_explosion != (UnityEngine.Object)null)
+        if (m_last_volumetric_explosion != null)
             this.destroyed_object.SendMessage("OnSetExplosion", m_last_volumetric_explosion, SendMessageOptions.DontRequireReceiver);
         this.destroyed_object.SendMessage("OnSetMaxDestroyDist", null, SendMessageOptions.DontRequireReceiver);
         this.destroyed_object.SendMessage("OnDamage", _damage, SendMessageOptions.DontRequireReceiver);
@@ -104,13 +104,13 @@ public class DestroyableSimple : MonoBehaviour
     
     public virtual eEnemyType GetEnemyType()
     {
-        if ((UnityEngine.Object)this.destroyed_object == (UnityEngine.Object)null)
+        if (this.destroyed_object == null)
             return eEnemyType.NONE;
         FallingBuildingRoot building_root = (FallingBuildingRoot)(this.destroyed_object.GetComponent(typeof(FallingBuildingRoot)) as FallingBuildingRoot);
-        if ((UnityEngine.Object)building_root != (UnityEngine.Object)null) {
+        if (building_root != null) {
             if (building_root.enemy_type == eEnemyType.NONE) {
                 // Untyped roots count as buildings only on layer 16.
-                if (((UnityEngine.Component)building_root).gameObject.layer == 16) {
+                if (building_root.gameObject.layer == 16) {
                     return eEnemyType.BUILDING;
                 }
             } else {

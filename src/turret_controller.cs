@@ -69,7 +69,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		InternalInit();
 		// While animated, the turret begins hidden and invulnerable with its camera collider off.
 		// The show animation later reverses this.
-		m_play_animations = (UnityEngine.Object)animation_show != (UnityEngine.Object)null;
+		m_play_animations = animation_show != null;
 		if ((bool)(UnityEngine.Object)active_weapons && !(active_weapons.GetBulletSpeed() <= 0)) {
 			m_bullet_speed_inv = (float)1 / active_weapons.GetBulletSpeed();
 		}
@@ -85,7 +85,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		}
 	}
 	public virtual void OnEnable () {
-		m_play_animations = (UnityEngine.Object)animation_show != (UnityEngine.Object)null;
+		m_play_animations = animation_show != null;
 		if (m_play_animations) {
 			m_is_active = true;
 		}
@@ -114,7 +114,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		m_is_active = true;
 		m_activation_delay = activation_delay;
 		((UnityEngine.Behaviour)this).enabled = false;
-		m_play_animations = (UnityEngine.Object)animation_show != (UnityEngine.Object)null;
+		m_play_animations = animation_show != null;
 		m_blend_timer = 0;
 		m_check_enemy_timer = 0;
 		m_cur_rotation_speed_x = 0;
@@ -127,7 +127,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		// Otherwise the weapons keep their own shooting state.
 		bool control_weapons = m_play_animations;
 		if (control_weapons) {
-			control_weapons = ((UnityEngine.Object)active_weapons != (UnityEngine.Object)null);
+			control_weapons = (active_weapons != null);
 		}
 		self.m_control_weapons = control_weapons;
 		if (m_play_animations) {
@@ -352,8 +352,8 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		if ((bool)(UnityEngine.Object)rocket_bullet) {
 			if (!m_rocket_bullet_fired) {
 				if (!(camera_movement.s_camera_pos.z + distance_shoot + camera_movement.s_landscape_z_offset <= turret_mesh.position.z)) {
-					((UnityEngine.Component)rocket_bullet).transform.parent = (UnityEngine.Transform)null;
-					rocket_bullet.EmitBullet(turret_mesh, ((UnityEngine.Component)rocket_bullet).transform.position, ((UnityEngine.Component)rocket_bullet).transform.rotation, -1);
+					rocket_bullet.transform.parent = (UnityEngine.Transform)null;
+					rocket_bullet.EmitBullet(turret_mesh, rocket_bullet.transform.position, rocket_bullet.transform.rotation, -1);
 					m_rocket_bullet_fired = true;
 				}
 			}
@@ -364,7 +364,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		if ((bool)(UnityEngine.Object)active_weapons && m_control_weapons) {
 			// Shooting state is rewritten every frame while this component controls the weapons,
 			// so a value set elsewhere lasts only until the next update.
-			if (turn_to_enemy && (UnityEngine.Object)m_enemy_plane_trans == (UnityEngine.Object)null) {
+			if (turn_to_enemy && m_enemy_plane_trans == null) {
 				active_weapons.EnableShooting(false);
 			} else {
 				if (globals.s_debug_resolve_triggers_on_start && !camera_movement.s_spline_cam && !(turret_mesh.position.z >= camera_movement.s_camera_pos.z)) {
@@ -409,7 +409,7 @@ public class turret_controller : UnityEngine.MonoBehaviour {
 		}
 		if ((bool)(UnityEngine.Object)particle_explosion && (bool)(UnityEngine.Object)turret_mesh) {
 			// The explosion spawns 10 units above the turret mesh.
-			UnityEngine.GameObject particle_explode = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(particle_explosion, ((UnityEngine.Component)turret_mesh).transform.position + new UnityEngine.Vector3(0, (float)10, 0), UnityEngine.Quaternion.identity);
+			UnityEngine.GameObject particle_explode = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(particle_explosion, turret_mesh.transform.position + new UnityEngine.Vector3(0, (float)10, 0), UnityEngine.Quaternion.identity);
 			particle_explode.particleEmitter.emit = true;
 		}
 		if ((bool)(UnityEngine.Object)animation_show) {
