@@ -4,7 +4,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Rules of the given code that the jobs rest on: unlock order, event chains, rewards read from data.
+	/// Rules of the game that its menus and flights rest on: unlock order, event chains, rewards read from data.
 	/// </summary>
 	public class RulesTests : GameTest
 	{
