@@ -199,7 +199,7 @@ public class GuiPauseMenu : MonoBehaviour
 	{
 		// Gameplay type 1 is excluded from seeking; m_debug_pos_changing blocks changes made by
 		// OnPauseClick itself.
-		if (globals.s_debug && time_shift_slider != null && !m_debug_pos_changing && globals.s_gameplay_type != 1)
+		if (globals.s_debug && time_shift_slider != null && !m_debug_pos_changing && globals.s_gameplay_type != (int)eGameplayType.TAIL_GUNNER)
 		{
 			float num = m_debug_pos;
 			m_debug_pos = time_shift_slider.value * 10000f;

@@ -113,7 +113,7 @@ public class PlayerSpecialWeaponTailGunner : PlayerSpecialWeapon
 		base.DeactivateWeapon();
 		if (was_active)
 			StopTimer();
-		if (was_active && globals.s_gameplay_type == 1 && TailGunnerController.s_instance && TailGunnerController.s_instance.gameObject.activeSelf)
+		if (was_active && globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER && TailGunnerController.s_instance && TailGunnerController.s_instance.gameObject.activeSelf)
 			TailGunnerController.s_instance.TailGunnerActivate(false);
 	}
 }

@@ -1198,7 +1198,7 @@
 							m_cursor_pos.x = m_cursor_pos.x + gui_settings.s_mouse_sensitivity * PlatformUtils.GetScreenHeight() / 480f * Input.GetAxisRaw("Mouse X");
 							m_cursor_pos.y = m_cursor_pos.y + gui_settings.s_mouse_sensitivity * PlatformUtils.GetScreenHeight() / 480f * Input.GetAxisRaw("Mouse Y");
 						}
-						if ( (InputMy.GetGamePadKeyDown(3) != false || InputMy.GetGamePadKeyDown(0) != false || InputMy.GetGamePadKeyDown(1) != false || globals.s_gameplay_type == 1 || alive != true || IsWeaponSelectionLocked() != false) )
+						if ( (InputMy.GetGamePadKeyDown(3) != false || InputMy.GetGamePadKeyDown(0) != false || InputMy.GetGamePadKeyDown(1) != false || globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER || alive != true || IsWeaponSelectionLocked() != false) )
 						{
 							GuiHud.HideWeaponSelectionDynamic();
 						}
@@ -1233,7 +1233,7 @@
 					}
 					else
 					{
-						if ( (globals.s_gameplay_type != 1 && alive != false && IsWeaponSelectionLocked() != true) )
+						if ( (globals.s_gameplay_type != (int)eGameplayType.TAIL_GUNNER && alive != false && IsWeaponSelectionLocked() != true) )
 						{
 							if ( (m_use_controlls_type == eControllsType.CTRL_MOUSE && InputMy.GetSelectWeaponMouseDown() != false) || InputMy.GetSelectWeaponKeyDown() != false )
 							{
@@ -1393,7 +1393,7 @@
 					else if ( (m_use_controlls_type == eControllsType.CTRL_TOUCH) )
 					{
 						m_screen_pos = PlatformUtils.GetMovingTouchPos();
-						if ( (globals.s_gameplay_type == 1 && TailGunnerController.s_instance != null) )
+						if ( (globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER && TailGunnerController.s_instance != null) )
 						{
 							m_screen_pos.y = m_screen_pos.y + TailGunnerController.s_instance.GetFingerTouchOffset();
 						}
@@ -1585,7 +1585,7 @@
 						PlayerControllerBoatBase.s_instance.UpdateInternal();
 						m_cur_screen_pos = PlayerControllerBoatBase.s_instance.m_smooth_screen_pos;
 					}
-					if ( ((globals.s_gameplay_type == 1 && IsLocalPlayer() != false)) )
+					if ( ((globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER && IsLocalPlayer() != false)) )
 					{
 						if ( (TailGunnerController.s_instance != null && TailGunnerController.s_instance.gameObject.active != false) )
 						{
@@ -1598,7 +1598,7 @@
 					}
 					moveDirection = move_speed * delta_time;
 					float cam_rel_pos_x_speed = 0;
-					if ( (globals.s_gameplay_type != 1) )
+					if ( (globals.s_gameplay_type != (int)eGameplayType.TAIL_GUNNER) )
 					{
 						if ( (m_controls_enabled != true) )
 						{
@@ -1705,7 +1705,7 @@
 					// If the ray below misses the plane, the player stays at the camera position
 					// and move_speed remains zero for this frame.
 					m_player_pos = m_cam_transform.position;
-					if ( (globals.s_gameplay_type == 1) )
+					if ( (globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER) )
 					{
 						camera_ray = m_camera.ScreenPointToRay(new Vector3((PlatformUtils.GetScreenWidth() * 0.5f), (PlatformUtils.GetScreenHeight() * 0.05f), 0f));
 					}
@@ -1777,7 +1777,7 @@
 							s_local_roll_2.z = Mathf.Clamp(s_local_roll_2.z - s_local_roll_2.z * 5 * delta_time, -tiltAngle, tiltAngle);
 							s_local_roll_2.x += tiltAroundX * 30 * delta_time;
 							s_local_roll_2.x = Mathf.Clamp(s_local_roll_2.x - s_local_roll_2.x * 5 * delta_time, -0.25f * tiltAngle, 0.25f * tiltAngle);
-							if ( (globals.s_gameplay_type != 1 || TailGunnerController.s_plane_visible == false) )
+							if ( (globals.s_gameplay_type != (int)eGameplayType.TAIL_GUNNER || TailGunnerController.s_plane_visible == false) )
 							{
 								m_plane_transform.localEulerAngles = s_local_roll + s_local_roll_2;
 							}
@@ -1926,7 +1926,7 @@
 					// When lives remain, health refills immediately. The position snap in
 					// ProcessAfterDeath only runs in gameplay type 0.
 					health = 100;
-					if ( (globals.s_gameplay_type == 0) )
+					if ( (globals.s_gameplay_type == (int)eGameplayType.FLIGHT) )
 					{
 						StartCoroutine_Auto(ProcessAfterDeath());
 					}
@@ -2152,7 +2152,7 @@
 
 		public virtual void OnTriggerEnter(Collider other)
 		{
-			if ( (globals.s_gameplay_type == 1) )
+			if ( (globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER) )
 			{
 				return;
 			}
@@ -2808,7 +2808,7 @@
 
 		public static Vector3 GetPlayerOrTailGunnerPos()
 		{
-			return (globals.s_gameplay_type == 1 ? TailGunnerController.s_last_cam_pos : s_player_pos);
+			return (globals.s_gameplay_type == (int)eGameplayType.TAIL_GUNNER ? TailGunnerController.s_last_cam_pos : s_player_pos);
 		}
 
 		public virtual bool IsLocalPlayer()
