@@ -290,8 +290,7 @@ public class Missions : MonoBehaviour
 	/// </summary>
 	public void UpdateFromGameData()
 	{
-		bool phone_active = true;
-		if (UploadData == phone_active)
+		if (UploadData)
 		{
 			int i = 0; 
 			

@@ -30,9 +30,9 @@ public class PlayerControllerBoatArena : PlayerControllerBoatBase {
 		Vector2 screen_pos;
 
 		if(!m_initialized) {
-			var temp_pos = player_controller.s_instance.transform.position;
-			temp_pos.y = position_y;
-			player_controller.s_instance.transform.position = temp_pos;
+			var player_pos = player_controller.s_instance.transform.position;
+			player_pos.y = position_y;
+			player_controller.s_instance.transform.position = player_pos;
 			player_controller.s_instance.GetActivePlaneModel().gameObject.SetActive( false );
 			player_controller.s_instance.SetInvulnerable( false );
 			player_controller.s_instance.GetActivePlaneModel().DeactivateAllWeapons();
@@ -41,9 +41,9 @@ public class PlayerControllerBoatArena : PlayerControllerBoatBase {
 			m_initialized = true;
 		}
 
-		Vector3 temp_pos_ = m_transform.position;
-		temp_pos_.y = position_y;
-		m_transform.position = temp_pos_;
+		Vector3 boat_pos = m_transform.position;
+		boat_pos.y = position_y;
+		m_transform.position = boat_pos;
 
 		// A finger id of -1 means there is no touch, so without a touch the boat keeps its
 		// position and heading.
@@ -52,17 +52,16 @@ public class PlayerControllerBoatArena : PlayerControllerBoatBase {
 
 			VelvoNia.Helpers.Logger.LogInfo(screen_pos + "");
 
-			Ray temp_ray19 = camera_movement.s_camera.ScreenPointToRay(screen_pos);
+			Ray touch_ray = camera_movement.s_camera.ScreenPointToRay(screen_pos);
 
-			Plane temp_plane = new Plane();
+			Plane touch_plane = new Plane();
 
-			temp_plane.distance = position_y;
-			temp_plane.normal = -Vector3.up;
+			touch_plane.distance = position_y;
+			touch_plane.normal = -Vector3.up;
 
-			float result;
-			result = 0;
-			if(temp_plane.Raycast(temp_ray19, out result)) {
-				var point = temp_ray19.GetPoint(result);
+			float hit_distance = 0;
+			if(touch_plane.Raycast(touch_ray, out hit_distance)) {
+				var point = touch_ray.GetPoint(hit_distance);
 
 				var diff = point - m_transform.position;
 
@@ -88,9 +87,9 @@ public class PlayerControllerBoatArena : PlayerControllerBoatBase {
 			}
 
 			if(aim_to_top && canon_trans) {
-				var temp_euler = canon_trans.eulerAngles;
-				temp_euler.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
-				canon_trans.eulerAngles = temp_euler;
+				var canon_euler = canon_trans.eulerAngles;
+				canon_euler.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
+				canon_trans.eulerAngles = canon_euler;
 			}
 		}
 

@@ -55,16 +55,15 @@ public class PlayerControllerBoatBase : MonoBehaviour {
 	/// </summary>
 	protected virtual void UpdateCameraSmoothFollow() {
 		if(screenPointTexture) {
-			Vector2 vec = camera_movement.s_camera.WorldToScreenPoint(m_transform.position);
-			Vector2 temp;
+			Vector2 vehicle_screen_pos = camera_movement.s_camera.WorldToScreenPoint(m_transform.position);
+			Vector2 marker_dir;
 			// Before any touch the marker points straight down the screen; after a touch it points
 			// from the vehicle toward the last touch.
 			if(!already_touched)
-				temp = (-Vector2.up).normalized;
+				marker_dir = (-Vector2.up).normalized;
 			else
-				temp = (m_screen_pos - vec).normalized;
-			var temp2 = temp * 0.5f;
-			screenPointTexture.transform.position = temp2;
+				marker_dir = (m_screen_pos - vehicle_screen_pos).normalized;
+			screenPointTexture.transform.position = marker_dir * 0.5f;
 		}
 
 		// Calculate the current rotation angles
@@ -92,9 +91,9 @@ public class PlayerControllerBoatBase : MonoBehaviour {
 		camera_movement.s_camera_transform.position -= currentRotation * Vector3.forward * camera_distance;
 
 		// Set the height of the camera
-		var temp4 = camera_movement.s_camera_transform.position;
-		temp4.y = currentHeight;
-		camera_movement.s_camera_transform.position = temp4;
+		var camera_pos = camera_movement.s_camera_transform.position;
+		camera_pos.y = currentHeight;
+		camera_movement.s_camera_transform.position = camera_pos;
 
 		camera_movement.s_camera_transform.LookAt(m_transform);
 	}

@@ -18,38 +18,37 @@ public class PlayerControllerCameraFromBack : PlayerControllerBoatBase {
 	public override void UpdateInternal() {
 		if(Time.timeScale == 0 || player_controller.s_paused) return;
 		if(!m_initialized) {
-			var temp_pos = player_controller.s_instance.transform.position;
-			temp_pos.y = position_y;
-			player_controller.s_instance.transform.position = temp_pos;
+			var player_pos = player_controller.s_instance.transform.position;
+			player_pos.y = position_y;
+			player_controller.s_instance.transform.position = player_pos;
 			player_controller.s_instance.GetActivePlaneModel().gameObject.SetActive( false );
 			player_controller.s_instance.SetInvulnerable( false );
 			player_controller.s_instance.GetActivePlaneModel().DeactivateAllWeapons();
 			m_initialized = true;
 		}
-		Vector2 temp_ = PlatformUtils.GetMovingTouchPos();
+		Vector2 touch_pos = PlatformUtils.GetMovingTouchPos();
 		// Once this is set the base camera's screen marker follows the touch direction instead of
 		// the default.
 		already_touched = true;
 
-		Ray temp_ray19 = camera_movement.s_camera.ScreenPointToRay(temp_);
+		Ray touch_ray = camera_movement.s_camera.ScreenPointToRay(touch_pos);
 
-		Plane temp_plane = new Plane();
+		Plane touch_plane = new Plane();
 
-		temp_plane.distance = position_y;
-		temp_plane.normal = -Vector3.up;
+		touch_plane.distance = position_y;
+		touch_plane.normal = -Vector3.up;
 
-		float result;
-		result = 0;
-		if(temp_plane.Raycast(temp_ray19, out result)) {
-			Vector3 point = temp_ray19.GetPoint(result);
+		float hit_distance = 0;
+		if(touch_plane.Raycast(touch_ray, out hit_distance)) {
+			Vector3 point = touch_ray.GetPoint(hit_distance);
 
 			var angle = Vector3.Angle(m_transform.forward, point - m_transform.position);
 			Debug.Log(angle + " " + point + " " + m_transform.position);
 			// A target more than 30 degrees off the heading is placed along a vector turned 30 degrees
 			// from forward, at the target's distance, which limits how sharply the boat turns.
 			if(angle > 30) {
-				var temp_cross = Vector3.Cross(m_transform.forward, point - m_transform.position);
-				if(temp_cross.y < 0)
+				var turn_cross = Vector3.Cross(m_transform.forward, point - m_transform.position);
+				if(turn_cross.y < 0)
 					angle = -30;
 				else
 					angle = 30;
@@ -77,9 +76,9 @@ public class PlayerControllerCameraFromBack : PlayerControllerBoatBase {
 		}
 
 		if(aim_to_top && canon_trans) {
-			var temp1 = canon_trans.eulerAngles;
-			temp1.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
-			canon_trans.eulerAngles = temp1;
+			var canon_euler = canon_trans.eulerAngles;
+			canon_euler.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
+			canon_trans.eulerAngles = canon_euler;
 		}
 
 		// The camera follows after the boat has moved, so it tracks this frame's position.

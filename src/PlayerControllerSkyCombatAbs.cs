@@ -29,9 +29,9 @@ public class PlayerControllerSkyCombatAbs : PlayerControllerBoatBase {
 		float dir_z;
 
 		if(!m_initialized) {
-			var temp_pos = player_controller.s_instance.transform.position;
-			temp_pos.y = position_y;
-			player_controller.s_instance.transform.position = temp_pos;
+			var player_pos = player_controller.s_instance.transform.position;
+			player_pos.y = position_y;
+			player_controller.s_instance.transform.position = player_pos;
 			player_controller.s_instance.GetActivePlaneModel().gameObject.SetActive( false );
 			player_controller.s_instance.SetInvulnerable( false );
 			player_controller.s_instance.GetActivePlaneModel().DeactivateAllWeapons();
@@ -41,37 +41,36 @@ public class PlayerControllerSkyCombatAbs : PlayerControllerBoatBase {
 
 		camera_movement.s_speed = maxSpeed;
 
-		Vector3 temp_pos_ = m_transform.position;
-		temp_pos_.y = position_y;
-		m_transform.position = temp_pos_;
+		Vector3 ship_pos = m_transform.position;
+		ship_pos.y = position_y;
+		m_transform.position = ship_pos;
 
 		// dir_z is the z gap still to close so the ship stays camera_distance ahead of the camera.
 		dir_z = camera_movement.s_camera_transform.position.z + camera_distance - m_transform.position.z;
 
-		Vector3 temp_dir = Vector3.forward;
+		Vector3 touch_dir = Vector3.forward;
 
 		if(PlatformUtils.GetTouchFingerId() != -1) {
 			m_screen_pos = PlatformUtils.GetMovingTouchPos();
 
 			if(aim_to_top) {
-				var temp_screen_pos = camera_movement.s_camera.WorldToScreenPoint(m_transform.position);
+				var ship_screen_pos = camera_movement.s_camera.WorldToScreenPoint(m_transform.position);
 				// With aim_to_top, a touch below the ship is moved just above it on screen, so the
 				// ship never turns to face backward.
-				if(m_screen_pos.y < temp_screen_pos.y) m_screen_pos.y = temp_screen_pos.y + 1;
+				if(m_screen_pos.y < ship_screen_pos.y) m_screen_pos.y = ship_screen_pos.y + 1;
 			}
 
-			Ray temp_ray19 = camera_movement.s_camera.ScreenPointToRay(m_screen_pos);
+			Ray touch_ray = camera_movement.s_camera.ScreenPointToRay(m_screen_pos);
 
-			Plane temp_plane = new Plane();
+			Plane touch_plane = new Plane();
 
-			temp_plane.distance = position_y;
-			temp_plane.normal = -Vector3.up;
+			touch_plane.distance = position_y;
+			touch_plane.normal = -Vector3.up;
 
-			float result;
-			result = 0;
+			float hit_distance = 0;
 
-			if(temp_plane.Raycast(temp_ray19, out result)) {
-				var point = temp_ray19.GetPoint(result);
+			if(touch_plane.Raycast(touch_ray, out hit_distance)) {
+				var point = touch_ray.GetPoint(hit_distance);
 
 				// The target is fixed 20 units ahead, so only the touch's x offset matters for
 				// steering.
@@ -85,41 +84,41 @@ public class PlayerControllerSkyCombatAbs : PlayerControllerBoatBase {
 					side_step = 0;
 				else 
 					side_step = (diff / diff.z * dir_z).x;
-				temp_dir = temp_ray19.GetPoint(result) - m_transform.position;
+				touch_dir = touch_ray.GetPoint(hit_distance) - m_transform.position;
 			}
 		}
 		else
 			side_step = 0;
 
-		var temp_point = m_transform.position + new Vector3(side_step, 0, dir_z);
+		var target_point = m_transform.position + new Vector3(side_step, 0, dir_z);
 		m_smooth_touch_pos = Vector3.SmoothDamp(
 												new Vector3(m_transform.position.x, position_y, m_transform.position.z), 
-												new Vector3(temp_point.x, position_y, temp_point.z), 
+												new Vector3(target_point.x, position_y, target_point.z), 
 												ref m_screen_speed_smooth, 
 												0.2f, 0.1f*Screen.width*maxSpeed, Time.unscaledDeltaTime);
 		m_transform.position = m_smooth_touch_pos;
 
-		var rot = Quaternion.LookRotation(temp_dir);
+		var rot = Quaternion.LookRotation(touch_dir);
 		m_transform.forward = Vector3.Slerp(	m_transform.forward, rot * Vector3.forward, 
 												m_rot_speed * Time.unscaledDeltaTime);
 
 		// The ship's viewport x is clamped to 0.05..0.95 so it stays inside the screen edges.
 		if(ship_collider) {
-			var temp_point2d = camera_movement.s_camera.WorldToViewportPoint(m_transform.position);
-			var x = temp_point2d.x;
+			var viewport_pos = camera_movement.s_camera.WorldToViewportPoint(m_transform.position);
+			var x = viewport_pos.x;
 			x = Mathf.Clamp(x, 0.05f, 0.95f);
-			if(x != temp_point2d.x) {
-				temp_point2d.x = x;
-				m_transform.position = camera_movement.s_camera.ViewportToWorldPoint(temp_point2d);
+			if(x != viewport_pos.x) {
+				viewport_pos.x = x;
+				m_transform.position = camera_movement.s_camera.ViewportToWorldPoint(viewport_pos);
 			}
 		}
 
 		m_smooth_screen_pos = camera_movement.s_camera.WorldToScreenPoint(m_transform.position);
 
 		if ( aim_to_top && canon_trans ) {
-			var temp2 = canon_trans.eulerAngles;
-			temp2.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
-			canon_trans.eulerAngles = temp2;
+			var canon_euler = canon_trans.eulerAngles;
+			canon_euler.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
+			canon_trans.eulerAngles = canon_euler;
 		}
 	}
 }

@@ -27,9 +27,9 @@ public class PlayerControllerSkyCombatRel : PlayerControllerBoatBase {
 		bool rotate;
 
 		if(!m_initialized) {
-			var temp_pos = player_controller.s_instance.transform.position;
-			temp_pos.y = position_y;
-			player_controller.s_instance.transform.position = temp_pos;
+			var player_pos = player_controller.s_instance.transform.position;
+			player_pos.y = position_y;
+			player_controller.s_instance.transform.position = player_pos;
 			player_controller.s_instance.GetActivePlaneModel().gameObject.SetActive( false );
 			player_controller.s_instance.SetInvulnerable( false );
 			player_controller.s_instance.GetActivePlaneModel().DeactivateAllWeapons();
@@ -44,14 +44,14 @@ public class PlayerControllerSkyCombatRel : PlayerControllerBoatBase {
 		if ( PlatformUtils.GetTouchBegan() )
 			last_x_touch = PlatformUtils.GetBeganTouchPos().x;
 
-		Vector3 temp_pos_ = m_transform.position;
-		temp_pos_.y = position_y;
-		m_transform.position = temp_pos_;
+		Vector3 ship_pos = m_transform.position;
+		ship_pos.y = position_y;
+		m_transform.position = ship_pos;
 
-		Vector3 temp_pos__ = m_transform.position;
+		Vector3 pinned_pos = m_transform.position;
 		// The ship is pinned camera_distance ahead of the camera in z every frame.
-		temp_pos__.z = camera_movement.s_camera_transform.position.z + camera_distance;
-		m_transform.position = temp_pos__;
+		pinned_pos.z = camera_movement.s_camera_transform.position.z + camera_distance;
+		m_transform.position = pinned_pos;
 
 		if(PlatformUtils.GetTouchFingerId() != -1) {
 			m_screen_pos = PlatformUtils.GetMovingTouchPos();
@@ -64,10 +64,10 @@ public class PlayerControllerSkyCombatRel : PlayerControllerBoatBase {
 			side_step = Mathf.Clamp(side_step, -max_side_angle, max_side_angle);
 
 			if(rotate) {
-				var temp_point = m_transform.position + new Vector3(side_step, 0, 0);
+				var target_point = m_transform.position + new Vector3(side_step, 0, 0);
 				m_smooth_touch_pos = Vector3.SmoothDamp(
 														new Vector3(m_transform.position.x, position_y, m_transform.position.z), 
-														new Vector3(temp_point.x, position_y, temp_point.z), 
+														new Vector3(target_point.x, position_y, target_point.z), 
 														ref m_screen_speed_smooth, 
 														0.5f, 0.1f*Screen.height*maxSpeed, Time.unscaledDeltaTime);
 				m_transform.position = m_smooth_touch_pos;
@@ -84,21 +84,21 @@ public class PlayerControllerSkyCombatRel : PlayerControllerBoatBase {
 
 		// The ship's viewport x is clamped to 0.05..0.95 so it cannot leave the screen sideways.
 		if(ship_collider) {
-			var temp_point2d = camera_movement.s_camera.WorldToViewportPoint(m_transform.position);
-			var x = temp_point2d.x;
+			var viewport_pos = camera_movement.s_camera.WorldToViewportPoint(m_transform.position);
+			var x = viewport_pos.x;
 			x = Mathf.Clamp(x, 0.05f, 0.95f);
-			if(x != temp_point2d.x) {
-				temp_point2d.x = x;
-				m_transform.position = camera_movement.s_camera.ViewportToWorldPoint(temp_point2d);
+			if(x != viewport_pos.x) {
+				viewport_pos.x = x;
+				m_transform.position = camera_movement.s_camera.ViewportToWorldPoint(viewport_pos);
 			}
 		}
 
 		m_smooth_screen_pos = camera_movement.s_camera.WorldToScreenPoint(m_transform.position);
 
 		if ( aim_to_top && canon_trans ) {
-			var temp2 = canon_trans.eulerAngles;
-			temp2.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
-			canon_trans.eulerAngles = temp2;
+			var canon_euler = canon_trans.eulerAngles;
+			canon_euler.y = 0 + player_controller.s_perspective_correction_euler_angle_y;
+			canon_trans.eulerAngles = canon_euler;
 		}
 	}
 }
