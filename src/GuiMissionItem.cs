@@ -84,7 +84,7 @@ public class GuiMissionItem : MonoBehaviour
 	public virtual void OnDestroy()
 	{
 		// The singleton may already be gone during teardown.
-		if ((bool)VelvoNia.SocialEx.Instance)
+		if (VelvoNia.SocialEx.Instance)
 		{
 			VelvoNia.SocialEx.Instance.ChallengesReloaded -= ChallengesReloaded;
 		}
@@ -106,11 +106,11 @@ public class GuiMissionItem : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		// For events, the lock overlays are re-applied on enable using the same rule as UpdateGui.
-		if ((bool)m_event && (bool)mission_locked_ui_root)
+		if (m_event && mission_locked_ui_root)
 		{
 			mission_locked_ui_root.SetActive(m_event != null && (!m_event.IsUnlocked() || VelvoNia.Wrappers.GameDataWrapper.CompareVersions(VelvoNia.GlobalEx.gameVersion, m_event.minVersion)));
 		}
-		if ((bool)m_event && (bool)mission_locked_2_ui_root)
+		if (m_event && mission_locked_2_ui_root)
 		{
 			mission_locked_2_ui_root.SetActive(m_event != null && (!m_event.IsUnlocked() || VelvoNia.Wrappers.GameDataWrapper.CompareVersions(VelvoNia.GlobalEx.gameVersion, m_event.minVersion)));
 		}
@@ -123,9 +123,9 @@ public class GuiMissionItem : MonoBehaviour
 		{
 			update_bottom_panel = false;
 		}
-		if (update_bottom_panel && (bool)GuiMainMenu.s_instance)
+		if (update_bottom_panel && GuiMainMenu.s_instance)
 		{
-			if ((bool)m_event)
+			if (m_event)
 			{
 				GuiMainMenu.s_instance.SelectBottomPanelTab(0);
 			}
@@ -177,7 +177,7 @@ public class GuiMissionItem : MonoBehaviour
 	{
 		// Locked unless unlocked, and for events a true CompareVersions result also counts as
 		// locked. OnClick treats that same result as needing an update.
-		bool flag = ((!m_event) ? Missions.IsMissionPartUnlocked(mission_id, mission_part, (int)difficulty) : (m_event.IsUnlocked() && !VelvoNia.Wrappers.GameDataWrapper.CompareVersions(VelvoNia.GlobalEx.gameVersion, m_event.minVersion)));
+		bool isUnlocked = ((!m_event) ? Missions.IsMissionPartUnlocked(mission_id, mission_part, (int)difficulty) : (m_event.IsUnlocked() && !VelvoNia.Wrappers.GameDataWrapper.CompareVersions(VelvoNia.GlobalEx.gameVersion, m_event.minVersion)));
 		// The lock state is computed first, but an inactive item defers all visuals. Update keeps
 		// calling UpdateGui until the object is active and the flag is cleared.
 		if (!gameObject.activeInHierarchy)
@@ -186,9 +186,9 @@ public class GuiMissionItem : MonoBehaviour
 			return;
 		}
 		updateGuiLater = false;
-		if ((bool)mission_name_ui_label)
+		if (mission_name_ui_label)
 		{
-			if ((bool)m_event)
+			if (m_event)
 			{
 				mission_name_ui_label.text = m_event.GetLocalizedName();
 			}
@@ -202,28 +202,28 @@ public class GuiMissionItem : MonoBehaviour
 				mission_name_ui_label.text = (Missions.GetMissionPartIx(mission_id, mission_part, (int)difficulty) + 1).ToString();
 			}
 		}
-		if ((bool)mission_locked_ui_root)
+		if (mission_locked_ui_root)
 		{
-			mission_locked_ui_root.SetActive(!flag);
+			mission_locked_ui_root.SetActive(!isUnlocked);
 		}
-		if ((bool)mission_locked_2_ui_root)
+		if (mission_locked_2_ui_root)
 		{
-			mission_locked_2_ui_root.SetActive(!flag);
+			mission_locked_2_ui_root.SetActive(!isUnlocked);
 		}
-		if ((bool)airplane_ui_root)
+		if (airplane_ui_root)
 		{
-			airplane_ui_root.SetActive(flag);
+			airplane_ui_root.SetActive(isUnlocked);
 		}
-		if ((bool)airplane_ui_texture && (bool)GuiMainMenu.s_instance && (bool)GuiMainMenu.s_instance.mission_select_airplane_icon && (bool)GuiMainMenu.s_instance.mission_select_locked_icon)
+		if (airplane_ui_texture && GuiMainMenu.s_instance && GuiMainMenu.s_instance.mission_select_airplane_icon && GuiMainMenu.s_instance.mission_select_locked_icon)
 		{
-			airplane_ui_texture.mainTexture = (flag ? GuiMainMenu.s_instance.mission_select_airplane_icon : GuiMainMenu.s_instance.mission_select_locked_icon);
-			airplane_ui_texture.color = ((m_boss_fight && flag) ? GuiMainMenu.s_instance.mission_select_boss_color : Color.white);
+			airplane_ui_texture.mainTexture = (isUnlocked ? GuiMainMenu.s_instance.mission_select_airplane_icon : GuiMainMenu.s_instance.mission_select_locked_icon);
+			airplane_ui_texture.color = ((m_boss_fight && isUnlocked) ? GuiMainMenu.s_instance.mission_select_boss_color : Color.white);
 		}
-		if ((bool)mission_ui_sprite)
+		if (mission_ui_sprite)
 		{
-			if (flag)
+			if (isUnlocked)
 			{
-				bool survival = ((bool)m_event && m_event.game_mode == eGameMode.GM_SURVIVE) || mission_id == MissionId.SURVIVAL_JAPAN_1;
+				bool survival = (m_event && m_event.game_mode == eGameMode.GM_SURVIVE) || mission_id == MissionId.SURVIVAL_JAPAN_1;
 				// The green channel is 80/256 = 0.3125, which gives survival entries an orange
 				// tint.
 				mission_ui_sprite.color = (survival ? new Color(1f, 80f / 256f, 0f, 1f) : Color.white);
@@ -233,52 +233,52 @@ public class GuiMissionItem : MonoBehaviour
 				mission_ui_sprite.color = Color.black;
 			}
 		}
-		if ((bool)mission_selection_ui_sprite)
+		if (mission_selection_ui_sprite)
 		{
 			// Color is a struct, so each channel is changed on a copy and written back. RGB
 			// becomes white when unlocked and black when locked, and alpha is kept.
-			Color color = mission_selection_ui_sprite.color;
-			color.r = (flag ? 1f : 0f);
-			mission_selection_ui_sprite.color = color;
-			Color color3 = mission_selection_ui_sprite.color;
-			color3.g = (flag ? 1f : 0f);
-			mission_selection_ui_sprite.color = color3;
-			Color color5 = mission_selection_ui_sprite.color;
-			color5.b = (flag ? 1f : 0f);
-			mission_selection_ui_sprite.color = color5;
+			Color colorR = mission_selection_ui_sprite.color;
+			colorR.r = (isUnlocked ? 1f : 0f);
+			mission_selection_ui_sprite.color = colorR;
+			Color colorG = mission_selection_ui_sprite.color;
+			colorG.g = (isUnlocked ? 1f : 0f);
+			mission_selection_ui_sprite.color = colorG;
+			Color colorB = mission_selection_ui_sprite.color;
+			colorB.b = (isUnlocked ? 1f : 0f);
+			mission_selection_ui_sprite.color = colorB;
 		}
 		m_is_last_played = false;
-		bool flag2 = false;
+		bool isSelected = false;
 		// An explicit selection takes precedence over the last-played record. A survival match
 		// ignores difficulty, and an arcade match uses the global difficulty modulo.
-		if ((bool)s_selected_mission)
+		if (s_selected_mission)
 		{
-			flag2 = s_selected_mission == this;
+			isSelected = s_selected_mission == this;
 		}
 		else if (Missions.s_last_played_type == LastPlayedType.LPT_EVENT)
 		{
-			if ((bool)m_event && m_event.GetIdentifier() == Missions.s_last_played_event_id)
+			if (m_event && m_event.GetIdentifier() == Missions.s_last_played_event_id)
 			{
-				flag2 = true;
+				isSelected = true;
 			}
 		}
 		else if (Missions.s_last_played_type == LastPlayedType.LPT_SURVIVAL)
 		{
 			if (Missions.s_last_played_survival.mission_id == mission_id && Missions.s_last_played_survival.mission_part == mission_part)
 			{
-				flag2 = true;
+				isSelected = true;
 			}
 		}
 		else if (Missions.s_last_played_type == LastPlayedType.LPT_ARCADE && IsMissionInfoEqualTo(Missions.s_mission_id, Missions.s_mission_part, globals.GetDifficultyModulo()))
 		{
-			flag2 = true;
+			isSelected = true;
 		}
 		// Only visible items may claim the automatic selection.
-		if (gameObject.activeInHierarchy && flag2)
+		if (gameObject.activeInHierarchy && isSelected)
 		{
 			m_is_last_played = true;
 		}
-		if ((bool)m_gui_achievements_for_mission)
+		if (m_gui_achievements_for_mission)
 		{
 			m_gui_achievements_for_mission.UpdateGui();
 		}
@@ -298,27 +298,26 @@ public class GuiMissionItem : MonoBehaviour
 		{
 			return;
 		}
-		int num8 = 0;
+		int i = 0;
 		// Achievements 0, 1 and 2 light stars 1 to 3, and any beyond the third are ignored.
-		while (num8 < UnityScript.Lang.Extensions.get_length(achievementsForMission))
+		while (i < UnityScript.Lang.Extensions.get_length(achievementsForMission))
 		{
-			if (achievementsForMission[num8].done)
+			if (achievementsForMission[i].done)
 			{
-				int num9 = num8;
-				if (num9 == 0)
+				if (i == 0)
 				{
 					ach_star_1.color = Color.white;
 				}
-				else if (num9 == 1)
+				else if (i == 1)
 				{
 					ach_star_2.color = Color.white;
 				}
-				else if (num9 == 2)
+				else if (i == 2)
 				{
 					ach_star_3.color = Color.white;
 				}
 			}
-			num8++;
+			i++;
 		}
 	}
 
@@ -358,18 +357,18 @@ public class GuiMissionItem : MonoBehaviour
 
 	public virtual void OnClick()
 	{
-		if ((bool)m_event)
+		if (m_event)
 		{
 			SetSelectedMission(this);
-			if ((bool)GuiEvents.s_instance)
+			if (GuiEvents.s_instance)
 			{
 				GuiEvents.s_instance.OnSelectMissionItemEvent(m_event);
 			}
-			if ((bool)GuiMainMenu.s_instance.gui_achievements_for_mission && (bool)GuiMainMenu.s_instance.gui_achievements_for_mission.mission_name_label)
+			if (GuiMainMenu.s_instance.gui_achievements_for_mission && GuiMainMenu.s_instance.gui_achievements_for_mission.mission_name_label)
 			{
 				GuiMainMenu.s_instance.gui_achievements_for_mission.mission_name_label.text = m_event.GetLocalizedName();
 			}
-			if ((bool)GuiMainMenu.s_instance)
+			if (GuiMainMenu.s_instance)
 			{
 				GuiMainMenu.s_instance.UpdatePlaneIcon();
 			}
@@ -405,7 +404,7 @@ public class GuiMissionItem : MonoBehaviour
 		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Selected Mission ", mission_id.ToString()), "-"), mission_part.ToString()), "  "), difficulty.ToString()));
 		// Both this class's selection and the main menu's selection are updated.
 		GuiMainMenu.SetSelectedMission(this);
-		if ((bool)GuiEvents.s_instance)
+		if (GuiEvents.s_instance)
 		{
 			GuiEvents.s_instance.OnSelectMissionItemEvent(null);
 			if (mission_id == MissionId.SURVIVAL_JAPAN_1)
@@ -486,13 +485,13 @@ public class GuiMissionItem : MonoBehaviour
 		}
 		// -1 means no first mission part is known. The message then gets a blank instead of "#"
 		// and the index.
-		int num = -1;
+		int missionPartIx = -1;
 		MissionPartData missionPartData = ((!(m_event != null)) ? null : m_event.GetFirstMissionPartData());
-		if ((bool)missionPartData)
+		if (missionPartData)
 		{
-			num = Missions.GetMissionPartIx(missionPartData.mission_part);
+			missionPartIx = Missions.GetMissionPartIx(missionPartData.mission_part);
 		}
-		GuiMissionInfoPage.ShowInfoStatic(Localization.Get("SID_Locked_Event"), string.Format(Localization.Get("SID_Locked_Event_Some_Mission_Info"), (num != -1) ? RuntimeServices.op_Addition("#", num.ToString()) : " "), MessagePageType.MPT_OK);
+		GuiMissionInfoPage.ShowInfoStatic(Localization.Get("SID_Locked_Event"), string.Format(Localization.Get("SID_Locked_Event_Some_Mission_Info"), (missionPartIx != -1) ? RuntimeServices.op_Addition("#", missionPartIx.ToString()) : " "), MessagePageType.MPT_OK);
 	}
 
 	public virtual void OnEventPlaneLockClicked()
@@ -503,10 +502,10 @@ public class GuiMissionItem : MonoBehaviour
 			return;
 		}
 		string text = " ";
-		if ((bool)m_event && (bool)player_controller.s_instance)
+		if (m_event && player_controller.s_instance)
 		{
 			PlayerPlaneModel playerPlaneModel = player_controller.s_instance.GetPlayerPlaneModel(m_event.airplane_type);
-			if ((bool)playerPlaneModel)
+			if (playerPlaneModel)
 			{
 				text = playerPlaneModel.plane_name;
 			}

@@ -72,38 +72,36 @@ public class GUIMy : MonoBehaviour
             style_name = RuntimeServices.op_Addition(style_name, "_focused");
         }
 
-        GUIStyle gUIStyle = new GUIStyle(style_name);
+        GUIStyle style = new GUIStyle(style_name);
         if (globals.s_chinese_version)
         {
             _text = TextsLibrary.LocalizeText(_text);
             // Odd-length localised text is shifted 16 pixels left.
             if (_text.Length%2 != 0)
             {
-                float num = -16f;
-                Vector2 value = gUIStyle.contentOffset;
-                num = (value.x = num);
-                gUIStyle.contentOffset = value;
+                Vector2 offsetX = style.contentOffset;
+                offsetX.x = -16f;
+                style.contentOffset = offsetX;
             }
 
             // Landscape "_small" styles are moved 4 pixels down for localised text.
-            if (PlatformUtils.IsLandscape() && gUIStyle.name.IndexOf("_small") != -1)
+            if (PlatformUtils.IsLandscape() && style.name.IndexOf("_small") != -1)
             {
-                float num2 = 4f;
-                Vector2 value2 = gUIStyle.contentOffset;
-                num2 = (value2.y = num2);
-                gUIStyle.contentOffset = value2;
+                Vector2 offsetY = style.contentOffset;
+                offsetY.y = 4f;
+                style.contentOffset = offsetY;
             }
         }
 
         if (HasKeys() && GUI.enabled)
         {
-            bool flag = m_button_ix == m_focus_ix;
+            bool isFocused = m_button_ix == m_focus_ix;
             // A mouse or touch click also moves focus onto this button.
-            result = GUI.Button(_rect, _text, gUIStyle);
+            result = GUI.Button(_rect, _text, style);
             if (!result)
             {
                 // The accept key counts only for the focused button.
-                result = ((!flag) ? false : GetAcceptKeyDown());
+                result = ((!isFocused) ? false : GetAcceptKeyDown());
             }
             else
             {
@@ -115,19 +113,17 @@ public class GUIMy : MonoBehaviour
         }
         else
         {
-            result = GUI.Button(_rect, _text, gUIStyle);
+            result = GUI.Button(_rect, _text, style);
         }
 
         if (globals.s_chinese_version)
         {
-            float num3 = 0f;
-            Vector2 value3 = gUIStyle.contentOffset;
-            num3 = (value3.x = num3);
-            gUIStyle.contentOffset = value3;
-            float num4 = 0f;
-            Vector2 value4 = gUIStyle.contentOffset;
-            num4 = (value4.y = num4);
-            gUIStyle.contentOffset = value4;
+            Vector2 offsetX = style.contentOffset;
+            offsetX.x = 0f;
+            style.contentOffset = offsetX;
+            Vector2 offsetY = style.contentOffset;
+            offsetY.y = 0f;
+            style.contentOffset = offsetY;
         }
 
         return result;
@@ -147,38 +143,34 @@ public class GUIMy : MonoBehaviour
             }
         }
 
-        GUIStyle gUIStyle = new GUIStyle(style_name);
+        GUIStyle style = new GUIStyle(style_name);
         if (globals.s_chinese_version)
         {
             _text = TextsLibrary.LocalizeText(_text);
             if (_text.Length%2 != 0)
             {
-                float num = -16f;
-                Vector2 value = gUIStyle.contentOffset;
-                num = (value.x = num);
-                gUIStyle.contentOffset = value;
+                Vector2 offsetX = style.contentOffset;
+                offsetX.x = -16f;
+                style.contentOffset = offsetX;
             }
 
-            if (PlatformUtils.IsLandscape() && gUIStyle.name.IndexOf("_small") != -1)
+            if (PlatformUtils.IsLandscape() && style.name.IndexOf("_small") != -1)
             {
-                float num2 = 4f;
-                Vector2 value2 = gUIStyle.contentOffset;
-                num2 = (value2.y = num2);
-                gUIStyle.contentOffset = value2;
+                Vector2 offsetY = style.contentOffset;
+                offsetY.y = 4f;
+                style.contentOffset = offsetY;
             }
         }
 
-        result = GUI.Button(_rect, _text, gUIStyle);
+        result = GUI.Button(_rect, _text, style);
         if (globals.s_chinese_version)
         {
-            float num3 = 0f;
-            Vector2 value3 = gUIStyle.contentOffset;
-            num3 = (value3.x = num3);
-            gUIStyle.contentOffset = value3;
-            float num4 = 0f;
-            Vector2 value4 = gUIStyle.contentOffset;
-            num4 = (value4.y = num4);
-            gUIStyle.contentOffset = value4;
+            Vector2 offsetX = style.contentOffset;
+            offsetX.x = 0f;
+            style.contentOffset = offsetX;
+            Vector2 offsetY = style.contentOffset;
+            offsetY.y = 0f;
+            style.contentOffset = offsetY;
         }
 
         return result;
@@ -204,37 +196,33 @@ public class GUIMy : MonoBehaviour
                 // On Xperia the accept icon is taken from the background of an icon style and
                 // drawn inside the button. Localised text longer than 3 characters uses the wider
                 // icon style and a 32 pixel shift instead of 16.
-                GUIStyle gUIStyle =
+                GUIStyle iconStyle =
                     new GUIStyle((!globals.s_chinese_version)
                         ? "icon_zeus_accept"
                         : ((_text.Length > 3) ? "icon_zeus_accept_offset2" : "icon_zeus_accept_offset"));
-                GUIStyle gUIStyle2 = new GUIStyle(style_name);
+                GUIStyle buttonStyle = new GUIStyle(style_name);
                 if (globals.s_chinese_version)
                 {
-                    float num = ((_text.Length <= 3) ? (-16f) : (-32f));
-                    Vector2 value = gUIStyle2.contentOffset;
-                    num = (value.x = num);
-                    gUIStyle2.contentOffset = value;
-                    if (PlatformUtils.IsLandscape() && gUIStyle2.name.IndexOf("_small") != -1)
+                    Vector2 offsetX = buttonStyle.contentOffset;
+                    offsetX.x = ((_text.Length <= 3) ? (-16f) : (-32f));
+                    buttonStyle.contentOffset = offsetX;
+                    if (PlatformUtils.IsLandscape() && buttonStyle.name.IndexOf("_small") != -1)
                     {
-                        float num2 = 4f;
-                        Vector2 value2 = gUIStyle2.contentOffset;
-                        num2 = (value2.y = num2);
-                        gUIStyle2.contentOffset = value2;
+                        Vector2 offsetY = buttonStyle.contentOffset;
+                        offsetY.y = 4f;
+                        buttonStyle.contentOffset = offsetY;
                     }
                 }
 
-                result = GUI.Button(_rect, new GUIContent(_text, gUIStyle.normal.background), gUIStyle2);
+                result = GUI.Button(_rect, new GUIContent(_text, iconStyle.normal.background), buttonStyle);
                 if (globals.s_chinese_version)
                 {
-                    float num3 = 0f;
-                    Vector2 value3 = gUIStyle2.contentOffset;
-                    num3 = (value3.x = num3);
-                    gUIStyle2.contentOffset = value3;
-                    float num4 = 0f;
-                    Vector2 value4 = gUIStyle2.contentOffset;
-                    num4 = (value4.y = num4);
-                    gUIStyle2.contentOffset = value4;
+                    Vector2 offsetX = buttonStyle.contentOffset;
+                    offsetX.x = 0f;
+                    buttonStyle.contentOffset = offsetX;
+                    Vector2 offsetY = buttonStyle.contentOffset;
+                    offsetY.y = 0f;
+                    buttonStyle.contentOffset = offsetY;
                 }
             }
             else
@@ -272,36 +260,32 @@ public class GUIMy : MonoBehaviour
             bool result = false;
             if (globals.s_sony_xperia)
             {
-                GUIStyle gUIStyle = new GUIStyle(style_name);
+                GUIStyle buttonStyle = new GUIStyle(style_name);
                 if (globals.s_chinese_version)
                 {
                     // Cancel uses a fixed 14 pixel shift whatever the text length.
-                    float num = -14f;
-                    Vector2 value = gUIStyle.contentOffset;
-                    num = (value.x = num);
-                    gUIStyle.contentOffset = value;
-                    if (PlatformUtils.IsLandscape() && gUIStyle.name.IndexOf("_small") != -1)
+                    Vector2 offsetX = buttonStyle.contentOffset;
+                    offsetX.x = -14f;
+                    buttonStyle.contentOffset = offsetX;
+                    if (PlatformUtils.IsLandscape() && buttonStyle.name.IndexOf("_small") != -1)
                     {
-                        float num2 = 4f;
-                        Vector2 value2 = gUIStyle.contentOffset;
-                        num2 = (value2.y = num2);
-                        gUIStyle.contentOffset = value2;
+                        Vector2 offsetY = buttonStyle.contentOffset;
+                        offsetY.y = 4f;
+                        buttonStyle.contentOffset = offsetY;
                     }
                 }
 
-                GUIStyle gUIStyle2 =
+                GUIStyle iconStyle =
                     new GUIStyle((!globals.s_chinese_version) ? "icon_zeus_cancel" : "icon_zeus_cancel_offset");
-                result = GUI.Button(_rect, new GUIContent(_text, gUIStyle2.normal.background), gUIStyle);
+                result = GUI.Button(_rect, new GUIContent(_text, iconStyle.normal.background), buttonStyle);
                 if (globals.s_chinese_version)
                 {
-                    float num3 = 0f;
-                    Vector2 value3 = gUIStyle.contentOffset;
-                    num3 = (value3.x = num3);
-                    gUIStyle.contentOffset = value3;
-                    float num4 = 0f;
-                    Vector2 value4 = gUIStyle.contentOffset;
-                    num4 = (value4.y = num4);
-                    gUIStyle.contentOffset = value4;
+                    Vector2 offsetX = buttonStyle.contentOffset;
+                    offsetX.x = 0f;
+                    buttonStyle.contentOffset = offsetX;
+                    Vector2 offsetY = buttonStyle.contentOffset;
+                    offsetY.y = 0f;
+                    buttonStyle.contentOffset = offsetY;
                 }
             }
             else
@@ -499,18 +483,18 @@ public class GUIMy : MonoBehaviour
     /// </summary>
     public static void Rectangle(Rect _rect)
     {
-        Rect _rect2 = _rect;
-        _rect2.xMax = _rect.xMin + 5f;
-        GUI.Box(_rect2, string.Empty, new GUIStyle("rect_left"));
-        _rect2.xMin = _rect.xMax - 5f;
-        _rect2.xMax = _rect.xMax;
-        GUI.Box(_rect2, string.Empty, new GUIStyle("rect_right"));
-        _rect2.xMin = _rect.xMin;
-        _rect2.yMax = _rect.yMin + 5f;
-        GUI.Box(_rect2, string.Empty, new GUIStyle("rect_top"));
-        _rect2.yMin = _rect.yMax - 5f;
-        _rect2.yMax = _rect.yMax;
-        GUI.Box(_rect2, string.Empty, new GUIStyle("rect_bottom"));
+        Rect strip = _rect;
+        strip.xMax = _rect.xMin + 5f;
+        GUI.Box(strip, string.Empty, new GUIStyle("rect_left"));
+        strip.xMin = _rect.xMax - 5f;
+        strip.xMax = _rect.xMax;
+        GUI.Box(strip, string.Empty, new GUIStyle("rect_right"));
+        strip.xMin = _rect.xMin;
+        strip.yMax = _rect.yMin + 5f;
+        GUI.Box(strip, string.Empty, new GUIStyle("rect_top"));
+        strip.yMin = _rect.yMax - 5f;
+        strip.yMax = _rect.yMax;
+        GUI.Box(strip, string.Empty, new GUIStyle("rect_bottom"));
     }
 
     public static void BoxColored(Rect _rect, Color _color)
@@ -528,28 +512,26 @@ public class GUIMy : MonoBehaviour
     /// </summary>
     public static bool ButtonStatic(Rect _rect, string _text, string style_name)
     {
-        GUIStyle gUIStyle = new GUIStyle(style_name);
+        GUIStyle style = new GUIStyle(style_name);
         bool result;
         if (globals.s_chinese_version)
         {
             _text = _text.Replace("\n", " ");
             _text = TextsLibrary.LocalizeText(_text);
-            if (PlatformUtils.IsLandscape() && gUIStyle.name.IndexOf("_small") != -1)
+            if (PlatformUtils.IsLandscape() && style.name.IndexOf("_small") != -1)
             {
-                float num = 4f;
-                Vector2 value = gUIStyle.contentOffset;
-                num = (value.y = num);
-                gUIStyle.contentOffset = value;
+                Vector2 offsetY = style.contentOffset;
+                offsetY.y = 4f;
+                style.contentOffset = offsetY;
             }
         }
 
-        result = GUI.Button(_rect, _text, gUIStyle);
+        result = GUI.Button(_rect, _text, style);
         if (globals.s_chinese_version)
         {
-            float num2 = 0f;
-            Vector2 value2 = gUIStyle.contentOffset;
-            num2 = (value2.y = num2);
-            gUIStyle.contentOffset = value2;
+            Vector2 offsetY = style.contentOffset;
+            offsetY.y = 0f;
+            style.contentOffset = offsetY;
         }
 
         return result;
@@ -567,12 +549,12 @@ public class GUIMy : MonoBehaviour
         Texture texture = null;
         if (PlatformUtils.IsLandscape())
         {
-            string text = ((!globals.s_chinese_version) ? "_ENG/" : "_CHN/");
+            string langFolder = ((!globals.s_chinese_version) ? "_ENG/" : "_CHN/");
             if (PlatformUtils.IsStandalone())
             {
                 texture =
                     LoadTextureFromResources(
-                        RuntimeServices.op_Addition(RuntimeServices.op_Addition("_GuiMac/", text), _texture_name));
+                        RuntimeServices.op_Addition(RuntimeServices.op_Addition("_GuiMac/", langFolder), _texture_name));
                 if (!texture)
                 {
                     texture = LoadTextureFromResources(RuntimeServices.op_Addition("_GuiMac/", _texture_name));
@@ -583,7 +565,7 @@ public class GUIMy : MonoBehaviour
                 texture =
                     LoadTextureFromResources(
                         RuntimeServices.op_Addition(
-                            RuntimeServices.op_Addition("_GuiXperiaPlay/", text),
+                            RuntimeServices.op_Addition("_GuiXperiaPlay/", langFolder),
                             _texture_name));
                 if (!texture)
                 {
@@ -595,7 +577,7 @@ public class GUIMy : MonoBehaviour
             {
                 texture =
                     LoadTextureFromResources(
-                        RuntimeServices.op_Addition(RuntimeServices.op_Addition("_GuiWide/", text), _texture_name));
+                        RuntimeServices.op_Addition(RuntimeServices.op_Addition("_GuiWide/", langFolder), _texture_name));
             }
 
             if (!texture)
@@ -622,7 +604,7 @@ public class GUIMy : MonoBehaviour
             // Falls back to image bytes stored in a text asset named with ".jpg". LoadImage
             // replaces the 1x1 placeholder size. Returns null if neither asset exists.
             textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(_path, ".jpg"), typeof(TextAsset));
-            if ((bool)textAsset)
+            if (textAsset)
             {
                 texture2D = new Texture2D(1, 1, TextureFormat.RGB24, false);
                 texture2D.LoadImage(textAsset.bytes);
@@ -690,14 +672,14 @@ public class GUIMy : MonoBehaviour
         {
             // 16x16 gives 256 opaque white pixels, which BoxColored tints through GUI.color.
             s_white_texture = new Texture2D(16, 16, TextureFormat.ARGB32, false, false);
-            Color32[] array = new Color32[256];
+            Color32[] pixels = new Color32[256];
             Color32 color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
             for (int i = 0; i < 256; i++)
             {
-                array[i] = color;
+                pixels[i] = color;
             }
 
-            s_white_texture.SetPixels32(array);
+            s_white_texture.SetPixels32(pixels);
             // Built without mipmaps, and the CPU copy of the pixels is released, so the texture
             // cannot be read or edited afterwards.
             s_white_texture.Apply(false, true);

@@ -170,14 +170,14 @@ public class PlayerInventory : MonoBehaviour
 
     public virtual void UpdateFromGameData()
     {
-        for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+        for (int i = 0; i < this.m_weapons_all.Length; i += 1)
         {
-            if (this.m_weapons_all[num])
+            if (this.m_weapons_all[i])
             {
-                GameDataItem gameDataItem = GameDataWrapper.GetItem(this.m_weapons_all[num].weapon_type.ToString());
+                GameDataItem gameDataItem = GameDataWrapper.GetItem(this.m_weapons_all[i].weapon_type.ToString());
                 if (gameDataItem != null)
                 {
-                    this.m_weapons_all[num].Deserialize(gameDataItem);
+                    this.m_weapons_all[i].Deserialize(gameDataItem);
                 }
             }
         }
@@ -220,11 +220,11 @@ public class PlayerInventory : MonoBehaviour
 
     public virtual void UploadGameData()
     {
-        for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+        for (int i = 0; i < this.m_weapons_all.Length; i += 1)
         {
-            if (this.m_weapons_all[num])
+            if (this.m_weapons_all[i])
             {
-                GameDataWrapper.SaveItem("PlayerInventory_And_19_11", this.m_weapons_all[num].Serialize());
+                GameDataWrapper.SaveItem("PlayerInventory_And_19_11", this.m_weapons_all[i].Serialize());
             }
         }
 
@@ -244,9 +244,9 @@ public class PlayerInventory : MonoBehaviour
 
     public virtual void SetMaxWeaponsUpgrade()
     {
-        for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+        for (int i = 0; i < this.m_weapons_all.Length; i += 1)
         {
-            this.m_weapons_all[num].upgrade = this.m_weapons_all[num].max_upgrade;
+            this.m_weapons_all[i].upgrade = this.m_weapons_all[i].max_upgrade;
         }
     }
 
@@ -255,28 +255,28 @@ public class PlayerInventory : MonoBehaviour
         if (this.ammo_info_list == null)
             return;
 
-        for (int num = 0; num < this.ammo_info_list.Length; num += 1)
+        for (int i = 0; i < this.ammo_info_list.Length; i += 1)
         {
-            this.ammo_info_list[num].ammo = this.ammo_info_list[num].max_ammo;
+            this.ammo_info_list[i].ammo = this.ammo_info_list[i].max_ammo;
         }
     }
 
     public virtual void SaveState()
     {
-        int num = 0;
-        while (num < this.m_weapons_all.Length)
+        int i = 0;
+        while (i < this.m_weapons_all.Length)
         {
-            this.m_weapons_all[num].SaveState();
-            num += 1;
+            this.m_weapons_all[i].SaveState();
+            i += 1;
         }
         
         if (this.ammo_info_list != null)
         {
-            num = 0;
-            while (num < this.ammo_info_list.Length)
+            i = 0;
+            while (i < this.ammo_info_list.Length)
             {
-                this.ammo_info_list[num].SaveState();
-                num += 1;
+                this.ammo_info_list[i].SaveState();
+                i += 1;
             }
         }
         
@@ -285,20 +285,20 @@ public class PlayerInventory : MonoBehaviour
 
     public virtual void LoadState()
     {
-        int num = 0;
-        while (num < this.m_weapons_all.Length)
+        int i = 0;
+        while (i < this.m_weapons_all.Length)
         {
-            this.m_weapons_all[num].LoadState();
-            num += 1;
+            this.m_weapons_all[i].LoadState();
+            i += 1;
         }
 
         if (this.ammo_info_list != null)
         {
-            num = 0;
-            while (num < this.ammo_info_list.Length)
+            i = 0;
+            while (i < this.ammo_info_list.Length)
             {
-                this.ammo_info_list[num].LoadState();
-                num += 1;
+                this.ammo_info_list[i].LoadState();
+                i += 1;
             }
         }
         
@@ -313,20 +313,20 @@ public class PlayerInventory : MonoBehaviour
 
     public virtual void ClearSavedState()
     {
-        int num = 0;
-        while (num < this.m_weapons_all.Length)
+        int i = 0;
+        while (i < this.m_weapons_all.Length)
         {
-            this.m_weapons_all[num].ClearSavedState();
-            num += 1;
+            this.m_weapons_all[i].ClearSavedState();
+            i += 1;
         }
         
         if (this.ammo_info_list != null)
         {
-            num = 0;
-            while (num < this.ammo_info_list.Length)
+            i = 0;
+            while (i < this.ammo_info_list.Length)
             {
-                this.ammo_info_list[num].ClearSavedState();
-                num += 1;
+                this.ammo_info_list[i].ClearSavedState();
+                i += 1;
             }
         }
         
@@ -341,9 +341,9 @@ public class PlayerInventory : MonoBehaviour
     {
         if (this.m_weapons_all != null)
         {
-            for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+            for (int i = 0; i < this.m_weapons_all.Length; i += 1)
             {
-                PlayerSpecialWeapon weapon = this.m_weapons_all[num];
+                PlayerSpecialWeapon weapon = this.m_weapons_all[i];
                 // The first weapon matching both type and slot is returned.
                 if (weapon &&
                     (weapon.slot_type == _slot_type && weapon.weapon_type == _weapon_type))
@@ -360,9 +360,9 @@ public class PlayerInventory : MonoBehaviour
     {
         if (this.m_weapons_all != null)
         {
-            for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+            for (int i = 0; i < this.m_weapons_all.Length; i += 1)
             {
-                PlayerSpecialWeapon weapon = this.m_weapons_all[num];
+                PlayerSpecialWeapon weapon = this.m_weapons_all[i];
                 if (weapon && weapon.weapon_type == _weapon_type)
                 {
                     return weapon;
@@ -378,11 +378,11 @@ public class PlayerInventory : MonoBehaviour
         if (this.m_weapons_all == null)
             return;
 
-        for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+        for (int i = 0; i < this.m_weapons_all.Length; i += 1)
         {
-            if (this.m_weapons_all[num])
+            if (this.m_weapons_all[i])
             {
-                this.m_weapons_all[num].DeactivateWeapon();
+                this.m_weapons_all[i].DeactivateWeapon();
             }
         }
     }
@@ -392,11 +392,11 @@ public class PlayerInventory : MonoBehaviour
         if (this.m_weapons_all == null)
             return;
 
-        for (int num = 0; num < this.m_weapons_all.Length; num += 1)
+        for (int i = 0; i < this.m_weapons_all.Length; i += 1)
         {
-            if (this.m_weapons_all[num] && this.m_weapons_all[num].weapon_type != _weapon_type_except)
+            if (this.m_weapons_all[i] && this.m_weapons_all[i].weapon_type != _weapon_type_except)
             {
-                this.m_weapons_all[num].DeactivateWeapon();
+                this.m_weapons_all[i].DeactivateWeapon();
             }
         }
     }
@@ -518,17 +518,17 @@ public class PlayerInventory : MonoBehaviour
 
         // Points a rank costs are offset + mp × rank, so with -40 and 120 rank 1 costs 80 and rank
         // 2 costs 200. XP holds the rank in its integer part and progress in its fraction.
-        float num = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * PlayerInventory.GetRank();
+        float rankCost = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * PlayerInventory.GetRank();
         // Points still missing to reach the next rank. Example: XP 1.5 at 80 points per rank
         // leaves 0.5 × 80 = 40.
-        float num2 = (PlayerInventory.GetRank() + 1f - PlayerInventory.GetXP()) * num;
+        float missingPoints = (PlayerInventory.GetRank() + 1f - PlayerInventory.GetXP()) * rankCost;
         
         // Overflow finishes this rank and recurses with the rest. From XP 1.5, adding 100 spends
         // 40, sets XP to 2, then 60 of 200 gives XP 2.3. Exactly the missing amount takes the else
         // branch and reaches the next rank through the fraction.
-        if (_add_xp > num2)
+        if (_add_xp > missingPoints)
         {
-            _add_xp -= num2;
+            _add_xp -= missingPoints;
             PlayerInventory.s_xp = (ObscuredFloat) (PlayerInventory.GetRank() + 1f);
             PlayerInventory.AddXP(_add_xp);
         }
@@ -536,7 +536,7 @@ public class PlayerInventory : MonoBehaviour
         {
             // Points become a fraction of a rank. Max(1, …) keeps a zero or negative tuned cost
             // from being used as the divisor.
-            _add_xp /= Mathf.Max(1f, num);
+            _add_xp /= Mathf.Max(1f, rankCost);
             PlayerInventory.s_xp = (ObscuredFloat) Mathf.Clamp(PlayerInventory.GetXP() + _add_xp, 1f, (float) PlayerInventory.max_rank_number);
         }
     }
@@ -556,10 +556,10 @@ public class PlayerInventory : MonoBehaviour
     {
         // Stars collected in the current level count as XP points. A count of zero or less changes
         // nothing.
-        int value = Stats.GetLevelStats().GetValue(eEnemyType.STARS);
-        if (value > 0)
+        int stars = Stats.GetLevelStats().GetValue(eEnemyType.STARS);
+        if (stars > 0)
         {
-            PlayerInventory.AddXP((float)value);
+            PlayerInventory.AddXP((float)stars);
             PlayerInventory.SaveXP();
         }
     }
@@ -567,15 +567,15 @@ public class PlayerInventory : MonoBehaviour
     public static int GetMaxRankTotalPoints()
     {
         // Uses rank − 1, the cost of the rank below. At rank 3 it is -40 + 120 × 2 = 200.
-        float num = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * (PlayerInventory.GetRank() - 1);
-        return Mathf.RoundToInt(num);
+        float rankPoints = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * (PlayerInventory.GetRank() - 1);
+        return Mathf.RoundToInt(rankPoints);
     }
 
     public static int GetCurrentRankPoints()
     {
-        float num = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * PlayerInventory.GetRank();
+        float rankPoints = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * PlayerInventory.GetRank();
         // Progress inside the current rank in points. XP 2.3 at 200 per rank gives 60.
-        return Mathf.RoundToInt(PlayerInventory.GetXP() % 1f * num);
+        return Mathf.RoundToInt(PlayerInventory.GetXP() % 1f * rankPoints);
     }
 
     public static float GetCurrentRankSliderValue()
@@ -586,8 +586,8 @@ public class PlayerInventory : MonoBehaviour
 
     public static int GetNextRankTotalPoints()
     {
-        float num = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * PlayerInventory.GetRank();
-        return Mathf.RoundToInt(num);
+        float rankPoints = PlayerInventory.s_xp_progress_calc_offset + PlayerInventory.s_xp_progress_calc_mp * PlayerInventory.GetRank();
+        return Mathf.RoundToInt(rankPoints);
     }
 
     public static void SaveEnergy()
@@ -634,8 +634,8 @@ public class PlayerInventory : MonoBehaviour
     {
         // No upper bound applies. The raised max is saved at once, and current energy is left
         // unchanged.
-        int num = PlayerInventory.GetMaxEnergy() + _max_energy_to_add;
-        PlayerInventory.s_max_energy = (ObscuredInt) num;
+        int maxEnergy = PlayerInventory.GetMaxEnergy() + _max_energy_to_add;
+        PlayerInventory.s_max_energy = (ObscuredInt) maxEnergy;
         CloudPrefsWrapper.SetInt("player_max_energy", (int) PlayerInventory.s_max_energy);
     }
 
@@ -775,15 +775,15 @@ public class PlayerInventory : MonoBehaviour
     /// </summary>
     public static void AddRankRewards(int _last_rank)
     {
-        for (int num = _last_rank + 1; num <= PlayerInventory.GetRank(); num += 1)
+        for (int rank = _last_rank + 1; rank <= PlayerInventory.GetRank(); rank += 1)
         {
-            int rankRewardMaxEnergy = PlayerInventory.GetRankRewardMaxEnergy(num);
+            int rankRewardMaxEnergy = PlayerInventory.GetRankRewardMaxEnergy(rank);
             if (rankRewardMaxEnergy != 0)
             {
                 PlayerInventory.AddMaxEnergy(rankRewardMaxEnergy);
             }
 
-            int rankRewardGem = PlayerInventory.GetRankRewardGem(num);
+            int rankRewardGem = PlayerInventory.GetRankRewardGem(rank);
             if (rankRewardGem != 0)
             {
                 PlayerInventory.AddGems(rankRewardGem);
@@ -847,11 +847,11 @@ public class PlayerInventory : MonoBehaviour
     {
         if (this.ammo_info_list != null)
         {
-            for (int num = 0; num < this.ammo_info_list.Length; num += 1)
+            for (int i = 0; i < this.ammo_info_list.Length; i += 1)
             {
-                if (this.ammo_info_list[num].weapon_type == _weapon_type)
+                if (this.ammo_info_list[i].weapon_type == _weapon_type)
                 {
-                    return this.ammo_info_list[num].ammo;
+                    return this.ammo_info_list[i].ammo;
                 }
             }
         }
@@ -863,11 +863,11 @@ public class PlayerInventory : MonoBehaviour
     {
         if (this.ammo_info_list != null)
         {
-            for (int num = 0; num < this.ammo_info_list.Length; num += 1)
+            for (int i = 0; i < this.ammo_info_list.Length; i += 1)
             {
-                if (this.ammo_info_list[num].weapon_type == _weapon_type)
+                if (this.ammo_info_list[i].weapon_type == _weapon_type)
                 {
-                    return this.ammo_info_list[num].max_ammo;
+                    return this.ammo_info_list[i].max_ammo;
                 }
             }
         }
@@ -880,13 +880,13 @@ public class PlayerInventory : MonoBehaviour
         if (this.ammo_info_list == null)
             return;
 
-        for (int num = 0; num < this.ammo_info_list.Length; num += 1)
+        for (int i = 0; i < this.ammo_info_list.Length; i += 1)
         {
-            if (this.ammo_info_list[num].weapon_type == _weapon_type)
+            if (this.ammo_info_list[i].weapon_type == _weapon_type)
             {
                 // Only the first entry with this weapon type changes, and the result stays within
                 // 0..max_ammo.
-                this.ammo_info_list[num].ammo = Mathf.Clamp(this.ammo_info_list[num].ammo + _add_ammo, 0, this.ammo_info_list[num].max_ammo);
+                this.ammo_info_list[i].ammo = Mathf.Clamp(this.ammo_info_list[i].ammo + _add_ammo, 0, this.ammo_info_list[i].max_ammo);
                 break;
             }
         }
@@ -897,11 +897,11 @@ public class PlayerInventory : MonoBehaviour
         if (this.ammo_info_list == null)
             return;
 
-        for (int num = 0; num < this.ammo_info_list.Length; num += 1)
+        for (int i = 0; i < this.ammo_info_list.Length; i += 1)
         {
-            if (this.ammo_info_list[num].weapon_type == _weapon_type)
+            if (this.ammo_info_list[i].weapon_type == _weapon_type)
             {
-                this.ammo_info_list[num].ammo = Mathf.Clamp(_ammo, 0, this.ammo_info_list[num].max_ammo);
+                this.ammo_info_list[i].ammo = Mathf.Clamp(_ammo, 0, this.ammo_info_list[i].max_ammo);
                 break;
             }
         }
@@ -950,8 +950,8 @@ public class PlayerInventory : MonoBehaviour
     public static int GetReviveVideo()
     {
         // Video revives are offered only when HasHalfCoins is true and an ad is loaded.
-        bool flag = globals.HasHalfCoins();
-        if (!flag)
+        bool hasHalfCoins = globals.HasHalfCoins();
+        if (!hasHalfCoins)
             return 0;
 
         MissionPartData activeMissionPartData = Missions.GetActiveMissionPartData();
@@ -1000,10 +1000,10 @@ public class PlayerInventory : MonoBehaviour
         
         if (CloudPrefsWrapper.HasKey("daily_reward_last_played_day_of_year"))
         {
-            int @int = CloudPrefsWrapper.GetInt("daily_reward_last_played_day_of_year", 0);
+            int lastPlayedDay = CloudPrefsWrapper.GetInt("daily_reward_last_played_day_of_year", 0);
             // Consecutive day, including the wrap from day 365 or 366 to day 1. The sequence
             // cycles 0–6, so 6 goes back to 0.
-            if (@int + 1 == dayOfYear || (@int >= 365 && dayOfYear == 1))
+            if (lastPlayedDay + 1 == dayOfYear || (lastPlayedDay >= 365 && dayOfYear == 1))
             {
                 PlayerInventory.s_daily_reward_day = (PlayerInventory.s_daily_reward_day + 1) % 7;
                 PlayerInventory.SaveDailyRewardDay(dayOfYear);
@@ -1011,7 +1011,7 @@ public class PlayerInventory : MonoBehaviour
             }
             
             // A gap of more than one day restarts the sequence at 0.
-            if (Mathf.Abs(dayOfYear - @int) > 1)
+            if (Mathf.Abs(dayOfYear - lastPlayedDay) > 1)
             {
                 PlayerInventory.s_daily_reward_day = 0;
                 PlayerInventory.SaveDailyRewardDay(dayOfYear);
