@@ -29,15 +29,15 @@ public class BonusParticler : MonoBehaviour
  {}
  public virtual void Start()
  {
-  int num = default(int);
+  int i = default(int);
   s_instance = this;
   m_particle_emitter = particleEmitter;
   m_particle_renderer = gameObject.GetComponent("ParticleRenderer") as ParticleRenderer;
   // The capacity of 100 must match the limit checked in EmitBonusParticle.
   m_bonus_data = new BonusData[100];
-  for (num = 0; num < 100; num++)
+  for (i = 0; i < 100; i++)
   {
-   m_bonus_data[num] = new BonusData();
+   m_bonus_data[i] = new BonusData();
   }
   m_bonus_cnt = 0;
   m_check_distance_ix = 0;
@@ -45,7 +45,7 @@ public class BonusParticler : MonoBehaviour
   m_texture_offset = new Vector2[27];
   m_texture_offset[0] = Vector2.zero;
   m_texture_offset[1] = Vector2.zero;
-  m_texture_offset[2] = new Vector2(0.5f, (float)0);
+  m_texture_offset[2] = new Vector2(0.5f, 0);
   m_texture_offset[3] = Vector2.zero;
   m_texture_offset[4] = new Vector2(0.5f, 0.5f);
   m_texture_offset[5] = Vector2.zero;
@@ -54,37 +54,37 @@ public class BonusParticler : MonoBehaviour
   m_texture_offset[8] = new Vector2(0.5f, 0.5f);
   m_texture_offset[9] = new Vector2(0.5f, 0.5f);
   m_texture_offset[10] = new Vector2(0.5f, 0.5f);
-  m_texture_offset[11] = new Vector2((float)0, 0.5f);
+  m_texture_offset[11] = new Vector2(0, 0.5f);
   m_texture_offset[12] = Vector2.zero;
   m_texture_offset[14] = Vector2.zero;
   m_texture_offset[13] = Vector2.zero;
   m_texture_offset[15] = Vector2.zero;
-  m_texture_offset[22] = new Vector2((float)0, (float)0);
+  m_texture_offset[22] = new Vector2(0, 0);
   // Pick-up effect emitters start hidden. A pick-up shows one, and Update hides them all again
   // once the timer runs out.
-  for (num = 0; num < Extensions.get_length((Array)particle_pick_up); num++)
+  for (i = 0; i < Extensions.get_length(particle_pick_up); i++)
   {
-   if ((UnityEngine.Object)particle_pick_up[num] != (UnityEngine.Object)null)
+   if (particle_pick_up[i] != null)
    {
-    ((Component)particle_pick_up[num]).gameObject.active = false;
+    particle_pick_up[i].gameObject.active = false;
    }
   }
  }
 
  public virtual void Update()
  {
-  int num = default(int);
+  int i = default(int);
   if (m_pick_up_deactivate_time != 0)
   {
    // Clamping at 0 makes the == 0 test below fire only once per countdown.
-   m_pick_up_deactivate_time = Mathf.Max((float)0, m_pick_up_deactivate_time - Time.deltaTime);
+   m_pick_up_deactivate_time = Mathf.Max(0, m_pick_up_deactivate_time - Time.deltaTime);
    if (m_pick_up_deactivate_time == 0)
    {
-    for (num = 0; num < Extensions.get_length((Array)particle_pick_up); num++)
+    for (i = 0; i < Extensions.get_length(particle_pick_up); i++)
     {
-     if ((UnityEngine.Object)particle_pick_up[num] != (UnityEngine.Object)null)
+     if (particle_pick_up[i] != null)
      {
-      ((Component)particle_pick_up[num]).gameObject.active = false;
+      particle_pick_up[i].gameObject.active = false;
      }
     }
    }
@@ -102,7 +102,7 @@ public class BonusParticler : MonoBehaviour
    // list. The index restarts at 0 when it reaches the count or while triggers are disabled.
    if (m_check_distance_ix < m_bonus_cnt && camera_movement.s_instance.GetTriggersEnabled())
    {
-    if (m_bonus_data[m_check_distance_ix].position.z < (float)(camera_movement.s_camera_pos.z - 5))
+    if (m_bonus_data[m_check_distance_ix].position.z < camera_movement.s_camera_pos.z - 5)
     {
      // Swap-remove: the last bonus fills the hole. Because the index still advances, the moved
      // bonus is not checked until the next cycle.
@@ -129,21 +129,21 @@ public class BonusParticler : MonoBehaviour
    {
     m_check_distance_ix = 0;
    }
-   for (num = 0; num < m_bonus_cnt; num++)
+   for (i = 0; i < m_bonus_cnt; i++)
    {
     // anim_time loops over 0 to 16 at 19.2 per second. The energy code is Repeat(t,4) +
     // floor(t/4)*8 + offset.x*8 + offset.y*64. For example, t=5.5 with offset (0.5,0.5) gives
     // 1.5+8+4+32 = 45.5.
-    m_bonus_data[num].anim_time = Mathf.Repeat(m_bonus_data[num].anim_time + Time.deltaTime * 19.2f, 16f);
-    m_particles[num].energy = Mathf.Repeat(m_bonus_data[num].anim_time, 4f) + Mathf.Floor(m_bonus_data[num].anim_time / 4f) * 8f + m_texture_offset[m_bonus_data[num].bonus_type].x * 8f + m_texture_offset[m_bonus_data[num].bonus_type].y * 64f;
+    m_bonus_data[i].anim_time = Mathf.Repeat(m_bonus_data[i].anim_time + Time.deltaTime * 19.2f, 16f);
+    m_particles[i].energy = Mathf.Repeat(m_bonus_data[i].anim_time, 4f) + Mathf.Floor(m_bonus_data[i].anim_time / 4f) * 8f + m_texture_offset[m_bonus_data[i].bonus_type].x * 8f + m_texture_offset[m_bonus_data[i].bonus_type].y * 64f;
     // Bonuses are pinned to the player's height every frame.
-    m_bonus_data[num].position.y = player_controller.s_player_height;
-    m_particles[num].position = m_bonus_data[num].position;
+    m_bonus_data[i].position.y = player_controller.s_player_height;
+    m_particles[i].position = m_bonus_data[i].position;
     // Fades in over 0.5 s, at alpha +2 per second.
-    m_bonus_data[num].alpha = Mathf.Min(m_bonus_data[num].alpha + 2f * Time.deltaTime, 1f);
-    Color color = m_particles[num].color;
-    color.a = m_bonus_data[num].alpha;
-    m_particles[num].color = color;
+    m_bonus_data[i].alpha = Mathf.Min(m_bonus_data[i].alpha + 2f * Time.deltaTime, 1f);
+    Color color = m_particles[i].color;
+    color.a = m_bonus_data[i].alpha;
+    m_particles[i].color = color;
    }
    // The particles array is a copy, so changes only take effect when it is assigned back.
    m_particle_emitter.particles = m_particles;
@@ -152,8 +152,8 @@ public class BonusParticler : MonoBehaviour
 
  public virtual void OnParticleCollision(GameObject other)
  {
-  int num = default(int);
-  int num2 = default(int);
+  int bonus_type = default(int);
+  int pick_up_ix = default(int);
   for (int i = 0; i < m_bonus_cnt; i++)
   {
    // The magnet works only outside the bonus stage, while the player is alive with a positive
@@ -184,50 +184,49 @@ public class BonusParticler : MonoBehaviour
      continue;
     }
    }
-   num = m_bonus_data[i].bonus_type;
-   player_controller.s_instance.OnBonusPickUp((eBonusType)num);
-   num2 = num;
+   bonus_type = m_bonus_data[i].bonus_type;
+   player_controller.s_instance.OnBonusPickUp((eBonusType)bonus_type);
+   pick_up_ix = bonus_type;
    // With half coins, types 7 to 10 use effect slots 23 to 26. OnBonusPickUp has already received
    // the original type.
    if (globals.HasHalfCoins())
    {
-    int num3 = num;
-    if (num3 == 7)
+    if (bonus_type == 7)
     {
-     num2 = 23;
+     pick_up_ix = 23;
     }
     else
     {
-     if (num3 == 8)
+     if (bonus_type == 8)
      {
-      num2 = 24;
+      pick_up_ix = 24;
      }
      else
      {
-      if (num3 == 9)
+      if (bonus_type == 9)
       {
-       num2 = 25;
+       pick_up_ix = 25;
       }
       else
       {
-       if (num3 == 10)
+       if (bonus_type == 10)
        {
-        num2 = 26;
+        pick_up_ix = 26;
        }
       }
      }
     }
    }
-   if (num2 < Extensions.get_length((Array)particle_pick_up) && (UnityEngine.Object)particle_pick_up[num2] != (UnityEngine.Object)null)
+   if (pick_up_ix < Extensions.get_length(particle_pick_up) && particle_pick_up[pick_up_ix] != null)
    {
-    ((Component)particle_pick_up[num2]).gameObject.active = true;
-    ((Component)particle_pick_up[num2]).transform.position = m_bonus_data[i].position;
-    particle_pick_up[num2].Emit(1);
+    particle_pick_up[pick_up_ix].gameObject.active = true;
+    particle_pick_up[pick_up_ix].transform.position = m_bonus_data[i].position;
+    particle_pick_up[pick_up_ix].Emit(1);
     // Each pick-up restarts the timer from that emitter's maxEnergy, so a later pick-up can extend
     // the display of an earlier one.
-    m_pick_up_deactivate_time = particle_pick_up[num2].maxEnergy + 0.1f;
+    m_pick_up_deactivate_time = particle_pick_up[pick_up_ix].maxEnergy + 0.1f;
    }
-   if ((UnityEngine.Object)sound_pick != (UnityEngine.Object)null && (double)AudioListener.volume != 0)
+   if (sound_pick != null && AudioListener.volume != 0)
    {
     SoundManagerLanvora.Play(sound_pick);
    }
@@ -275,7 +274,7 @@ public class BonusParticler : MonoBehaviour
    Color color = m_particles[i].color;
    color.a = m_bonus_data[i].alpha;
    m_particles[i].color = color;
-   m_particles[i].velocity = new Vector3((float)0, (float)0, 0.1f);
+   m_particles[i].velocity = new Vector3(0, 0, 0.1f);
   }
  }
 
