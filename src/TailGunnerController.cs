@@ -70,13 +70,13 @@ public class TailGunnerController : MonoBehaviour
         // A second instance, for example from reloading a scene that contains one, destroys itself
         // so the static fields keep pointing at the first.
         if (TailGunnerController.s_instance)
-            UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject);
+            UnityEngine.Object.Destroy(gameObject);
         else
         {
             TailGunnerController.s_instance = this;
-            UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object)((Component)this).gameObject);
-            this.m_transform = ((Component)this).transform;
-            this.m_camera = ((Component)this.camera_trans).camera;
+            UnityEngine.Object.DontDestroyOnLoad(gameObject);
+            this.m_transform = transform;
+            this.m_camera = this.camera_trans.camera;
         }
     }
 
@@ -87,9 +87,9 @@ public class TailGunnerController : MonoBehaviour
     public virtual void Start()
     {
         if (!PlatformUtils.IsStandalone())
-            this.m_finger_touch_offset_y = (float)PlatformUtils.GetScreenHeight() * 0.25f;
+            this.m_finger_touch_offset_y = PlatformUtils.GetScreenHeight() * 0.25f;
         TailGunnerController.s_plane_visible = false;
-        ((Component)this).gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -104,7 +104,7 @@ public class TailGunnerController : MonoBehaviour
             yield break;
         if (_activate)
         {
-            ((Component)this).gameObject.SetActive(true);
+            gameObject.SetActive(true);
             this.m_is_starting = true;
             this.m_cam_rotation = Vector3.zero;
             // Alternates the sway direction on every activation.
@@ -114,7 +114,7 @@ public class TailGunnerController : MonoBehaviour
             // degrees.
             this.m_camera.fov = PlatformUtils.IsLandscape() ? 32f : camera_movement.CalcPortraitFov(35f, this.m_camera);
             if (!PlatformUtils.IsStandalone())
-                this.m_finger_touch_offset_y = (float)PlatformUtils.GetScreenHeight() * (!PlatformUtils.IsLandscape() ? 0.25f : 0.1f);
+                this.m_finger_touch_offset_y = PlatformUtils.GetScreenHeight() * (!PlatformUtils.IsLandscape() ? 0.25f : 0.1f);
         }
         // Set after the activation setup but before the first yield, with no suspension in
         // between.
@@ -122,12 +122,12 @@ public class TailGunnerController : MonoBehaviour
         StartCoroutine(this.screen_fade.OnRunEvent());
         // The models and weapons below are switched only once the fade-out has finished, so the
         // swap is not visible.
-        yield return (object)new WaitForSeconds(this.screen_fade.fade_out_len);
+        yield return new WaitForSeconds(this.screen_fade.fade_out_len);
         if (_activate)
         {
             // Gameplay type 1 is what lets UpdateInternal run.
-            globals.s_gameplay_type = 1;
-            ((Component)this.cabine_model_root).gameObject.SetActive(true);
+            globals.s_gameplay_type = (int)eGameplayType.TAIL_GUNNER;
+            this.cabine_model_root.gameObject.SetActive(true);
             player_controller.s_instance.GetActivePlaneModel().DeactivateAllWeaponsExcept(eSpecialWeaponType.SW_TAIL_GUNNER);
             Stats.s_weapon_type = eSpecialWeaponType.SW_TAIL_GUNNER;
             player_controller.s_instance.ActivatePlaneModelForTailGunner(false);
@@ -136,35 +136,35 @@ public class TailGunnerController : MonoBehaviour
                 player_controller.s_instance_player_2.GetActivePlaneModel().DeactivateAllWeaponsExcept(eSpecialWeaponType.SW_TAIL_GUNNER);
                 player_controller.s_instance_player_2.ActivatePlaneModelForTailGunner(false);
             }
-            ((Component)this.canon_trans).SendMessage("OnEnableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
-            ((Component)this.canon_trans_player_2).SendMessage("OnEnableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans.SendMessage("OnEnableShooting", null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans_player_2.SendMessage("OnEnableShooting", null, SendMessageOptions.DontRequireReceiver);
             // The side frames and the shared crosshair are for solo play only. In co-op each
             // player gets their own crosshair instead.
             this.frame_left.SetActive(!GlobalEx.s_coop);
             this.frame_right.SetActive(!GlobalEx.s_coop);
-            ((Component)this.cross_hair_model_root).gameObject.SetActive(!GlobalEx.s_coop);
-            ((Component)this.cross_hair_model_root_player_1).gameObject.SetActive(GlobalEx.s_coop);
-            ((Component)this.cross_hair_model_root_player_2).gameObject.SetActive(GlobalEx.s_coop);
+            this.cross_hair_model_root.gameObject.SetActive(!GlobalEx.s_coop);
+            this.cross_hair_model_root_player_1.gameObject.SetActive(GlobalEx.s_coop);
+            this.cross_hair_model_root_player_2.gameObject.SetActive(GlobalEx.s_coop);
             // Cleared last so UpdateInternal never aims with a half-configured cockpit.
             this.m_is_starting = false;
         }
         else
         {
-            globals.s_gameplay_type = 0;
-            ((Component)this.cabine_model_root).gameObject.SetActive(false);
+            globals.s_gameplay_type = (int)eGameplayType.FLIGHT;
+            this.cabine_model_root.gameObject.SetActive(false);
             player_controller.s_instance.ActivatePlaneModelForTailGunner(true);
             if (GlobalEx.s_coop && player_controller.s_instance_player_2 != null)
                 player_controller.s_instance_player_2.ActivatePlaneModelForTailGunner(true);
             Stats.s_weapon_type = eSpecialWeaponType.SW_NONE;
-            ((Component)this.canon_trans).SendMessage("OnDisableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
-            ((Component)this.canon_trans_player_2).SendMessage("OnDisableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans.SendMessage("OnDisableShooting", null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans_player_2.SendMessage("OnDisableShooting", null, SendMessageOptions.DontRequireReceiver);
         }
-        yield return (object)new WaitForSeconds(this.screen_fade.fade_in_len);
+        yield return new WaitForSeconds(this.screen_fade.fade_in_len);
         TailGunnerController.s_inside_activation_cr = false;
         // Deactivating the object also stops this coroutine, so it must stay the final step after
         // the flag has been cleared.
         if (!_activate)
-            ((Component)this).gameObject.SetActive(false);
+            gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -175,26 +175,26 @@ public class TailGunnerController : MonoBehaviour
     {
         if (TailGunnerController.s_inside_activation)
             return;
-        if (_activate == ((Component)this).gameObject.activeSelf)
+        if (_activate == gameObject.activeSelf)
             return;
         if (_activate)
         {
-            ((Component)this).gameObject.SetActive(true);
+            gameObject.SetActive(true);
             this.m_is_starting = true;
             this.m_cam_rotation = Vector3.zero;
             this.m_camera_rotation_speed_2 = -this.m_camera_rotation_speed_2;
             TailGunnerController.s_dogfight_cnt = TailGunnerController.s_dogfight_freq;
             this.m_camera.fov = PlatformUtils.IsLandscape() ? 32f : camera_movement.CalcPortraitFov(35f, this.m_camera);
             if (!PlatformUtils.IsStandalone())
-                this.m_finger_touch_offset_y = (float)PlatformUtils.GetScreenHeight() * (!PlatformUtils.IsLandscape() ? 0.25f : 0.1f);
+                this.m_finger_touch_offset_y = PlatformUtils.GetScreenHeight() * (!PlatformUtils.IsLandscape() ? 0.25f : 0.1f);
         }
         // The flag is set and cleared within this same call, so only a nested call made during the
         // switch sees it and returns.
         TailGunnerController.s_inside_activation = true;
         if (_activate)
         {
-            globals.s_gameplay_type = 1;
-            ((Component)this.cabine_model_root).gameObject.SetActive(true);
+            globals.s_gameplay_type = (int)eGameplayType.TAIL_GUNNER;
+            this.cabine_model_root.gameObject.SetActive(true);
             player_controller.s_instance.GetActivePlaneModel()
                 .DeactivateAllWeaponsExcept(eSpecialWeaponType.SW_TAIL_GUNNER);
             Stats.s_weapon_type = eSpecialWeaponType.SW_TAIL_GUNNER;
@@ -208,30 +208,30 @@ public class TailGunnerController : MonoBehaviour
                     .ActivatePlaneModelForTailGunner(false);
             }
 
-            ((Component)this.canon_trans).SendMessage("OnEnableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
-            ((Component)this.canon_trans_player_2).SendMessage("OnEnableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans.SendMessage("OnEnableShooting", null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans_player_2.SendMessage("OnEnableShooting", null, SendMessageOptions.DontRequireReceiver);
             this.frame_left.SetActive(!GlobalEx.s_coop);
             this.frame_right.SetActive(!GlobalEx.s_coop);
-            ((Component)this.cross_hair_model_root).gameObject.SetActive(!GlobalEx.s_coop);
-            ((Component)this.cross_hair_model_root_player_1).gameObject.SetActive(GlobalEx.s_coop);
-            ((Component)this.cross_hair_model_root_player_2).gameObject.SetActive(GlobalEx.s_coop);
+            this.cross_hair_model_root.gameObject.SetActive(!GlobalEx.s_coop);
+            this.cross_hair_model_root_player_1.gameObject.SetActive(GlobalEx.s_coop);
+            this.cross_hair_model_root_player_2.gameObject.SetActive(GlobalEx.s_coop);
             this.m_is_starting = false;
         }
         else
         {
-            globals.s_gameplay_type = 0;
-            ((Component)this.cabine_model_root).gameObject.SetActive(false);
+            globals.s_gameplay_type = (int)eGameplayType.FLIGHT;
+            this.cabine_model_root.gameObject.SetActive(false);
             player_controller.s_instance.ActivatePlaneModelForTailGunner(true);
             if (GlobalEx.s_coop && player_controller.s_instance_player_2 != null)
                 player_controller.s_instance_player_2.ActivatePlaneModelForTailGunner(true);
             Stats.s_weapon_type = eSpecialWeaponType.SW_NONE;
-            ((Component)this.canon_trans).SendMessage("OnDisableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
-            ((Component)this.canon_trans_player_2).SendMessage("OnDisableShooting", (object)null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans.SendMessage("OnDisableShooting", null, SendMessageOptions.DontRequireReceiver);
+            this.canon_trans_player_2.SendMessage("OnDisableShooting", null, SendMessageOptions.DontRequireReceiver);
         }
         TailGunnerController.s_inside_activation = false;
         if (_activate)
             return;
-        ((Component)this).gameObject.SetActive(false);
+        gameObject.SetActive(false);
         // Deactivating the object stops any fade coroutine running on it, which would leave its
         // flag set. Clearing it here lets the next faded activation run.
         TailGunnerController.s_inside_activation_cr = false;
@@ -243,89 +243,89 @@ public class TailGunnerController : MonoBehaviour
     /// </summary>
     public virtual void DeactivateStaticPlayer()
     {
-        ((Component)this.cabine_model_root).gameObject.SetActive(false);
+        this.cabine_model_root.gameObject.SetActive(false);
         TailGunnerController.s_inside_activation = false;
         TailGunnerController.s_inside_activation_cr = false;
         this.m_is_starting = false;
         this.m_camera_rotation_speed_2 = this.m_default_camera_rotation_speed * -1f;
-        ((Component)this).gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public virtual void UpdateInternal()
     {
         // No aiming while time is frozen, the game is paused, activation is still configuring, or
         // the mode is not tail gunner.
-        if (Time.timeScale == 0.0 || player_controller.s_paused || this.m_is_starting || globals.s_gameplay_type != 1)
+        if (Time.timeScale == 0.0 || player_controller.s_paused || this.m_is_starting || globals.s_gameplay_type != (int)eGameplayType.TAIL_GUNNER)
             return;
         this.m_screen_pos = player_controller.s_instance.GetScreenPos();
         // Normalises pointer x to -1 at the left edge, 0 at the centre and +1 at the right. For
         // example, width 1920 and x 1440 gives 0.5. At 60 fps the lerp moves about 8% of the way
         // per frame.
         this.m_euler_rot.y = Mathf.Lerp(this.m_euler_rot.y,
-            (float)(((double)this.m_screen_pos.x - (double)Screen.width * 0.5) / ((double)Screen.width * 0.5)),
+            (float)((this.m_screen_pos.x - Screen.width * 0.5) / (Screen.width * 0.5)),
             Time.deltaTime * 5f);
         // Screen y grows upward, so the top edge gives -1 and the bottom +1.
         this.m_euler_rot.x = Mathf.Lerp(this.m_euler_rot.x,
-            (float)(((double)Screen.height * 0.5 - (double)this.m_screen_pos.y) / ((double)Screen.height * 0.5)),
+            (float)((Screen.height * 0.5 - this.m_screen_pos.y) / (Screen.height * 0.5)),
             Time.deltaTime * 5f);
         this.m_euler_rot.z = 0.0f;
         this.m_cam_rotation.y += Time.deltaTime * this.m_camera_rotation_speed_2;
         // Ping-pongs the sway between -45 and +45 degrees. The sign flips only while still moving
         // outward, so an overshoot cannot flip it back and forth. At 4.5 degrees per second one
         // full sweep takes 20 s.
-        if (this.m_cam_rotation.y > 45.0 && (double)this.m_camera_rotation_speed_2 > 0.0)
+        if (this.m_cam_rotation.y > 45.0 && this.m_camera_rotation_speed_2 > 0.0)
             this.m_camera_rotation_speed_2 = -this.m_camera_rotation_speed_2;
-        else if (this.m_cam_rotation.y < -45.0 && (double)this.m_camera_rotation_speed_2 < 0.0)
+        else if (this.m_cam_rotation.y < -45.0 && this.m_camera_rotation_speed_2 < 0.0)
             this.m_camera_rotation_speed_2 = -this.m_camera_rotation_speed_2;
         camera_movement.s_camera_pos = camera_movement.s_camera_transform.position;
         bool isPlayingAnimation = camera_movement.s_instance.IsPlayingAnimation();
         // Extra yaw gain from the death-zone value. For example, half of the maximum gives 1,
         // which raises the yaw gain from 25 to 26.
-        float num = (float)(2.0 * (double)player_controller.s_camera_out_death_zone /
-                            (double)player_controller.s_camera_out_death_zone_max);
+        float death_zone_yaw_gain = (float)(2.0 * player_controller.s_camera_out_death_zone /
+                            player_controller.s_camera_out_death_zone_max);
         if (!isPlayingAnimation)
         {
             // Pitch added in proportion to the size of the sway. At 45 degrees of sway this gives
             // 13.5 degrees.
-            float _xr = 0.3f * Mathf.Abs(this.m_cam_rotation.y <= 180.0
+            float sway_pitch = 0.3f * Mathf.Abs(this.m_cam_rotation.y <= 180.0
                 ? this.m_cam_rotation.y
                 : this.m_cam_rotation.y - 360f);
             // Point 300 units ahead. After rotating, the camera is put back 300 units behind it,
             // so the camera orbits this point instead of turning in place.
-            Vector3 _vector3_1 = camera_movement.s_camera_transform.position
+            Vector3 orbit_point = camera_movement.s_camera_transform.position
                                  + 300f * camera_movement.s_camera_transform.forward;
             // Flattened to horizontal before normalising. A camera looking straight up or down
             // gives a zero vector and no backward offset.
-            Vector3 _vector3_2 = camera_movement.s_camera_transform.forward;
-            _vector3_2.y = 0.0f;
-            float y = camera_movement.s_camera_transform.rotation.eulerAngles.y + this.m_cam_rotation.y;
-            Quaternion _q_1 = camera_movement.s_camera_transform.rotation;
-            Vector3 _v_1 = _q_1.eulerAngles;
-            _v_1.y = y;
+            Vector3 flat_forward = camera_movement.s_camera_transform.forward;
+            flat_forward.y = 0.0f;
+            float swayed_yaw = camera_movement.s_camera_transform.rotation.eulerAngles.y + this.m_cam_rotation.y;
+            Quaternion yaw_rot = camera_movement.s_camera_transform.rotation;
+            Vector3 yaw_euler = yaw_rot.eulerAngles;
+            yaw_euler.y = swayed_yaw;
             // Quaternion is a struct, so the modified copy has to be assigned back to the
             // transform. The same pattern repeats below.
-            Vector3 vector3_3 = (_q_1.eulerAngles = _v_1);
-            camera_movement.s_camera_transform.rotation = _q_1;
-            float x = camera_movement.s_camera_transform.rotation.eulerAngles.x + _xr;
-            Quaternion _q_2 = camera_movement.s_camera_transform.rotation;
-            Vector3 _v_2 = _q_2.eulerAngles;
-            _v_2.x = x;
-            Vector3 vector3_4 = (_q_2.eulerAngles = _v_2);
-            camera_movement.s_camera_transform.rotation = _q_2;
+            yaw_rot.eulerAngles = yaw_euler;
+            camera_movement.s_camera_transform.rotation = yaw_rot;
+            float swayed_pitch = camera_movement.s_camera_transform.rotation.eulerAngles.x + sway_pitch;
+            Quaternion pitch_rot = camera_movement.s_camera_transform.rotation;
+            Vector3 pitch_euler = pitch_rot.eulerAngles;
+            pitch_euler.x = swayed_pitch;
+            pitch_rot.eulerAngles = pitch_euler;
+            camera_movement.s_camera_transform.rotation = pitch_rot;
             camera_movement.s_camera_transform.position =
-                _vector3_1 - 300f * camera_movement.s_camera_transform.forward -
-                _vector3_2.normalized * (_xr * 3.33333f);
+                orbit_point - 300f * camera_movement.s_camera_transform.forward -
+                flat_forward.normalized * (sway_pitch * 3.33333f);
             // Pointer look is applied on top of the sway. A pointer at the screen edge adds
             // camera_rot degrees, 25 by default.
             camera_movement.s_camera_transform.Rotate(Vector3.right, this.m_euler_rot.x * this.camera_rot.x);
             camera_movement.s_camera_transform.Rotate(Vector3.up,
-                this.m_euler_rot.y * (this.camera_rot.y + num));
+                this.m_euler_rot.y * (this.camera_rot.y + death_zone_yaw_gain));
         }
         else
         {
             camera_movement.s_camera_transform.Rotate(Vector3.right, this.m_euler_rot.x * this.camera_rot.x);
             camera_movement.s_camera_transform.Rotate(Vector3.up,
-                this.m_euler_rot.y * (this.camera_rot.y + num));
+                this.m_euler_rot.y * (this.camera_rot.y + death_zone_yaw_gain));
         }
 
         // Final camera rotation for this frame. It is used to turn the cannons' local aim into
@@ -333,12 +333,12 @@ public class TailGunnerController : MonoBehaviour
         Quaternion rotation = camera_movement.s_camera_transform.rotation;
         this.m_transform.position = camera_movement.s_camera_transform.position;
         this.m_transform.rotation = rotation;
-        ((Transform)this.camera_trans).rotation = Quaternion.identity;
+        this.camera_trans.rotation = Quaternion.identity;
         Ray ray = this.m_camera.ScreenPointToRay(this.m_screen_pos);
         this.m_prev_model_dir = Vector3.Slerp(this.m_prev_model_dir, ray.direction, Time.deltaTime * 5f);
-        Quaternion quaternion = Quaternion.LookRotation(this.m_prev_model_dir);
-        Vector3 vector3 = quaternion.eulerAngles;
-        Vector3 eulerAngles = Vector3.zero;
+        Quaternion model_rot = Quaternion.LookRotation(this.m_prev_model_dir);
+        Vector3 model_euler = model_rot.eulerAngles;
+        Vector3 model_euler_player_2 = Vector3.zero;
         // In co-op each player's cannons follow their own pointer. The cabin yaw is then held at
         // zero and the cannon roots take yaw on z. In solo play the cabin yaws with player 1 and
         // the cannons only pitch.
@@ -347,95 +347,83 @@ public class TailGunnerController : MonoBehaviour
             ray = this.m_camera.ScreenPointToRay(player_controller.s_instance_player_2.GetScreenPos());
             this.m_prev_model_dir_player_2 = Vector3.Slerp(this.m_prev_model_dir_player_2, ray.direction,
                 Time.deltaTime * 5f);
-            Quaternion _q = Quaternion.LookRotation(this.m_prev_model_dir_player_2);
-            eulerAngles = _q.eulerAngles;
-            Quaternion _q_3 = this.cabine_model_root.localRotation;
-            Vector3 _v_3 = _q_3.eulerAngles;
-            _v_3.y = 0.0f;
-            Vector3 vector3_5 = (_q_3.eulerAngles = _v_3);
-            this.cabine_model_root.localRotation = _q_3;
-            float z1 = vector3.y;
-            Quaternion _q_4 = this.cannons_1_models_root.localRotation;
-            Vector3 _v_4 = _q_4.eulerAngles;
-            _v_4.z = z1;
-            Vector3 vector3_6 = (_q_4.eulerAngles = _v_4);
-            this.cannons_1_models_root.localRotation = _q_4;
-            float x1 = vector3.x;
-            Quaternion _q_5 = this.cannons_1_models_root.localRotation;
-            Vector3 _v_5 = _q_5.eulerAngles;
-            _v_5.x = x1;
-            Vector3 vector3_7 = (_q_5.eulerAngles = _v_5);
-            this.cannons_1_models_root.localRotation = _q_5;
-            float z2 = eulerAngles.y;
-            Quaternion _q_6 = this.cannons_2_models_root.localRotation;
-            Vector3 _v_6 = _q_6.eulerAngles;
-            _v_6.z = z2;
-            Vector3 vector3_8 = (_q_6.eulerAngles = _v_6);
-            this.cannons_2_models_root.localRotation = _q_6;
-            float x2 = eulerAngles.x;
-            Quaternion _q_7 = this.cannons_2_models_root.localRotation;
-            Vector3 _v_7 = _q_7.eulerAngles;
-            _v_7.x = x2;
-            Vector3 vector3_9 = (_q_7.eulerAngles = _v_7);
-            this.cannons_2_models_root.localRotation = _q_7;
-            float y1 = vector3.y;
-            Quaternion _q_8 = this.cross_hair_model_root_player_1.localRotation;
-            Vector3 _v_8 = _q_8.eulerAngles;
-            _v_8.y = y1;
-            Vector3 vector3_10 = (_q_8.eulerAngles = _v_8);
-            this.cross_hair_model_root_player_1.localRotation = _q_8;
-            float x3 = vector3.x;
-            Quaternion _q_9 = this.cross_hair_model_root_player_1.localRotation;
-            Vector3 _v_9 = _q_9.eulerAngles;
-            _v_9.x = x3;
-            Vector3 vector3_11 = (_q_9.eulerAngles = _v_9);
-            this.cross_hair_model_root_player_1.localRotation = _q_9;
-            float y2 = eulerAngles.y;
-            Quaternion _q_10 = this.cross_hair_model_root_player_2.localRotation;
-            Vector3 _v_10 = _q_10.eulerAngles;
-            _v_10.y = y2;
-            Vector3 vector3_12 = (_q_10.eulerAngles = _v_10);
-            this.cross_hair_model_root_player_2.localRotation = _q_10;
-            float x4 = eulerAngles.x;
-            Quaternion _q_11 = this.cross_hair_model_root_player_2.localRotation;
-            Vector3 _v_11 = _q_11.eulerAngles;
-            _v_11.x = x4;
-            Vector3 vector3_13 = (_q_11.eulerAngles = _v_11);
-            this.cross_hair_model_root_player_2.localRotation = _q_11;
+            Quaternion model_rot_player_2 = Quaternion.LookRotation(this.m_prev_model_dir_player_2);
+            model_euler_player_2 = model_rot_player_2.eulerAngles;
+            Quaternion cabine_rot = this.cabine_model_root.localRotation;
+            Vector3 cabine_euler = cabine_rot.eulerAngles;
+            cabine_euler.y = 0.0f;
+            cabine_rot.eulerAngles = cabine_euler;
+            this.cabine_model_root.localRotation = cabine_rot;
+            Quaternion cannons_1_yaw_rot = this.cannons_1_models_root.localRotation;
+            Vector3 cannons_1_yaw_euler = cannons_1_yaw_rot.eulerAngles;
+            cannons_1_yaw_euler.z = model_euler.y;
+            cannons_1_yaw_rot.eulerAngles = cannons_1_yaw_euler;
+            this.cannons_1_models_root.localRotation = cannons_1_yaw_rot;
+            Quaternion cannons_1_pitch_rot = this.cannons_1_models_root.localRotation;
+            Vector3 cannons_1_pitch_euler = cannons_1_pitch_rot.eulerAngles;
+            cannons_1_pitch_euler.x = model_euler.x;
+            cannons_1_pitch_rot.eulerAngles = cannons_1_pitch_euler;
+            this.cannons_1_models_root.localRotation = cannons_1_pitch_rot;
+            Quaternion cannons_2_yaw_rot = this.cannons_2_models_root.localRotation;
+            Vector3 cannons_2_yaw_euler = cannons_2_yaw_rot.eulerAngles;
+            cannons_2_yaw_euler.z = model_euler_player_2.y;
+            cannons_2_yaw_rot.eulerAngles = cannons_2_yaw_euler;
+            this.cannons_2_models_root.localRotation = cannons_2_yaw_rot;
+            Quaternion cannons_2_pitch_rot = this.cannons_2_models_root.localRotation;
+            Vector3 cannons_2_pitch_euler = cannons_2_pitch_rot.eulerAngles;
+            cannons_2_pitch_euler.x = model_euler_player_2.x;
+            cannons_2_pitch_rot.eulerAngles = cannons_2_pitch_euler;
+            this.cannons_2_models_root.localRotation = cannons_2_pitch_rot;
+            Quaternion cross_hair_1_yaw_rot = this.cross_hair_model_root_player_1.localRotation;
+            Vector3 cross_hair_1_yaw_euler = cross_hair_1_yaw_rot.eulerAngles;
+            cross_hair_1_yaw_euler.y = model_euler.y;
+            cross_hair_1_yaw_rot.eulerAngles = cross_hair_1_yaw_euler;
+            this.cross_hair_model_root_player_1.localRotation = cross_hair_1_yaw_rot;
+            Quaternion cross_hair_1_pitch_rot = this.cross_hair_model_root_player_1.localRotation;
+            Vector3 cross_hair_1_pitch_euler = cross_hair_1_pitch_rot.eulerAngles;
+            cross_hair_1_pitch_euler.x = model_euler.x;
+            cross_hair_1_pitch_rot.eulerAngles = cross_hair_1_pitch_euler;
+            this.cross_hair_model_root_player_1.localRotation = cross_hair_1_pitch_rot;
+            Quaternion cross_hair_2_yaw_rot = this.cross_hair_model_root_player_2.localRotation;
+            Vector3 cross_hair_2_yaw_euler = cross_hair_2_yaw_rot.eulerAngles;
+            cross_hair_2_yaw_euler.y = model_euler_player_2.y;
+            cross_hair_2_yaw_rot.eulerAngles = cross_hair_2_yaw_euler;
+            this.cross_hair_model_root_player_2.localRotation = cross_hair_2_yaw_rot;
+            Quaternion cross_hair_2_pitch_rot = this.cross_hair_model_root_player_2.localRotation;
+            Vector3 cross_hair_2_pitch_euler = cross_hair_2_pitch_rot.eulerAngles;
+            cross_hair_2_pitch_euler.x = model_euler_player_2.x;
+            cross_hair_2_pitch_rot.eulerAngles = cross_hair_2_pitch_euler;
+            this.cross_hair_model_root_player_2.localRotation = cross_hair_2_pitch_rot;
         }
         else
         {
-            float y = vector3.y;
-            Quaternion _q_12 = this.cabine_model_root.localRotation;
-            Vector3 _v_12 = _q_12.eulerAngles;
-            _v_12.y = y;
-            Vector3 vector3_14 = (_q_12.eulerAngles = _v_12);
-            this.cabine_model_root.localRotation = _q_12;
-            float x5 = vector3.x;
-            Quaternion _q_13 = this.cannons_1_models_root.localRotation;
-            Vector3 _v_13 = _q_13.eulerAngles;
-            _v_13.x = x5;
-            Vector3 vector3_15 = (_q_13.eulerAngles = _v_13);
-            this.cannons_1_models_root.localRotation = _q_13;
-            float x6 = vector3.x;
-            Quaternion _q_14 = this.cannons_2_models_root.localRotation;
-            Vector3 _v_14 = _q_14.eulerAngles;
-            _v_14.x = x6;
-            Vector3 vector3_16 = (_q_14.eulerAngles = _v_14);
-            this.cannons_2_models_root.localRotation = _q_14;
-            float x7 = vector3.x;
-            Quaternion _q_15 = this.cross_hair_model_root.localRotation;
-            Vector3 _v_15 = _q_15.eulerAngles;
-            _v_15.x = x7;
-            Vector3 vector3_17 = (_q_15.eulerAngles = _v_15);
-            this.cross_hair_model_root.localRotation = _q_15;
+            Quaternion cabine_rot = this.cabine_model_root.localRotation;
+            Vector3 cabine_euler = cabine_rot.eulerAngles;
+            cabine_euler.y = model_euler.y;
+            cabine_rot.eulerAngles = cabine_euler;
+            this.cabine_model_root.localRotation = cabine_rot;
+            Quaternion cannons_1_pitch_rot = this.cannons_1_models_root.localRotation;
+            Vector3 cannons_1_pitch_euler = cannons_1_pitch_rot.eulerAngles;
+            cannons_1_pitch_euler.x = model_euler.x;
+            cannons_1_pitch_rot.eulerAngles = cannons_1_pitch_euler;
+            this.cannons_1_models_root.localRotation = cannons_1_pitch_rot;
+            Quaternion cannons_2_pitch_rot = this.cannons_2_models_root.localRotation;
+            Vector3 cannons_2_pitch_euler = cannons_2_pitch_rot.eulerAngles;
+            cannons_2_pitch_euler.x = model_euler.x;
+            cannons_2_pitch_rot.eulerAngles = cannons_2_pitch_euler;
+            this.cannons_2_models_root.localRotation = cannons_2_pitch_rot;
+            Quaternion cross_hair_pitch_rot = this.cross_hair_model_root.localRotation;
+            Vector3 cross_hair_pitch_euler = cross_hair_pitch_rot.eulerAngles;
+            cross_hair_pitch_euler.x = model_euler.x;
+            cross_hair_pitch_rot.eulerAngles = cross_hair_pitch_euler;
+            this.cross_hair_model_root.localRotation = cross_hair_pitch_rot;
         }
 
         // The camera is reset to identity so the rays below come out in camera-local directions.
         // They are then composed with the saved rotation.
         this.camera_trans.localRotation = Quaternion.identity;
         camera_movement.s_camera_transform.rotation = Quaternion.identity;
-        ray = ((Component)camera_movement.s_camera_transform).camera.ScreenPointToRay(this.m_screen_pos);
+        ray = camera_movement.s_camera_transform.camera.ScreenPointToRay(this.m_screen_pos);
         this.canon_trans.position = camera_movement.s_camera_transform.position;
         this.canon_trans_player_2.position = camera_movement.s_camera_transform.position;
         this.m_prev_cannon_dir = Vector3.Slerp(this.m_prev_cannon_dir, ray.direction, Time.deltaTime * 5f);
@@ -443,67 +431,66 @@ public class TailGunnerController : MonoBehaviour
         TailGunnerController.s_last_cannon_pos = this.canon_trans.position;
         TailGunnerController.s_last_cannon_dir = this.canon_trans.forward;
         // Wraps to -180..180, so 350 becomes -10 before scaling and blending.
-        float _x1 = ((Transform)this.canon_trans).localRotation.eulerAngles.x;
-        if ((double)_x1 > 180.0)
-            _x1 -= 360f;
-        else if ((double)_x1 < -180.0)
-            _x1 += 360f;
+        float cannon_1_pitch = this.canon_trans.localRotation.eulerAngles.x;
+        if (cannon_1_pitch > 180.0)
+            cannon_1_pitch -= 360f;
+        else if (cannon_1_pitch < -180.0)
+            cannon_1_pitch += 360f;
         // Pitch is exaggerated in landscape, so -10 becomes -18.
         if (PlatformUtils.IsLandscape())
-            _x1 *= 1.8f;
-        float _y = vector3.x;
-        if ((double)_y > 180.0)
-            _y -= 360f;
-        else if ((double)_y < -180.0)
-            _y += 360f;
+            cannon_1_pitch *= 1.8f;
+        float model_1_pitch = model_euler.x;
+        if (model_1_pitch > 180.0)
+            model_1_pitch -= 360f;
+        else if (model_1_pitch < -180.0)
+            model_1_pitch += 360f;
         // Halfway between model pitch and cannon pitch. For example, 10 and -18 give -4.
-        float num1 = Mathf.LerpAngle(_y, _x1, 0.5f);
-        Quaternion _q_16 = this.cannons_1_models_root.localRotation;
-        Vector3 _v_16 = _q_16.eulerAngles;
-        _v_16.x = num1;
-        Vector3 vector3_18 = (_q_16.eulerAngles = _v_16);
-        this.cannons_1_models_root.localRotation = _q_16;
+        float blended_pitch_1 = Mathf.LerpAngle(model_1_pitch, cannon_1_pitch, 0.5f);
+        Quaternion cannons_1_blend_rot = this.cannons_1_models_root.localRotation;
+        Vector3 cannons_1_blend_euler = cannons_1_blend_rot.eulerAngles;
+        cannons_1_blend_euler.x = blended_pitch_1;
+        cannons_1_blend_rot.eulerAngles = cannons_1_blend_euler;
+        this.cannons_1_models_root.localRotation = cannons_1_blend_rot;
         if (GlobalEx.s_coop && player_controller.s_instance_player_2 != null)
         {
             // Overwrites player 1's position for the rest of this frame. It is reloaded at the top
             // of the next call.
             this.m_screen_pos = player_controller.s_instance_player_2.GetScreenPos();
-            ray = ((Component)camera_movement.s_camera_transform).camera.ScreenPointToRay(this.m_screen_pos);
+            ray = camera_movement.s_camera_transform.camera.ScreenPointToRay(this.m_screen_pos);
             this.m_prev_cannon_dir_player_2 = Vector3.Slerp(this.m_prev_cannon_dir_player_2, ray.direction,
                 Time.deltaTime * 5f);
             this.canon_trans_player_2.rotation =
                 rotation * Quaternion.LookRotation(this.m_prev_cannon_dir_player_2);
             TailGunnerController.s_last_cannon_pos_player_2 = this.canon_trans_player_2.position;
             TailGunnerController.s_last_cannon_dir_player_2 = this.canon_trans_player_2.forward;
-            float _x2 = ((Transform)this.canon_trans_player_2).localRotation.eulerAngles.x;
-            if ((double)_x2 > 180.0)
-                _x2 -= 360f;
-            else if ((double)_x2 < -180.0)
-                _x2 += 360f;
+            float cannon_2_pitch = this.canon_trans_player_2.localRotation.eulerAngles.x;
+            if (cannon_2_pitch > 180.0)
+                cannon_2_pitch -= 360f;
+            else if (cannon_2_pitch < -180.0)
+                cannon_2_pitch += 360f;
             if (PlatformUtils.IsLandscape())
-                _x2 *= 1.8f;
-            float _y_2 = eulerAngles.x;
-            if ((double)_y_2 > 180.0)
-                _y_2 -= 360f;
-            else if ((double)_y_2 < -180.0)
-                _y_2 += 360f;
-            float num2 = Mathf.LerpAngle(_y_2, _x2, 0.5f);
-            Quaternion _q_17 = this.cannons_2_models_root.localRotation;
-            Vector3 _v_17 = _q_17.eulerAngles;
-            _v_17.x = num2;
-            Vector3 vector3_19 = (_q_17.eulerAngles = _v_17);
-            this.cannons_2_models_root.localRotation = _q_17;
+                cannon_2_pitch *= 1.8f;
+            float model_2_pitch = model_euler_player_2.x;
+            if (model_2_pitch > 180.0)
+                model_2_pitch -= 360f;
+            else if (model_2_pitch < -180.0)
+                model_2_pitch += 360f;
+            float blended_pitch_2 = Mathf.LerpAngle(model_2_pitch, cannon_2_pitch, 0.5f);
+            Quaternion cannons_2_blend_rot = this.cannons_2_models_root.localRotation;
+            Vector3 cannons_2_blend_euler = cannons_2_blend_rot.eulerAngles;
+            cannons_2_blend_euler.x = blended_pitch_2;
+            cannons_2_blend_rot.eulerAngles = cannons_2_blend_euler;
+            this.cannons_2_models_root.localRotation = cannons_2_blend_rot;
         }
         else
         {
             // In solo play the second cannon mirrors the first in both aim and model pitch.
             this.canon_trans_player_2.rotation = this.canon_trans.rotation;
-            float num2 = num1;
-            Quaternion _q_18 = this.cannons_2_models_root.localRotation;
-            Vector3 _v_18 = _q_18.eulerAngles;
-            _v_18.x = num2;
-            Vector3 vector3_20 = (_q_18.eulerAngles = _v_18);
-            this.cannons_2_models_root.localRotation = _q_18;
+            Quaternion cannons_2_blend_rot = this.cannons_2_models_root.localRotation;
+            Vector3 cannons_2_blend_euler = cannons_2_blend_rot.eulerAngles;
+            cannons_2_blend_euler.x = blended_pitch_1;
+            cannons_2_blend_rot.eulerAngles = cannons_2_blend_euler;
+            this.cannons_2_models_root.localRotation = cannons_2_blend_rot;
         }
 
         // Restores the camera rotation that was cleared for the ray casts.

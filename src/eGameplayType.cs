@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Stored as the int globals.s_gameplay_type. The code sets 0 for flying and 1 for the tail gunner,
-/// and reads 1 as the tail gunner. The other values follow.
+/// Stored as the int globals.s_gameplay_type: 0 while flying, 1 in the tail gunner's seat (the
+/// values the game's code always used for them). The other values follow.
 /// </summary>
 [Serializable]
 public enum eGameplayType
