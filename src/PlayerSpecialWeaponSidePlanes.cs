@@ -232,9 +232,8 @@ public class PlayerSpecialWeaponSidePlanes : PlayerSpecialWeapon
 	}
 
 	/// <summary>
-	/// Whether the event being played fixes formation _formation_ix (or has no side planes), which
-	/// locks the other one: GuiShopWeaponSlot shows formation 1's lock for index 1 and formation 2's
-	/// for index 0.
+	/// Whether the event being played locks formation _formation_ix: the formation that it does not
+	/// fly (both when it has no side planes).
 	/// </summary>
 	public override bool IsSidePlanesFormationLockedByEvent(int _formation_ix)
 	{
@@ -243,9 +242,9 @@ public class PlayerSpecialWeaponSidePlanes : PlayerSpecialWeapon
 		if (Achievements.HasPlayingEventFlag(EventFlag.EF_NO_SIDE_PLANES))
 			return true;
 		if (Achievements.HasPlayingEventFlag(EventFlag.EF_FORMATION_1))
-			return _formation_ix == 0;
-		if (Achievements.HasPlayingEventFlag(EventFlag.EF_FORMATION_2))
 			return _formation_ix == 1;
+		if (Achievements.HasPlayingEventFlag(EventFlag.EF_FORMATION_2))
+			return _formation_ix == 0;
 		return false;
 	}
 
