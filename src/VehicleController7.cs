@@ -105,8 +105,8 @@ private float m_vehicle_speed;
         float mv = Input.GetAxis("Horizontal");
         RaycastHit object_hit = new RaycastHit();
         Ray ray = camera_movement.s_camera_transform.camera.ScreenPointToRay(touch_pos);
-        // The mask allows layers 0 and 28, but the position is only taken on a layer 26 hit.
-        if (Physics.Raycast(ray, out object_hit, 2000,s_ground_layer_mask + 1) && object_hit.transform.gameObject.layer == 26) {
+        // The mask allows layers 0 and 28; the position is only taken on a ground (layer 28) hit.
+        if (Physics.Raycast(ray, out object_hit, 2000,s_ground_layer_mask + 1) && object_hit.transform.gameObject.layer == 28) {
             this.transform.position = object_hit.point + new Vector3(0,0,0);
             var vdir = object_hit.point - linked_model_root.transform.position;
             vdir.y = 0;

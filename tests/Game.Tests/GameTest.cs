@@ -58,6 +58,7 @@ namespace Game.Tests
 			// A fresh install's last played part (the menu loads it over what the process holds).
 			Missions.s_last_played_arcade.SetMissionPart(MissionId.BERLIN_2, 1, eDifficulty.EASY);
 			player_controller.s_plane_model_ix = 0;
+			camera_movement.s_camera_transform = null;
 			typeof(GuiPlaneSelection).GetField("s_saved_plane_taken", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 			// The settings are read from the prefs once a run; the controls type is kept only there.
 			typeof(gui_settings).GetField("s_loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);

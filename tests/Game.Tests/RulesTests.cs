@@ -48,5 +48,25 @@ namespace Game.Tests
 			Assert.Equal(25, rewards[0].reward);
 			Assert.Equal(3, rewards[0].condition);
 		}
+
+		[Fact]
+		public void ALandVehicleDrivesToTheGroundUnderTheFinger()
+		{
+			GameObject cam = new GameObject("camera");
+			cam.AddComponent<Camera>();
+			cam.transform.position = new Vector3(0, 50, -50);
+			cam.transform.rotation = Quaternion.LookRotation(-cam.transform.position);
+			camera_movement.s_camera_transform = cam.transform;
+			GameObject ground = new GameObject("ground");
+			ground.layer = 28;
+			ground.AddComponent<BoxCollider>().size = new Vector3(1000, 0, 1000);
+			PlatformUtils.InitTouch();
+			VehicleController7 vehicle = new GameObject("vehicle").AddComponent<VehicleController7>();
+			vehicle.linked_model_root = new GameObject("model");
+			vehicle.transform.position = new Vector3(0, 5, 100);
+			vehicle.FixedUpdate();
+			Assert.Equal(0, vehicle.transform.position.y, 3);
+			Assert.True(vehicle.transform.position.z < 0);
+		}
 	}
 }
